@@ -1,0 +1,13 @@
+namespace ExcelToTally
+{
+    /// <summary>
+    /// Implicit values 0 to 3; Daily is the default when unset.
+    /// </summary>
+    public enum AutoEntryRepeat
+    {
+        Daily,
+        Weekly,
+        Fortnightly,
+        Monthly
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using static ExcelToTally.Enums;
+
+namespace ExcelToTally
+{
+    public class CompanyFileManager
+    {
+        /// <summary>
+        /// Any failure gives an empty string, so callers cannot tell a read error from no company
+        /// having been saved.
+        /// </summary>
+        public static string Read()
+        {
+            try
+            {
+                string filepath = FilePathManager.GetFilePath(FileType.Company, Environment.SpecialFolder.ApplicationData);
+
+                return FileWriteManager.Read(filepath);
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex, "Failed to read company file", LogLevel.Warning);
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Always returns true, even when the write failed and only a warning was logged.
+        /// </summary>
+        public static bool Write(string stateName)
+        {
+            try
+            {
+                string filepath = FilePathManager.GetFilePath(FileType.Company, Environment.SpecialFolder.ApplicationData);
+
+                FileWriteManager.Write(stateName, filepath);
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex, "Failed to write company file", LogLevel.Warning);
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace ExcelToTally
+{
+    /// <summary>
+    /// MoveBackToSuspense is the default value.
+    /// </summary>
+    public enum LedgerCardAction
+    {
+        MoveBackToSuspense,
+        AcceptAsLedger
+    }
+}

@@ -1,0 +1,13 @@
+namespace ExcelToTally
+{
+    /// <summary>
+    /// AllBills is the default focus.
+    /// </summary>
+    public enum ReviewFocus
+    {
+        AllBills,
+        ReverseCharge,
+        NotMatchingInvoice,
+        NameFromTally
+    }
+}

@@ -1,0 +1,14 @@
+namespace ExcelToTally
+{
+    /// <summary>
+    /// None is the default and means no filter.
+    /// </summary>
+    public enum SummaryFilter
+    {
+        None,
+        TotalTransactions,
+        Cleared,
+        Pending,
+        PartyDetected
+    }
+}

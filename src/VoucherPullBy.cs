@@ -1,0 +1,11 @@
+namespace ExcelToTally
+{
+    /// <summary>
+    /// VoucherType is the default.
+    /// </summary>
+    public enum VoucherPullBy
+    {
+        VoucherType,
+        Ledger
+    }
+}
