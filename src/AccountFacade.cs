@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using ExcelToTally.Core.Repositories;
-using ExcelToTally.Core.Services;
 using ExcelManager;
 
 namespace ExcelToTally

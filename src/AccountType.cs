@@ -347,6 +347,31 @@ namespace ExcelToTally
         [Description("Amazon B2B")]
         AmazonB2B = 252,
 
+        [Description("WooCommerce")]
+        WooCommerce = 253,
+
+        [Description("Shopify")]
+        Shopify = 254,
+
+        /// <summary>
+        /// Features granted to every licence of the old format (ValidationManager).
+        /// </summary>
+        [Description("Sales Clear")]
+        [IgnoreInUI("License feature, not user selectable")]
+        Sales_Clear = 401,
+
+        [Description("Purchase Clear")]
+        [IgnoreInUI("License feature, not user selectable")]
+        Purchase_Clear = 402,
+
+        [Description("Inventory Clear")]
+        [IgnoreInUI("License feature, not user selectable")]
+        Inventory_Clear = 403,
+
+        [Description("Query Import")]
+        [IgnoreInUI("License feature, not user selectable")]
+        Query_Import = 404,
+
         [Description("Excel Pro Features")]
         [IgnoreInUI("License feature, not user selectable")]
         ExcelPro = 701,

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Tally_Excel_Integration.Excels.Purchase;
-using Tally_Excel_Integration.Excels.Sales;
-using Tally_Excel_Integration.Files;
 
 namespace ExcelToTally
 {

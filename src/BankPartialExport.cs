@@ -26,14 +26,14 @@ namespace ExcelToTally
         }
 
         //Applies the user's choice about matching existing Tally vouchers to an export table:
-        //- null or IgnoreAndExport: unchanged.
+        //- null or ExportAll: unchanged.
         //- Replace: delete the matched vouchers from Tally right before posting the export.
         //- DontExport: drop the already-exported rows from the posted table.
         //For cleared-only exports, DontExport also marks pending rows already in Tally
         //as exported so later pending runs don't post them again.
         public static DataTable ApplyExistingEntriesDecision(DataTable exportTable, DataTable fullTable, ExistingEntriesDecision decision, ExtraInfo extraInfo)
         {
-            if (decision == null || decision.Choice == ExistingEntriesChoice.IgnoreAndExport) return exportTable;
+            if (decision == null || decision.Choice == ExistingEntriesChoice.ExportAll) return exportTable;
 
             if (decision.Choice == ExistingEntriesChoice.Replace)
             {

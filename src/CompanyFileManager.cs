@@ -1,5 +1,4 @@
 using System;
-using static ExcelToTally.Enums;
 
 namespace ExcelToTally
 {

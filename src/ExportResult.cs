@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 namespace ExcelToTally
 {
-    public enum ExportOutcome { Success, CompletedWithErrors, NothingProcessed }
-
     public class ExportResult
     {
         public string EntityName { get; private set; }

@@ -3,9 +3,6 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Tally_Excel_Integration.Excels.Purchase;
-using Tally_Excel_Integration.Excels.Sales;
-using Tally_Excel_Integration.Files;
 
 namespace ExcelToTally
 {

@@ -1,8 +1,5 @@
-using ExcelToTally.License;
 using System;
 using System.Windows.Forms;
-using static ExcelToTally.Constants;
-using static ExcelToTally.Enums;
 
 namespace ExcelToTally
 {

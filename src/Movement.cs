@@ -1,5 +1,3 @@
-using ExcelToTally.BusinessLogic.Helpers;
-using ExcelToTally.Helpers;
 using System;
 
 namespace ExcelToTally

@@ -1,4 +1,3 @@
-using ExcelToTally.Handlers;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Forms;
-using ExcelToTally.Services;
 
 namespace ExcelToTally
 {

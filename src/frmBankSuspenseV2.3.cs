@@ -100,7 +100,7 @@ namespace ExcelToTally
         private void ApplyLedgerCardMode(bool partyMode)
         {
             nNLjXBQfBv.Text = partyMode ? "Detected Parties" : "Cleared Ledgers";
-            M26jcOq14v.CardAction = partyMode ? LedgerCardAction.RewritePartyAsLedger : LedgerCardAction.ApplyCleared;
+            M26jcOq14v.CardAction = partyMode ? LedgerCardAction.AcceptAsLedger : LedgerCardAction.MoveBackToSuspense;
             TextBoxPlaceholder.Set(cVJjOUEfXp, partyMode ? "Search detected parties" : "Search cleared ledgers");
             RefreshLedgerCardPanel();
         }

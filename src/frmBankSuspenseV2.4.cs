@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ExcelToTally.Controls;
-using UILib;
 
 
 namespace ExcelToTally

@@ -1,4 +1,3 @@
-using ExcelToTally.Tally;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

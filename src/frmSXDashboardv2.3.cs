@@ -5,7 +5,6 @@ using System.Web;
 using System.Diagnostics;
 using System.Net.Security;
 using System.Windows.Forms;
-using BrightIdeasSoftware;
 using Microsoft.VisualBasic;
 using System.Windows.Forms.VisualStyles;
 using System.Drawing.Drawing2D;

@@ -1,6 +1,4 @@
-using ExcelToTally.Models.DraviVia;
 using ExcelToTally.Properties;
-using ExcelToTally.Services.Excel;
 using System;
 using System.Data;
 using System.IO;

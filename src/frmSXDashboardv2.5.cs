@@ -1,6 +1,4 @@
 #region NAMESPACES
-using DataConn;
-using OfflineActivation;
 using System;
 using System.Collections.Generic;
 using System.Data;

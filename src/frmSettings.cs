@@ -1,4 +1,3 @@
-using SortPdfWithExcel;
 using System;
 using System.Windows.Forms;
 
@@ -185,7 +184,7 @@ namespace ExcelToTally
         {
             // Setup is used when no lock exists and Change when one does, so the same button
             // serves both; the caption is kept in step by RefreshPasswordSummary.
-            var action = AppPasswordManager.IsLockEnabled ? PasswordAction.Change : PasswordAction.Setup;
+            var action = AppPasswordManager.IsLockEnabled ? PasswordAction.Change : PasswordAction.Set;
             OpenPasswordDialog(action);
         }
 

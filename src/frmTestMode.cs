@@ -1,10 +1,4 @@
-using ExcelToTally.BEManager.ApplicationDB;
 using ExcelToTally.BLManager;
-using ExcelToTally.BLManager.ePacthai;
-using ExcelToTally.BLManager.GSTR2A2BImport;
-using ExcelToTally.DALManager.Imports.Purchase;
-using ExcelToTally.TallyConnector;
-using ExcelToTally.TallyConnector.Services;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

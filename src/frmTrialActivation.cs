@@ -4,11 +4,8 @@ using System.Drawing;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using ExcelToTally;
-using ExcelToTally.BusinessLogic.Helpers;
-using ExcelToTally.Forms.CustomControls;
-using ExcelToTally.Helpers;
 using ExcelToTally.Properties;
-using static ExcelToTally.Helpers.ErrorHandler;
+using static ExcelToTally.ErrorHandler;
 
 namespace ExcelToTally
 {

@@ -1,7 +1,3 @@
-using ExcelToTally.BusinessLogic.Core;
-using ExcelToTally.BusinessLogic.Facades;
-using ExcelToTally.BusinessLogic.Services;
-using ExcelToTally.BusinessLogic.Tally;
 using System;
 using System.Diagnostics;
 using System.Drawing;

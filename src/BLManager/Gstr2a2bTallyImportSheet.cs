@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
-using ExcelToTally.ExcelManager;
+using ExcelManager;
 
 namespace ExcelToTally.BLManager
 {

@@ -2,7 +2,7 @@ using System.Data;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using ExcelToTally.ExcelManager;
+using ExcelManager;
 
 namespace ExcelToTally.BLManager
 {

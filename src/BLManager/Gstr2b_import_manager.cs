@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using ExcelToTally.ExcelManager;
+using ExcelManager;
 
 namespace ExcelToTally.BLManager
 {

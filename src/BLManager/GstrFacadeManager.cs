@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO.Compression;
-using ExcelToTally.ExcelManager;
+using ExcelManager;
 
 namespace ExcelToTally.BLManager
 {

@@ -275,7 +275,7 @@ namespace ExcelManager
         {
             // The Activate error type is chosen only for a missing driver, matching the install
             // prompt in the friendly message.
-            ExcelToTally.ErrorType errorType = IsDriverMissing(exception) ? ExcelToTally.ErrorType.Activate : ExcelToTally.ErrorType.None;
+            ExcelToTally.ErrorType errorType = IsDriverMissing(exception) ? ExcelToTally.ErrorType.Oledb : ExcelToTally.ErrorType.None;
             string details = "File: " + filePath + Environment.NewLine +
                              "Query: " + fullQuery + Environment.NewLine +
                              "Error: " + exception.Message + Environment.NewLine + Environment.NewLine + exception;
