@@ -4,9 +4,9 @@ using System.Data;
 
 namespace ExcelToTally
 {
-    public class DataColumnHelper
+    public static class DataColumnHelper
     {
-        public static bool IsColumnPresent(DataTable table, string columnName)
+        public static bool IsColumnPresent(this DataTable table, string columnName)
         {
             // A null table or empty name counts as absent rather than throwing.
             if (table == null || string.IsNullOrEmpty(columnName)) { return false; }
@@ -14,7 +14,7 @@ namespace ExcelToTally
             return table.Columns.Contains(columnName);
         }
 
-        public static int CountRowsWithValue(DataTable table, string columnName)
+        public static int CountRowsWithValue(this DataTable table, string columnName)
         {
             if (!IsColumnPresent(table, columnName)) { return 0; }
 
@@ -30,7 +30,7 @@ namespace ExcelToTally
             return count;
         }
 
-        public static List<string> GetFirstColumnValues(DataTable table)
+        public static List<string> GetFirstColumnValues(this DataTable table)
         {
 
             List<string> firstColumnValues = new List<string>();

@@ -10,7 +10,7 @@ namespace ExcelToTally
     /// Centralized date handling and formatting.
     /// All date formatting is consolidated here.
     /// </summary>
-    public class DateHelper
+    public static class DateHelper
     {
         /// <summary>
         /// List of supported date formats for parsing.
@@ -34,7 +34,7 @@ namespace ExcelToTally
         /// <summary>
         /// Formats a date string to yyyyMMdd.
         /// </summary>
-        public static string FormatDate(string dateInString)
+        public static string FormatDate(this string dateInString)
         {
             // Parses with the current culture, so "03/04/2024" can be March or April depending on
             // the machine. Text that does not parse is returned unchanged, including null.

@@ -4,14 +4,14 @@ using System.Data;
 
 namespace ExcelToTally
 {
-    public class TallyValidationHelper
+    public static class TallyValidationHelper
     {
         /// <summary>
         /// Each ledger becomes one row with text columns. Null optional fields become "", and only
         /// the first three address lines are kept. Name and Group are trimmed without a null check,
         /// so both must be set.
         /// </summary>
-        public static DataTable ConvertToTable(List<TallyItem> ledgers)
+        public static DataTable ConvertToTable(this List<TallyItem> ledgers)
         {
             var dataTable = new DataTable();
             dataTable.Columns.Add("Name");
