@@ -36,7 +36,7 @@ namespace ExcelToTally
         {
             try
             {
-                var gstLogins = JsonManager.Read<List<GstLoginRecord>>(DataFilePath, isEncrypted: true);
+                var gstLogins = JsonManager.Read<List<GstLoginRecord>>(DataFilePath, useEncryption: true);
                 return gstLogins ?? [];
             }
             catch (Exception ex)
@@ -50,7 +50,7 @@ namespace ExcelToTally
         {
             try
             {
-                return JsonManager.Write(gstLogins, DataFilePath, isEncrypted: true);
+                return JsonManager.Write(gstLogins, DataFilePath, useEncryption: true);
             }
             catch (Exception ex)
             {
@@ -235,7 +235,7 @@ namespace ExcelToTally
                 string fileName = $"GST_Login_Sample_Template.xls";
 
                 // Export using ExcelSaveManager
-                _ = ExcelSaveManager.Save(dataTable, fileName);
+                ExcelSaveManager.Save(dataTable, fileName);
 
                 DialogService.ShowInfo(
                     $"Sample file downloaded successfully.\n\n" +

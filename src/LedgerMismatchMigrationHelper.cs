@@ -25,7 +25,7 @@ namespace ExcelToTally
                 Logger.LogException(null, "Starting ledgerMismatch.json migration process", LogLevel.Info);
 
                 // Get the standard target path
-                string targetPath = FilePathManager.GetLedgerMismatchPath();
+                string targetPath = FilePathManager.GetLedgerMismatchFilePath();
 
                 Logger.LogException(null, $"Target path: {targetPath}", LogLevel.Info);
 
@@ -142,7 +142,7 @@ namespace ExcelToTally
                 try
                 {
                     Logger.LogException(null, $"Loading existing data from target: {targetPath}", LogLevel.Info);
-                    LedgerMismatchData? data = JsonManager.Read<LedgerMismatchData>(targetPath, isEncrypted: false);
+                    LedgerMismatchData? data = JsonManager.Read<LedgerMismatchData>(targetPath, useEncryption: false);
                     if (data != null)
                     {
                         Logger.LogException(null, $"Loaded {data.Records?.Count ?? 0} existing company records from target", LogLevel.Info);
@@ -320,7 +320,7 @@ namespace ExcelToTally
                 }
 
                 // Save the data
-                JsonManager.Write(data, targetPath, isEncrypted: false);
+                JsonManager.Write(data, targetPath, useEncryption: false);
                 Logger.LogException(null, $"Saved {data.Records?.Count ?? 0} company records to {targetPath}", LogLevel.Info);
             }
             catch (Exception ex)

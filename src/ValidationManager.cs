@@ -12,7 +12,7 @@ namespace ExcelToTally
     {
         private const int InventoryFeature = 904;
 
-        private static readonly AccountType[] InventoryRequiredAccounts =
+        internal static readonly AccountType[] InventoryRequiredAccounts =
         {
                 AccountType.Sales_with_inventory,
                 AccountType.Purchase_with_inventory,

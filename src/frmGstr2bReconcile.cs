@@ -76,7 +76,7 @@ namespace ExcelToTally
 			cmbTallySheet.Items.Clear();
 			txtDataEndRow.Clear();
 
-			string[] sheets = ExcelFileManager.GetExcelSheets(path);
+			string[] sheets = ExcelFileManager.GetExcelSheets(path).ToArray();
 			for (int i = 0; i < sheets.Length; i++)
 			{
 				cmbTallySheet.Items.Add(sheets[i]);

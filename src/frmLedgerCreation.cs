@@ -136,7 +136,7 @@ namespace ExcelToTally
 
             // A null read is treated as "no saved links yet", so the form still opens with an
             // empty cache.
-            _mismatchData = JsonManager.Read<LedgerMismatchData>(FilePathManager.LedgerMismatchJsonFilePath());
+            _mismatchData = JsonManager.Read<LedgerMismatchData>(FilePathManager.GetLedgerMismatchFilePath());
             if (_mismatchData == null)
                 _mismatchData = new LedgerMismatchData();
 
@@ -272,7 +272,7 @@ namespace ExcelToTally
                 // Links are written to disk before the push, so they are kept even if the push
                 // throws.
                 CommitMismatchState();
-                JsonManager.Write(_mismatchData, FilePathManager.LedgerMismatchJsonFilePath());
+                JsonManager.Write(_mismatchData, FilePathManager.GetLedgerMismatchFilePath());
                 int recordCount = _dtDataRecords.Rows.Count;
                 // Captured before the push so the result summary reports the counts that were
                 // actually sent.

@@ -115,7 +115,7 @@ namespace ExcelToTally
 
             // A missing or unreadable mappings file gives null; an empty container is used so
             // saving later still works.
-            mismatchData = JsonManager.Read<LedgerMismatchData>(FilePathManager.jUf99K3EiP9(), false);
+            mismatchData = JsonManager.Read<LedgerMismatchData>(FilePathManager.GetStockItemMismatchFilePath(), false);
             if (mismatchData == null)
             {
                 mismatchData = new LedgerMismatchData();
@@ -199,7 +199,7 @@ namespace ExcelToTally
                 // fails.
                 SaveMismatchMappings();
 
-                JsonManager.Write(mismatchData, FilePathManager.jUf99K3EiP9(), false);
+                JsonManager.Write(mismatchData, FilePathManager.GetStockItemMismatchFilePath(), false);
 
                 var totalRecords = newItems.Rows.Count;
                 // Counted before the push so the result shows how many rows were mapped rather
@@ -380,7 +380,7 @@ namespace ExcelToTally
         {
             SaveMismatchMappings();
 
-            JsonManager.Write(mismatchData, FilePathManager.jUf99K3EiP9(), false);
+            JsonManager.Write(mismatchData, FilePathManager.GetStockItemMismatchFilePath(), false);
 
             //No need to send message and show progress bar for skip button
             ConfirmBeforeClose = false;
