@@ -66,7 +66,7 @@ namespace ExcelToTally
         }
 
         //Reads one row's key, or empty when the row has no key column.
-        private static string GetKey(DataRow row)
+        public static string GetKey(DataRow row)
         {
             // A DBNull value gives an empty string, so ReadKeys drops it like a row with no key
             // column.

@@ -25,7 +25,7 @@ namespace ExcelToTally
                 new ImportFieldDefinition(
                     fieldName: "NarrationKeyword",
                     displayName: "Narration Keyword",
-                    isMandatory: true,
+                    isRequired: true,
                     maxLength: 100)
                 {
                     // Keywords used by CreateMapping to guess which spreadsheet column feeds this
@@ -35,7 +35,7 @@ namespace ExcelToTally
                 new ImportFieldDefinition(
                     fieldName: "VoucherSelect",
                     displayName: "Voucher Type",
-                    isMandatory: true,
+                    isRequired: true,
                     maxLength: 50)
                 {
                     AutoMapKeywords = new List<string> { "voucher", "type", "vouchertype", "transaction" }
@@ -43,7 +43,7 @@ namespace ExcelToTally
                 new ImportFieldDefinition(
                     fieldName: "LedgerName",
                     displayName: "Ledger Name",
-                    isMandatory: true,
+                    isRequired: true,
                     maxLength: 100)
                 {
                     AutoMapKeywords = new List<string> { "ledger", "account", "ledgername", "name" }

@@ -12,9 +12,9 @@ namespace ExcelToTally
         {
             // The last argument says whether the amount column holds numbers, which BuildRowFilter
             // receives.
-            _filterExpression = _filterState.BuildRowFilter(
-                cmbSearchField.SelectedValue?.ToString(),   // column being searched
-                txtNarration.Text,                          // the typed search text
+            rowFilter = query.BuildRowFilter(
+                cmbVoucherFilter.SelectedValue?.ToString(),   // column being searched
+                txtSearch.Text,                          // the typed search text
                 SelectedAmountRanges(),                     // checked amount boxes
                 BankSuspenseTable.IsAmountColumnNumeric(_table));
         }
@@ -22,7 +22,7 @@ namespace ExcelToTally
         private System.Collections.Generic.IEnumerable<AmountRange> SelectedAmountRanges()
         {
             // Lazily evaluated, so the boxes are read when BuildRowFilter enumerates the ranges.
-            return _amountRangeChecks.Where(p => p.Key.Checked).Select(p => p.Value);
+            return amountRangeChecks.Where(p => p.Key.Checked).Select(p => p.Value);
         }
 
         // ---------------------------------------------------------------------
@@ -32,23 +32,23 @@ namespace ExcelToTally
         {
             // Set the filter without raising events, sync the card controls, then store it.
             // ApplyFilter at the end then runs once with the final state.
-            SetSummaryFilterSilently(filter);
-            SyncSummaryFilterControls(filter);
-            _filterState.SummaryFilter = filter;
-            if (cmbSearchField.Items.Count > 0)
+            ApplyCardFilter(filter);
+            ClearPartyFilter(filter);
+            query.SummaryFilter = filter;
+            if (cmbVoucherFilter.Items.Count > 0)
             {
                 // Choosing a card resets the search field to the first entry.
-                cmbSearchField.SelectedIndex = 0;
+                cmbVoucherFilter.SelectedIndex = 0;
             }
             ApplyFilter();
         }
 
         private void WireSummaryCards()
         {
-            WireSummaryCard(cardTotal, SummaryFilter.TotalTransactions, pnlTotalIndicator, lblTotalCaption);
-            WireSummaryCard(cardPending, SummaryFilter.Pending, pnlPendingIndicator, lblPendingCaption);
-            WireSummaryCard(cardCleared, SummaryFilter.Cleared, pnlClearedIndicator, lblClearedCaption);
-            WireSummaryCard(cardPartyReview, SummaryFilter.PartyDetected, pnlPartyReviewIndicator, lblPartyReviewCaption);
+            WireSummaryCard(pnlTotalCard, SummaryFilter.TotalTransactions, pnlTotalAccent, lblTotalCaption);
+            WireSummaryCard(pnlPendingCard, SummaryFilter.Pending, pnlPendingAccent, lblPendingCaption);
+            WireSummaryCard(pnlClearedCard, SummaryFilter.Cleared, pnlClearedAccent, lblClearedCaption);
+            WireSummaryCard(pnlPartyCard, SummaryFilter.PartyDetected, pnlPartyAccent, lblPartyCaption);
             HighlightSummaryCards();
         }
 
@@ -56,9 +56,9 @@ namespace ExcelToTally
         // cards go through this one path.
         private void WireSummaryCard(Panel card, SummaryFilter value, Panel indicator, Label captionLabel)
         {
-            _summaryCardFilters[card] = value;
-            _cardIndicators[card] = indicator;
-            _cardCaptionLabels[card] = captionLabel;
+            summaryFilters[card] = value;
+            summaryCardAccents[card] = indicator;
+            summaryCardLabels[card] = captionLabel;
             // Each card's click lambda captures its own filter value.
             card.Click += (sender, e) => SetSummaryFilter(value);
             CardEvents.WireHover(card, () => ApplyCardHover(card), () => RestoreCardColor(card));
@@ -84,12 +84,12 @@ namespace ExcelToTally
             }
         }
 
-        private bool IsPartyCard(Panel card) => card == cardPartyReview;
+        private bool IsPartyCard(Panel card) => card == pnlPartyCard;
 
         // Party review rests on the alert tint; every other card rests on white.
         private Color RestingCardColor(Panel card)
         {
-            return IsPartyCard(card) ? ALERT_TINT : Color.White;
+            return IsPartyCard(card) ? WarningCardColor : Color.White;
         }
 
         // The indicator band carries the alert accent for Party review and is
@@ -102,9 +102,9 @@ namespace ExcelToTally
         private bool IsCardHighlighted(Panel card)
         {
             // Unregistered cards and SummaryFilter.None are never highlighted.
-            return _summaryCardFilters.TryGetValue(card, out SummaryFilter filter)
+            return summaryFilters.TryGetValue(card, out SummaryFilter filter)
                    && filter != SummaryFilter.None
-                   && _filterState.SummaryFilter == filter;
+                   && query.SummaryFilter == filter;
         }
 
         // Selected cards take the selection tint; their indicator band and caption
@@ -112,13 +112,13 @@ namespace ExcelToTally
         private void ApplyCardSelection(Panel card, bool selected)
         {
             card.BackColor = selected ? _selectionSoftTint : RestingCardColor(card);
-            if (_cardIndicators.TryGetValue(card, out Panel indicator))
+            if (summaryCardAccents.TryGetValue(card, out Panel indicator))
             {
-                indicator.BackColor = selected ? SelectionColor : IndicatorColorFor(card);
+                indicator.BackColor = selected ? CardSelectedColor : IndicatorColorFor(card);
             }
-            if (_cardCaptionLabels.TryGetValue(card, out Label caption))
+            if (summaryCardLabels.TryGetValue(card, out Label caption))
             {
-                caption.ForeColor = selected ? SelectionColor : SOFT_MUTED;
+                caption.ForeColor = selected ? CardSelectedColor : SOFT_MUTED;
             }
         }
 
@@ -126,19 +126,19 @@ namespace ExcelToTally
         // current summary filter.
         private void HighlightSummaryCards()
         {
-            foreach (var kvp in _summaryCardFilters)
+            foreach (var kvp in summaryFilters)
             {
                 ApplyCardSelection(kvp.Key, IsCardHighlighted(kvp.Key));
             }
-            lblSummaryTotalTransactions.ForeColor = SummaryCaptionColor(SummaryFilter.TotalTransactions);
-            lblSummaryClearedCount.ForeColor = SummaryCaptionColor(SummaryFilter.Cleared);
-            lblSummaryPendingCount.ForeColor = SummaryCaptionColor(SummaryFilter.Pending);
-            lblSummaryPartyDetected.ForeColor = SummaryCaptionColor(SummaryFilter.PartyDetected);
+            lblTotalCount.ForeColor = SummaryCaptionColor(SummaryFilter.TotalTransactions);
+            lblClearedCount.ForeColor = SummaryCaptionColor(SummaryFilter.Cleared);
+            lblPendingCount.ForeColor = SummaryCaptionColor(SummaryFilter.Pending);
+            lblPartyCount.ForeColor = SummaryCaptionColor(SummaryFilter.PartyDetected);
         }
 
         private Color SummaryCaptionColor(SummaryFilter filter)
         {
-            return _filterState.SummaryFilter == filter ? SelectionColor : MUTED_TEXT;
+            return query.SummaryFilter == filter ? CardSelectedColor : HeaderTextColor;
         }
 
         // =====================================================================
@@ -167,29 +167,29 @@ namespace ExcelToTally
 
                 // Capture the scroll position before the edit, because the edit can rebind the
                 // grid and move it back to the top.
-                int firstDisplayedRow = dgvMain.FirstDisplayedScrollingRowIndex;
+                int firstDisplayedRow = grid.FirstDisplayedScrollingRowIndex;
                 // The undo label is built before Edit runs, from whatever the cell holds at that
                 // moment.
                 string changeLabel = DescribeLedgerEdit(e.RowIndex, e.ColumnIndex);
                 // RunSilently keeps the control events raised by the edit from refreshing the
                 // details panel midway, and marks the form as needing a save prompt on close.
                 RunSilently(() => BankSuspenseGridEditor.Edit(
-                    dgvMain, _table, e.RowIndex, e.ColumnIndex, AddLedgerIfNeeded));
-                _bankSuspenseOperationRecord.Save();
+                    grid, _table, e.RowIndex, e.ColumnIndex, RememberCellEdit));
+                mappings.Save();
                 // The pending snapshot is recorded once and then cleared, so a later edit cannot
                 // record it a second time.
-                RecordLedgerChange(_pendingEditSnapshot, changeLabel);
-                _pendingEditSnapshot = null;
+                RecordHistory(lastClearSnapshot, changeLabel);
+                lastClearSnapshot = null;
                 // The scroll restore is posted with BeginInvoke so it runs after the grid has
                 // finished rebinding. The index is clamped to the last row: with 120 as the old
                 // first row and 100 rows left, it scrolls to row 99.
                 BeginInvoke(new Action(() =>
                 {
-                    if (dgvMain.RowCount > 0)
+                    if (grid.RowCount > 0)
                     {
                         // Clamped because the edit may have removed the row the grid was scrolled
                         // to.
-                        dgvMain.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, dgvMain.RowCount - 1);
+                        grid.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, grid.RowCount - 1);
                     }
                 }));
             }
@@ -208,11 +208,11 @@ namespace ExcelToTally
                 return;
             }
             // Editable cells are left to inline editing. Only read-only cells open the dialog.
-            if (!dgvMain.Columns[e.ColumnIndex].ReadOnly)
+            if (!grid.Columns[e.ColumnIndex].ReadOnly)
             {
                 return; // ledger / voucher cells edit inline
             }
-            if (!(dgvMain.Rows[e.RowIndex].DataBoundItem is DataRowView view))
+            if (!(grid.Rows[e.RowIndex].DataBoundItem is DataRowView view))
             {
                 return;
             }
@@ -240,27 +240,27 @@ namespace ExcelToTally
                 edit = editDialog.Result;
             }
 
-            int firstDisplayedRow = dgvMain.FirstDisplayedScrollingRowIndex;
+            int firstDisplayedRow = grid.FirstDisplayedScrollingRowIndex;
             // The snapshot is taken before Apply so that undo restores the row as it was before
             // the dialog's changes.
-            var snapshot = SuspenseClearSnapshot.Of(_table, _bankSuspenseOperationRecord);
-            RunSilently(() => BankSuspenseRowEditor.Apply(_table, row, edit));
+            var snapshot = SuspenseClearSnapshot.Of(_table, mappings);
+            RunSilently(() => edit.ApplyTo(row));
 
             // The undo label uses the row's SrNo, or an empty string when that column is absent.
-            RecordLedgerChange(snapshot, "Edited transaction " + GetRowValue(row, "SrNo"));
+            RecordHistory(snapshot, "Edited transaction " + GetRowValue(row, "SrNo"));
             BeginInvoke(new Action(() =>
             {
-                if (dgvMain.RowCount > 0)
+                if (grid.RowCount > 0)
                 {
-                    dgvMain.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, dgvMain.RowCount - 1);
+                    grid.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, grid.RowCount - 1);
                 }
             }));
         }
 
-        // Find the row's index in dgvMain, falling back to the given index.
+        // Find the row's index in grid, falling back to the given index.
         private int IndexOfDataRow(DataRow row, int fallback)
         {
-            foreach (DataGridViewRow gridRow in dgvMain.Rows)
+            foreach (DataGridViewRow gridRow in grid.Rows)
             {
                 if (gridRow.DataBoundItem is DataRowView view && view.Row == row)
                 {
@@ -273,14 +273,14 @@ namespace ExcelToTally
         private string DescribeLedgerEdit(int rowIndex, int columnIndex)
         {
             // A null cell value gives an empty string inside the quotes.
-            string value = dgvMain.Rows[rowIndex].Cells[columnIndex].Value?.ToString().Trim();
+            string value = grid.Rows[rowIndex].Cells[columnIndex].Value?.ToString().Trim();
             string what = IsVoucherColumn(columnIndex) ? "voucher" : "ledger";
             return "Set " + what + " to \"" + value + "\"";
         }
 
         private bool IsVoucherColumn(int columnIndex)
         {
-            DataGridViewColumn select = dgvMain.Columns["VoucherSelect"];
+            DataGridViewColumn select = grid.Columns["VoucherSelect"];
             // False when the VoucherSelect column is absent.
             return select != null && columnIndex == select.Index;
         }
@@ -290,7 +290,7 @@ namespace ExcelToTally
         // =====================================================================
         private void SyncPartyTally()
         {
-            pnlPartyRow.Visible = _filterState.SummaryFilter == SummaryFilter.PartyDetected;
+            pnlPartyRow.Visible = query.SummaryFilter == SummaryFilter.PartyDetected;
         }
 
         // Focus the Ledger cell of the given row (clamped to the grid). The
@@ -300,25 +300,25 @@ namespace ExcelToTally
             try
             {
                 // An empty grid has no cell to focus, so the details panel is cleared instead.
-                if (dgvMain.Rows.Count == 0)
+                if (grid.Rows.Count == 0)
                 {
-                    ClearDetailsPanel();
+                    ResetNarrationSelection();
                     return;
                 }
 
                 // If the Ledger1 column is absent, nothing is focused.
-                int ledgerCol = dgvMain.Columns["Ledger1"]?.Index ?? -1;
+                int ledgerCol = grid.Columns["Ledger1"]?.Index ?? -1;
                 if (ledgerCol < 0)
                 {
                     return;
                 }
 
-                int lastRow = dgvMain.Rows.Count - 1;
+                int lastRow = grid.Rows.Count - 1;
                 // Clamp to the grid: a request for row 50 with 10 rows focuses row 9, and -3
                 // focuses row 0.
                 int targetRow = Math.Max(0, Math.Min(row, lastRow));
-                dgvMain.CurrentCell = dgvMain.Rows[targetRow].Cells[ledgerCol];
-                dgvMain.Focus();
+                grid.CurrentCell = grid.Rows[targetRow].Cells[ledgerCol];
+                grid.Focus();
 
                 RefreshDetailsPanel();
             }
@@ -334,14 +334,14 @@ namespace ExcelToTally
         {
             // A negative index is the grid's value when nothing is scrolled, so it is not
             // restored.
-            if (firstDisplayedRow < 0 || dgvMain.RowCount == 0)
+            if (firstDisplayedRow < 0 || grid.RowCount == 0)
             {
                 return;
             }
             try
             {
-                int lastRow = dgvMain.RowCount - 1;
-                dgvMain.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, lastRow);
+                int lastRow = grid.RowCount - 1;
+                grid.FirstDisplayedScrollingRowIndex = Math.Min(firstDisplayedRow, lastRow);
             }
             catch (Exception ex)
             {
@@ -359,63 +359,54 @@ namespace ExcelToTally
             // Returning true marks the key as handled, so the grid and text box never see it.
             if (keyData == (Keys.Control | Keys.Enter))
             {
-                btnUndoLedger.PerformClick();
+                btnUndo.PerformClick();
                 return true;
             }
             if (keyData == (Keys.Control | Keys.S))
             {
-                BtnSave.PerformClick();
+                btnSaveMappings.PerformClick();
                 return true;
             }
             if (keyData == Keys.F2)
             {
-                txtNarration.Focus();
-                txtNarration.SelectAll();
+                txtSearch.Focus();
+                txtSearch.SelectAll();
                 return true;
             }
             // Ctrl+Z and Ctrl+Y act on the ledger history only when no edit is pending. Otherwise
             // the key goes to base processing, so the active editor receives it.
-            if (keyData == (Keys.Control | Keys.Z) && !HasPendingEdits())
+            if (keyData == (Keys.Control | Keys.Z) && !IsEditingInput())
             {
-                UndoLedgerChange();
+                Undo();
                 return true;
             }
-            if (keyData == (Keys.Control | Keys.Y) && !HasPendingEdits())
+            if (keyData == (Keys.Control | Keys.Y) && !IsEditingInput())
             {
-                RedoLedgerChange();
+                Redo();
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void OnFilterControlChanged(object sender, EventArgs e)
-        {
-            if (_isRefreshingFilter)
-            {
-                return;
-            }
-            ApplyFilter();
-        }
-
         private void OnClearFilterClick(object sender, EventArgs e)
         {
-            WithSilentFilterRefresh(ResetAllFilters);
+            WithSilentFilterRefresh(removeAllFilter);
             ApplyFilter();
-            txtNarration.Focus();
+            txtSearch.Focus();
         }
 
         // Reset the quick filter — ledger/party, amount sort, header sort and
         // checked amount ranges.
         private void ResetQuickFilter()
         {
-            _filterState.ClearedLedgerName = null;
-            _filterState.PartyName = null;
-            _filterState.AmountSort = AmountSortOrder.SerialNumber;
-            _filterState.ClearHeaderSort();
+            query.ClearedLedgerName = null;
+            query.PartyName = null;
+            query.AmountSort = AmountSortOrder.SerialNumber;
+            query.ClearHeaderSort();
             // Checking the radio and unchecking the boxes raise their change handlers. ApplyFilter
             // is skipped only while a silent refresh is running.
             rdoAmountSerial.Checked = true;
-            foreach (CheckBox check in _amountRangeChecks.Keys)
+            foreach (CheckBox check in amountRangeChecks.Keys)
             {
                 check.Checked = false;
             }
@@ -427,17 +418,12 @@ namespace ExcelToTally
         private void InitializeFilterTooltips()
         {
             string tooltip = "Search Narration by default.\r\na b  → keeps rows containing both words anywhere\r\nM N TRADERS#  → exact match, those words together as written\r\nledger:name  → search Ledger\r\nparty:name  → search detected Party\r\nname*  → starts with,  *name → ends with\r\na, b  → keeps rows matching any of these\r\nsalary, > 5000, < 20000  → text and amount together\r\nClick  Search ?  for all tips.";
-            TextBoxPlaceholder.Set(txtNarration, "Search narration…");
-            _filterToolTip.SetToolTip(txtNarration, tooltip);
-            _filterToolTip.SetToolTip(btnHelp, tooltip);
+            TextBoxPlaceholder.Set(txtSearch, "Search narration…");
+            toolTip.SetToolTip(txtSearch, tooltip);
+            toolTip.SetToolTip(lnkHelp, tooltip);
         }
 
         private void OnHelpLinkClicked(object sender, EventArgs e)
-        {
-            ShowSearchHelp();
-        }
-
-        private void OnHelpButtonClick(object sender, EventArgs e)
         {
             ShowSearchHelp();
         }
@@ -448,13 +434,13 @@ namespace ExcelToTally
             {
                 frm.ShowDialog(this);
             }
-            txtNarration.Focus();
+            txtSearch.Focus();
         }
 
         // Re-focus the ledger cell after a ledger edit without refreshing the filter.
         private void FocusAfterLedgerEdit()
         {
-            WithSilentFilterRefresh(FocusCurrentLedgerCell);
+            WithSilentFilterRefresh(() => FocusLedgerCell(grid.CurrentCellAddress.Y));
         }
 
         private void InitAmountRangeChecks()
@@ -465,7 +451,7 @@ namespace ExcelToTally
             // without a range.
             for (int i = 0; i < checks.Length && i < ranges.Count; i++)
             {
-                _amountRangeChecks[checks[i]] = ranges[i];
+                amountRangeChecks[checks[i]] = ranges[i];
             }
         }
 
@@ -478,11 +464,11 @@ namespace ExcelToTally
             {
                 return;
             }
-            _filterState.AmountSort = AmountSortFor(radio);
+            query.AmountSort = AmountSortFor(radio);
             // Picking an amount sort replaces any header-click sort.
-            _filterState.ClearHeaderSort();
+            query.ClearHeaderSort();
             SyncAmountSortStyling();
-            if (!_isRefreshingFilter)
+            if (!suppressFilter)
             {
                 ApplyFilter();
             }
@@ -493,7 +479,7 @@ namespace ExcelToTally
         // ---------------------------------------------------------------------
         private void PrepareColumnsForSorting()
         {
-            foreach (DataGridViewColumn column in dgvMain.Columns)
+            foreach (DataGridViewColumn column in grid.Columns)
             {
                 // Unbound columns keep their sort mode, so header clicks on them are ignored.
                 if (!string.IsNullOrEmpty(column.DataPropertyName))
@@ -518,7 +504,7 @@ namespace ExcelToTally
             e.Paint(e.ClipBounds, e.PaintParts);
             e.Handled = true;
 
-            if (!IsIdleSortableColumn(dgvMain.Columns[e.ColumnIndex]))
+            if (!IsIdleSortableColumn(grid.Columns[e.ColumnIndex]))
             {
                 return;
             }
@@ -543,7 +529,7 @@ namespace ExcelToTally
             // fills 184 to 200 across the full height.
             var glyphBounds = new Rectangle(cell.Right - reserve, cell.Top, reserve, cell.Height);
             TextRenderer.DrawText(graphics, "⇅", _idleSortGlyphFont, glyphBounds,
-                MUTED_TEXT,
+                HeaderTextColor,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
         }
 
@@ -553,12 +539,12 @@ namespace ExcelToTally
             {
                 return;
             }
-            DataGridViewColumn column = dgvMain.Columns[e.ColumnIndex];
+            DataGridViewColumn column = grid.Columns[e.ColumnIndex];
             if (column.SortMode != DataGridViewColumnSortMode.Programmatic)
             {
                 return;
             }
-            _filterState.ToggleHeaderSort(column.DataPropertyName);
+            query.ToggleHeaderSort(column.DataPropertyName);
             // The controls are synced silently so their change handlers do not start a second
             // ApplyFilter before the one below.
             SyncSortControlsSilently();
@@ -567,32 +553,32 @@ namespace ExcelToTally
 
         private void ApplyHeaderSortGlyphs()
         {
-            foreach (DataGridViewColumn column in dgvMain.Columns)
+            foreach (DataGridViewColumn column in grid.Columns)
             {
                 // Clear every glyph first, so at most one column shows a sort direction.
                 column.HeaderCell.SortGlyphDirection = SortOrder.None;
             }
-            if (!_filterState.IsHeaderSortActive)
+            if (!query.IsHeaderSortActive)
             {
                 return;
             }
             // If no column has the stored property name, no glyph is shown.
-            DataGridViewColumn sorted = FindSortedColumn(_filterState.HeaderSortColumn);
+            DataGridViewColumn sorted = FindSortedColumn(query.HeaderSortColumn);
             if (sorted != null)
             {
-                sorted.HeaderCell.SortGlyphDirection = _filterState.HeaderSortOrder;
+                sorted.HeaderCell.SortGlyphDirection = query.HeaderSortOrder;
             }
         }
 
         private DataGridViewColumn FindSortedColumn(string dataPropertyName)
         {
-            return dgvMain.Columns.Cast<DataGridViewColumn>()
+            return grid.Columns.Cast<DataGridViewColumn>()
                 .FirstOrDefault(c => c.DataPropertyName == dataPropertyName);
         }
 
         private void SyncSortControlsSilently()
         {
-            WithSilentFilterRefresh(SyncSortControls);
+            WithSilentFilterRefresh(suspenseSortBySrNo);
         }
 
         // Suppress re-entrant ApplyFilter calls while the filter controls are
@@ -601,14 +587,14 @@ namespace ExcelToTally
         {
             // The flag is reset in finally, so an exception in codeToRun cannot leave filter
             // refreshes suppressed.
-            _isRefreshingFilter = true;
+            suppressFilter = true;
             try
             {
                 codeToRun();
             }
             finally
             {
-                _isRefreshingFilter = false;
+                suppressFilter = false;
             }
         }
 
@@ -640,13 +626,13 @@ namespace ExcelToTally
             {
                 return;
             }
-            StyleFilterChipButton(radio, radio.Checked, SelectionColor);
+            StyleFilterChipButton(radio, radio.Checked, CardSelectedColor);
         }
 
         private void OnAmountRangeCheckedChanged(object sender, EventArgs e)
         {
             StyleAmountRangeCheck(sender as CheckBox);
-            if (_isRefreshingFilter)
+            if (suppressFilter)
             {
                 return;
             }
@@ -659,7 +645,7 @@ namespace ExcelToTally
             {
                 return;
             }
-            StyleFilterChipButton(check, check.Checked, SelectionColor);
+            StyleFilterChipButton(check, check.Checked, CardSelectedColor);
         }
 
         private void StyleFilterChipButton(ButtonBase button, bool selected, Color accent)
@@ -679,7 +665,7 @@ namespace ExcelToTally
             // being cleared.
             if (e.FormattedValue.ToString() == string.Empty)
             {
-                dgvMain.CancelEdit();
+                grid.CancelEdit();
             }
         }
 
@@ -691,8 +677,8 @@ namespace ExcelToTally
                 return;
             }
             // The selected-ledger style applies to every column, before the DrCr1 check.
-            ApplySelectedLedgerCellStyle(e);
-            if (dgvMain.Columns[e.ColumnIndex].Name != "DrCr1")
+            FormatExistingEntryRow(e);
+            if (grid.Columns[e.ColumnIndex].Name != "DrCr1")
             {
                 return;
             }
@@ -703,15 +689,15 @@ namespace ExcelToTally
             }
             if (direction.StartsWith("Cr", StringComparison.OrdinalIgnoreCase))
             {
-                e.CellStyle.ForeColor = CREDIT_COLOR;
+                e.CellStyle.ForeColor = NetCreditColor;
                 // Only the DrCr1 column is coloured. Values are trimmed and matched by prefix,
                 // ignoring case, so "cr." and "CR" both count as credit.
-                e.CellStyle.Font = new Font(dgvMain.Font, FontStyle.Bold);
+                e.CellStyle.Font = new Font(grid.Font, FontStyle.Bold);
             }
             else if (direction.StartsWith("Dr", StringComparison.OrdinalIgnoreCase))
             {
-                e.CellStyle.ForeColor = DEBIT_COLOR;
-                e.CellStyle.Font = new Font(dgvMain.Font, FontStyle.Bold);
+                e.CellStyle.ForeColor = NetDebitColor;
+                e.CellStyle.Font = new Font(grid.Font, FontStyle.Bold);
             }
         }
 
@@ -737,13 +723,13 @@ namespace ExcelToTally
         private bool SavePendingWork()
         {
             // Save stops before any commit when the bank name is missing.
-            if (!ValidateBankName("Please enter the Bank Name"))
+            if (!EnsureBankLedger("Please enter the Bank Name"))
             {
                 return false;
             }
             // EndEdit commits the cell being edited so it is included in the record and the draft.
-            dgvMain.EndEdit();
-            _bankSuspenseOperationRecord.Save();
+            grid.EndEdit();
+            mappings.Save();
             CheckpointPendingWork();
             ConfirmBeforeClose = false;
             return true;
@@ -763,16 +749,16 @@ namespace ExcelToTally
         {
             // Without a table or a workbook path there is nothing to key the draft on, so no
             // recovery snapshot is written.
-            if (_table == null || string.IsNullOrEmpty(_pendingWorkRef?.FilePath))
+            if (_table == null || string.IsNullOrEmpty(exportInfo?.FilePath))
             {
                 return;
             }
-            _pendingWorkRef.BankLedgerName = cmbBankLedger.Text;
-            _pendingWorkRef.RemainingRowCount = _table.Rows.Count;
-            var draft = PendingBankWorkManager.CreateDraft(_uiBindingSource, _pendingWorkRef);
+            exportInfo.BankLedgerName = cmbBankLedger.Text;
+            exportInfo.RemainingRowCount = _table.Rows.Count;
+            var draft = PendingBankWorkManager.CreateDraft(bankAccountType, exportInfo);
             PendingBankWorkManager.Save(draft);
             // The saved draft's id is kept on the reference for the session.
-            _pendingWorkRef.DraftId = draft.DraftId;
+            exportInfo.DraftId = draft.DraftId;
         }
 
         protected override bool ConfirmClose()
@@ -804,7 +790,7 @@ namespace ExcelToTally
             try
             {
                 // Commit any in-progress cell edit before reading the selection.
-                dgvMain.EndEdit();
+                grid.EndEdit();
                 System.Data.DataRow[] selected = GetSelectedTableRows();
                 if (selected.Length == 0)
                 {
@@ -817,7 +803,7 @@ namespace ExcelToTally
                     return;
                 }
 
-                int firstDisplayedRow = dgvMain.FirstDisplayedScrollingRowIndex;
+                int firstDisplayedRow = grid.FirstDisplayedScrollingRowIndex;
                 RunSilently(() => Config.Excel.DeleteRowGlobal(selected));
                 RefreshDetailsPanel();
                 // Deleting rebinds the grid, so the scroll restore is posted until after it
@@ -835,7 +821,7 @@ namespace ExcelToTally
         {
             // Selected rows with no bound DataRowView, such as the new-row placeholder, are
             // skipped.
-            return dgvMain.SelectedRows
+            return grid.SelectedRows
                 .Cast<DataGridViewRow>()
                 .Select(row => row.DataBoundItem as DataRowView)
                 .Where(view => view != null)
@@ -857,22 +843,22 @@ namespace ExcelToTally
             {
                 // The snapshot is taken before the AI records may be built, so undo returns to the
                 // state before any AI change.
-                var snapshot = SuspenseClearSnapshot.Of(_table, _bankSuspenseOperationRecord);
-                if (_bankSuspenseOperationRecord.AiRecords.Count == 0)
+                var snapshot = SuspenseClearSnapshot.Of(_table, mappings);
+                if (mappings.AiRecords.Count == 0)
                 {
                     // AI records are built from detected ledgers only when none exist yet. 85 is
                     // passed through as given.
-                    _bankSuspenseOperationRecord.AiRecords = BankSuspenseTable.BuildAiRecordsFromDetectedLedgers(_table, _aiLedgers, 85);
+                    mappings.AiRecords = BankSuspenseTable.BuildAiRecordsFromDetectedLedgers(_table, ledgerDetection, 85);
                 }
 
-                var aiFrm = new frmAlBankSuspense(_aiAssistSource, _aiBatchLearner, _bankSuspenseOperationRecord.AiRecords, _table);
+                var aiFrm = new frmAlBankSuspense(ledgersTable, voucherTypesTable, mappings.AiRecords, _table);
                 // Changes are applied only when the dialog returns Yes. Any other result leaves
                 // the table untouched.
                 if (aiFrm.ShowDialog() == DialogResult.Yes)
                 {
-                    _bankSuspenseOperationRecord.AiRecords = aiFrm.List;
-                    RunSilently(ApplyAiRecordsToTable);
-                    RecordLedgerChange(snapshot, "Apply AI ledger rules");
+                    mappings.AiRecords = aiFrm.List;
+                    RunSilently(ApplyRules);
+                    RecordHistory(snapshot, "Apply AI ledger rules");
                     RefreshDetailsPanel();
                 }
             }
@@ -886,7 +872,7 @@ namespace ExcelToTally
         // the details panel.
         private void RunSilently(Action codeToRun)
         {
-            _isRunningSilently = true;
+            isRefreshing = true;
             try
             {
                 codeToRun();
@@ -896,13 +882,13 @@ namespace ExcelToTally
             finally
             {
                 // Reset in finally so a failure cannot leave the details panel frozen.
-                _isRunningSilently = false;
+                isRefreshing = false;
             }
         }
 
         private void CardRefreshSummary_Click(object sender, EventArgs e)
         {
-            if (_isRunningSilently)
+            if (isRefreshing)
             {
                 return;
             }
@@ -912,17 +898,17 @@ namespace ExcelToTally
         // Quick-filter chips + ledger list: hook up the panels' delegates and clicks.
         private void InitQuickFilterChips()
         {
-            pnlQuickFilterChips.IsChipSelected = chip =>
-                BankSuspenseQuickFilter.ContainsSearchKeyword(txtNarration.Text, chip.Text);
-            pnlQuickFilterChips.ChipClicked += ToggleSearchKeyword;
-            pnlLedgerList.IsLedgerSelected = IsLedgerFilterSelected;
-            pnlLedgerList.LedgerClicked += OnFilterBySelectedLedger;
-            pnlLedgerList.ActionClicked += OnBankRuleActionClicked;
+            keywordChips.IsChipSelected = chip =>
+                BankSuspenseQuickFilter.ContainsSearchKeyword(txtSearch.Text, chip.Text);
+            keywordChips.ChipClicked += ToggleSearchKeyword;
+            ledgerTotalCards.IsLedgerSelected = IsCardSelected;
+            ledgerTotalCards.LedgerClicked += SelectLedgerCard;
+            ledgerTotalCards.ActionClicked += ActivateLedgerCard;
         }
 
         private void ToggleSearchKeyword(Chip chip)
         {
-            txtNarration.Text = BankSuspenseQuickFilter.ToggleSearchKeyword(txtNarration.Text, chip.Text);
+            txtSearch.Text = BankSuspenseQuickFilter.ToggleSearchKeyword(txtSearch.Text, chip.Text);
         }
 
         /// <summary>
@@ -937,21 +923,23 @@ namespace ExcelToTally
             {
                 return;
             }
+            // The summary counts follow every change the panel is refreshed for.
+            UpdateSummary();
             System.Data.DataRow current = GetCurrentDataRow();
             if (current == null)
             {
-                ClearDetailsPanel();
+                ResetNarrationSelection();
                 return;
             }
             // Skip the rebuild when both the row and the summary filter are unchanged. A change of
             // card alone still refreshes the same row.
-            if (current == _currentRow && _filterState.SummaryFilter == _currentFilter)
+            if (current == selectedRow && query.SummaryFilter == activeSummaryFilter)
             {
                 return; // Same transaction in the same card — nothing to refresh.
             }
-            _currentRow = current;
-            _currentFilter = _filterState.SummaryFilter;
-            RefreshDetailsPanelFor(current);
+            selectedRow = current;
+            activeSummaryFilter = query.SummaryFilter;
+            ShowNarrationPreview(current);
         }
 
         private static string GetRowValue(DataRow row, string columnName)
@@ -967,7 +955,7 @@ namespace ExcelToTally
         private System.Data.DataRow GetCurrentDataRow()
         {
             // Null when there is no current row or it is not bound to a DataRowView.
-            return (dgvMain.CurrentRow?.DataBoundItem as DataRowView)?.Row;
+            return (grid.CurrentRow?.DataBoundItem as DataRowView)?.Row;
         }
     }
 }

@@ -10,31 +10,31 @@ namespace ExcelToTally
     {
         private void ShowNarrationPreview(DataRow row)
         {
-            string narration = FJ61gn8PK6(row, "Narration");
-            CwgjIYP8Os.Text = narration;
-            KEwjNwyy8C.Render(BuildKeywordChips(narration));
+            string narration = GetRowValue(row, "Narration");
+            txtBulkNarration.Text = narration;
+            keywordChips.Render(BuildKeywordChips(narration));
         }
 
         private IReadOnlyList<Chip> BuildKeywordChips(string narration)
         {
-            IEnumerable<string> keywords = stp0c92Km0?.ExtractKeywords(narration) ?? new List<string>();
+            IEnumerable<string> keywords = ledgerDetection?.ExtractKeywords(narration) ?? new List<string>();
             return keywords.Select(keyword => new Chip(keyword)).ToList();
         }
 
         private void ResetNarrationSelection()
         {
-            LP40bRyRd1 = null;
-            EkU0NL1pGQ = SummaryFilter.None;
-            CwgjIYP8Os.Text = string.Empty;
-            KEwjNwyy8C.Render(new List<Chip>());
+            selectedRow = null;
+            activeSummaryFilter = SummaryFilter.None;
+            txtBulkNarration.Text = string.Empty;
+            keywordChips.Render(new List<Chip>());
         }
 
         private void SyncCardMode()
         {
-            KnmFNohe9kS7tc7qT1 mode = ToCardMode(s5r0X2VJWE.SummaryFilter);
+            BankSuspenseCardMode mode = ToCardMode(query.SummaryFilter);
             // A mode change rebuilds the whole panel; the later branches only refresh within the
             // current mode.
-            if (mode != reh02IcFa5)
+            if (mode != activeSummary)
             {
                 UpdateCardMode(mode);
                 return;
@@ -42,84 +42,84 @@ namespace ExcelToTally
 
             // Detected party cards depend on the voucher and amount filters, so they are rebuilt
             // only when the filter string differs from the one they were built with.
-            if (mode == KnmFNohe9kS7tc7qT1.DetectedParties && IsDetectedPartiesFilterStale())
+            if (mode == BankSuspenseCardMode.DetectedParties && IsDetectedPartiesFilterStale())
             {
                 RefreshDetectedPartiesCards();
                 return;
             }
 
-            if (cJF00eBU0D())
+            if (ShowsLedgerCards())
             {
-                M26jcOq14v.RefreshSelection();
+                ledgerTotalCards.RefreshSelection();
                 return;
             }
 
-            x3f1I0ABNE();
+            RefreshDetailsPanel();
         }
 
-        private static KnmFNohe9kS7tc7qT1 ToCardMode(SummaryFilter filter)
+        private static BankSuspenseCardMode ToCardMode(SummaryFilter filter)
         {
             switch (filter)
             {
                 case SummaryFilter.Cleared:
-                    return KnmFNohe9kS7tc7qT1.Cleared;
+                    return BankSuspenseCardMode.Cleared;
                 case SummaryFilter.PartyDetected:
-                    return KnmFNohe9kS7tc7qT1.DetectedParties;
+                    return BankSuspenseCardMode.DetectedParties;
                 default:
-                    return KnmFNohe9kS7tc7qT1.Remaining;
+                    return BankSuspenseCardMode.Remaining;
             }
         }
 
-        private void UpdateCardMode(KnmFNohe9kS7tc7qT1 mode)
+        private void UpdateCardMode(BankSuspenseCardMode mode)
         {
-            reh02IcFa5 = mode;
+            activeSummary = mode;
             // Forget the last party filter so the next party refresh always rebuilds.
-            fOm0BmMe2w = null;
-            bool ledgerCards = cJF00eBU0D();
-            CwgjIYP8Os.Visible = !ledgerCards;
-            GDijgpUGMu.Visible = !ledgerCards;
-            KEwjNwyy8C.Visible = !ledgerCards;
-            kRjjbWNguN.Visible = ledgerCards;
-            cVJjOUEfXp.Visible = ledgerCards;
-            M26jcOq14v.Visible = ledgerCards;
+            lastSearchText = null;
+            bool ledgerCards = ShowsLedgerCards();
+            txtBulkNarration.Visible = !ledgerCards;
+            lblBulkNarrationCaption.Visible = !ledgerCards;
+            keywordChips.Visible = !ledgerCards;
+            lblLedgerCardSummary.Visible = ledgerCards;
+            txtKeywords.Visible = ledgerCards;
+            ledgerTotalCards.Visible = ledgerCards;
             // Cards from the previous mode must not linger while the new mode loads.
-            M26jcOq14v.ClearCards();
-            uEU1741d2t(r3y0K2FQg2);
+            ledgerTotalCards.ClearCards();
+            WithSilentFilterRefresh(ClearDescriptionSearch);
 
             if (ledgerCards)
             {
-                ApplyLedgerCardMode(mode == KnmFNohe9kS7tc7qT1.DetectedParties);
+                ApplyLedgerCardMode(mode == BankSuspenseCardMode.DetectedParties);
                 return;
             }
 
-            nNLjXBQfBv.Text = "Narration & Keywords";
-            LP40bRyRd1 = null;
-            x3f1I0ABNE();
+            lblKeywordsCaption.Text = "Narration & Keywords";
+            selectedRow = null;
+            RefreshDetailsPanel();
         }
 
         private void ApplyLedgerCardMode(bool partyMode)
         {
-            nNLjXBQfBv.Text = partyMode ? "Detected Parties" : "Cleared Ledgers";
-            M26jcOq14v.CardAction = partyMode ? LedgerCardAction.AcceptAsLedger : LedgerCardAction.MoveBackToSuspense;
-            TextBoxPlaceholder.Set(cVJjOUEfXp, partyMode ? "Search detected parties" : "Search cleared ledgers");
+            lblKeywordsCaption.Text = partyMode ? "Detected Parties" : "Cleared Ledgers";
+            ledgerTotalCards.CardAction = partyMode ? LedgerCardAction.AcceptAsLedger : LedgerCardAction.MoveBackToSuspense;
+            TextBoxPlaceholder.Set(txtKeywords, partyMode ? "Search detected parties" : "Search cleared ledgers");
             RefreshLedgerCardPanel();
         }
 
         private void OnCompanyFilterChanged(object sender, EventArgs e)
         {
-            if (!cJF00eBU0D() || JBs0g0gkoK) return;
+            if (!ShowsLedgerCards() || suppressFilter) return;
             RefreshLedgerCardPanel();
         }
 
         private void OnAmountSortRequested()
         {
-            if (cJF00eBU0D())
+            if (ShowsLedgerCards())
                 RefreshLedgerCardPanel();
         }
 
         private void RefreshLedgerCardPanel()
         {
-            if (reh02IcFa5 == KnmFNohe9kS7tc7qT1.DetectedParties)
+            if (activeSummary == BankSuspenseCardMode.DetectedParties)
             {
                 RefreshDetectedPartiesCards();
                 return;
@@ -130,15 +130,15 @@ namespace ExcelToTally
         private void RefreshClearedLedgerCards()
         {
             var ledgers = BankSuspenseTable.GetClearedLedgerTotals(_table);
-            var visible = BankSuspenseTable.FilterLedgerTotals(ledgers, cVJjOUEfXp.Text);
-            kRjjbWNguN.Text = BuildLedgerSummaryText(visible, ledgers.Count);
-            M26jcOq14v.Render(visible, ledgers.Count);
+            var visible = BankSuspenseTable.FilterLedgerTotals(ledgers, txtKeywords.Text);
+            lblLedgerCardSummary.Text = BuildLedgerSummaryText(visible, ledgers.Count);
+            ledgerTotalCards.Render(visible, ledgers.Count);
 
             // Nothing more to do unless a selected ledger has vanished from the cleared totals.
             if (!ApplyLedgerCardSelection(ledgers)) return;
 
             ApplyCardFilter(SummaryFilter.Cleared);
-            T2j5v276jq();
+            ApplyFilter();
         }
 
         private static string BuildLedgerSummaryText(IReadOnlyList<LedgerTotal> visible, int totalLedgers)
@@ -154,23 +154,23 @@ namespace ExcelToTally
 
         private string BuildDetectedPartiesFilter()
         {
-            return s5r0X2VJWE.BuildDetectedPartiesFilter(f5ajfLZRgx.SelectedValue?.ToString(), wrR5GhKYd6(), BankSuspenseTable.IsAmountColumnNumeric(_table));
+            return query.BuildDetectedPartiesFilter(cmbVoucherFilter.SelectedValue?.ToString(), SelectedAmountRanges(), BankSuspenseTable.IsAmountColumnNumeric(_table));
         }
 
         private bool IsDetectedPartiesFilterStale()
         {
             // Ordinal comparison; a null stored filter never equals a built filter, so the first
             // check after a mode change counts as stale.
-            return !string.Equals(fOm0BmMe2w, BuildDetectedPartiesFilter(), StringComparison.Ordinal);
+            return !string.Equals(lastSearchText, BuildDetectedPartiesFilter(), StringComparison.Ordinal);
         }
 
         private void RefreshDetectedPartiesCards()
         {
-            fOm0BmMe2w = BuildDetectedPartiesFilter();
-            var parties = BankSuspenseTable.GetDetectedPartyTotals(_table, fOm0BmMe2w);
-            var visible = BankSuspenseTable.FilterLedgerTotals(parties, cVJjOUEfXp.Text);
-            kRjjbWNguN.Text = BuildPartySummaryText(visible, parties.Count);
-            M26jcOq14v.Render(visible, parties.Count);
+            lastSearchText = BuildDetectedPartiesFilter();
+            var parties = BankSuspenseTable.GetDetectedPartyTotals(_table, lastSearchText);
+            var visible = BankSuspenseTable.FilterLedgerTotals(parties, txtKeywords.Text);
+            lblLedgerCardSummary.Text = BuildPartySummaryText(visible, parties.Count);
+            ledgerTotalCards.Render(visible, parties.Count);
         }
 
         private static string BuildPartySummaryText(IReadOnlyList<LedgerTotal> visible, int totalParties)
@@ -189,14 +189,14 @@ namespace ExcelToTally
 
         private bool IsCardSelected(string name)
         {
-            if (reh02IcFa5 != KnmFNohe9kS7tc7qT1.DetectedParties)
+            if (activeSummary != BankSuspenseCardMode.DetectedParties)
                 return IsClearedLedgerSelected(name);
             return IsPartySelected(name);
         }
 
         private void SelectLedgerCard(string name)
         {
-            if (reh02IcFa5 == KnmFNohe9kS7tc7qT1.DetectedParties)
+            if (activeSummary == BankSuspenseCardMode.DetectedParties)
             {
                 TogglePartyFilter(name);
                 return;
@@ -206,7 +206,7 @@ namespace ExcelToTally
 
         private void ActivateLedgerCard(string name)
         {
-            if (reh02IcFa5 == KnmFNohe9kS7tc7qT1.DetectedParties)
+            if (activeSummary == BankSuspenseCardMode.DetectedParties)
             {
                 AcceptPartyAsLedger(name);
                 return;
@@ -220,7 +220,7 @@ namespace ExcelToTally
             // part in the check. Clicking the selected card deselects it; clicking another selects
             // it.
             bool wasSelected = IsClearedLedgerSelected(ledger);
-            s5r0X2VJWE.ClearedLedgerName = null;
+            query.ClearedLedgerName = null;
             if (wasSelected)
             {
                 SetQuickFilterText(string.Empty);
@@ -232,7 +232,7 @@ namespace ExcelToTally
             // both apply.
             if (!BankSuspenseQuickFilter.IsSearchableName(ledger))
             {
-                s5r0X2VJWE.ClearedLedgerName = ledger;
+                query.ClearedLedgerName = ledger;
                 SetQuickFilterText(string.Empty);
                 return;
             }
@@ -251,20 +251,20 @@ namespace ExcelToTally
 
                 // The snapshot is taken before any change so undo can restore rows and saved
                 // keywords together.
-                SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, N5C0LTTmvE);
+                SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, mappings);
                 int movedRows = 0;
                 int removedKeywords = 0;
-                UUy1P3Z751(() =>
+                RunSilently(() =>
                 {
-                    movedRows = BankSuspenseTable.MoveBackToSuspense(rows);
+                    movedRows = BankSuspenseTable.RevertLedgerOnMatchingRows(rows, ledger);
                     // Keywords that fill in this ledger are dropped as well, so the rows are not
                     // cleared again automatically.
-                    removedKeywords = N5C0LTTmvE.ForgetLedger(ledger);
+                    removedKeywords = mappings.ForgetLedger(ledger);
                 });
                 // Keywords are saved once, after the batch, not per row.
-                N5C0LTTmvE.Save();
+                mappings.Save();
                 RecordHistory(before, "Move \"" + ledger + "\" back to Suspense A/C");
-                x3f1I0ABNE();
+                RefreshDetailsPanel();
                 ShowMoveBackResult(movedRows, removedKeywords);
             }
             catch (Exception ex)
@@ -294,16 +294,16 @@ namespace ExcelToTally
         {
             // Setting Text to the same value raises no TextChanged, so the refresh is run by hand
             // only when nothing changed; otherwise the text change drives it.
-            bool unchanged = string.Equals(AokjWxxlc8.Text, text, StringComparison.Ordinal);
-            AokjWxxlc8.Text = text;
+            bool unchanged = string.Equals(txtSearch.Text, text, StringComparison.Ordinal);
+            txtSearch.Text = text;
             if (unchanged)
-                T2j5v276jq();
+                ApplyFilter();
         }
 
         private void TogglePartyFilter(string party)
         {
             bool wasSelected = IsPartySelected(party);
-            s5r0X2VJWE.PartyName = null;
+            query.PartyName = null;
             if (wasSelected)
             {
                 SetQuickFilterText(string.Empty);
@@ -314,7 +314,7 @@ namespace ExcelToTally
             // kept in PartyName and the search box is emptied.
             if (!BankSuspenseQuickFilter.IsSearchableName(party))
             {
-                s5r0X2VJWE.PartyName = party;
+                query.PartyName = party;
                 SetQuickFilterText(string.Empty);
                 return;
             }
@@ -326,7 +326,7 @@ namespace ExcelToTally
         {
             // A name held directly wins over one read from the search box, since only one of them
             // is set at a time.
-            return s5r0X2VJWE.PartyName ?? BankSuspenseQuickFilter.ReadFieldSearchTerm("party:", AokjWxxlc8.Text);
+            return query.PartyName ?? BankSuspenseQuickFilter.ReadFieldSearchTerm("party:", txtSearch.Text);
         }
 
         private bool IsPartySelected(string party)
@@ -337,7 +337,7 @@ namespace ExcelToTally
 
         private string GetSelectedClearedLedger()
         {
-            return s5r0X2VJWE.ClearedLedgerName ?? BankSuspenseQuickFilter.ReadFieldSearchTerm("ledger:", AokjWxxlc8.Text);
+            return query.ClearedLedgerName ?? BankSuspenseQuickFilter.ReadFieldSearchTerm("ledger:", txtSearch.Text);
         }
 
         private bool IsClearedLedgerSelected(string ledger)
@@ -353,18 +353,18 @@ namespace ExcelToTally
             // selection.
             string selected = GetSelectedClearedLedger();
             if (selected == null) return false;
-            return !ledgers.Any(ledger => string.Equals(ledger.Name, selected, StringComparison.OrdinalIgnoreCase));
+            return !ledgers.Any(ledger => string.Equals(ledger.LedgerName, selected, StringComparison.OrdinalIgnoreCase));
         }
 
         private void ApplyCardFilter(SummaryFilter filter)
         {
-            s5r0X2VJWE.ClearedLedgerName = null;
+            query.ClearedLedgerName = null;
             ClearFieldFilter(filter, SummaryFilter.Cleared, "ledger:");
         }
 
         private void ClearPartyFilter(SummaryFilter filter)
         {
-            s5r0X2VJWE.PartyName = null;
+            query.PartyName = null;
             ClearFieldFilter(filter, SummaryFilter.PartyDetected, "party:");
         }
 
@@ -372,18 +372,18 @@ namespace ExcelToTally
         {
             // Acts only when the current or requested summary filter is the one this prefix
             // belongs to.
-            if (s5r0X2VJWE.SummaryFilter != target && filter != target) return;
+            if (query.SummaryFilter != target && filter != target) return;
             // Only a search box holding exactly one prefixed term is cleared; a free text search
             // the user typed around it is kept.
             if (!IsExactFieldSearch(prefix)) return;
-            uEU1741d2t(sAj0Ayd1i3);
+            WithSilentFilterRefresh(ClearCategorySearch);
         }
 
         private bool IsExactFieldSearch(string prefix)
         {
-            string term = BankSuspenseQuickFilter.ReadFieldSearchTerm(prefix, AokjWxxlc8.Text);
+            string term = BankSuspenseQuickFilter.ReadFieldSearchTerm(prefix, txtSearch.Text);
             if (term == null) return false;
-            return string.Equals(AokjWxxlc8.Text.Trim(), BankSuspenseQuickFilter.BuildFieldSearchTerm(prefix, term), StringComparison.OrdinalIgnoreCase);
+            return string.Equals(txtSearch.Text.Trim(), BankSuspenseQuickFilter.BuildFieldSearchTerm(prefix, term), StringComparison.OrdinalIgnoreCase);
         }
 
         private void AcceptPartyAsLedger(string party)
@@ -407,8 +407,8 @@ namespace ExcelToTally
 
         private void ApplyLedgerAndVoucher()
         {
-            string ledger = qeuj2vytEo.Text?.Trim();
-            string voucher = yyvjBWtBY6.Text?.Trim();
+            string ledger = cmbBulkLedger.Text?.Trim();
+            string voucher = cmbBulkVoucherType.Text?.Trim();
             // Nothing to apply when both boxes are empty; whitespace alone counts as empty after
             // trimming.
             if (string.IsNullOrEmpty(ledger) && string.IsNullOrEmpty(voucher)) return;
@@ -421,12 +421,12 @@ namespace ExcelToTally
         {
             bool hasLedger = !string.IsNullOrEmpty(ledger);
             bool hasVoucher = !string.IsNullOrEmpty(voucher);
-            SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, N5C0LTTmvE);
-            UUy1P3Z751(() =>
+            SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, mappings);
+            RunSilently(() =>
             {
                 // Rows are taken from the current filter inside the batch, so exactly the visible
                 // rows are changed.
-                DataRow[] rows = _table.Select(U5v0IAlYmT);
+                DataRow[] rows = _table.Select(rowFilter);
                 // Column 1 receives the ledger and column 3 the voucher type; saved keywords
                 // record the same index.
                 if (hasLedger)
@@ -434,7 +434,7 @@ namespace ExcelToTally
                 if (hasVoucher)
                     ApplyAndRemember(rows, voucher, 3);
             });
-            N5C0LTTmvE.Save();
+            mappings.Save();
             RecordHistory(before, DescribeApply(ledger, voucher));
             // Once a ledger is assigned the party's rows leave the view, so the party selection no
             // longer matches anything.
@@ -455,7 +455,7 @@ namespace ExcelToTally
         private void ClearPartySelection()
         {
             if (GetSelectedPartyName() == null) return;
-            s5r0X2VJWE.PartyName = null;
+            query.PartyName = null;
             SetQuickFilterText(string.Empty);
         }
 
@@ -484,7 +484,7 @@ namespace ExcelToTally
             string searchText = BankSuspenseQuickFilter.BuildSearchClause(party, "Amount 1", BankSuspenseTable.IsAmountColumnNumeric(_table));
             if (string.IsNullOrEmpty(searchText)) return false;
 
-            N5C0LTTmvE.Remember(new BankSuspenseClearExRecord
+            mappings.Remember(new BankSuspenseClearExRecord
             {
                 SearchText = searchText,
                 Keyword = party,
@@ -499,13 +499,13 @@ namespace ExcelToTally
         {
             // Row state clauses are removed so the saved search matches new rows and not just
             // those still pending.
-            string searchText = BankSuspenseRule.RemoveRowStateClauses(U5v0IAlYmT);
+            string searchText = BankSuspenseRule.RemoveRowStateClauses(rowFilter);
             if (string.IsNullOrEmpty(searchText)) return false;
 
-            N5C0LTTmvE.Remember(new BankSuspenseClearExRecord
+            mappings.Remember(new BankSuspenseClearExRecord
             {
                 SearchText = searchText,
-                Keyword = AokjWxxlc8.Text?.Trim(),
+                Keyword = txtSearch.Text?.Trim(),
                 Conditions = DescribeConditions(),
                 Ledger = value,
                 ColumnIndex = columnIndex
@@ -517,11 +517,11 @@ namespace ExcelToTally
         {
             foreach (DataRow row in rows)
             {
-                string narration = FJ61gn8PK6(row, "Narration").Trim();
+                string narration = GetRowValue(row, "Narration").Trim();
                 // Rows with blank narration give no keyword.
                 if (narration.Length == 0) continue;
 
-                N5C0LTTmvE.Remember(new BankSuspenseClearExRecord
+                mappings.Remember(new BankSuspenseClearExRecord
                 {
                     SearchText = BuildNarrationSearch(row),
                     Keyword = narration,
@@ -534,12 +534,12 @@ namespace ExcelToTally
         private string DescribeConditions()
         {
             var conditions = new List<string>();
-            string voucherType = f5ajfLZRgx.SelectedValue?.ToString();
+            string voucherType = cmbVoucherFilter.SelectedValue?.ToString();
             // "All" is the no-filter choice, so it is not recorded as a condition.
             if (!string.IsNullOrEmpty(voucherType) && voucherType != "All")
                 conditions.Add("Voucher: " + voucherType);
 
-            List<string> amounts = Nnd0YaRIc6
+            List<string> amounts = amountRangeChecks
                 .Where(pair => pair.Key.Checked)
                 .Select(pair => pair.Key.Text)
                 .ToList();
@@ -551,7 +551,7 @@ namespace ExcelToTally
 
         private bool ConfirmBulkApply(string ledger, string voucher)
         {
-            using (var dialog = new frmConfirmBulkApply(AokjWxxlc8.Text?.Trim(), ledger, voucher, CountRowsInScope()))
+            using (var dialog = new frmConfirmBulkApply(txtSearch.Text?.Trim(), ledger, voucher, CountRowsInScope()))
             {
                 return dialog.ShowDialog(this) == DialogResult.OK;
             }
@@ -560,14 +560,14 @@ namespace ExcelToTally
         private void ResetApplyInputs()
         {
             // Checked before the combos are reset, since the reset clears their text.
-            bool hadVoucher = !string.IsNullOrWhiteSpace(yyvjBWtBY6.Text);
-            ResetCombo(qeuj2vytEo);
-            ResetCombo(yyvjBWtBY6);
+            bool hadVoucher = !string.IsNullOrWhiteSpace(cmbBulkVoucherType.Text);
+            ResetCombo(cmbBulkLedger);
+            ResetCombo(cmbBulkVoucherType);
             // After a voucher-only or voucher-and-ledger apply the search text is kept; after a
             // ledger-only apply it is cleared for the next search.
             if (hadVoucher) return;
-            AokjWxxlc8.Clear();
-            AokjWxxlc8.Focus();
+            txtSearch.Clear();
+            txtSearch.Focus();
         }
 
         private static void ResetCombo(SearchableComboBox combo)
@@ -589,13 +589,13 @@ namespace ExcelToTally
 
         private void UpdateApplyScopeHint()
         {
-            bool hasLedger = !string.IsNullOrWhiteSpace(qeuj2vytEo.Text);
-            bool hasVoucher = !string.IsNullOrWhiteSpace(yyvjBWtBY6.Text);
-            KX8p57cFh0.Visible = hasLedger || hasVoucher;
-            if (!KX8p57cFh0.Visible) return;
+            bool hasLedger = !string.IsNullOrWhiteSpace(cmbBulkLedger.Text);
+            bool hasVoucher = !string.IsNullOrWhiteSpace(cmbBulkVoucherType.Text);
+            lblApplyScope.Visible = hasLedger || hasVoucher;
+            if (!lblApplyScope.Visible) return;
 
             int rowCount = CountRowsInScope();
-            KX8p57cFh0.Text = "Applies to all " + rowCount + " visible rows";
+            lblApplyScope.Text = "Applies to all " + rowCount + " visible rows";
         }
 
         private void ApplyInput_KeyDown(object sender, KeyEventArgs e)
@@ -608,17 +608,17 @@ namespace ExcelToTally
 
         private void RememberCellEdit(int rowIndex, int columnIndex)
         {
-            DataRow row = (V1u0VoKqQ4.Rows[rowIndex].DataBoundItem as DataRowView)?.Row;
+            DataRow row = (grid.Rows[rowIndex].DataBoundItem as DataRowView)?.Row;
             if (row == null) return;
 
-            string value = V1u0VoKqQ4.Rows[rowIndex].Cells[columnIndex].Value?.ToString().Trim();
+            string value = grid.Rows[rowIndex].Cells[columnIndex].Value?.ToString().Trim();
             if (string.IsNullOrEmpty(value)) return;
 
             // Edits in the voucher column are saved against column 3, all others against the
             // ledger column 1.
-            int targetColumn = !nqd5uG2EUe(columnIndex) ? 1 : 3;
-            string narration = FJ61gn8PK6(row, "Narration").Trim();
-            N5C0LTTmvE.Remember(new BankSuspenseClearExRecord
+            int targetColumn = !IsVoucherColumn(columnIndex) ? 1 : 3;
+            string narration = GetRowValue(row, "Narration").Trim();
+            mappings.Remember(new BankSuspenseClearExRecord
             {
                 SearchText = BuildNarrationSearch(row),
                 Keyword = narration,
@@ -629,7 +629,7 @@ namespace ExcelToTally
 
         private static string BuildNarrationSearch(DataRow row)
         {
-            string narration = FJ61gn8PK6(row, "Narration").Trim();
+            string narration = GetRowValue(row, "Narration").Trim();
             // Blank narration gives an empty search, not a clause matching empty narration.
             if (string.IsNullOrEmpty(narration)) return string.Empty;
             // The narration is escaped because it is inlined as a quoted literal in a DataTable
@@ -642,10 +642,10 @@ namespace ExcelToTally
             if (_table == null) return 0;
             try
             {
-                OYy5PCUi55();
+                RefreshFilterExpression();
                 // With no filter string this returns 1, not the table's row count.
-                if (string.IsNullOrEmpty(U5v0IAlYmT)) return 1;
-                return _table.Select(U5v0IAlYmT).Length;
+                if (string.IsNullOrEmpty(rowFilter)) return 1;
+                return _table.Select(rowFilter).Length;
             }
             catch (Exception ex)
             {
@@ -657,7 +657,7 @@ namespace ExcelToTally
 
         private void btnSavedKeywords_Click(object sender, EventArgs e)
         {
-            using (var dialog = new frmSavedKeywords(N5C0LTTmvE))
+            using (var dialog = new frmSavedKeywords(mappings))
             {
                 if (dialog.ShowDialog() != DialogResult.OK) return;
 
@@ -677,10 +677,10 @@ namespace ExcelToTally
             try
             {
                 int movedRows = 0;
-                SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, N5C0LTTmvE);
-                UUy1P3Z751(() => movedRows = BankSuspenseTable.RevertKeywordClears(_table));
+                SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, mappings);
+                RunSilently(() => movedRows = mappings.RevertAllApplied(_table));
                 RecordHistory(before, "Move keyword-cleared rows back to Suspense A/C");
-                x3f1I0ABNE();
+                RefreshDetailsPanel();
                 ShowRevertResult(movedRows);
             }
             catch (Exception ex)
@@ -700,14 +700,10 @@ namespace ExcelToTally
         private void ApplyCompanyKeywords(BankSuspenseClearByCompany mapping)
         {
             int clearedRows = 0;
-            SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, N5C0LTTmvE);
-            UUy1P3Z751(() =>
-            {
-                foreach (BankSuspenseClearExRecord record in mapping.Records)
-                    clearedRows += BankSuspenseTable.ApplyKeyword(_table, NormalizeColumnIndex(record));
-            });
+            SuspenseClearSnapshot before = SuspenseClearSnapshot.Of(_table, mappings);
+            RunSilently(() => clearedRows = BankSuspenseMappings.ApplyRecords(_table, mapping.Records.Select(NormalizeColumnIndex)));
             RecordHistory(before, "Apply keywords saved for " + mapping.CompanyName);
-            x3f1I0ABNE();
+            RefreshDetailsPanel();
             ShowCompanyApplyResult(mapping.CompanyName, clearedRows);
         }
 
@@ -739,14 +735,14 @@ namespace ExcelToTally
         private void grid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             // The snapshot is taken when editing begins, so it holds the values before the edit.
-            IHg03bYhSS = SuspenseClearSnapshot.Of(_table, N5C0LTTmvE);
+            lastClearSnapshot = SuspenseClearSnapshot.Of(_table, mappings);
         }
 
         private void RecordHistory(SuspenseClearSnapshot before, string description)
         {
             // Nothing is recorded without a before snapshot.
             if (before == null) return;
-            hdY0nYOWku.Record(before, SuspenseClearSnapshot.Of(_table, N5C0LTTmvE), description);
+            clearHistory.Record(before, SuspenseClearSnapshot.Of(_table, mappings), description);
             UpdateUndoRedoButtons();
         }
 
@@ -762,14 +758,14 @@ namespace ExcelToTally
 
         private void Undo()
         {
-            if (!hdY0nYOWku.CanUndo) return;
-            RunHistoryStep(bjD08B7SDf);
+            if (!clearHistory.CanUndo) return;
+            RunHistoryStep(UndoClear);
         }
 
         private void Redo()
         {
-            if (!hdY0nYOWku.CanRedo) return;
-            RunHistoryStep(pyd05tQuTQ);
+            if (!clearHistory.CanRedo) return;
+            RunHistoryStep(RedoClear);
         }
 
         private void RunHistoryStep(Action step)
@@ -778,14 +774,14 @@ namespace ExcelToTally
             {
                 // Any pending cell edit is cancelled first so it cannot be committed over the
                 // restored state.
-                V1u0VoKqQ4.CancelEdit();
-                int firstRow = V1u0VoKqQ4.FirstDisplayedScrollingRowIndex;
+                grid.CancelEdit();
+                int firstRow = grid.FirstDisplayedScrollingRowIndex;
                 // Row keys before the step let the grid position be restored after rows come back
                 // or disappear.
                 HashSet<string> keysBefore = CaptureRowKeys();
-                UUy1P3Z751(() => step());
-                N5C0LTTmvE.Save();
-                x3f1I0ABNE();
+                RunSilently(() => step());
+                mappings.Save();
+                RefreshDetailsPanel();
                 UpdateUndoRedoButtons();
                 // Deferred until the grid has rebound to the refreshed data.
                 BeginInvoke(new Action(() => RestoreGridPosition(firstRow, keysBefore)));
@@ -797,24 +793,43 @@ namespace ExcelToTally
             }
         }
 
+        private bool ShowsLedgerCards()
+        {
+            return activeSummary != BankSuspenseCardMode.Remaining;
+        }
+
+        private void RestoreGridPosition(int firstDisplayedRow, HashSet<string> keysBefore)
+        {
+            RestoreScrollPosition(firstDisplayedRow);
+            // A row that the step brought into the table is focused, so the user sees it.
+            foreach (DataGridViewRow gridRow in grid.Rows)
+            {
+                if (gridRow.DataBoundItem is DataRowView view && !keysBefore.Contains(BankRowKeys.GetKey(view.Row)))
+                {
+                    FocusLedgerCell(gridRow.Index);
+                    return;
+                }
+            }
+        }
+
         private HashSet<string> CaptureRowKeys()
         {
             return new HashSet<string>(
-                _table.Rows.Cast<DataRow>().Select(row => BankSuspenseTable.GetRowKey(row)),
+                _table.Rows.Cast<DataRow>().Select(row => BankRowKeys.GetKey(row)),
                 StringComparer.OrdinalIgnoreCase);
         }
 
         private void UpdateUndoRedoButtons()
         {
             // Undo and redo show only in the Cleared view but keep their enabled state everywhere.
-            bool clearedView = s5r0X2VJWE.SummaryFilter == SummaryFilter.Cleared;
-            lCTj8eBWTP.Visible = clearedView;
-            MYWj5hx8dT.Visible = clearedView;
-            lCTj8eBWTP.Enabled = hdY0nYOWku.CanUndo;
-            MYWj5hx8dT.Enabled = hdY0nYOWku.CanRedo;
-            RqS0UfxUPm.SetToolTip(lCTj8eBWTP, BuildHistoryToolTip("Undo", hdY0nYOWku.NextUndo, "Ctrl+Z"));
-            RqS0UfxUPm.SetToolTip(MYWj5hx8dT, BuildHistoryToolTip("Redo", hdY0nYOWku.NextRedo, "Ctrl+Y"));
-            FRCFSrNi5r();
+            bool clearedView = query.SummaryFilter == SummaryFilter.Cleared;
+            btnUndo.Visible = clearedView;
+            btnRedo.Visible = clearedView;
+            btnUndo.Enabled = clearHistory.CanUndo;
+            btnRedo.Enabled = clearHistory.CanRedo;
+            toolTip.SetToolTip(btnUndo, BuildHistoryToolTip("Undo", clearHistory.NextUndo, "Ctrl+Z"));
+            toolTip.SetToolTip(btnRedo, BuildHistoryToolTip("Redo", clearHistory.NextRedo, "Ctrl+Y"));
+            ArrangeFooterButtons();
         }
 
         private static string BuildHistoryToolTip(string action, SuspenseClearStep step, string shortcut)

@@ -10,17 +10,17 @@ namespace ExcelToTally
     {
         private void ArrangeFooterButtons()
         {
-            List<Control> actions = new[] { lCTj8eBWTP, MYWj5hx8dT, DDPj1r3Qa9 }.Where(button => button != null).ToList();
+            List<Control> actions = new Control[] { btnUndo, btnRedo, btnExport }.Where(button => button != null).ToList();
             if (actions.Count == 0) return;
 
-            int precedingWidth = xVO0Mr5ZVX.Controls.Cast<Control>().Where(control => control.Visible && !actions.Contains(control)).Sum(control => control.Width + control.Margin.Horizontal);
+            int precedingWidth = pnlFooter.Controls.Cast<Control>().Where(control => control.Visible && !actions.Contains(control)).Sum(control => control.Width + control.Margin.Horizontal);
 
             Control anchor = actions[0];
             int actionWidth = actions.Sum(action => action.Width + action.Margin.Horizontal) - anchor.Margin.Left;
             // Free space is the footer's client width minus padding, the other visible controls
             // and the action buttons, less 6 as slack. Example: 800 width, 10 padding, 400
             // preceding, 250 actions gives 134.
-            int pushLeft = xVO0Mr5ZVX.ClientSize.Width - xVO0Mr5ZVX.Padding.Horizontal - precedingWidth - actionWidth - 6;
+            int pushLeft = pnlFooter.ClientSize.Width - pnlFooter.Padding.Horizontal - precedingWidth - actionWidth - 6;
 
             var margin = anchor.Margin;  // 4 values: Left, Top, Right, Bottom
             // The left margin of the first action button absorbs all free space, pushing the group
@@ -35,7 +35,7 @@ namespace ExcelToTally
             while (focused is ContainerControl container && container.ActiveControl != null) focused = container.ActiveControl;
             // Keys belong to the editor while a grid cell is in edit mode or a text box or combo
             // box has focus.
-            return V1u0VoKqQ4.IsCurrentCellInEditMode || focused is TextBoxBase || focused is ComboBox;
+            return grid.IsCurrentCellInEditMode || focused is TextBoxBase || focused is ComboBox;
         }
 
         private void lnkGuide_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -45,8 +45,8 @@ namespace ExcelToTally
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (qQ80SF4DOU != null))
-                qQ80SF4DOU.Dispose();
+            if (disposing && (components != null))
+                components.Dispose();
             base.Dispose(disposing);
         }
     }

@@ -10,7 +10,7 @@ namespace ExcelToTally
     {
         private void btnMapLedger_Click(object sender, EventArgs e)
         {
-            FRCFSrNi5r();
+            ArrangeFooterButtons();
         }
 
         private void ApplyLedgerMapping()
@@ -18,10 +18,10 @@ namespace ExcelToTally
             // Overwrites "Ledger 2" on every row, including rows already filled in.
             foreach (DataRow row in _table.Rows)
             {
-                row["Ledger 2"] = WYZjujCLZJ.Text;
+                row["Ledger 2"] = cmbBankLedger.Text;
             }
-            m7P55W3TaE();
-            T2j5v276jq();
+            UpdateSummary();
+            ApplyFilter();
         }
 
         private async Task LoadBankLedgerAsync()
@@ -38,7 +38,7 @@ namespace ExcelToTally
                     return;
                 }
 
-                WYZjujCLZJ.SetSource(ledgers);
+                cmbBankLedger.SetSource(ledgers);
             }
             catch (Exception ex)
             {
@@ -50,16 +50,16 @@ namespace ExcelToTally
 
         private async void CheckTallyAsync()
         {
-            if (ixP0sKpRZI || !MfQ59TaAp5("Please select your Tally Bank Name, if Bank name is not available in Tally then type new Bank Name."))
+            if (isCheckingTally || !EnsureBankLedger("Please select your Tally Bank Name, if Bank name is not available in Tally then type new Bank Name."))
             {
                 return;
             }
 
             // Commits any cell still being edited so the check below sees the latest grid values.
-            V1u0VoKqQ4.EndEdit();
+            grid.EndEdit();
             // Reads the ledger name once on the UI thread; the worker must not touch the control.
-            string tallyLedger = WYZjujCLZJ.Text;
-            cOX5rbNm9K(true);
+            string tallyLedger = cmbBankLedger.Text;
+            SetCheckingTally(true);
 
             try
             {
@@ -70,8 +70,8 @@ namespace ExcelToTally
                     return;
                 }
 
-                cOX5rbNm9K(false);
-                NIH5mP3UYM(match);
+                SetCheckingTally(false);
+                HandleTallyMatch(match);
             }
             catch (Exception ex)
             {
@@ -85,59 +85,59 @@ namespace ExcelToTally
 
                 // Cleared before reporting so the screen does not stay in its busy state after a
                 // failure.
-                cOX5rbNm9K(false);
+                SetCheckingTally(false);
                 ErrorHandler.HandleError(ex, "Could not check " + tallyLedger + " entries in Tally", ErrorType.None);
             }
         }
 
         private void removeFilterColumns()
         {
-            AokjWxxlc8.Clear();
-            sgQ1Kitr6S();
-            qLCFqLn9HZ();
+            txtSearch.Clear();
+            ResetQuickFilter();
+            ClearDescriptionSearch();
         }
 
         private void removeAllFilter()
         {
-            Fpx108HOpv();
-            JM3j7w21NJ.Checked = true;
-            Yk41JhLsEd();
+            removeFilterColumns();
+            rdoAmountSerial.Checked = true;
+            SyncAmountSortStyling();
         }
 
         private void suspenseSortBySrNo()
         {
-            s5r0X2VJWE.AmountSort = AmountSortOrder.SerialNumber;
-            JM3j7w21NJ.Checked = false;
-            dbSjKEcCkr.Checked = false;
-            jjGjAqGGF1.Checked = false;
-            Yk41JhLsEd();
+            query.AmountSort = AmountSortOrder.SerialNumber;
+            rdoAmountSerial.Checked = false;
+            rdoAmountHighToLow.Checked = false;
+            rdoAmountLowToHigh.Checked = false;
+            SyncAmountSortStyling();
         }
 
         private void ApplyRules()
         {
-            N5C0LTTmvE.ApplyAiRules(_table);
-            m7P55W3TaE();
-            T2j5v276jq();
+            mappings.ApplyAiRules(_table);
+            UpdateSummary();
+            ApplyFilter();
         }
 
         private void ClearDescriptionSearch()
         {
-            cVJjOUEfXp.Clear();
+            txtKeywords.Clear();
         }
 
         private void ClearCategorySearch()
         {
-            AokjWxxlc8.Clear();
+            txtSearch.Clear();
         }
 
         private void UndoClear()
         {
-            hdY0nYOWku.Undo(N5C0LTTmvE);
+            clearHistory.Undo(mappings);
         }
 
         private void RedoClear()
         {
-            hdY0nYOWku.Redo(N5C0LTTmvE);
+            clearHistory.Redo(mappings);
         }
 
         private bool IsRowIncludedInExport(DataRow row)

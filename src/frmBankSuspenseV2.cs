@@ -41,8 +41,9 @@ namespace ExcelToTally
         BankSuspenseMappings mappings;
         ExtraInfo exportInfo;
         AccountType bankAccountType = AccountType.Bank_1;
-        static readonly Color BankLedgerEmptyColor, BankLedgerFilledColor, FilterActiveColor, SearchIdleColor, RowCountIdleColor, CardSelectedColor, CardBorderColor, CardIdleColor, WarningCardColor, SuccessCardColor, CardBackColor, HeaderTextColor, NetZeroColor, NetDebitColor, NetCreditColor;
-        static readonly Font BoldFont;
+        static readonly Color BankLedgerEmptyColor = Color.FromArgb(255, 243, 205), BankLedgerFilledColor = Color.White, FilterActiveColor = Color.FromArgb(255, 249, 196), SearchIdleColor = Color.White, RowCountIdleColor = Color.Transparent, CardSelectedColor = Color.FromArgb(33, 150, 243), CardBorderColor = Color.FromArgb(222, 226, 230), CardIdleColor = Color.White, WarningCardColor = Color.FromArgb(255, 243, 224), SuccessCardColor = Color.FromArgb(232, 245, 233), CardBackColor = Color.White, HeaderTextColor = Color.FromArgb(108, 117, 125), NetZeroColor = Color.FromArgb(52, 58, 64), NetDebitColor = Color.FromArgb(198, 40, 40), NetCreditColor = Color.FromArgb(46, 125, 50);
+        static readonly Color SOFT_SKY_BLUE = Color.FromArgb(240, 248, 255), ALERT_HOVER_TINT = Color.FromArgb(255, 236, 204), SOFT_ALERT = Color.FromArgb(255, 152, 0), SOFT_MUTED = Color.FromArgb(108, 117, 125), _selectionSoftTint = Color.FromArgb(227, 242, 253);
+        static readonly Font BoldFont = new Font("Segoe UI", 9.75F, FontStyle.Bold), _idleSortGlyphFont = new Font("Segoe UI", 7F);
         readonly Dictionary<Panel, SummaryFilter> summaryFilters = new Dictionary<Panel, SummaryFilter>();
         readonly Dictionary<Panel, Panel> summaryCardAccents = new Dictionary<Panel, Panel>();
         readonly Dictionary<Panel, Label> summaryCardLabels = new Dictionary<Panel, Label>();
@@ -55,11 +56,12 @@ namespace ExcelToTally
         bool isRefreshing;
         SummaryFilter activeSummaryFilter;
         DataRow selectedRow;
-        KnmFNohe9kS7tc7qT1 activeSummary;
+        BankSuspenseCardMode activeSummary;
         string lastSearchText;
-        static readonly Color InTallyRowBackColor;
-        static readonly Color SkippedRowForeColor;
+        static readonly Color InTallyRowBackColor = Color.FromArgb(232, 245, 233);
+        static readonly Color SkippedRowForeColor = Color.Gray;
         bool isCheckingTally;
+        int _detailsRefreshSuspendCount;
         readonly SuspenseClearHistory clearHistory = new SuspenseClearHistory();
         SuspenseClearSnapshot lastClearSnapshot;
         IContainer components;
@@ -158,9 +160,44 @@ namespace ExcelToTally
         DataGridViewTextBoxColumn colRowKey;
         public frmBankSuspenseV2(ExtraInfo extraInfo, AccountType accountType)
         {
-            MmRFTsnVRn();
+            InitializeComponent();
             exportInfo = extraInfo;
             bankAccountType = accountType;
+        }
+
+        /// <summary>
+        /// Runs after LoadTable: wires the cards and filter controls, loads the company's saved
+        /// keywords into the table, and opens on the rows still pending.
+        /// </summary>
+        void frmBankSuspenseV2_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                Icon = Properties.Resources.icon;
+                InitAmountRangeChecks();
+                WireSummaryCards();
+                InitQuickFilterChips();
+                InitializeFilterTooltips();
+                PrepareColumnsForSorting();
+                if (_table == null)
+                {
+                    return;
+                }
+
+                // A resumed draft or a converted statement already names its bank ledger.
+                cmbBankLedger.Text = exportInfo?.BankLedgerName ?? string.Empty;
+                LoadMappings();
+                ApplyBankLedger();
+                SetSummaryFilter(SummaryFilter.Pending);
+                RefreshBankLedgerPromptAndFocus();
+                ConfirmBeforeClose = false;
+                BringWindowToFront();
+                _ = LoadBankLedgerAsync();
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex, "Failed to load bank suspense form", LogLevel.Error);
+            }
         }
 
         void BringWindowToFront()
@@ -242,8 +279,8 @@ namespace ExcelToTally
             // Runs before the rest so a stale Tally decision never carries over to a different
             // bank ledger.
             ResetDecisionIfBankChanged();
-            UUy1P3Z751(nWpFucOFpE);
-            x3f1I0ABNE();
+            RunSilently(ApplyLedgerMapping);
+            RefreshDetailsPanel();
             txtSearch.Focus();
         }
         void LoadMappings()
@@ -349,7 +386,7 @@ namespace ExcelToTally
             lblPartyCount.Text = BankSuspenseTable.CountPendingPartyDetected(_table).ToString();
             UpdateProgress(total, cleared);
             UpdateSuspenseTotals(pending);
-            dAP1nbyw0D();
+            OnAmountSortRequested();
         }
         void UpdateProgress(int total, int cleared)
         {
@@ -514,7 +551,7 @@ namespace ExcelToTally
             }
 
             List<DataRow> rows = _table.Rows.Cast<DataRow>()
-                .Where(G4ZFzdTLQ4)
+                .Where(IsRowIncludedInExport)
                 .ToList();
             // Export is refused only when every row being exported is one the match would skip. If
             // the predicate selects no rows, the count is 0 equal to 0 and the export is refused
@@ -552,7 +589,7 @@ namespace ExcelToTally
             ExistingEntriesDecision = decision;
             btnCheckInTally.Text = decision == null ? "Check in Tally" : DescribeDecision(decision);
             toolTip.SetToolTip(btnCheckInTally, decision == null ? "Find rows that are already in this bank ledger in Tally" : "Click to check Tally again");
-            FRCFSrNi5r();
+            ArrangeFooterButtons();
             grid.Invalidate();
         }
 
@@ -585,7 +622,7 @@ namespace ExcelToTally
                 btnCheckInTally.Text = ExistingEntriesDecision == null ? "Check in Tally" : DescribeDecision(ExistingEntriesDecision);
             }
 
-            FRCFSrNi5r();
+            ArrangeFooterButtons();
         }
         void ResetDecisionIfBankChanged()
         {
@@ -656,12 +693,12 @@ namespace ExcelToTally
         {
             List<DataGridViewColumn> columns = grid.Columns
                 .Cast<DataGridViewColumn>()
-                .Where(DVt06dwmdy)
-                .OrderBy(HJL9bRG90Ux)
+                .Where(IsBoundVisibleColumn)
+                .OrderBy(column => column.DisplayIndex)
                 .ToList();
             // Passing false keeps duplicate rows. The view's filter and sort decide which rows are
             // exported and in what order.
-            DataTable export = _table.DefaultView.ToTable(false, columns.Select(Sep9b71I637).ToArray());
+            DataTable export = _table.DefaultView.ToTable(false, columns.Select(column => column.DataPropertyName).ToArray());
             for (int index = 0; index < columns.Count; index++)
             {
                 // Columns are renamed by position, which relies on ToTable returning them in the
@@ -724,17 +761,17 @@ namespace ExcelToTally
 {
     try
     {
-        OYy5PCUi55();
+        RefreshFilterExpression();
         DataView view = _table.DefaultView;
         view.RowFilter = rowFilter;
         BindView(view);
         UpdateFilteredTotals();
         keywordChips.RefreshSelection();
-        FjE5zobwTm();
-        lbC5BKixdw();
-        zQ8FamsWgq();
-        w6m127K0AT();
-        WfrFndMJ8y();
+        HighlightSummaryCards();
+        SyncPartyTally();
+        SyncCardMode();
+        UpdateApplyScopeHint();
+        UpdateUndoRedoButtons();
     }
     catch (Exception ex)
     {
@@ -752,7 +789,7 @@ namespace ExcelToTally
             bool hasAmountSort = _table != null && _table.Columns.Contains("AmountSortKey");
             view.Sort = query.BuildSort(hasAmountSort);
             grid.DataSource = view;
-            fmQ14ZN8hU();
+            ApplyHeaderSortGlyphs();
         }
     }
 }
