@@ -19,7 +19,14 @@ namespace ExcelToTally
             if (textBox == null || string.IsNullOrEmpty(placeholder)) return;
             // Reading Handle forces the control's handle to be created if it does not exist yet. A
             // wParam of 1 keeps the cue visible while the box has focus and stays empty.
-            SendMessage(textBox.Handle, 0x1501, (IntPtr)1, placeholder);
+            try
+            {
+                SendMessage(textBox.Handle, 0x1501, (IntPtr)1, placeholder);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                // Off Windows there is no native cue banner; the box is left without one.
+            }
         }
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]

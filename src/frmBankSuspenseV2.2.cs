@@ -876,6 +876,9 @@ namespace ExcelToTally
             try
             {
                 codeToRun();
+                // The counts are refreshed once the grid has finished the edit that may have
+                // started this, since counting commits the table and can move rows out of view.
+                BeginInvoke(new Action(UpdateSummary));
                 // The close prompt is armed only when codeToRun completes without throwing.
                 ConfirmBeforeClose = true;
             }
@@ -923,8 +926,6 @@ namespace ExcelToTally
             {
                 return;
             }
-            // The summary counts follow every change the panel is refreshed for.
-            UpdateSummary();
             System.Data.DataRow current = GetCurrentDataRow();
             if (current == null)
             {
