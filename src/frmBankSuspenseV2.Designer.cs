@@ -388,6 +388,7 @@ namespace ExcelToTally
             this.lblKeywordsCaption.Height = 24;
             this.lblKeywordsCaption.Name = "lblKeywordsCaption";
             this.lblKeywordsCaption.Text = "Narration & Keywords";
+            this.lblKeywordsCaption.UseMnemonic = false;
             this.lblBulkNarrationCaption.Dock = DockStyle.Top;
             this.lblBulkNarrationCaption.ForeColor = SOFT_MUTED;
             this.lblBulkNarrationCaption.Height = 18;
