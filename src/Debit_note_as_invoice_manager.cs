@@ -8,14 +8,8 @@ namespace ExcelToTally {
     /// Builds the import XML for debit notes entered as invoices. Unlike the credit note manager it
     /// keeps its own AccountType, which drives the sign and deemed-positive choices below.
     /// </summary>
-    public class Debit_note_as_invoice_manager : IAccount {
-        int columnCount;
+    public class Debit_note_as_invoice_manager : AccountWithCount, IAccount {
         AccountType accountType;
-
-        public int ColumnCount {
-            get { return columnCount; }
-            set { columnCount = value; }
-        }
 
         protected AccountType AccountType {
             get { return accountType; }
