@@ -542,7 +542,7 @@ namespace ExcelToTally
                 if (!ConfirmCreate(count))
                     return;
 
-                ShowEntries(new AutoEntryGenerator().Create(request).Entries);
+                ShowEntries(new AutoEntryGenerator(new Random()).Create(request).Entries);
             }
             catch (Exception ex)
             {
