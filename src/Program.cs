@@ -63,7 +63,7 @@ namespace ExcelToTally
             }
             catch (UnauthorizedAccessException)
             {
-                ErrorHandler.HandleError(null, "License path not found, please restart and try again.", ErrorType.None);
+                ErrorHandler.HandleError("License path not found, please restart and try again.", ErrorType.None);
             }
             catch (Exception ex)
             {

@@ -45,7 +45,7 @@ namespace ExcelToTally
         }
 
 
-        public static string Decrypt(string cipherString, bool useHashing)
+        public static string Decrypt(string cipherString, bool useHashing = true)
         {
             byte[] keyArray;
             byte[] toEncryptArray = Convert.FromBase64String(cipherString);

@@ -27,6 +27,14 @@ namespace ExcelToTally
 
         public static LicenseType ApplicationMode { get; private set; }
 
+        /// <summary>
+        /// The mode TrialVersionManager caps: Demo is a run without a licence (StartWithoutLicense).
+        /// </summary>
+        public static class eApplicationMode
+        {
+            public const LicenseType Demo = LicenseType.None;
+        }
+
         private static bool _ShowMessage;
 
         static ValidationManager()
@@ -399,7 +407,8 @@ namespace ExcelToTally
         private static bool ValidateTrialLicence(string filePath)
         {
             ApplicationMode = LicenseType.TrialLicense;
-            AppInfo.LicenseInfo = JsonManager.Read<NewLicenseInfo>(filePath);
+            // frmTrialActivation writes the trial encrypted; WriteProductKey rewrites it plain.
+            AppInfo.LicenseInfo = JsonManager.Read<NewLicenseInfo>(filePath) ?? JsonManager.Read<NewLicenseInfo>(filePath, true);
             if (AppInfo.LicenseInfo != null)
             {
                 if (IsLicenseValid(AppInfo.LicenseInfo))

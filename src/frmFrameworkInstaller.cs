@@ -505,7 +505,7 @@ namespace ExcelToTally
         {
             try
             {
-                FrameworkInstallationManager.RestartApplication();
+                ProcessManager.RestartApplication();
             }
             catch (Exception ex)
             {

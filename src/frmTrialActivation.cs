@@ -156,7 +156,8 @@ namespace ExcelToTally
                     }
                 }
 
-                // Create a trial license (7 days)
+                // Create a trial license (7 days); on a first start Validate has not made one yet.
+                AppInfo.LicenseInfo = AppInfo.LicenseInfo ?? new NewLicenseInfo();
                 AppInfo.LicenseInfo.ClientName = ClientName;
                 AppInfo.LicenseInfo.StartDate = AppInfo.LicenseInfo.LastStartDate = DateHelper.GetDateAsString(DateTime.Now);
                 AppInfo.LicenseInfo.ExpiryDate = DateHelper.GetDateAsString(DateTime.Now.AddDays(7));  // 7-day trial
