@@ -157,6 +157,18 @@ namespace ExcelToTally
         public string Name { get; private set; }
         public string FullName { get; private set; }
 
+        /// <summary>The workbook's path, which is what a copy is made from.</summary>
+        public string FileName
+        {
+            get { return FullName; }
+        }
+
+        /// <summary>The sheet Excel shows for the workbook, when Excel said.</summary>
+        public string SheetName { get; set; }
+
+        /// <summary>The window of the Excel that holds the workbook, or 0 when not known.</summary>
+        public int Hwnd { get; set; }
+
         public OpenWorkbook(string name, string fullName)
         {
             Name = name;

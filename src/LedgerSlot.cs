@@ -34,6 +34,9 @@ namespace ExcelToTally
             }
         }
 
+        /// <summary>The Excel column that names this ledger on each row, or null when the ledger is one name for every row.</summary>
+        public string Column { get; set; }
+
         /// <summary>Name of the ledger in ChartOfAccounts.</summary>
         public string LedgerName { get; set; }
 

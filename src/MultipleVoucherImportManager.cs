@@ -20,6 +20,11 @@ namespace ExcelToTally
         /// <summary>The shape of the rows this manager imports.</summary>
         private readonly VoucherProfile Profile;
 
+        public MultipleVoucherImportManager(VoucherProfile profile) : base(profile.AccountType)
+        {
+            Profile = profile;
+        }
+
         public override string Title { get { return Profile.Subject; } }
         public override List<string> Signature { get { return Profile.SignatureWords; } }
         public override string VoucherType { get { return Profile.VoucherType; } }

@@ -104,7 +104,11 @@ namespace ExcelToTally
         /// </summary>
         private static List<OpenWorkbook> FindAllInRegistry() => GetRunningObjects().Where(IsReadable)
                                                       .Select(workbook => new OpenWorkbook((string) workbook.Name,
-                                                                                           (string) workbook.FullName)).ToList();
+                                                                                           (string) workbook.FullName)
+                                                      {
+                                                          SheetName = (string) workbook.ActiveSheet.Name,
+                                                          Hwnd = (int) workbook.Application.Hwnd
+                                                      }).ToList();
 
         private static WorkbookLookup FindInRegistry(string fullName)
         {

@@ -62,7 +62,7 @@ namespace ExcelToTally
 
             // On the first pass nothing is converted. The caller gets the unclear columns back and
             // calls again with the user's answer.
-            if (unmatchedStrict.Any() && choice == UnclearColumnChoice.NotYetAsked)
+            if (unmatchedStrict.Any() && choice == UnclearColumnChoice.NotAsked)
             {
                 // Only lookalikes that are unplaced and carry an amount are offered, since the
                 // rest would change nothing.

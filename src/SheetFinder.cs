@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace ExcelToTally
 {
     /// <summary>
@@ -16,6 +19,16 @@ namespace ExcelToTally
             if (name.Length > 1 && name.StartsWith("'") && name.EndsWith("'"))
                 name = name.Substring(1, name.Length - 2).Replace("''", "'");
             return name.EndsWith("$") ? name.Substring(0, name.Length - 1) : name;
+        }
+
+        /// <summary>
+        /// The sheets of a workbook, with the one Excel shows (when known) as the active one;
+        /// otherwise the first sheet is active.
+        /// </summary>
+        public static SheetList Read(string path, string openSheet)
+        {
+            List<string> names = ExcelFileManager.GetExcelSheets(path);
+            return new SheetList(names, names.FindIndex(name => string.Equals(name, openSheet, StringComparison.OrdinalIgnoreCase)));
         }
     }
 }

@@ -13,32 +13,32 @@ namespace ExcelToTally
         private void EnableDrop(Control control)
         {
             control.AllowDrop = true;
-            control.DragEnter += OnDragEnter;
-            control.DragLeave += OnDragLeave;
-            control.DragDrop += OnDragDrop;
+            control.DragEnter += panelFile_DragEnter;
+            control.DragLeave += panelFile_DragLeave;
+            control.DragDrop += panelFile_DragDrop;
         }
 
-        private void OnDragEnter(object sender, DragEventArgs e)
+        private void panelFile_DragEnter(object sender, DragEventArgs e)
         {
             // Only the first dropped file is checked, and only a supported type shows the copy
             // cursor and the hover colour.
             e.Effect = GetDroppedFile(e) != null ? DragDropEffects.Copy : DragDropEffects.None;
-            if (e.Effect == DragDropEffects.Copy) SetDropZoneColor(dropHoverColor);
+            if (e.Effect == DragDropEffects.Copy) SetDropZoneColor(SelectedRowColor);
         }
 
-        private void OnDragLeave(object sender, EventArgs e)
+        private void panelFile_DragLeave(object sender, EventArgs e)
         {
-            SetDropZoneColor(dropNormalColor);
+            SetDropZoneColor(AccentLightColor);
         }
 
-        private void OnDragDrop(object sender, DragEventArgs e)
+        private void panelFile_DragDrop(object sender, DragEventArgs e)
         {
-            SetDropZoneColor(dropNormalColor);
+            SetDropZoneColor(AccentLightColor);
             string droppedPath = GetDroppedFile(e);
             if (droppedPath == null) return;
             // BeginInvoke lets the drop event return to the shell before the load starts, so the
             // drag source is not held waiting while the file is read.
-            BeginInvoke(new Action(async () => await LoadFileAsync(droppedPath)));
+            BeginInvoke(new Action(() => LoadSource(() => ExcelSource.FromOriginal(droppedPath, App.ReadBuffer))));
         }
 
         private static string GetDroppedFile(DragEventArgs args)
@@ -55,14 +55,14 @@ namespace ExcelToTally
         {
             // The list is copied first, because disposing a control removes it from the collection
             // being walked.
-            foreach (Control link in flpOpenWorkbooks.Controls.Cast<Control>().ToList()) link.Dispose();
+            foreach (Control link in flowOpenWorkbooks.Controls.Cast<Control>().ToList()) link.Dispose();
             // At most 8 open workbooks are listed.
-            foreach (OpenWorkbook workbook in openWorkbooks.Take(8)) flpOpenWorkbooks.Controls.Add(CreateWorkbookLink(workbook));
+            foreach (OpenWorkbook workbook in openWorkbooks.Take(8)) flowOpenWorkbooks.Controls.Add(CreateWorkbookLink(workbook));
 
             lblOpenWorkbooks.Text = openWorkbooks.Any()
                 ? "Or pick a file that is open in Excel:"
                 : "Files you have open in Excel will also show up here.";
-            UpdateLayout();
+            ArrangeLayout();
         }
 
         private LinkLabel CreateWorkbookLink(OpenWorkbook workbook)
@@ -72,7 +72,7 @@ namespace ExcelToTally
             link.Text = workbook.ToString();
             link.LinkBehavior = LinkBehavior.HoverUnderline;
             link.Margin = new Padding(0, 2, 24, 2);
-            link.LinkClicked += async (sender, args) => await OpenWorkbookAsync(workbook);
+            link.LinkClicked += (sender, args) => LoadOpenWorkbook(workbook);
             // Each link also accepts drops, so a file dropped onto a link is handled like one
             // dropped on the zone.
             EnableDrop(link);
@@ -82,8 +82,8 @@ namespace ExcelToTally
         private void frmExcelImport_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Any working copy of the workbook is deleted when the form closes.
-            if (excelSource != null) excelSource.DeleteCopy();
-            if (cleanupResource != null) cleanupResource.Dispose();
+            if (currentSource != null) currentSource.DeleteCopy();
+            if (italicCellFont != null) italicCellFont.Dispose();
         }
 
         private void FillSheetList(SheetList sheets)
@@ -91,22 +91,22 @@ namespace ExcelToTally
             // Detach the handler while the list is refilled, so clearing and adding items does not
             // reload a sheet part way through; it is attached again before the selection is set,
             // so setting ActiveIndex loads the active sheet exactly once.
-            cboSheet.SelectedIndexChanged -= cboSheet_SelectedIndexChanged;
-            cboSheet.Items.Clear();
-            foreach (string name in sheets.Names) cboSheet.Items.Add(name);
-            cboSheet.SelectedIndexChanged += cboSheet_SelectedIndexChanged;
-            cboSheet.SelectedIndex = sheets.ActiveIndex;
+            cmbSheet.SelectedIndexChanged -= cmbSheet_SelectedIndexChanged;
+            cmbSheet.Items.Clear();
+            foreach (string name in sheets.Names) cmbSheet.Items.Add(name);
+            cmbSheet.SelectedIndexChanged += cmbSheet_SelectedIndexChanged;
+            cmbSheet.SelectedIndex = sheets.ActiveIndex;
         }
 
-        private void cboSheet_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbSheet_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
                 // Capture this before LoadSheet, which runs the column mapping again; the captured
                 // value decides whether the saved mapping is put back afterwards.
-                bool hadMapping = savedMappingName != null;
+                bool hadMapping = selectedSetupName != null;
                 LoadSheet(true);
-                if (hadMapping) ReapplyMapping();
+                if (hadMapping) mApplySavedSetup(selectedSetupName, false, false);
             }
             catch (Exception ex)
             {
@@ -116,34 +116,34 @@ namespace ExcelToTally
 
         private void LoadSheet(bool detectLayout)
         {
-            if (excelSource == null || cboSheet.SelectedItem == null) return;
+            if (currentSource == null || cmbSheet.SelectedItem == null) return;
 
-            string sheetName = cboSheet.SelectedItem.ToString();
+            string sheetName = cmbSheet.SelectedItem.ToString();
             // A new layout detection starts from a clean slate, so the user is asked again about
             // unclear columns; when the rows come from the text boxes, the earlier answer is kept.
             if (detectLayout) unclearColumnChoice = UnclearColumnChoice.NotAsked;
 
             sheetConversion = ReadSheet(sheetName);
-            sheetData = sheetConversion.Sheet;
-            // The cached result belongs to the previous sheet or layout and would be stale now.
-            cachedResult = null;
-            ClearPreview();
+            sheetTable = sheetConversion.Sheet;
+            // The preview belongs to the previous sheet or layout and would be stale now.
+            dgvPreview.DataSource = null;
+            ShowFileStatus();
 
             if (!HasData())
             {
-                ShowStatus("We could not read anything from this sheet. Try another sheet or another file.", warningColor);
-                UpdateLayout();
+                SetStatus("We could not read anything from this sheet. Try another sheet or another file.", ErrorTextColor);
+                ArrangeLayout();
                 return;
             }
 
             // Detection is used when the sheet first loads; otherwise the row numbers typed by the
             // user are taken as they stand.
-            if (detectLayout) sheetLayout = ExcelFileManager.DetectLayout(sheetData);
-            else sheetLayout = ReadLayoutFromInputs();
+            if (detectLayout) excelLayout = ExcelFileManager.DetectLayout(sheetTable);
+            else excelLayout = ReadLayoutFromInputs();
 
-            HeaderFinder.ApplyNames(sheetData, sheetLayout.Header);
+            HeaderFinder.ApplyNames(sheetTable, excelLayout.Header);
 
-            columnNames = GetColumnNames(sheetData);
+            excelColumnNames = GetColumnNames(sheetTable);
             ShowReadSummary();
             ShowConversionSummary();
             ShowPreview();
@@ -154,37 +154,37 @@ namespace ExcelToTally
             ApplyColumnMapping();
         }
 
-        private bool HasData() { return sheetData != null && sheetData.Rows.Count > 0; }
+        private bool HasData() { return sheetTable != null && sheetTable.Rows.Count > 0; }
 
         private void DetectTemplate()
         {
-            if (IsTemplateMode())
+            if (StartedWithoutType)
             {
-                RefreshTemplateState();
+                ShowTypeButtons();
                 return;
             }
 
-            TemplateMatch match = TemplateDetector.Best(columnNames, templates, GetFirstColumnName());
-            if (match != null && match.AccountType != importProfile.AccountType)
+            TemplateMatch match = TemplateDetector.Best(excelColumnNames, presetAccountType, GetFirstColumnName());
+            if (match != null && match.AccountType != importManager.AccountType)
             {
                 // Events are suppressed while the account type is switched to the one the template
                 // expects, so the selection change does not start its own reload part way through.
-                suppressEvents = true;
-                SelectAccountType(match.AccountType);
-                ApplyAccountType(match.AccountType);
-                RefreshFields();
-                suppressEvents = false;
+                switchingType = true;
+                SelectImportType(match.AccountType);
+                UseManager(match.AccountType);
+                ShowImportTypeTexts();
+                switchingType = false;
             }
 
-            RefreshTemplateState();
+            ShowTypeButtons();
         }
 
         private string GetFirstColumnName()
         {
             // The first column name that is not empty is used, which skips the "not mapped"
             // placeholder at index 0.
-            string first = columnNames.FirstOrDefault(name => name.Length > 0);
-            return string.IsNullOrEmpty(first) ? string.Empty : NormalizeName(first);
+            string first = excelColumnNames.FirstOrDefault(name => name.Length > 0);
+            return string.IsNullOrEmpty(first) ? string.Empty : first.Trim();
         }
 
         private System.Collections.Generic.HashSet<string> FindTextOnlyColumns()
@@ -193,40 +193,39 @@ namespace ExcelToTally
 
             // Only the first 50 data rows are scanned. For example, with FirstDataRow 3 and
             // LastDataRow 500 the scan covers rows 3 to 52; a short sheet stops at LastDataRow.
-            int lastRow = Math.Min(sheetLayout.LastDataRow, sheetLayout.FirstDataRow + 50 - 1);
-            return ColumnMappingManager.FindTextOnlyColumns(sheetData, columnNames, sheetLayout.FirstDataRow, lastRow);
+            int lastRow = Math.Min(excelLayout.LastDataRow, excelLayout.FirstDataRow + 50 - 1);
+            return ColumnMappingManager.FindTextOnlyColumns(sheetTable, excelColumnNames, excelLayout.FirstDataRow, lastRow);
         }
 
         private void ApplyColumnMapping()
         {
             // Nothing is mapped until the form reports it is ready.
-            if (!isReady) return;
+            if (!layoutReady) return;
 
-            ColumnMappingManager.AutoMapColumns(fieldMappings, columnNames, FindTextOnlyColumns());
-            importProfile.FillUnmatchedFields(fieldMappings);
-            UpdateMappingGrid();
+            ColumnMappingManager.AutoMapColumns(fieldMappings, excelColumnNames, FindTextOnlyColumns());
+            importManager.FillUnmatchedFields(fieldMappings);
+            ShowMappingRows();
 
             // ReadLayout reads rows only when there is data, so an empty sheet leaves the
             // profile's layout unchanged.
-            if (HasData()) importProfile.ReadLayout(GetDataRows(), fieldMappings);
+            if (HasData()) importManager.ReadLayout(DataRows(), fieldMappings);
 
             RestoreSavedMapping();
-            RefreshMappingControls();
-            UpdateOptions();
-            UpdateButtons();
-            ValidateMapping();
-            UpdateLayout();
+            LoadSetups(selectedSetupName);
+            ShowPostingChoices();
+            RefreshMappingProgress();
+            ArrangeLayout();
         }
 
         private void RestoreSavedMapping()
         {
             // When skipMappingRestore is set, the automatic mapping made above is left as it is.
-            if (skipMappingRestore) return;
+            if (applyingSetup) return;
 
-            // A named mapping is loaded again only when the sheet has rows; otherwise the default
-            // mapping is tried, and failing that the name is only selected.
-            if (savedMappingName != null && HasData()) LoadMapping(savedMappingName, false, false);
-            else if (!TryLoadDefaultMapping()) SelectMapping(savedMappingName);
+            // A named mapping is loaded again only when the sheet has rows; otherwise a saved
+            // setup that fits the file is tried, and failing that the name is only selected.
+            if (selectedSetupName != null && HasData()) mApplySavedSetup(selectedSetupName, false, false);
+            else if (!mSetupMatchesFile()) LoadSetups(selectedSetupName);
         }
 
         private ExcelLayout ReadLayoutFromInputs()
@@ -234,15 +233,15 @@ namespace ExcelToTally
             // Empty, non-numeric or negative text falls back: the header starts at row 0, the last
             // header row defaults to the first, and data defaults to starting at row 1 and running
             // to the sheet's row count.
-            int headerFirst = ParseRow(txtHeaderFirstRow, 0);
+            int headerFirst = ParseRow(txtHeaderRow, 0);
 
             ExcelLayout result = new ExcelLayout();
-            result.Header = HeaderBand.Of(headerFirst, ParseRow(txtHeaderLastRow, headerFirst));
-            result.FirstDataRow = ParseRow(txtFirstDataRow, 1);
-            result.LastDataRow = ParseRow(txtLastDataRow, sheetData.Rows.Count);
+            result.Header = HeaderBand.Of(headerFirst, ParseRow(txtHeaderRowTo, headerFirst));
+            result.FirstDataRow = ParseRow(txtStartRow, 1);
+            result.LastDataRow = ParseRow(txtEndRow, sheetTable.Rows.Count);
             // The last data row is clamped to the rows actually read, so a number typed too large
             // cannot point past the table.
-            if (result.LastDataRow > sheetData.Rows.Count) result.LastDataRow = sheetData.Rows.Count;
+            if (result.LastDataRow > sheetTable.Rows.Count) result.LastDataRow = sheetTable.Rows.Count;
             return result;
         }
 
@@ -256,24 +255,24 @@ namespace ExcelToTally
 
         private void ShowLayoutInputs()
         {
-            txtHeaderFirstRow.Text = sheetLayout.Header.FirstRow.ToString();
-            txtHeaderLastRow.Text = sheetLayout.Header.LastRow.ToString();
-            txtFirstDataRow.Text = sheetLayout.FirstDataRow.ToString();
-            txtLastDataRow.Text = sheetLayout.LastDataRow.ToString();
+            txtHeaderRow.Text = excelLayout.Header.FirstRow.ToString();
+            txtHeaderRowTo.Text = excelLayout.Header.LastRow.ToString();
+            txtStartRow.Text = excelLayout.FirstDataRow.ToString();
+            txtEndRow.Text = excelLayout.LastDataRow.ToString();
         }
 
         private void ShowReadSummary()
         {
             string note = GetSourceNote();
-            if (sheetLayout.HasHeaderRow)
-                ShowStatus("✓ Found " + sheetLayout.RowCount + " rows, and we picked up your column names." + note, successColor);
+            if (excelLayout.HasHeaderRow)
+                SetStatus("✓ Found " + excelLayout.RowCount + " rows, and we picked up your column names." + note, SuccessColor);
             else
-                ShowStatus("Found " + sheetLayout.RowCount + " rows, but no column names, so columns are shown as A, B, C." + note, warningColor);
+                SetStatus("Found " + excelLayout.RowCount + " rows, but no column names, so columns are shown as A, B, C." + note, ErrorTextColor);
         }
 
         private SheetConversion ReadSheet(string sheetName)
         {
-            DataTable table = ExcelFileManager.GetExcelData(excelSource.ReadPath, sheetName, 1, -1, null);
+            DataTable table = ExcelFileManager.GetExcelData(currentSource.ReadPath, sheetName, 1, -1, null);
             SheetConversion conversion = RateWiseConverter.Convert(table, unclearColumnChoice);
 
             // The sheet is converted a second time only when the first pass could not decide on
@@ -288,14 +287,14 @@ namespace ExcelToTally
         private void ShowConversionSummary()
         {
             if (sheetConversion.IsConverted)
-                ShowStatus(sheetConversion.Summary, successColor);
+                SetStatus(sheetConversion.Summary, SuccessColor);
         }
 
         private string GetSourceNote()
         {
-            if (excelSource.IsReadFromOpenExcel) return " Read live from Excel, unsaved changes included.";
+            if (currentSource.IsReadFromOpenExcel) return " Read live from Excel, unsaved changes included.";
 
-            return excelSource.MayMissUnsavedChanges
+            return currentSource.MayMissUnsavedChanges
                 ? " Excel did not respond, so if this file is open there, unsaved changes are not included."
                 : string.Empty;
         }
@@ -304,10 +303,10 @@ namespace ExcelToTally
 
         private void ShowPreviewRows(int count)
         {
-            gridPreview.DataSource = ExcelFileManager.TakeRows(sheetData, sheetLayout.FirstDataRow, count);
+            dgvPreview.DataSource = ExcelFileManager.TakeRows(sheetTable, excelLayout.FirstDataRow, count);
         }
 
-        private void grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        private void previewGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             DataGridView grid = (DataGridView)sender;
 
@@ -321,7 +320,7 @@ namespace ExcelToTally
 
         private bool IsAmountColumn(string column)
         {
-            return fieldMappings != null && fieldMappings.Any(mapping => mapping.Differences && mapping.MapTo == column);
+            return fieldMappings != null && fieldMappings.Any(mapping => mapping.IsAmount && mapping.ExcelColumn == column);
         }
 
         private static System.Collections.Generic.List<string> GetColumnNames(DataTable table)
@@ -334,25 +333,26 @@ namespace ExcelToTally
             return names;
         }
 
-        private void LayoutMainPanel()
+        private void ArrangeSourceStage()
         {
-            int width = pnlMain.Width - 52;
-            bool onStart = currentStep == 1;
-            bool showTemplates = onStart && IsTemplateMode();
+            int width = panelFile.Width - 52;
+            bool onStart = currentStage == 1;
+            bool showTemplates = onStart && StartedWithoutType;
 
-            lblFileName.Location = new Point(26, 8);
-            lblFileName.Visible = !onStart || showTemplates;
+            lblFileTitle.Location = new Point(26, 8);
+            lblFileTitle.Visible = !onStart || showTemplates;
             pnlDropZone.Visible = onStart;
-            sheetSettingsBox.Visible = !onStart;
-            btnApplyRows.Visible = false;
-            LayoutTitle(lblFileName, lblHeading, pnlMain.Width - 26);
+            panelDataCard.Visible = !onStart;
+            FitDescription(lblFileTitle, lblFileHint, panelFile.Width - 26);
+            if (!lblFileTitle.Visible) lblFileHint.Visible = false;
 
-            lblPreview.Visible = !onStart && HasData();
-            gridPreview.Visible = lblPreview.Visible;
+            lblPreviewCaption.Visible = !onStart && HasData();
+            dgvPreview.Visible = lblPreviewCaption.Visible;
 
-            int top = lblFileName.Visible ? lblFileName.Bottom + 16 : 16;
+            int top = lblFileTitle.Visible ? lblFileTitle.Bottom + 16 : 16;
             top = LayoutTemplateButtons(top, showTemplates);
-            top = LayoutOptionChecks(top, onStart && isReady && ShowMatchOptions());
+            // The posting choices belong to vouchers, so masters never show them.
+            top = LayoutOptionChecks(top, !onStart && VoucherProfile.For(importManager.AccountType) != null);
 
             if (onStart) LayoutDropZone(top, width);
             else LayoutSheetSettings(top, width);
@@ -362,12 +362,12 @@ namespace ExcelToTally
         {
             // A button with no Tag has no template behind it and stays hidden even in template
             // mode.
-            foreach (System.Windows.Forms.Button button in GetTemplateButtons().Concat(GetSecondaryTemplateButtons())) button.Visible = show && button.Tag != null;
+            foreach (System.Windows.Forms.Button button in TypeGroupButtons.Concat(TypeChoiceButtons)) button.Visible = show && button.Tag != null;
 
             if (!show) return top;
 
-            int next = LayoutButtonRow(GetTemplateButtons(), top);
-            if (selectedTemplate != null) return LayoutButtonRow(GetSecondaryTemplateButtons(), next);
+            int next = LayoutButtonRow(TypeGroupButtons, top);
+            if (selectedTypeGroup != null) return LayoutButtonRow(TypeChoiceButtons, next);
             return next;
         }
 
@@ -389,19 +389,20 @@ namespace ExcelToTally
 
         private int LayoutOptionChecks(int top, bool show)
         {
-            Control[] options = { chkCheckFields, chkRemoveNoise, chkIgnoreZero, chkMatchNarration, chkMatchLedger };
+            Control[] options = { lblPostingTitle, lnkPostingHelp, chkBaseLedgerByRate, chkTaxLedgerByRate, chkRoundOff };
             foreach (Control option in options) option.Visible = show;
+            btnChangeLedgers.Visible = show && ledgerTargets.Any();
             if (!show) return top;
 
-            chkCheckFields.Location = new Point(26, top);
-            chkRemoveNoise.Location = new Point(chkCheckFields.Right + 24, chkCheckFields.Bottom - chkRemoveNoise.Height - 4);
+            lblPostingTitle.Location = new Point(26, top);
+            lnkPostingHelp.Location = new Point(lblPostingTitle.Right + 24, lblPostingTitle.Bottom - lnkPostingHelp.Height - 4);
 
-            int right = pnlMain.Width - 26;
+            int right = panelFile.Width - 26;
             int left = 26;
-            int rowTop = chkCheckFields.Bottom + 4;
+            int rowTop = lblPostingTitle.Bottom + 4;
             int bottom = rowTop;
 
-            foreach (System.Windows.Forms.CheckBox check in new[] { chkIgnoreZero, chkMatchNarration, chkMatchLedger })
+            foreach (System.Windows.Forms.CheckBox check in new[] { chkBaseLedgerByRate, chkTaxLedgerByRate, chkRoundOff })
             {
                 // Wrap to a new line only when the line already holds a check box, so one check
                 // box wider than the panel is still placed rather than wrapping forever.
@@ -416,29 +417,34 @@ namespace ExcelToTally
                 bottom = Math.Max(bottom, check.Bottom);
             }
 
+            // The ledger names the choices lead to are set under them.
+            if (btnChangeLedgers.Visible)
+            {
+                btnChangeLedgers.Location = new Point(26, bottom + 8);
+                bottom = btnChangeLedgers.Bottom;
+            }
+
             return bottom + 16;
         }
 
         private void LayoutSheetSettings(int top, int width)
         {
-            int settingsWidth = btnApplyRows.Visible ? width - btnApplyRows.Width - 24 : width;
-            sheetSettingsBox.SetBounds(26, top, settingsWidth, ArrangeSheetSettings(settingsWidth));
-            btnApplyRows.Location = new Point(sheetSettingsBox.Right + 24, sheetSettingsBox.Top + (sheetSettingsBox.Height - btnApplyRows.Height) / 2);
+            panelDataCard.SetBounds(26, top, width, ArrangeSheetSettings(width));
 
-            int gridTop = PlaceIfVisible(sheetSettingsBox.Bottom + 16, lblPreview);
-            if (gridPreview.Visible) LayoutPreviewGrid(gridTop, width);
+            int gridTop = PlaceIfVisible(panelDataCard.Bottom + 16, lblPreviewCaption);
+            if (dgvPreview.Visible) LayoutPreviewGrid(gridTop, width);
         }
 
         private int ArrangeSheetSettings(int width)
         {
-            cboSheet.Width = 240;
+            cmbSheet.Width = 240;
 
             System.Windows.Forms.Control[][] rows =
             {
-                new System.Windows.Forms.Control[] { lblSheet, cboSheet },
-                new System.Windows.Forms.Control[] { lblHeaderRows, txtHeaderFirstRow, lblHeaderTo, txtHeaderLastRow },
-                new System.Windows.Forms.Control[] { lblFirstDataRow, txtFirstDataRow },
-                new System.Windows.Forms.Control[] { lblLastDataRow, txtLastDataRow }
+                new System.Windows.Forms.Control[] { lblSheetCaption, cmbSheet },
+                new System.Windows.Forms.Control[] { lblHeaderRow, txtHeaderRow, lblHeaderRowTo, txtHeaderRowTo },
+                new System.Windows.Forms.Control[] { lblStartRow, txtStartRow },
+                new System.Windows.Forms.Control[] { lblEndRow, txtEndRow }
             };
 
             // Every line uses the tallest control's height, so controls in each group line up when
@@ -482,48 +488,48 @@ namespace ExcelToTally
         private void LayoutDropZone(int top, int width)
         {
             int innerWidth = width - 48;
-            bool hasWorkbooks = flpOpenWorkbooks.Controls.Count > 0;
-            Size listSize = flpOpenWorkbooks.GetPreferredSize(new Size(innerWidth, 0));
+            bool hasWorkbooks = flowOpenWorkbooks.Controls.Count > 0;
+            Size listSize = flowOpenWorkbooks.GetPreferredSize(new Size(innerWidth, 0));
             // The list can report a preferred width wider than the zone; it is capped so it stays
             // inside the zone.
             listSize.Width = Math.Min(listSize.Width, innerWidth);
-            btnClearFile.Visible = excelSource != null;
+            lblFileName.Visible = currentSource != null;
 
-            int contentHeight = lblDropHere.Height + 8 + lblDropHint.Height + 16 + lblOpenWorkbooks.Height
-                + (hasWorkbooks ? 8 + listSize.Height : 0) + (btnClearFile.Visible ? 16 + btnClearFile.Height : 0);
+            int contentHeight = lblDropHint.Height + 8 + btnChooseFile.Height + 16 + lblOpenWorkbooks.Height
+                + (hasWorkbooks ? 8 + listSize.Height : 0) + (lblFileName.Visible ? 16 + lblFileName.Height : 0);
             // The drop zone is at least 220 pixels high, fills the rest of the panel when there is
             // room, and grows past that when its content plus 48 pixels of padding needs more.
-            int zoneHeight = Math.Max(contentHeight + 48, Math.Max(220, pnlMain.Height - top - 16));
+            int zoneHeight = Math.Max(contentHeight + 48, Math.Max(220, panelFile.Height - top - 16));
             pnlDropZone.SetBounds(26, top, width, zoneHeight);
 
             int zoneWidth = pnlDropZone.ClientSize.Width;
             int contentTop = (pnlDropZone.ClientSize.Height - contentHeight) / 2;
-            lblDropHere.SetBounds(24, contentTop, innerWidth, lblDropHere.Height);
-            lblDropHint.Location = new Point(CenterOffset(zoneWidth, lblDropHint.Width), lblDropHere.Bottom + 8);
-            lblOpenWorkbooks.Location = new Point(CenterOffset(zoneWidth, lblOpenWorkbooks.Width), lblDropHint.Bottom + 16);
+            lblDropHint.SetBounds(24, contentTop, innerWidth, lblDropHint.Height);
+            btnChooseFile.Location = new Point(CenterOffset(zoneWidth, btnChooseFile.Width), lblDropHint.Bottom + 8);
+            lblOpenWorkbooks.Location = new Point(CenterOffset(zoneWidth, lblOpenWorkbooks.Width), btnChooseFile.Bottom + 16);
 
-            flpOpenWorkbooks.Visible = hasWorkbooks;
-            flpOpenWorkbooks.SetBounds(CenterOffset(zoneWidth, listSize.Width), lblOpenWorkbooks.Bottom + 8, listSize.Width, listSize.Height);
-            Control above = hasWorkbooks ? flpOpenWorkbooks : lblOpenWorkbooks;
-            btnClearFile.Location = new Point(CenterOffset(zoneWidth, btnClearFile.Width), above.Bottom + 16);
+            flowOpenWorkbooks.Visible = hasWorkbooks;
+            flowOpenWorkbooks.SetBounds(CenterOffset(zoneWidth, listSize.Width), lblOpenWorkbooks.Bottom + 8, listSize.Width, listSize.Height);
+            Control above = hasWorkbooks ? flowOpenWorkbooks : lblOpenWorkbooks;
+            lblFileName.Location = new Point(CenterOffset(zoneWidth, lblFileName.Width), above.Bottom + 16);
         }
 
         private static int CenterOffset(int outer, int inner) { return (outer - inner) / 2; }
 
         private void LayoutPreviewGrid(int top, int width)
         {
-            int height = pnlMain.Height - top - 8;
-            SizeGrid(gridPreview, 26, top, width, height);
+            int height = panelFile.Height - top - 8;
+            SizeGrid(dgvPreview, 26, top, width, height);
 
             // The preview shows between 5 and 40 rows, as many as fit; it is refilled only when
             // the shown count differs, so a resize that changes nothing does not rebind the grid.
-            int rows = Math.Min(40, Math.Max(5, gridPreview.RowsThatFit(height)));
-            if (HasData() && gridPreview.Rows.Count != Math.Min(rows, sheetLayout.RowCount))
+            int rows = Math.Min(40, Math.Max(5, dgvPreview.RowsThatFit(height)));
+            if (HasData() && dgvPreview.Rows.Count != Math.Min(rows, excelLayout.RowCount))
                 ShowPreviewRows(rows);
 
             // The grid is fitted again after any refill, since the new row count can change its
             // size.
-            FitControl(gridPreview, 26, top, width, height);
+            FitGridToRows(dgvPreview, 26, top, width, height);
         }
 
         private static int PlaceIfVisible(int top, Control control)
@@ -537,33 +543,34 @@ namespace ExcelToTally
         {
             label.AutoSize = false;
             label.Width = width;
-            label.Height = MeasureLabelHeight(label);
+            label.Height = MeasureLabelContentHeight(label);
         }
 
-        private void LayoutMappingPanel()
+        private void ArrangeMappingStage()
         {
-            int width = pnlMapping.Width - 52;
-            lblMappingTitle.Location = new Point(26, 8);
-            LayoutTitle(lblMappingTitle, lblMappingHeading, 26 + width);
+            int width = panelColumns.Width - 52;
+            lblColumnsTitle.Location = new Point(26, 8);
+            FitDescription(lblColumnsTitle, lblColumnsHint, 26 + width);
 
-            txtSearch.Width = 300;
-            txtSearch.Location = new Point(26, lblMappingTitle.Bottom + 8);
-            btnScrollTop.Height = txtSearch.Height;
-            btnScrollTop.Location = new Point(26 + width - btnScrollTop.Width, txtSearch.Top);
-            picExcel.Location = new Point(txtSearch.Right + 16, txtSearch.Top + (txtSearch.Height - picExcel.Height) / 2);
-            pnlTemplateInfo.Location = new Point(picExcel.Right + 16, picExcel.Top);
+            txtFindField.Width = 300;
+            txtFindField.Location = new Point(26, lblColumnsTitle.Bottom + 8);
+            btnClearMapping.Location = new Point(26 + width - btnClearMapping.Width, txtFindField.Top);
+            chkShowMappedOnly.Location = new Point(txtFindField.Right + 16, txtFindField.Top + (txtFindField.Height - chkShowMappedOnly.Height) / 2);
+            chkShowUnmappedOnly.Location = new Point(chkShowMappedOnly.Right + 16, chkShowMappedOnly.Top);
 
-            int barTop = pnlMapping.Height - 16 - 44;
-            int gridTop = txtSearch.Bottom + 8;
-            // The mapping grid gets what is left above the bottom bar (44 pixels high, 16 from the
-            // edge) after room for the info label.
-            int gridHeight = barTop - 16 - lblMappingInfo.Height - 8 - gridTop;
+            // The setup bar is 44 pixels high, 16 from the edge, with the setup note on a line
+            // below it.
+            int barTop = panelColumns.Height - 16 - 44 - lnkSetupStatus.Height;
+            int gridTop = txtFindField.Bottom + 8;
+            // The mapping grid gets what is left above the bottom bar after room for the link
+            // under it.
+            int gridHeight = barTop - 16 - lnkMoreDetails.Height - 8 - gridTop;
 
-            if (btnCopyTable.Visible)
+            if (dgvJournalLines.Visible)
             {
-                FitControl(gridMapping, 26, gridTop, width, gridHeight);
-                lblMappingInfo.Location = new Point(26, gridMapping.Bottom + 8);
-                LayoutTallyPreview(lblMappingInfo.Bottom + 16, width, barTop - 16);
+                FitGridToRows(dgvMapping, 26, gridTop, width, gridHeight);
+                lnkMoreDetails.Location = new Point(26, dgvMapping.Bottom + 8);
+                LayoutJournalLines(lnkMoreDetails.Bottom + 16, width, barTop - 16);
             }
             else
             {
@@ -575,70 +582,67 @@ namespace ExcelToTally
 
         private void ShowExcelSample()
         {
-            bool show = HasData() && sheetData != null && !IsSampleHidden();
-            if (show) gridExcelSample.DataSource = ExcelFileManager.TakeRows(sheetData, sheetLayout.FirstDataRow, 5);
-            lblExcelSample.Visible = show;
-            gridExcelSample.Visible = show;
+            bool show = HasData() && sheetTable != null;
+            if (show) dgvColumnsPreview.DataSource = ExcelFileManager.TakeRows(sheetTable, excelLayout.FirstDataRow, 5);
+            lblColumnsPreviewCaption.Visible = show;
+            dgvColumnsPreview.Visible = show;
         }
 
         private void LayoutExcelSample(int top, int width, int bottom)
         {
             int available = bottom - top;
             int sampleHeight = GetSampleGridHeight(available);
-            int sampleBlock = sampleHeight == 0 ? 0 : lblExcelSample.Height + 8 + sampleHeight + 8;
-            int gridHeight = available - lblMappingInfo.Height - 8 - sampleBlock;
+            int sampleBlock = sampleHeight == 0 ? 0 : lblColumnsPreviewCaption.Height + 8 + sampleHeight + 8;
+            int gridHeight = available - lnkMoreDetails.Height - 8 - sampleBlock;
 
-            FitControl(gridMapping, 26, top, width, gridHeight);
-            lblMappingInfo.Location = new Point(26, gridMapping.Bottom + 8);
-            lblExcelSample.Location = new Point(26, lblMappingInfo.Bottom + 8);
-            gridExcelSample.SetBounds(26, lblExcelSample.Bottom + 8, width, sampleHeight);
+            FitGridToRows(dgvMapping, 26, top, width, gridHeight);
+            lnkMoreDetails.Location = new Point(26, dgvMapping.Bottom + 8);
+            lblColumnsPreviewCaption.Location = new Point(26, lnkMoreDetails.Bottom + 8);
+            dgvColumnsPreview.SetBounds(26, lblColumnsPreviewCaption.Bottom + 8, width, sampleHeight);
             // The sample grid stretches down to the given bottom so no gap is left beneath it.
-            if (gridExcelSample.Visible) gridExcelSample.Height += Math.Max(0, bottom - gridExcelSample.Bottom);
+            if (dgvColumnsPreview.Visible) dgvColumnsPreview.Height += Math.Max(0, bottom - dgvColumnsPreview.Bottom);
         }
 
         private int GetSampleGridHeight(int available)
         {
-            if (!gridExcelSample.Visible) return 0;
+            if (!dgvColumnsPreview.Visible) return 0;
 
             // The sample may take at most 40% of the space and at most 5 rows; for example, 300
             // pixels available gives a 120-pixel cap.
             int maxHeight = available * 40 / 100;
-            int rows = gridExcelSample.RowsThatFit(maxHeight);
-            return gridExcelSample.HeightForRows(Math.Min(5, rows));
+            int rows = dgvColumnsPreview.RowsThatFit(maxHeight);
+            return dgvColumnsPreview.HeightForRows(Math.Min(5, rows));
         }
 
-        private void LayoutTallyPreview(int top, int width, int bottom)
+        private void LayoutJournalLines(int top, int width, int bottom)
         {
-            lblTallyPreview.Location = new Point(26, top);
-            lblTallyPreviewText.Location = new Point(26, lblTallyPreview.Bottom);
-            WrapLabel(lblTallyPreviewText, width);
-            int tableTop = lblTallyPreviewText.Bottom + 8;
-            FitControl(btnCopyTable, 26, tableTop, width, bottom - tableTop);
+            lblJournalLines.Location = new Point(26, top);
+            lblJournalLinesHint.Location = new Point(26, lblJournalLines.Bottom);
+            WrapLabel(lblJournalLinesHint, width);
+            int tableTop = lblJournalLinesHint.Bottom + 8;
+            FitGridToRows(dgvJournalLines, 26, tableTop, width, bottom - tableTop);
         }
 
         private void LayoutBottomBar(int barTop)
         {
-            int buttonTop = barTop + (44 - btnSaveTemplate.Height) / 2;
-            chkIgnoreHighlights.Location = new Point(26, barTop + (44 - chkIgnoreHighlights.Height) / 2);
-            picStatus.Location = new Point(chkIgnoreHighlights.Right + 8, barTop + (44 - picStatus.Height) / 2);
+            lblStateCaption.Location = new Point(26, CenterInBar(barTop, lblStateCaption));
+            cmbState.Location = new Point(lblStateCaption.Right + 8, CenterInBar(barTop, cmbState));
 
-            int right = pnlMapping.Width - 26;
+            int right = panelColumns.Width - 26;
             // Visible buttons are stacked from the right edge in this order, with 4 pixels between
-            // them; the template and Back buttons follow to their left.
-            foreach (System.Windows.Forms.Button button in new[] { btnCopyForTally, btnCancel, btnExport, btnClose }.Where(b => b.Visible))
+            // them; the setup list and its caption follow to their left.
+            foreach (System.Windows.Forms.Button button in new[] { btnDeleteSetup, btnRenameSetup, btnSaveAsNew, btnSaveMapping }.Where(b => b.Visible))
             {
                 button.Location = new Point(right - button.Width, CenterInBar(barTop, button));
                 right = button.Left - 4;
             }
 
-            btnSaveTemplate.Location = new Point(right - 8 - btnSaveTemplate.Width, buttonTop);
-            btnLoadTemplate.Location = new Point(btnSaveTemplate.Left - 8 - btnLoadTemplate.Width, CenterInBar(barTop, btnLoadTemplate));
-            btnBack.Location = new Point(btnLoadTemplate.Left - 24 - btnBack.Width, CenterInBar(barTop, btnBack));
+            cmbMapping.Location = new Point(right - 8 - cmbMapping.Width, CenterInBar(barTop, cmbMapping));
+            lblSavedSetup.Location = new Point(cmbMapping.Left - 8 - lblSavedSetup.Width, CenterInBar(barTop, lblSavedSetup));
 
-            int statusLeft = picStatus.Visible ? picStatus.Right + 24 : 26;
-            // The status box takes what is left between the icon and the Back button; the width is
-            // clamped at 0 when the window is too narrow.
-            txtStatus.SetBounds(statusLeft, CenterInBar(barTop, txtStatus), Math.Max(0, btnBack.Left - 24 - statusLeft), txtStatus.Height);
+            // The setup note takes what is left of the line below the bar, left of the manage link.
+            lnkManageSetups.Location = new Point(panelColumns.Width - 26 - lnkManageSetups.Width, barTop + 44);
+            lnkSetupStatus.SetBounds(26, barTop + 44, Math.Max(0, lnkManageSetups.Left - 24 - 26), lnkSetupStatus.Height);
         }
 
         private static int CenterInBar(int barTop, Control control) { return barTop + (44 - control.Height) / 2; }

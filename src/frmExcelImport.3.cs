@@ -7,13 +7,26 @@ using System.Windows.Forms;
 
 namespace ExcelToTally {
     public partial class frmExcelImport : BaseForm {
+        // The saved setup open on the screen, or null for a new one
+        private string selectedSetupName;
+        // True while the setup list is being filled, when its changes are not the user's
+        private bool fillingSetups;
+        // True while optional details are shown in the mapping grid
+        private bool areMoreOptionsVisible;
+        // Set once the company's ledger groups were asked of Tally
+        private bool companyGroupsDone;
+        // The row whose clear mark was pressed, or -1
+        private int pendingClearRowIndex = -1;
+        // Ledger names the user gave, by ledger slot id
+        private readonly Dictionary<string, string> chosenStateNames = new Dictionary<string, string>();
+
         /// <summary>
         /// Keeps the grid no taller than its rows need, so a page with few rows
         /// doesn't carry a long empty gap below.
         /// </summary>
         private static void FitGridToRows(Grid grid, int setupBlurbRows, int columns, int colHeader, int screenHeight) {
-            SizeExtractedControlsForMapping(grid, setupBlurbRows, columns, colHeader, screenHeight);
-            // SizeExtractedControlsForMapping may size the grid taller than its rows; Math.Min
+            SizeGrid(grid, setupBlurbRows, columns, colHeader, screenHeight);
+            // SizeGrid may size the grid taller than its rows; Math.Min
             // only ever shrinks it, never grows it past that sizing. With 3 rows needing 90 pixels
             // and a sized height of 400, the grid ends at 90.
             grid.Height = Math.Min(grid.Height, grid.HeightForRows(grid.Rows.Count));
@@ -28,59 +41,59 @@ namespace ExcelToTally {
         #region  Both journals, Manual Mapping
 
         private JournalImportManager Journal() {
-            return ImportManager as JournalImportManager;
+            return importManager as JournalImportManager;
         }
 
         private bool IsJournal {
             get {
                 // The journal builder applies only when the manager is a journal one, the row
-                // filter has succeeded, and the mappings are not a line list; all three must hold.
-                return Journal() != null && IsFilterSuccessful && !JournalConverter.IsLineList(mappings);
+                // filter has succeeded, and the fieldMappings are not a line list; all three must hold.
+                return Journal() != null && HasData() && !JournalConverter.IsLineList(fieldMappings);
             }
         }
 
         private DataTable DataRows() {
-            return ExcelFileManager.TakeRows(ExcelData, layout.FirstDataRow, layout.RowCount);
+            return ExcelFileManager.TakeRows(sheetTable, excelLayout.FirstDataRow, excelLayout.RowCount);
         }
 
         private void ShowJournalBuilder() {
-            lblJournalHeading.Visible = IsJournal;
-            txtIntendedLedgers.Visible = IsJournal;
-            gridJournalLines.Visible = IsJournal;
+            lblJournalLines.Visible = IsJournal;
+            lblJournalLinesHint.Visible = IsJournal;
+            dgvJournalLines.Visible = IsJournal;
             if (!IsJournal) {
                 return;
             }
-            // loadingForm keeps gridJournalLines_CellValueChanged from writing half-filled rows
+            // suppressGridEvents keeps dgvJournalLines_CellValueChanged from writing half-filled rows
             // back into the journal lines while the grid is rebuilt.
-            loadingForm = true;
+            suppressGridEvents = true;
             DataTable dataRows = DataRows();
-            colLedgerColumn.Items.Clear();
+            colLineLedgerColumn.Items.Clear();
             // The empty first entry lets a line take no ledger column; it matches the empty string
             // put in the cell when LedgerColumn is null.
-            colLedgerColumn.Items.Add(string.Empty);
-            colLedgerColumn.Items.AddRange(JournalColumns.TextColumns(dataRows).Cast<object>().ToArray());
+            colLineLedgerColumn.Items.Add(string.Empty);
+            colLineLedgerColumn.Items.AddRange(JournalColumns.TextColumns(dataRows).Cast<object>().ToArray());
 
-            gridJournalLines.Rows.Clear();
+            dgvJournalLines.Rows.Clear();
             foreach (JournalLine line in Journal().Layout.Lines) {
                 AddLedgerTabCell(line, dataRows);
             }
-            txtIntendedLedgers.Text = Journal().Layout.Summary;
-            loadingForm = false;
+            lblJournalLinesHint.Text = Journal().Layout.Summary;
+            suppressGridEvents = false;
         }
 
         private void AddLedgerTabCell(JournalLine line, DataTable dataRows) {
             // A saved ledger column that is not among the sheet's text columns is added to the
             // list, because a combo cell whose value is not among its items raises a data error.
-            if (line.TakesLedgerFromColumn && !colLedgerColumn.Items.Contains(line.LedgerColumn)) {
-                colLedgerColumn.Items.Add(line.LedgerColumn);
+            if (line.TakesLedgerFromColumn && !colLineLedgerColumn.Items.Contains(line.LedgerColumn)) {
+                colLineLedgerColumn.Items.Add(line.LedgerColumn);
             }
-            DataGridViewRow row = gridJournalLines.Rows[gridJournalLines.Rows.Add()];
+            DataGridViewRow row = dgvJournalLines.Rows[dgvJournalLines.Rows.Add()];
             row.Tag = line;
-            row.Cells[colLineUsed.Index].Value = line.IsUsed;
-            row.Cells[colLineAmount.Index].Value = line.AmountColumn;
+            row.Cells[colLineUse.Index].Value = line.IsUsed;
+            row.Cells[colLineColumn.Index].Value = line.AmountColumn;
             row.Cells[colLineSide.Index].Value = line.Side == JournalSide.Debit ? "Dr" : "Cr";
-            row.Cells[colLedgerName.Index].Value = line.LedgerName;
-            row.Cells[colLedgerColumn.Index].Value = line.LedgerColumn ?? string.Empty;
+            row.Cells[colLineLedger.Index].Value = line.LedgerName;
+            row.Cells[colLineLedgerColumn.Index].Value = line.LedgerColumn ?? string.Empty;
             // The sample is the first value in the amount column that is not blank after trimming,
             // or empty when every row is blank.
             row.Cells[colLineSample.Index].Value = SampleFor(dataRows, line.AmountColumn);
@@ -92,34 +105,34 @@ namespace ExcelToTally {
                 .FirstOrDefault(text => text.Trim().Length > 0) ?? string.Empty;
         }
 
-        private void gridJournalLines_CurrentCellDirtyStateChanged(object sender, EventArgs e) {
-            if (gridJournalLines.IsCurrentCellDirty) {
+        private void dgvJournalLines_CurrentCellDirtyStateChanged(object sender, EventArgs e) {
+            if (dgvJournalLines.IsCurrentCellDirty) {
                 // Committing on the dirty state makes a check box or combo change raise
                 // CellValueChanged at once, not only when the cell loses focus.
-                gridJournalLines.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                dgvJournalLines.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
         }
 
-        private void gridJournalLines_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
+        private void dgvJournalLines_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
             // Header rows (index below zero) carry no journal line in Tag and are skipped.
-            if (loadingForm || e.RowIndex < 0) {
+            if (suppressGridEvents || e.RowIndex < 0) {
                 return;
             }
-            DataGridViewRow row = gridJournalLines.Rows[e.RowIndex];
+            DataGridViewRow row = dgvJournalLines.Rows[e.RowIndex];
             JournalLine line = (JournalLine)row.Tag;
-            line.IsUsed = Convert.ToBoolean(row.Cells[colLineUsed.Index].Value);
+            line.IsUsed = Convert.ToBoolean(row.Cells[colLineUse.Index].Value);
             // Any side text other than "Dr" is read as credit.
             line.Side = Convert.ToString(row.Cells[colLineSide.Index].Value) == "Dr" ? JournalSide.Debit : JournalSide.Credit;
-            line.LedgerName = Convert.ToString(row.Cells[colLedgerName.Index].Value).Trim();
-            line.LedgerColumn = Convert.ToString(row.Cells[colLedgerColumn.Index].Value);
-            // The layout is marked as edited by the user whenever a line is changed here.
+            line.LedgerName = Convert.ToString(row.Cells[colLineLedger.Index].Value).Trim();
+            line.LedgerColumn = Convert.ToString(row.Cells[colLineLedgerColumn.Index].Value);
+            // The excelLayout is marked as edited by the user whenever a line is changed here.
             Journal().Layout.IsEditedByUser = true;
-            RefreshSetupStatus();
+            mQueueSetupSave();
         }
 
-        private void cbxHeaderTab_SelectedIndexChanged(object sender, EventArgs e) {
-            // When the header and data rows shown match the current layout, nothing is redrawn.
-            if (!IsFilterSuccessful || SamePage()) {
+        private void rowRange_Leave(object sender, EventArgs e) {
+            // When the header and data rows shown match the current excelLayout, nothing is redrawn.
+            if (!HasData() || SamePage()) {
                 return;
             }
             //  Let the combo finish its own change before the page is redrawn
@@ -130,10 +143,10 @@ namespace ExcelToTally {
         private void FollowThePreviewSelection() {
             try {
                 string was = selectedSetupName;
-                SwitchHeaderTab(false);
-                // A setup status refresh only matters when a setup was selected before the switch.
+                LoadSheet(false);
+                // A setup save only matters when a setup was selected before the switch.
                 if (was != null) {
-                    RefreshSetupStatus();
+                    mQueueSetupSave();
                 }
             }
             catch (Exception ex) {
@@ -142,11 +155,11 @@ namespace ExcelToTally {
         }
 
         private bool SamePage() {
-            ExcelLayout shown = ReadCurrentLayout();
+            ExcelLayout shown = ReadLayoutFromInputs();
             // Two pages count as the same only when header first and last rows and data first and
             // last rows all match.
-            return shown.Header.FirstRow == layout.Header.FirstRow && shown.Header.LastRow == layout.Header.LastRow
-                   && shown.FirstDataRow == layout.FirstDataRow && shown.LastDataRow == layout.LastDataRow;
+            return shown.Header.FirstRow == excelLayout.Header.FirstRow && shown.Header.LastRow == excelLayout.Header.LastRow
+                   && shown.FirstDataRow == excelLayout.FirstDataRow && shown.LastDataRow == excelLayout.LastDataRow;
         }
 
         #endregion
@@ -155,11 +168,11 @@ namespace ExcelToTally {
 
         private void ShowMappingRows() {
             // The flag is reset in finally so an exception while filling cannot leave it set.
-            fillingMappingGrid = true;
+            suppressGridEvents = true;
             try {
-                gridMapping.Rows.Clear();
+                dgvMapping.Rows.Clear();
                 foreach (FieldMapping mapping in VisibleMappings()) {
-                    DataGridViewRow row = gridMapping.Rows[gridMapping.Rows.Add()];
+                    DataGridViewRow row = dgvMapping.Rows[dgvMapping.Rows.Add()];
                     row.Tag = mapping;
                     // The two-space asterisk marks a mandatory detail; the progress text refers to
                     // it as "(*)".
@@ -168,11 +181,11 @@ namespace ExcelToTally {
                     row.Cells["Sample"].Value = SampleFor(mapping, mapping.ExcelColumn);
                     SetDefaultDataCell(row, mapping);
                     ColourRequiredRow(row);
-                    CueEmptyCell(row);
+                    mMarkChangedField(row);
                 }
             }
             finally {
-                fillingMappingGrid = false;
+                suppressGridEvents = false;
             }
         }
 
@@ -215,8 +228,8 @@ namespace ExcelToTally {
         //  The first time, the page asks Tally what groups the company runs;
         //  if none come back, the picks stay as they were.
         private void FetchCompanyGroupsForMapping() {
-            FieldMapping groups = mappings.FirstOrDefault(m => m.MappingName == FieldMapping.Name.Group);
-            if (!(ImportManager is LedgerImportManager) || groups == null || companyGroupsDone) {
+            FieldMapping groups = fieldMappings.FirstOrDefault(m => m.FieldName == LedgerImportManager.GroupFieldName);
+            if (!(importManager is LedgerImportManager) || groups == null || companyGroupsDone) {
                 return;
             }
             // The flag is set before the call, so a failed or empty fetch is not retried each time
@@ -235,8 +248,8 @@ namespace ExcelToTally {
         //  Let a combo's selection commit on the first click rather than the
         //  second one.
         private void gridMapping_CurrentCellDirtyStateChanged(object sender, EventArgs e) {
-            if (gridMapping.IsCurrentCellDirty && gridMapping.CurrentCell is DataGridViewComboBoxCell) {
-                gridMapping.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            if (dgvMapping.IsCurrentCellDirty && dgvMapping.CurrentCell is DataGridViewComboBoxCell) {
+                dgvMapping.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
         }
 
@@ -245,8 +258,8 @@ namespace ExcelToTally {
         private bool StillNeeded(FieldMapping target) {
             // Rows are matched by mapping name, not by object, so a target is found among the rows
             // however it was built.
-            DataGridViewRow row = gridMapping.Rows.Cast<DataGridViewRow>()
-                .FirstOrDefault(r => Equals((r.Tag as FieldMapping)?.MappingName, target.MappingName));
+            DataGridViewRow row = dgvMapping.Rows.Cast<DataGridViewRow>()
+                .FirstOrDefault(r => Equals((r.Tag as FieldMapping)?.FieldName, target.FieldName));
             if (row != null) {
                 return NeedsMoreInMapping(row);
             }
@@ -263,20 +276,20 @@ namespace ExcelToTally {
 
         //  Marks the rows still to be completed.
         private static void ColourRequiredRow(DataGridViewRow row) {
-            row.DefaultCellStyle.BackColor = NeedsMoreInMapping(row) ? unmatchedColour : Color.Empty;
+            row.DefaultCellStyle.BackColor = NeedsMoreInMapping(row) ? RowBackColor : Color.Empty;
         }
 
         private void RefreshMappingProgress() {
             // Progress text belongs to the manual mapping page only.
-            if (currentPage != PageNumber.ManualMapping) {
+            if (currentStage != (int)PageNumber.ManualMapping) {
                 return;
             }
-            List<string> stillNeeded = mappings.Where(m => m.IsMandatory && StillNeeded(m)).Select(m => m.FieldDescription).ToList();
+            List<string> stillNeeded = fieldMappings.Where(m => m.IsMandatory && StillNeeded(m)).Select(m => m.FieldDescription).ToList();
             if (stillNeeded.Any()) {
-                ShowMatchProgress("Still needed (*): " + string.Join(", ", stillNeeded) + ". Pick a column or type a fixed value.", UnmatchedColour);
+                SetStatus("Still needed (*): " + string.Join(", ", stillNeeded) + ". Pick a column or type a fixed value.", ErrorTextColor);
             }
             else {
-                ShowMatchProgress("✓ All required details (*) are matched. Press Proceed to review.", MatchedColour);
+                SetStatus("✓ All required details (*) are matched. Press Proceed to review.", SuccessColor);
             }
         }
 
@@ -286,9 +299,9 @@ namespace ExcelToTally {
         /// </summary>
         private void gridMapping_CellPainting(object sender, DataGridViewCellPaintingEventArgs e) {
             // Rows below zero are header rows and have no cells to check.
-            bool hasComboBoxRichText = e.RowIndex >= 0 && gridMapping.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell;
+            bool hasComboBoxRichText = e.RowIndex >= 0 && dgvMapping.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell;
 
-            if (e.RowIndex < 0 || (e.ColumnIndex != ColExcelName.Index && !hasComboBoxRichText)) {
+            if (e.RowIndex < 0 || (e.ColumnIndex != ExcelName.Index && !hasComboBoxRichText)) {
                 return;
             }
 
@@ -296,7 +309,7 @@ namespace ExcelToTally {
             // over it; Handled stops the grid painting it again.
             e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
 
-            if (e.ColumnIndex == ColExcelName.Index) {
+            if (e.ColumnIndex == ExcelName.Index) {
                 PaintExcelColumnCell(e);
             }
             
@@ -326,7 +339,7 @@ namespace ExcelToTally {
             int top = cell.Top + (cell.Height - 9) / 2;
             System.Drawing.Drawing2D.SmoothingMode saved = g.SmoothingMode;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            using (Pen pen = new Pen(ClearXColour, 1.5f)) {
+            using (Pen pen = new Pen(MutedTextColor, 1.5f)) {
                 g.DrawLine(pen, left, top, left + 9, top + 9);
                 g.DrawLine(pen, left + 9, top, left, top + 9);
             }
@@ -337,7 +350,7 @@ namespace ExcelToTally {
 
         private void DrawComboPrompt(Graphics g, Rectangle cell, Padding padding) {
             Rectangle text = new Rectangle(cell.Left + padding.Left, cell.Top, cell.Width - padding.Horizontal, cell.Height);
-            TextRenderer.DrawText(g, "Type or pick a column…", ComboPromptFont, text, ComboPromptColour, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+            TextRenderer.DrawText(g, "Type or pick a column…", italicCellFont, text, MutedTextColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
         }
 
         //  A small downward triangle near the cell's right edge.
@@ -349,7 +362,7 @@ namespace ExcelToTally {
                 new Point(right, top - 2),
                 new Point(right - 4, top + 5 - 2)
             };
-            using (SolidBrush brush = new SolidBrush(ArrowColour)) {
+            using (SolidBrush brush = new SolidBrush(AccentColor)) {
                 g.FillPolygon(brush, arrow);
             }
         }
@@ -365,48 +378,48 @@ namespace ExcelToTally {
         }
 
         private bool IsClearButton(DataGridViewCellMouseEventArgs e) {
-            if (e.RowIndex < 0 || e.ColumnIndex != ColExcelName.Index) {
+            if (e.RowIndex < 0 || e.ColumnIndex != ExcelName.Index) {
                 return false;
             }
-            DataGridViewRow row = gridMapping.Rows[e.RowIndex];
-            if (!HasText(row.Cells[ColExcelName.Index])) {
+            DataGridViewRow row = dgvMapping.Rows[e.RowIndex];
+            if (!HasText(row.Cells[ExcelName.Index])) {
                 return false;
             }
             // Mouse coordinates are relative to the cell, so the bounds are built from a cell
             // placed at 0, 0.
-            return ClearButtonBounds(new Rectangle(0, 0, ColExcelName.Width, row.Height)).Contains(e.Location);
+            return ClearButtonBounds(new Rectangle(0, 0, ExcelName.Width, row.Height)).Contains(e.Location);
         }
 
         private void ClearMappedColumn(DataGridViewRow row) {
             // The edit is ended and the suggestion popup detached before the value is set, so an
             // open editor does not write its text back over the cleared cell.
-            gridMapping.EndEdit();
+            dgvMapping.EndEdit();
             SearchSuggestionPopup.DetachCurrentEditor();
-            row.Cells[ColExcelName.Index].Value = string.Empty;
+            row.Cells[ExcelName.Index].Value = string.Empty;
         }
 
         private void gridMapping_CellMouseUp(object sender, DataGridViewCellEventArgs e) {
-            bool clearClick = e.ColumnIndex == ColExcelName.Index && e.RowIndex >= 0 && e.RowIndex == pendingClearRowIndex;
+            bool clearClick = e.ColumnIndex == ExcelName.Index && e.RowIndex >= 0 && e.RowIndex == pendingClearRowIndex;
             // The pending row is reset on every release, whether or not it clears.
             pendingClearRowIndex = -1;
             if (clearClick) {
-                ClearMappedColumn(gridMapping.Rows[e.RowIndex]);
+                ClearMappedColumn(dgvMapping.Rows[e.RowIndex]);
                 return;
             }
-            if (e.RowIndex < 0 || (e.ColumnIndex != ColExcelName.Index && e.ColumnIndex != ColDefaultData.Index)) {
+            if (e.RowIndex < 0 || (e.ColumnIndex != ExcelName.Index && e.ColumnIndex != DefaultData.Index)) {
                 return;
             }
-            gridMapping.CurrentCell = gridMapping.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            dgvMapping.CurrentCell = dgvMapping.Rows[e.RowIndex].Cells[e.ColumnIndex];
             // Editing starts on a single click, and a combo opens its list at once.
-            gridMapping.BeginEdit(true);
-            if (e.ColumnIndex == ColExcelName.Index) {
+            dgvMapping.BeginEdit(true);
+            if (e.ColumnIndex == ExcelName.Index) {
                 //  Show the column names straight away.
                 SearchSuggestionPopup.ShowAllSuggestions();
             }
             else {
                 SearchSuggestionPopup.DetachCurrentEditor();
             }
-            if (gridMapping.EditingControl is ComboBox combo) {
+            if (dgvMapping.EditingControl is ComboBox combo) {
                 combo.DroppedDown = true;
             }
         }
@@ -418,13 +431,13 @@ namespace ExcelToTally {
         }
 
         private string SampleOf(string column) {
-            if (string.IsNullOrEmpty(column) || ExcelData == null || !ExcelData.Columns.Contains(column)) {
+            if (string.IsNullOrEmpty(column) || sheetTable == null || !sheetTable.Columns.Contains(column)) {
                 return string.Empty;
             }
             //  The first non-blank value among the first 50 data rows.
-            int last = Math.Min(layout.LastDataRow, layout.FirstDataRow + 50 - 1);
-            for (int index = layout.FirstDataRow; index <= last && index <= ExcelData.Rows.Count; index++) {
-                string value = Convert.ToString(ExcelData.Rows[index - 1][column]).Trim();
+            int last = Math.Min(excelLayout.LastDataRow, excelLayout.FirstDataRow + 50 - 1);
+            for (int index = excelLayout.FirstDataRow; index <= last && index <= sheetTable.Rows.Count; index++) {
+                string value = Convert.ToString(sheetTable.Rows[index - 1][column]).Trim();
                 if (value.Length > 0) {
                     return value;
                 }
@@ -433,29 +446,43 @@ namespace ExcelToTally {
         }
 
         private List<FieldMapping> VisibleMappings() {
-            string quickSearch = txtMappingSearch.Text.Trim();
+            string quickSearch = txtFindField.Text.Trim();
             bool searching = quickSearch.Length > 0;
             // A detail is hidden if its applicability flag is set, applicability is not shown, and
             // it has no Excel column; searching shows optional details too but keeps only matches.
-            return mappings
-                .Where(m => !m.ApplicabilityFlags || isApplicabilityVisible || ExcelColumn(m.MappingName) != null)
-                .Where(m => Allowed(m.MappingName))
-                .Where(m => searching || m.IsMandatory || areMoreOptionsVisible || HasChosenValue(m.MappingName))
-                .Where(m => !searching || Matches(m, quickSearch)).ToList();
+            return fieldMappings
+                .Where(m => m.IsVisible || !string.IsNullOrEmpty(m.ExcelColumn))
+                .Where(Allowed)
+                .Where(m => searching || m.IsMandatory || areMoreOptionsVisible || m.HasValue)
+                .Where(m => !searching || (m.FieldDescription ?? m.FieldName).IndexOf(quickSearch, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
         }
 
-        private void chkCommonDetails_CheckedChanged(object sender, EventArgs e) {
-            if (chkCommonDetails.Checked) {
+        //  "Show mapped only" keeps the details that have a column or fixed value,
+        //  "Show unmapped only" the ones still without.
+        private bool Allowed(FieldMapping mapping) {
+            if (chkShowMappedOnly.Checked) {
+                return mapping.HasValue;
+            }
+            return !chkShowUnmappedOnly.Checked || !mapping.HasValue;
+        }
+
+        //  A picked suggestion ends the edit, so the sample and the checks follow at once.
+        private void OnSuggestionPicked() {
+            dgvMapping.EndEdit();
+        }
+
+        private void chkShowMappedOnly_CheckedChanged(object sender, EventArgs e) {
+            if (chkShowMappedOnly.Checked) {
                 // The two filter boxes exclude each other; unticking the other one raises its own
                 // handler, so DetailFilter_Changed may run twice.
-                chkAllDetails.Checked = false;
+                chkShowUnmappedOnly.Checked = false;
             }
             DetailFilter_Changed(sender, e);
         }
 
-        private void chkAllDetails_CheckedChanged(object sender, EventArgs e) {
-            if (chkAllDetails.Checked) {
-                chkCommonDetails.Checked = false;
+        private void chkShowUnmappedOnly_CheckedChanged(object sender, EventArgs e) {
+            if (chkShowUnmappedOnly.Checked) {
+                chkShowMappedOnly.Checked = false;
             }
             DetailFilter_Changed(sender, e);
         }
@@ -466,7 +493,7 @@ namespace ExcelToTally {
                 // lost.
                 ReadMappingsFromGrid();
                 ShowMappingRows();
-                LayoutMappingRows();
+                ArrangeLayout();
             }
             catch (Exception ex) {
                 ErrorHandler.HandleError(ex);
@@ -476,7 +503,7 @@ namespace ExcelToTally {
         private void gridMapping_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e) {
             // Only the Excel column cell gets column-name suggestions; any other editor drops
             // them.
-            if (gridMapping.CurrentCell == null || gridMapping.Columns[gridMapping.CurrentCell.ColumnIndex].Name != "ExcelName") {
+            if (dgvMapping.CurrentCell == null || dgvMapping.Columns[dgvMapping.CurrentCell.ColumnIndex].Name != "ExcelName") {
                 SearchSuggestionPopup.DetachCurrentEditor();
                 return;
             }
@@ -493,8 +520,8 @@ namespace ExcelToTally {
             if (e.RowIndex < 0) {
                 return;
             }
-            DataGridViewRow row = gridMapping.Rows[e.RowIndex];
-            if (gridMapping.Columns[e.ColumnIndex].Name == "ExcelName") {
+            DataGridViewRow row = dgvMapping.Rows[e.RowIndex];
+            if (dgvMapping.Columns[e.ColumnIndex].Name == "ExcelName") {
                 row.Cells["Sample"].Value = SampleFor((FieldMapping)row.Tag, Convert.ToString(row.Cells["ExcelName"].Value));
                 // A column and a fixed value exclude each other: filling one empties the other.
                 // Emptying a cell clears nothing.
@@ -502,13 +529,13 @@ namespace ExcelToTally {
                     row.Cells["DefaultData"].Value = string.Empty;
                 }
             }
-            else if (gridMapping.Columns[e.ColumnIndex].Name == "DefaultData" && HasText(row.Cells["DefaultData"])) {
+            else if (dgvMapping.Columns[e.ColumnIndex].Name == "DefaultData" && HasText(row.Cells["DefaultData"])) {
                 row.Cells["ExcelName"].Value = string.Empty;
             }
             ColourRequiredRow(row);
-            CueEmptyCell(row);
+            mMarkChangedField(row);
             RefreshMappingProgress();
-            RefreshSetupStatus();
+            mQueueSetupSave();
         }
 
         private static bool HasText(DataGridViewCell cell) {
@@ -516,18 +543,18 @@ namespace ExcelToTally {
             return !string.IsNullOrEmpty(Convert.ToString(cell.Value).Trim());
         }
 
-        private void lnkMoreOptions_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
+        private void lnkMoreDetails_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             ReadMappingsFromGrid();
             areMoreOptionsVisible = !areMoreOptionsVisible;
-            lnkMoreOptions.Text = areMoreOptionsVisible ? "Hide optional details" : "Show optional details";
+            lnkMoreDetails.Text = areMoreOptionsVisible ? "Hide optional details" : "Show optional details";
             ShowMappingRows();
-            LayoutMappingRows();
+            ArrangeLayout();
         }
 
         //  The chosen columns and typed values are read back off the grid
         //  before it is rebuilt, so nothing already mapped is lost.
         private void ReadMappingsFromGrid() {
-            foreach (DataGridViewRow row in gridMapping.Rows) {
+            foreach (DataGridViewRow row in dgvMapping.Rows) {
                 FieldMapping mapping = row.Tag as FieldMapping;
                 if (mapping != null) {
                     // Values are trimmed as they are stored, and a null cell becomes an empty
@@ -544,55 +571,55 @@ namespace ExcelToTally {
 
         private bool UsesCompanyState {
             get {
-                return ImportManager.NeedsCompanyState;
+                return importManager.NeedsCompanyState;
             }
         }
 
         private bool CoversCompany {
             get {
-                return UsesCompanyState && createCompanyState;
+                return UsesCompanyState && separatePerRate;
             }
         }
 
         private bool CoversRegistration {
             get {
-                return UsesCompanyState && createRegistration;
+                return UsesCompanyState && secondPostingChoice;
             }
         }
 
         private bool AffectsRegisteredBooksOnly {
             get {
-                return UsesCompanyState && createSupplyTypes;
+                return UsesCompanyState && thirdPostingChoiceOff;
             }
         }
 
         private bool HasRow(string name) {
-            return ledgerTargets.Any(row => row.TargetName == name);
+            return ledgerTargets.Any(row => row.Key == name);
         }
 
         //  The rates found in the data rows, gathered once for the sheet.
         private List<decimal> DataRates() {
-            if (sampledRates != null) {
-                return sampledRates;
+            if (rateList != null) {
+                return rateList;
             }
-            // The rates are sampled once and kept; sampledRates must be set to null for a new
+            // The rates are sampled once and kept; rateList must be set to null for a new
             // sheet or filter to be sampled again. Without a successful filter the list is empty.
-            sampledRates = IsFilterSuccessful ? GstRateFinder.Find(ApplyRowFilter(ExcelFileManager.TakeRows(ExcelData, layout.FirstDataRow, layout.RowCount)).Table) : new List<decimal>();
-            return sampledRates;
+            rateList = HasData() ? GstRateFinder.Find(MapSheetRows(ExcelFileManager.TakeRows(sheetTable, excelLayout.FirstDataRow, excelLayout.RowCount)).Table) : new List<decimal>();
+            return rateList;
         }
 
         private void RebuildSlots() {
             ledgerSlots = LedgerSlots.Build(new LedgerSlotRequest {
-                Targets = ledgerTargets, Profile = VoucherProfile.For(ImportManager.AccountType), Rates = CoversCompany || CoversRegistration ? DataRates() : new List<decimal>(),
+                Targets = ledgerTargets, Profile = VoucherProfile.For(importManager.AccountType), Rates = CoversCompany || CoversRegistration ? DataRates() : new List<decimal>(),
                 IsBaseByRate = CoversCompany, IsTaxByRate = CoversRegistration, IsActualTotal = AffectsRegisteredBooksOnly,
                 ChosenNames = chosenStateNames
             });
         }
 
-        private void btnNamesOfLedgers_Click(object sender, EventArgs e) {
+        private void btnChangeLedgers_Click(object sender, EventArgs e) {
             try {
                 // Only slots with no column behind them are offered for naming.
-                using (frmLedgerNames form = new frmLedgerNames(ledgerSlots.Where(s => s.Column == null).ToList(), stateNames.GetNames())) {
+                using (frmLedgerNames form = new frmLedgerNames(ledgerSlots.Where(s => s.Column == null).ToList(), ledgerMatcher.GetNames())) {
                     if (form.ShowDialog(this) != DialogResult.OK) {
                         return;
                     }
@@ -609,30 +636,39 @@ namespace ExcelToTally {
             }
         }
 
+        //  The slots are built again with the names given, and the button says how many
+        //  ledgers still need one.
+        private void ReflectNamingStatus() {
+            RebuildSlots();
+            int missing = ledgerSlots.Count(slot => slot.IsMissing);
+            btnChangeLedgers.Text = missing == 0 ? "Change ledger names" : "Name " + missing + (missing == 1 ? " ledger" : " ledgers");
+            btnChangeLedgers.ForeColor = missing == 0 ? DarkTextColor : ErrorTextColor;
+        }
+
         private void FillCompanyStates() {
-            cbxCompanyState.Items.Clear();
+            cmbCompanyState.Items.Clear();
             foreach (string state in StateManager.GetAllStateNames()) {
-                cbxCompanyState.Items.Add(state);
+                cmbCompanyState.Items.Add(state);
             }
             string connectedState = StateManager.GetConnectedCompanyState();
             // The connected company's state is preselected only when it is in the list; otherwise
             // nothing is selected.
-            if (cbxCompanyState.Items.Contains(connectedState)) {
-                cbxCompanyState.SelectedItem = connectedState;
+            if (cmbCompanyState.Items.Contains(connectedState)) {
+                cmbCompanyState.SelectedItem = connectedState;
             }
             string company = AppInfo.CurrentSelection == null ? string.Empty : AppInfo.CurrentSelection.CompanyNameFormatted;
-            lblCompanyState.Text = company.Length > 0 ? "Your company: " + company + "  —  state" : "Your company's state";
+            lblCompany.Text = company.Length > 0 ? "Your company: " + company + "  —  state" : "Your company's state";
         }
 
         private void FillSupplyStates() {
-            cbxPlaceOfSupply.Items.Clear();
+            cmbState.Items.Clear();
             foreach (string state in StateManager.GetAllStateNames()) {
-                cbxPlaceOfSupply.Items.Add(state);
+                cmbState.Items.Add(state);
             }
             string connectedState = StateManager.GetConnectedCompanyState();
             // When the connected company's state is not in the list, the place of supply falls
             // back to "Delhi".
-            cbxPlaceOfSupply.SelectedItem = cbxPlaceOfSupply.Items.Contains(connectedState) ? connectedState : "Delhi";
+            cmbState.SelectedItem = cmbState.Items.Contains(connectedState) ? connectedState : "Delhi";
         }
 
         #endregion
@@ -649,14 +685,14 @@ namespace ExcelToTally {
             bool wasFilling = fillingSetups;
             fillingSetups = true;
             try {
-                List<ImportConfiguration> setups = SetupMatcher.Order(ImportConfigurationManager.GetConfigurations(ImportManager.AccountType), excelColumnNames);
+                List<ImportConfiguration> setups = SetupMatcher.Order(ImportConfigurationManager.GetConfigurations(importManager.AccountType), excelColumnNames);
                 List<string> names = new List<string> { "Create new setup" };
-                names.AddRange(setups.Select(setup => setup.Name));
+                names.AddRange(setups.Select(setup => setup.ConfigurationName));
                 // A name that is no longer among the saved setups falls back to "Create new setup"
                 // with no setup selected.
                 bool found = selectName != null && names.Contains(selectName);
-                cbxSetup.SetSource(names);
-                cbxSetup.SelectedItem = found ? selectName : "Create new setup";
+                cmbMapping.SetSource(names);
+                cmbMapping.SelectedItem = found ? selectName : "Create new setup";
                 selectedSetupName = found ? selectName : null;
             }
             finally {
@@ -667,18 +703,18 @@ namespace ExcelToTally {
 
         private void ShowSetupState() {
             bool hasSetup = selectedSetupName != null;
-            lblNewSetupHint.Visible = !hasSetup;
-            btnSaveSetup.Visible = hasSetup;
+            btnSaveMapping.Visible = !hasSetup;
+            btnSaveAsNew.Visible = hasSetup;
             btnRenameSetup.Visible = hasSetup;
             btnDeleteSetup.Visible = hasSetup;
-            if (currentPage == PageNumber.ManualMapping) {
-                LayoutMappingRows();
+            if (currentStage == (int)PageNumber.ManualMapping) {
+                ArrangeLayout();
             }
         }
 
-        private void cbxSetup_SelectedIndexChanged(object sender, EventArgs e) {
+        private void cmbMapping_SelectedIndexChanged(object sender, EventArgs e) {
             try {
-                string chosen = cbxSetup.SelectedItem as string;
+                string chosen = cmbMapping.SelectedItem as string;
                 // Changes made while the list is being filled are not user choices and are
                 // ignored.
                 if (fillingSetups || chosen == null) {
@@ -686,15 +722,15 @@ namespace ExcelToTally {
                 }
                 if (chosen == "Create new setup") {
                     selectedSetupName = null;
-                    savedSetupValues.Clear();
-                    ApplySetup(null, false);
+                    columnLinks.Clear();
+                    mSetSetupNote(null, false);
                     ShowSetupState();
                     ShowMappingRows();
                     return;
                 }
                 // Picking the setup already loaded does not load it again.
                 if (chosen != selectedSetupName) {
-                    LoadSetup(chosen, true, false);
+                    mApplySavedSetup(chosen, true, false);
                 }
             }
             catch (Exception ex) {
@@ -702,8 +738,8 @@ namespace ExcelToTally {
             }
         }
 
-        private void cbxSetup_Leave(object sender, EventArgs e) {
-            if (cbxSetup.SelectedItem == null) {
+        private void cmbMapping_Leave(object sender, EventArgs e) {
+            if (cmbMapping.SelectedItem == null) {
                 // Text typed that matches no setup leaves nothing selected; leaving the box
                 // reselects the current setup.
                 LoadSetups(selectedSetupName);

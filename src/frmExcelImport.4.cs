@@ -10,6 +10,13 @@ namespace ExcelToTally
 {
     public partial class frmExcelImport : BaseForm
     {
+        // True while a saved setup is being put on the screen
+        private bool applyingSetup;
+        // True while a save of the open setup waits to run
+        private bool setupSaveQueued;
+        // Set once the ledgers were asked of Tally
+        private bool ledgersFetched;
+
         /// <summary>
         /// Looks for a saved setup while the file is being opened.
         /// </summary>
@@ -19,21 +26,21 @@ namespace ExcelToTally
             // While a saved setup is being applied, or one is already chosen, this must not pick
             // another; applying one sets the open setup name, so a second pass leaves the person's
             // choice alone.
-            if (Str9vJofumR || yR09voR9rxX != null)
+            if (applyingSetup || selectedSetupName != null)
             {
                 return false;
             }
 
             // Matching compares the file's columns, so with no file loaded there is nothing to
             // match against.
-            if (!mHasLoadedExcel())
+            if (!HasSource())
             {
                 return false;
             }
 
             // FindBest only sees setups of this import's account type; null means none fits the
             // loaded columns.
-            ImportConfiguration lConfiguration = SetupMatcher.FindBest(ImportConfigurationManager.GetConfigurations(JN69v1h94Jo.AccountType), urr9vYQQmWF);
+            ImportConfiguration lConfiguration = SetupMatcher.FindBest(ImportConfigurationManager.GetConfigurations(importManager.AccountType), excelColumnNames);
             if (lConfiguration == null)
             {
                 return false;
@@ -62,12 +69,12 @@ namespace ExcelToTally
 
             // Raised for the whole apply so that the screen changes below do not queue saves or
             // start another automatic match; the finally block lowers it even when a step throws.
-            Str9vJofumR = true;
+            applyingSetup = true;
             try
             {
                 // Columns remembered from a setup applied earlier must not leak into this one, so
                 // the remembered names are dropped before anything is filled in.
-                IJS9vh5a3DE.Clear();
+                columnLinks.Clear();
 
                 if (pShowSheetNotice)
                 {
@@ -79,7 +86,7 @@ namespace ExcelToTally
                 mPutSavedPostingChoicesOnScreen(lConfiguration);
                 mPutSavedColumnsOnScreen(lConfiguration);
 
-                List<string> lMissingFields = SetupMatcher.MissingColumns(lConfiguration, urr9vYQQmWF);
+                List<string> lMissingFields = SetupMatcher.MissingColumns(lConfiguration, excelColumnNames);
 
                 // Runs after the saved columns are put on screen, so it can remember exactly what
                 // the setup held before blanking the ones this file lacks.
@@ -88,26 +95,26 @@ namespace ExcelToTally
                 // The first copy loaded for a name is kept as "the setup this file was opened
                 // with"; applying it again must not overwrite that baseline, or Undo and the
                 // change marks would compare against later edits.
-                if (!ueF9vrA74T0.ContainsKey(pConfigurationName))
+                if (!savedConfigurations.ContainsKey(pConfigurationName))
                 {
-                    ueF9vrA74T0[pConfigurationName] = lConfiguration;
+                    savedConfigurations[pConfigurationName] = lConfiguration;
                 }
 
                 // Run after the baseline is stored, because the list refresh and the field redraw
                 // read it to mark changed fields.
                 ImportConfigurationManager.MarkUsed(pConfigurationName);
-                mSelectConfiguration(pConfigurationName);
-                mRefreshSetupList();
-                mShowLeftoverColumns();
-                mRefreshRateChoices();
-                mDrawFieldList();
+                LoadSetups(pConfigurationName);
+                LoadSetups(selectedSetupName);
+                RefreshMappingProgress();
+                RebuildSlots();
+                ShowMappingRows();
 
                 // Shown without Undo: nothing has changed yet since the setup was opened.
                 mSetSetupNote(mBuildSetupNote(lConfiguration, lMissingFields, pIsAutomatic), false);
             }
             finally
             {
-                Str9vJofumR = false;
+                applyingSetup = false;
             }
         }
 
@@ -119,22 +126,22 @@ namespace ExcelToTally
         {
             // A saved sheet this file does not have is skipped quietly; the setup note then tells
             // the person the current sheet was kept.
-            if (!pConfiguration.HasSheetLayout || !mHasLoadedExcel() || !P0b9ZWmaVpc.Items.Contains(pConfiguration.SheetName))
+            if (!pConfiguration.HasSheetLayout || !HasSource() || !cmbSheet.Items.Contains(pConfiguration.SheetName))
             {
                 return;
             }
 
             // Compared without case so that a sheet differing only in letter case is not selected
             // again, which would reload it needlessly.
-            if (!string.Equals(P0b9ZWmaVpc.SelectedItem as string, pConfiguration.SheetName, StringComparison.OrdinalIgnoreCase))
+            if (!string.Equals(cmbSheet.SelectedItem as string, pConfiguration.SheetName, StringComparison.OrdinalIgnoreCase))
             {
-                P0b9ZWmaVpc.SelectedItem = pConfiguration.SheetName;
+                cmbSheet.SelectedItem = pConfiguration.SheetName;
             }
 
             bool pRowsDiffer =
-                cJV9vGXciha.Header.FirstRow != pConfiguration.HeaderFirstRow ||
-                cJV9vGXciha.Header.LastRow != pConfiguration.HeaderLastRow ||
-                cJV9vGXciha.FirstDataRow != pConfiguration.FirstDataRow;
+                excelLayout.Header.FirstRow != pConfiguration.HeaderFirstRow ||
+                excelLayout.Header.LastRow != pConfiguration.HeaderLastRow ||
+                excelLayout.FirstDataRow != pConfiguration.FirstDataRow;
 
             // Rows already match, so the layout is not reapplied and the loaded columns stay as
             // they are.
@@ -143,14 +150,14 @@ namespace ExcelToTally
                 return;
             }
 
-            lmW9ZLblasO.Text = pConfiguration.HeaderFirstRow.ToString();
-            nvG9Z4gMWox.Text = pConfiguration.HeaderLastRow.ToString();
-            Pva9Zy4MlBA.Text = pConfiguration.FirstDataRow.ToString();
+            txtHeaderRow.Text = pConfiguration.HeaderFirstRow.ToString();
+            txtHeaderRowTo.Text = pConfiguration.HeaderLastRow.ToString();
+            txtStartRow.Text = pConfiguration.FirstDataRow.ToString();
             // The last data row comes from the file now loaded, not from the setup, because a
             // setup only stores where the header and data start.
-            Dj59ZJCOpkQ.Text = cJV9vGXciha.LastDataRow.ToString();
+            txtEndRow.Text = excelLayout.LastDataRow.ToString();
 
-            mApplyFileLayout(false);
+            LoadSheet(false);
         }
 
         /// <summary>
@@ -159,19 +166,19 @@ namespace ExcelToTally
         /// <param name="pConfiguration">The saved setup.</param>
         private void mPutSavedPostingChoicesOnScreen(ImportConfiguration pConfiguration)
         {
-            if (!pConfiguration.HasPostingChoices || !mIsBasicSettingsReady())
+            if (!pConfiguration.HasPostingChoices || !layoutReady)
             {
                 return;
             }
 
             // HasPostingChoices is taken to mean all three saved choices have values; .Value
             // throws if any is null.
-            zkY9vQ2Qdns = pConfiguration.IsBaseLedgerByRate.Value;
-            V0s9vaPOy19 = pConfiguration.IsTaxLedgerByRate.Value;
+            separatePerRate = pConfiguration.IsBaseLedgerByRate.Value;
+            secondPostingChoice = pConfiguration.IsTaxLedgerByRate.Value;
             // The screen keeps the opposite of the saved flag, so it is negated here and again
             // when saving.
-            yw69vv9YECN = !pConfiguration.IsRoundOff.Value;
-            mApplyBasicSettingsOptions();
+            thirdPostingChoiceOff = !pConfiguration.IsRoundOff.Value;
+            ShowPostingChoices();
         }
 
         /// <summary>
@@ -187,10 +194,10 @@ namespace ExcelToTally
 
             foreach (FieldMapping lSaved in pConfiguration.FieldMappings)
             {
-                // Fields are matched by ServiceType, not by name; saved fields with no matching
+                // Fields are matched by field name; saved fields with no matching
                 // field on screen are dropped.
-                FieldMapping lField = XTw9vFHLZcJ
-                    .FirstOrDefault(delegate(FieldMapping pField) { return pField.ServiceType == lSaved.ServiceType; });
+                FieldMapping lField = fieldMappings
+                    .FirstOrDefault(delegate(FieldMapping pField) { return pField.FieldName == lSaved.FieldName; });
 
                 if (lField == null)
                 {
@@ -203,9 +210,9 @@ namespace ExcelToTally
 
             // Only some imports have a journal lines page; for the others saved journal lines are
             // ignored.
-            if (mGetJournalLinesPage() != null && pConfiguration.JournalLines != null)
+            if (Journal() != null && pConfiguration.JournalLines != null)
             {
-                mGetJournalLinesPage().UseSavedLines(pConfiguration.JournalLines);
+                Journal().UseSavedLines(pConfiguration.JournalLines);
             }
         }
 
@@ -220,11 +227,11 @@ namespace ExcelToTally
             // missing field.
             HashSet<string> lMissing = new HashSet<string>(pMissingFields, StringComparer.OrdinalIgnoreCase);
 
-            foreach (FieldMapping lField in XTw9vFHLZcJ.Where(delegate(FieldMapping pField) { return lMissing.Contains(pField.FieldName); }))
+            foreach (FieldMapping lField in fieldMappings.Where(delegate(FieldMapping pField) { return lMissing.Contains(pField.FieldName); }))
             {
                 // Remembered so that saving writes the column back; a setup opened on a file
                 // lacking a column does not lose it for later files.
-                IJS9vh5a3DE[lField.FieldName] = lField.ExcelColumn;
+                columnLinks[lField.FieldName] = lField.ExcelColumn;
                 lField.ExcelColumn = string.Empty;
             }
         }
@@ -249,7 +256,7 @@ namespace ExcelToTally
                     " not in this file: " + string.Join(", ", pMissingFields) + ".";
             }
 
-            if (pConfiguration.HasSheetLayout && mHasLoadedExcel() && !P0b9ZWmaVpc.Items.Contains(pConfiguration.SheetName))
+            if (pConfiguration.HasSheetLayout && HasSource() && !cmbSheet.Items.Contains(pConfiguration.SheetName))
             {
                 return lSource + " This file has no sheet \"" + pConfiguration.SheetName + "\", so we kept the current sheet.";
             }
@@ -266,7 +273,7 @@ namespace ExcelToTally
         private void mSetSetupNote(string pNote, bool pCanUndo)
         {
             // A null note hides the card; an empty string still shows it.
-            EZl9ZTFCYx3.Visible = pNote != null;
+            lnkSetupStatus.Visible = pNote != null;
 
             if (pNote == null)
             {
@@ -274,10 +281,10 @@ namespace ExcelToTally
             }
 
             string lText = pCanUndo ? pNote + "   ·   Undo" : pNote;
-            EZl9ZTFCYx3.Text = lText;
+            lnkSetupStatus.Text = lText;
             // The link covers only the trailing word "Undo"; a zero-length area makes the rest of
             // the text plain.
-            EZl9ZTFCYx3.LinkArea = pCanUndo ? new System.Windows.Forms.LinkArea(lText.Length - "Undo".Length, "Undo".Length) : new System.Windows.Forms.LinkArea(0, 0);
+            lnkSetupStatus.LinkArea = pCanUndo ? new System.Windows.Forms.LinkArea(lText.Length - "Undo".Length, "Undo".Length) : new System.Windows.Forms.LinkArea(0, 0);
         }
 
         /// <summary>
@@ -285,23 +292,23 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkSetup_LinkClicked(object pSender, LinkLabelLinkClickedEventArgs pEvents)
+        private void lnkSetupStatus_LinkClicked(object pSender, LinkLabelLinkClickedEventArgs pEvents)
         {
             try
             {
                 ImportConfiguration lSavedConfiguration;
                 // Undo needs both an open setup and its baseline; without a baseline there is
                 // nothing to put back.
-                if (yR09voR9rxX == null || !ueF9vrA74T0.TryGetValue(yR09voR9rxX, out lSavedConfiguration))
+                if (selectedSetupName == null || !savedConfigurations.TryGetValue(selectedSetupName, out lSavedConfiguration))
                 {
                     return;
                 }
 
-                string lConfigurationName = yR09voR9rxX;
+                string lConfigurationName = selectedSetupName;
 
                 // Any save queued but not yet run is dropped so it cannot write the undone changes
                 // back after the restore.
-                KQ59vm1JGqP = false;
+                setupSaveQueued = false;
 
                 // The baseline is written to disk first; if that fails the screen is left as it
                 // is, so screen and disk still agree.
@@ -342,15 +349,15 @@ namespace ExcelToTally
             string lExcelColumn = Convert.ToString(pRow.Cells["ExcelName"].Value);
             // A column blanked because this file lacks it still counts as the saved one, so it is
             // not shown as changed.
-            if (lExcelColumn.Trim().Length == 0 && IJS9vh5a3DE.ContainsKey(lSavedField.FieldName))
+            if (lExcelColumn.Trim().Length == 0 && columnLinks.ContainsKey(lSavedField.FieldName))
             {
-                lExcelColumn = IJS9vh5a3DE[lSavedField.FieldName];
+                lExcelColumn = columnLinks[lSavedField.FieldName];
             }
 
             // Compared through DescribeValue and without case, so a field with the same column or
             // fixed value in other wording or letter case is not marked changed.
             bool lIsChanged = !string.Equals(SetupMatcher.DescribeValue(lExcelColumn, Convert.ToString(pRow.Cells["DefaultData"].Value)), lSavedValue, StringComparison.OrdinalIgnoreCase);
-            pRow.Cells["FieldName"].Style.ForeColor = lIsChanged ? bbL9v9atOQ3 : Color.Empty;
+            pRow.Cells["FieldName"].Style.ForeColor = lIsChanged ? AccentTextColor : Color.Empty;
             pRow.Cells["FieldName"].ToolTipText = lIsChanged ? "Changed. The saved setup had: " + lSavedValue : string.Empty;
         }
 
@@ -362,12 +369,12 @@ namespace ExcelToTally
         private FieldMapping mFindSavedField(FieldMapping pField)
         {
             ImportConfiguration lOpenedWith;
-            if (pField == null || yR09voR9rxX == null || !ueF9vrA74T0.TryGetValue(yR09voR9rxX, out lOpenedWith) || lOpenedWith.FieldMappings == null)
+            if (pField == null || selectedSetupName == null || !savedConfigurations.TryGetValue(selectedSetupName, out lOpenedWith) || lOpenedWith.FieldMappings == null)
             {
                 return null;
             }
 
-            // Looked up by field name here, whereas applying a setup matches by ServiceType.
+            // Looked up by field name here, as applying a setup matches.
             return lOpenedWith.FieldMappings.FirstOrDefault(delegate(FieldMapping pSaved) { return pSaved.FieldName == pField.FieldName; });
         }
 
@@ -376,11 +383,11 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkMoreSetups_LinkClicked(object pSender, LinkLabelLinkClickedEventArgs pEvents)
+        private void lnkManageSetups_LinkClicked(object pSender, LinkLabelLinkClickedEventArgs pEvents)
         {
             try
             {
-                using (frmManageSetups lForm = new frmManageSetups(JN69v1h94Jo.AccountType))
+                using (frmManageSetups lForm = new frmManageSetups(importManager.AccountType))
                 {
                     // Renames are applied whatever the dialog result, since they are already on
                     // disk even when the person cancels.
@@ -390,8 +397,8 @@ namespace ExcelToTally
                     // below.
                     string lCurrentName = mApplyRenames(lForm.RenamedSetups);
 
-                    mSelectConfiguration(lCurrentName);
-                    mRefreshSetupList();
+                    LoadSetups(lCurrentName);
+                    LoadSetups(selectedSetupName);
 
                     if (lResult == DialogResult.OK && lForm.ChosenSetupName != null)
                     {
@@ -416,15 +423,15 @@ namespace ExcelToTally
         {
             // Copied with ToList because the loop changes the dictionary it was filtered from;
             // only renames of setups held as baselines are moved.
-            foreach (KeyValuePair<string, string> lRename in pRenamedSetups.Where(delegate(KeyValuePair<string, string> pPair) { return ueF9vrA74T0.ContainsKey(pPair.Key); }).ToList())
+            foreach (KeyValuePair<string, string> lRename in pRenamedSetups.Where(delegate(KeyValuePair<string, string> pPair) { return savedConfigurations.ContainsKey(pPair.Key); }).ToList())
             {
-                ueF9vrA74T0[lRename.Value] = ueF9vrA74T0[lRename.Key];
-                ueF9vrA74T0.Remove(lRename.Key);
+                savedConfigurations[lRename.Value] = savedConfigurations[lRename.Key];
+                savedConfigurations.Remove(lRename.Key);
             }
 
             string lNewName;
             // An open setup that was not renamed keeps its own name.
-            string lResult = yR09voR9rxX != null && pRenamedSetups.TryGetValue(yR09voR9rxX, out lNewName) ? lNewName : yR09voR9rxX;
+            string lResult = selectedSetupName != null && pRenamedSetups.TryGetValue(selectedSetupName, out lNewName) ? lNewName : selectedSetupName;
 
             // A name no longer on disk, for example a deleted setup, gives null.
             return lResult != null && ImportConfigurationManager.IsNameTaken(lResult) ? lResult : null;
@@ -436,7 +443,7 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkClearColumns_LinkClicked(object pSender, EventArgs pEvents)
+        private void btnClearMapping_Click(object pSender, EventArgs pEvents)
         {
             try
             {
@@ -449,13 +456,13 @@ namespace ExcelToTally
 
                 // Only the column is cleared; DefaultData stays, which is how fixed values are
                 // kept.
-                foreach (FieldMapping lField in XTw9vFHLZcJ)
+                foreach (FieldMapping lField in fieldMappings)
                 {
                     lField.ExcelColumn = string.Empty;
                 }
 
-                mRefreshSetupList();
-                mDrawFieldList();
+                LoadSetups(selectedSetupName);
+                ShowMappingRows();
                 // Queued rather than saved at once; with no setup open the queue does nothing.
                 mQueueSetupSave();
             }
@@ -470,7 +477,7 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkSaveSetup_LinkClicked(object pSender, EventArgs pEvents)
+        private void btnSaveMapping_Click(object pSender, EventArgs pEvents)
         {
             try
             {
@@ -501,11 +508,11 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkSaveSetupAs_LinkClicked(object pSender, EventArgs pEvents)
+        private void btnSaveAsNew_Click(object pSender, EventArgs pEvents)
         {
             try
             {
-                string lOriginalName = yR09voR9rxX;
+                string lOriginalName = selectedSetupName;
 
                 string lNewName = mPickSetupName(new SaveSetupRequest
                 {
@@ -523,8 +530,8 @@ namespace ExcelToTally
 
                 // Pending edits are applied before the screen is read, and a queued save is
                 // dropped so it cannot write these changes onto the original setup.
-                mApplyPendingSettings();
-                KQ59vm1JGqP = false;
+                ReadMappingsFromGrid();
+                setupSaveQueued = false;
 
                 if (!mWriteSetupToDisk(lNewName))
                 {
@@ -556,7 +563,7 @@ namespace ExcelToTally
                 return;
             }
 
-            if (!ImportConfigurationManager.SaveConfiguration(ueF9vrA74T0[pConfigurationName]))
+            if (!ImportConfigurationManager.SaveConfiguration(savedConfigurations[pConfigurationName]))
             {
                 mShowSaveFailure("put \"" + pConfigurationName + "\" back as it was");
             }
@@ -569,7 +576,7 @@ namespace ExcelToTally
         private void mStoreCurrentSetup(string pConfigurationName)
         {
             // Settings still being edited are applied first so they are part of what is saved.
-            mApplyPendingSettings();
+            ReadMappingsFromGrid();
 
             if (!mWriteSetupToDisk(pConfigurationName))
             {
@@ -589,10 +596,10 @@ namespace ExcelToTally
         {
             // The baseline is reloaded from disk rather than built from the screen, so it holds
             // exactly what was written.
-            ueF9vrA74T0[pConfigurationName] = ImportConfigurationManager.LoadConfiguration(pConfigurationName);
+            savedConfigurations[pConfigurationName] = ImportConfigurationManager.LoadConfiguration(pConfigurationName);
             ImportConfigurationManager.MarkUsed(pConfigurationName);
-            mSelectConfiguration(pConfigurationName);
-            mRefreshSetupList();
+            LoadSetups(pConfigurationName);
+            LoadSetups(selectedSetupName);
         }
 
         /// <summary>
@@ -615,8 +622,8 @@ namespace ExcelToTally
             ImportConfiguration lConfiguration = new ImportConfiguration
             {
                 ConfigurationName = pConfigurationName,
-                AccountType = JN69v1h94Jo.AccountType,
-                FieldMappings = XTw9vFHLZcJ.Select(delegate(FieldMapping pField)
+                AccountType = importManager.AccountType,
+                FieldMappings = fieldMappings.Select(delegate(FieldMapping pField)
                 {
                     // Each field is copied so the saved setup does not share objects with the
                     // fields on screen.
@@ -625,21 +632,21 @@ namespace ExcelToTally
                     string lPreviousColumn;
                     // A column blanked because this file lacks it is saved back from memory, so
                     // saving from this file does not erase it from the setup.
-                    if (string.IsNullOrEmpty(pCopy.ExcelColumn) && IJS9vh5a3DE.TryGetValue(pField.FieldName, out lPreviousColumn))
+                    if (string.IsNullOrEmpty(pCopy.ExcelColumn) && columnLinks.TryGetValue(pField.FieldName, out lPreviousColumn))
                     {
                         pCopy.ExcelColumn = lPreviousColumn;
                     }
 
                     return pCopy;
                 }).ToList(),
-                JournalLines = mGetJournalLinesPage() == null ? null : mGetJournalLinesPage().Layout.Lines,
-                IsBaseLedgerByRate = zkY9vQ2Qdns,
-                IsTaxLedgerByRate = V0s9vaPOy19,
-                IsRoundOff = !yw69vv9YECN,
-                SheetName = mHasLoadedExcel() ? P0b9ZWmaVpc.SelectedItem as string : null,
-                HeaderFirstRow = mHasLoadedExcel() ? cJV9vGXciha.Header.FirstRow : (int?)null,
-                HeaderLastRow = mHasLoadedExcel() ? cJV9vGXciha.Header.LastRow : (int?)null,
-                FirstDataRow = mHasLoadedExcel() ? cJV9vGXciha.FirstDataRow : (int?)null,
+                JournalLines = Journal() == null ? null : Journal().Layout.Lines,
+                IsBaseLedgerByRate = separatePerRate,
+                IsTaxLedgerByRate = secondPostingChoice,
+                IsRoundOff = !thirdPostingChoiceOff,
+                SheetName = HasSource() ? cmbSheet.SelectedItem as string : null,
+                HeaderFirstRow = HasSource() ? excelLayout.Header.FirstRow : (int?)null,
+                HeaderLastRow = HasSource() ? excelLayout.Header.LastRow : (int?)null,
+                FirstDataRow = HasSource() ? excelLayout.FirstDataRow : (int?)null,
             };
 
             return lConfiguration;
@@ -651,10 +658,10 @@ namespace ExcelToTally
         /// <returns>The suggested name.</returns>
         private string mSuggestSetupName()
         {
-            string lFileName = pTR9vCWWA8A == null ? string.Empty : Path.GetFileNameWithoutExtension(pTR9vCWWA8A.FileName);
+            string lFileName = currentSource == null ? string.Empty : Path.GetFileNameWithoutExtension(currentSource.FileName);
             // With no file name the title alone is used, for example "Sales"; with one, "march -
             // Sales". UniqueName makes it free.
-            return ImportConfigurationManager.UniqueName(lFileName.Length == 0 ? JN69v1h94Jo.Title : lFileName + " - " + JN69v1h94Jo.Title);
+            return ImportConfigurationManager.UniqueName(lFileName.Length == 0 ? importManager.Title : lFileName + " - " + importManager.Title);
         }
 
         /// <summary>
@@ -677,14 +684,14 @@ namespace ExcelToTally
         {
             // Skipped during form start, while a setup is applied, when a save is already queued,
             // with no setup open, or before the window handle exists, which BeginInvoke needs.
-            if (KoM9vk9u3mq || Str9vJofumR || KQ59vm1JGqP || yR09voR9rxX == null || !IsHandleCreated)
+            if (!layoutReady || applyingSetup || setupSaveQueued || selectedSetupName == null || !IsHandleCreated)
             {
                 return;
             }
 
             // The flag means a save is pending; any step may clear it to cancel the save before it
             // runs.
-            KQ59vm1JGqP = true;
+            setupSaveQueued = true;
             // Posted to run once the current event is done, so many edits in one event lead to one
             // save.
             BeginInvoke(new Action(mSaveQueuedSetupChanges));
@@ -697,37 +704,37 @@ namespace ExcelToTally
         {
             // Cleared since it was queued, for example by Undo or Save As, so this save is
             // cancelled.
-            if (!KQ59vm1JGqP)
+            if (!setupSaveQueued)
             {
                 return;
             }
 
-            KQ59vm1JGqP = false;
+            setupSaveQueued = false;
             try
             {
-                if (yR09voR9rxX == null)
+                if (selectedSetupName == null)
                 {
                     return;
                 }
 
-                mApplyPendingSettings();
+                ReadMappingsFromGrid();
 
-                ImportConfiguration lStored = ImportConfigurationManager.LoadConfiguration(yR09voR9rxX);
+                ImportConfiguration lStored = ImportConfigurationManager.LoadConfiguration(selectedSetupName);
                 // Skips the write when the screen matches disk, so a no-op edit does not show a
                 // note.
-                if (lStored != null && !SetupMatcher.DescribeChanges(lStored, mConfigurationFromScreen(yR09voR9rxX)).Any())
+                if (lStored != null && !SetupMatcher.DescribeChanges(lStored, mConfigurationFromScreen(selectedSetupName)).Any())
                 {
                     return;
                 }
 
-                if (!mWriteSetupToDisk(yR09voR9rxX))
+                if (!mWriteSetupToDisk(selectedSetupName))
                 {
                     mShowSaveFailure("save your changes to this setup");
                     return;
                 }
 
                 // Undo is offered only while the disk copy differs from the baseline.
-                mSetSetupNote("Changes saved to \"" + yR09voR9rxX + "\".", mHasChangesSinceOpening(yR09voR9rxX));
+                mSetSetupNote("Changes saved to \"" + selectedSetupName + "\".", mHasChangesSinceOpening(selectedSetupName));
             }
             catch (Exception lEx)
             {
@@ -741,11 +748,11 @@ namespace ExcelToTally
         /// <returns>False when they back out without answering.</returns>
         private bool mConfirmSetupChanges()
         {
-            if (yR09voR9rxX == null)
+            if (selectedSetupName == null)
             {
                 // With no setup open, a save is offered only if some column was matched; otherwise
                 // the import goes on.
-                return !XTw9vFHLZcJ.Any(delegate(FieldMapping pField) { return !string.IsNullOrEmpty(pField.ExcelColumn); }) || mOfferToSaveNewSetup();
+                return !fieldMappings.Any(delegate(FieldMapping pField) { return !string.IsNullOrEmpty(pField.ExcelColumn); }) || mOfferToSaveNewSetup();
             }
 
             return mConfirmChanges();
@@ -800,7 +807,7 @@ namespace ExcelToTally
             ImportConfiguration lOpenedWith;
 
             // A setup missing on disk or without a baseline counts as unchanged.
-            if (lStored == null || !ueF9vrA74T0.TryGetValue(pConfigurationName, out lOpenedWith))
+            if (lStored == null || !savedConfigurations.TryGetValue(pConfigurationName, out lOpenedWith))
             {
                 return new List<string>();
             }
@@ -813,11 +820,11 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkRenameSetup_LinkClicked(object pSender, EventArgs pEvents)
+        private void btnRenameSetup_Click(object pSender, EventArgs pEvents)
         {
             try
             {
-                string lOldName = yR09voR9rxX;
+                string lOldName = selectedSetupName;
 
                 string lNewName = mPickSetupName(new SaveSetupRequest
                 {
@@ -843,7 +850,7 @@ namespace ExcelToTally
 
                 // The baseline is moved to the new name so Undo and the change marks keep working.
                 mApplyRenames(new Dictionary<string, string> { { lOldName, lNewName } });
-                mSelectConfiguration(lNewName);
+                LoadSetups(lNewName);
             }
             catch (Exception pEx)
             {
@@ -856,11 +863,11 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void ldlnkDeleteSetup_LinkClicked(object pSender, EventArgs pEvents)
+        private void btnDeleteSetup_Click(object pSender, EventArgs pEvents)
         {
             try
             {
-                string lConfigurationName = yR09voR9rxX;
+                string lConfigurationName = selectedSetupName;
 
                 if (MessageBox.Show("Delete the setup \"" + lConfigurationName + "\"?\n\nYou can restore it from \"Manage setups\" for " +
                     30 + " days.", "Excel To Tally",
@@ -878,9 +885,9 @@ namespace ExcelToTally
                 }
 
                 // The baseline goes too, so Undo and the change marks stop for this setup.
-                ueF9vrA74T0.Remove(lConfigurationName);
-                mSelectConfiguration(null);
-                mRefreshSetupList();
+                savedConfigurations.Remove(lConfigurationName);
+                LoadSetups(null);
+                LoadSetups(selectedSetupName);
 
                 mSetSetupNote("\"" + lConfigurationName + "\" is deleted. You can restore it from \"Manage setups\".", false);
             }
@@ -902,16 +909,16 @@ namespace ExcelToTally
         /// <returns>False when the person backs out.</returns>
         private bool mConfirmChanges()
         {
-            string lConfigurationName = yR09voR9rxX;
+            string lConfigurationName = selectedSetupName;
 
-            mApplyPendingSettings();
+            ReadMappingsFromGrid();
             // The question below replaces any queued save, so the queued one is dropped.
-            KQ59vm1JGqP = false;
+            setupSaveQueued = false;
 
             ImportConfiguration lSavedConfiguration;
             ImportConfiguration lStored = mConfigurationFromScreen(lConfigurationName);
             // With no baseline there are no differences to ask about.
-            List<string> lDifferences = ueF9vrA74T0.TryGetValue(lConfigurationName, out lSavedConfiguration) ?
+            List<string> lDifferences = savedConfigurations.TryGetValue(lConfigurationName, out lSavedConfiguration) ?
                 SetupMatcher.DescribeChanges(lSavedConfiguration, lStored) : new List<string>();
 
             // With no differences the screen is still written, so sheet and row choices reach
@@ -970,7 +977,7 @@ namespace ExcelToTally
             }
 
             // The saved state becomes the new baseline, so later comparisons start from here.
-            ueF9vrA74T0[pConfigurationName] = ImportConfigurationManager.LoadConfiguration(pConfigurationName);
+            savedConfigurations[pConfigurationName] = ImportConfigurationManager.LoadConfiguration(pConfigurationName);
         }
 
         /// <summary>
@@ -980,7 +987,7 @@ namespace ExcelToTally
         private void mPutBackSetup(string pConfigurationName)
         {
             // The key is assumed present; the caller only reaches this when a baseline was found.
-            if (!ImportConfigurationManager.SaveConfiguration(ueF9vrA74T0[pConfigurationName]))
+            if (!ImportConfigurationManager.SaveConfiguration(savedConfigurations[pConfigurationName]))
             {
                 mShowSaveFailure("put this setup back as it was");
                 return;
@@ -996,25 +1003,25 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void btnPrevious_Click(object pSender, EventArgs pEvents)
+        private void btnBack_Click(object pSender, EventArgs pEvents)
         {
             try
             {
                 // From the columns screen back to settings; from settings back to the file, after
                 // pending edits are applied.
-                if (VG79vtADUF4 == 2)
+                if (currentStage == 2)
                 {
-                    mGoToPage(1);
+                    ShowStage(1);
                     return;
                 }
 
-                mApplyPendingSettings();
+                ReadMappingsFromGrid();
 
                 // Cleared so the rate choices are rebuilt from the current settings when shown
                 // again.
-                O3t9vHUWk5G = null;
-                mRefreshRateChoices();
-                mGoToPage(2);
+                rateList = null;
+                RebuildSlots();
+                ShowStage(2);
             }
             catch (Exception pEx)
             {
@@ -1027,28 +1034,28 @@ namespace ExcelToTally
         /// </summary>
         /// <param name="pSender">Sender object.</param>
         /// <param name="pEvents">Event Data.</param>
-        private void btnProceed_Click(object pSender, EventArgs pEvents)
+        private void btnPrimary_Click(object pSender, EventArgs pEvents)
         {
             try
             {
-                if (VG79vtADUF4 == 1)
+                if (currentStage == 1)
                 {
-                    if (!mLeaveFileScreen())
+                    if (!EnsureImportTypeChosen())
                     {
                         return;
                     }
 
-                    if (pTR9vCWWA8A == null)
+                    if (currentSource == null)
                     {
                         DialogService.ShowInfo("Please choose your Excel file first.");
                         return;
                     }
 
-                    mGoToPage(2);
+                    ShowStage(2);
                     return;
                 }
 
-                if (VG79vtADUF4 == 2)
+                if (currentStage == 2)
                 {
                     // When the ledgers were just loaded the person stays here to see the redrawn
                     // ledger list before moving on.
@@ -1057,13 +1064,13 @@ namespace ExcelToTally
                         return;
                     }
 
-                    mGoToPage(3);
+                    ShowStage(3);
                     return;
                 }
 
-                mApplyPendingSettings();
+                ReadMappingsFromGrid();
 
-                if (!mCheckRequiredFields() || !mCheckLedgerMatches())
+                if (!mCheckRequiredFields() || !mCheckLedgerSlots())
                 {
                     return;
                 }
@@ -1089,18 +1096,18 @@ namespace ExcelToTally
         private void mEnsurePullMasterDataForColumns()
         {
             // Loads at most once per flag reset, only when ledgers are needed and none are loaded.
-            if (HY19vxDagkJ || !xm89v0pJLC0.Any() || dEU9vj64Sbv.GetNames().Any())
+            if (ledgersFetched || !ledgerTargets.Any() || ledgerMatcher.GetNames().Any())
             {
                 return;
             }
 
-            HY19vxDagkJ = true;
+            ledgersFetched = true;
 
             // The wait cursor is not reset if loading throws.
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             PullTallyDataManager lTally = new PullTallyDataManager(600000);
-            aEn9vpHIQJQ = lTally.GetLedgers();
-            dEU9vj64Sbv = new LedgerMatcher(aEn9vpHIQJQ);
+            tallyLedgers = lTally.GetLedgers();
+            ledgerMatcher = new LedgerMatcher(tallyLedgers);
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
         }
 
@@ -1110,23 +1117,23 @@ namespace ExcelToTally
         /// <returns>True when the ledgers were just loaded and the ledger list was redrawn.</returns>
         private bool mEnsurePullMasterData()
         {
-            if (!xm89v0pJLC0.Any() || dEU9vj64Sbv.GetNames().Any())
+            if (!ledgerTargets.Any() || ledgerMatcher.GetNames().Any())
             {
                 return false;
             }
 
             // The flag is reset so this call can load again.
-            HY19vxDagkJ = false;
+            ledgersFetched = false;
             mEnsurePullMasterDataForColumns();
 
             // Loading gave no ledgers, so the person is let through without a redraw.
-            if (!dEU9vj64Sbv.GetNames().Any())
+            if (!ledgerMatcher.GetNames().Any())
             {
                 return false;
             }
 
-            mRefreshRateChoices();
-            mDrawLedgerList();
+            RebuildSlots();
+            ReflectNamingStatus();
             return true;
         }
 
@@ -1134,8 +1141,8 @@ namespace ExcelToTally
         {
             try
             {
-                mRefreshRateChoices();
-                mDrawLedgerList();
+                RebuildSlots();
+                ReflectNamingStatus();
             }
             catch (Exception lEx)
             {
@@ -1150,9 +1157,9 @@ namespace ExcelToTally
         /// <param name="pIsSelected">True when the button is the chosen one.</param>
         private static void mStyleChoiceButton(Button pButton, bool pIsSelected)
         {
-            pButton.BackColor = pIsSelected ? BMG9aVTqFVM : FIX9aMGKD4x;
-            pButton.ForeColor = pIsSelected ? Color.White : nGS9awudUyG;
-            pButton.FlatAppearance.BorderColor = pIsSelected ? BMG9aVTqFVM : PYF9aThS0eB;
+            pButton.BackColor = pIsSelected ? AccentColor : PanelBackColor;
+            pButton.ForeColor = pIsSelected ? Color.White : DarkTextColor;
+            pButton.FlatAppearance.BorderColor = pIsSelected ? AccentColor : BorderColor;
             pButton.FlatAppearance.BorderSize = 1;
         }
 
@@ -1162,14 +1169,14 @@ namespace ExcelToTally
         /// <returns>False to stay on this screen.</returns>
         private bool mCheckBasicSettings()
         {
-            if (pTR9vCWWA8A == null)
+            if (currentSource == null)
             {
                 DialogService.ShowInfo("Please choose your Excel file first.");
                 return false;
             }
 
             // A sheet with no data rows cannot be imported.
-            if (jZ19vPFIOx1 == null || cJV9vGXciha.RowCount <= 0)
+            if (sheetTable == null || excelLayout.RowCount <= 0)
             {
                 DialogService.ShowInfo("We could not find any rows to import in this sheet. Pick another sheet, or change the row numbers under \"Where is your data?\".");
                 return false;
@@ -1184,7 +1191,7 @@ namespace ExcelToTally
         /// <returns>False when a ledger is still to be chosen.</returns>
         private bool mCheckLedgerSlots()
         {
-            LedgerSlot lEmptySlot = QAn9vWZGwRX.FirstOrDefault(delegate(LedgerSlot pSlot) { return string.IsNullOrEmpty(pSlot.LedgerName); });
+            LedgerSlot lEmptySlot = ledgerSlots.FirstOrDefault(delegate(LedgerSlot pSlot) { return string.IsNullOrEmpty(pSlot.LedgerName); });
             if (lEmptySlot == null)
             {
                 return true;
@@ -1200,10 +1207,10 @@ namespace ExcelToTally
         /// <returns>False when a required field is still empty.</returns>
         private bool mCheckRequiredFields()
         {
-            List<FieldMapping> lMissingFields = XTw9vFHLZcJ.Where(delegate(FieldMapping pField)
+            List<FieldMapping> lMissingFields = fieldMappings.Where(delegate(FieldMapping pField)
             {
                 // A field passes with a column or with a fixed value.
-                return pField.IsRequired && string.IsNullOrEmpty(pField.ExcelColumn) && string.IsNullOrEmpty(pField.DefaultData);
+                return pField.IsMandatory && string.IsNullOrEmpty(pField.ExcelColumn) && string.IsNullOrEmpty(pField.DefaultData);
             }).ToList();
 
             if (!lMissingFields.Any())
@@ -1221,24 +1228,24 @@ namespace ExcelToTally
         private void mPostTheData()
         {
             // SelectedItem is assumed set here; the checks before posting need a loaded sheet.
-            string lSheetName = P0b9ZWmaVpc.SelectedItem.ToString();
-            DataTable lData = mReadSheetData(lSheetName);
+            string lSheetName = cmbSheet.SelectedItem.ToString();
+            DataTable lData = ReadReviewedTable(lSheetName);
             if (lData == null)
             {
                 return;
             }
 
-            ImportContext lContext = mBuildImportContext(lSheetName);
+            ImportContext lContext = BuildContext(lSheetName);
             // Import-specific checks run before anything is posted; any failure lists every
             // message and posts nothing.
-            ProcessingResult lResult = JN69v1h94Jo.ProcessAdditionalLogic(lData, XTw9vFHLZcJ, lContext);
+            ProcessingResult lResult = importManager.ProcessAdditionalLogic(lData, fieldMappings, lContext);
             if (!lResult.Success)
             {
                 DialogService.ShowInfo(string.Join("\n", lResult.Messages));
                 return;
             }
 
-            mPostToTally(lResult, lContext, lData);
+            PostAndReview(lResult, lContext, lData);
         }
 
         #endregion

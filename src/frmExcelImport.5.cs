@@ -11,22 +11,22 @@ namespace ExcelToTally
         private ImportContext BuildContext(string sheetName)
         {
             // Cleared before each build, so nothing is kept from an earlier import on this form.
-            O3t9vHUWk5G = null;
-            LoadBasePartyTable();
+            rateList = null;
+            RebuildSlots();
             return new ImportContext
             {
-                Ledgers = LedgerSlots.ToLedgers(QAn9vWZGwRX),
+                Ledgers = LedgerSlots.ToLedgers(ledgerSlots),
                 CompanyName = AppInfo.CurrentSelection == null ? string.Empty : AppInfo.CurrentSelection.CompanyName,
-                CompanyState = CompanyState(),
+                CompanyState = CompanyState,
                 CompanyGstin = AppInfo.CurrentSelection == null || AppInfo.CurrentSelection.Company == null
                     ? string.Empty : AppInfo.CurrentSelection.Company.GSTNo,
-                DefaultState = QpR9ZnIVT8E.SelectedItem == null ? string.Empty : QpR9ZnIVT8E.SelectedItem.ToString(),
-                FilePath = pTR9vCWWA8A.FilePath,
+                DefaultState = cmbState.SelectedItem == null ? string.Empty : cmbState.SelectedItem.ToString(),
+                FilePath = currentSource.FilePath,
                 SheetName = sheetName,
-                TallyLedgers = aEn9vpHIQJQ,
-                MatchTaxLedgerByRate = MatchTaxLedgerByRate(),
-                MatchBaseLedgerByRate = MatchBaseLedgerByRate(),
-                UseActualTotal = TotalRuleByActualTotal()
+                TallyLedgers = tallyLedgers,
+                MatchTaxLedgerByRate = CoversRegistration,
+                MatchBaseLedgerByRate = CoversCompany,
+                UseActualTotal = AffectsRegisteredBooksOnly
             };
         }
 
@@ -43,17 +43,17 @@ namespace ExcelToTally
             var posted = result.ProcessedData ?? before;
             // With a review screen, the export goes ahead only when the review is confirmed with
             // OK.
-            if (JN69v1h94Jo.HasReviewScreen
+            if (importManager.HasReviewScreen
                 && !OpenImportReview(posted, result, gaps, context.Ledgers.Exempt))
                 return;
 
             var outcome = ExportPipelineRunner.Run(
-                new DataSet { Tables = { JN69v1h94Jo.PrepareForTally(posted) } },
-                JN69v1h94Jo.AccountType,
+                new DataSet { Tables = { importManager.PrepareForTally(posted) } },
+                importManager.AccountType,
                 new ExtraInfo
                 {
-                    FilePath = pTR9vCWWA8A.FilePath,
-                    IsReviewedBeforeExport = JN69v1h94Jo.HasReviewScreen
+                    FilePath = currentSource.FilePath,
+                    IsReviewedBeforeExport = importManager.HasReviewScreen
                 });
             // Stops when the export does not go through, so no smart import is charged and the
             // form stays open.
@@ -90,7 +90,7 @@ namespace ExcelToTally
                 if (mapped == null)
                     return null;
 
-                var problems = JN69v1h94Jo.FindRowProblems(mapped.Table, mapped.ExcelRows, XTw9vFHLZcJ);
+                var problems = importManager.FindRowProblems(mapped.Table, mapped.ExcelRows, fieldMappings);
                 if (!problems.Any())
                     return mapped.Table;
 
@@ -117,7 +117,7 @@ namespace ExcelToTally
                 return null;
             }
 
-            ValidationResult valid = JN69v1h94Jo.ValidateData(table, XTw9vFHLZcJ);
+            ValidationResult valid = importManager.ValidateData(table, fieldMappings);
             if (!valid.IsValid)
             {
                 DialogService.ShowInfo(string.Join("\n", valid.Errors));
@@ -137,7 +137,7 @@ namespace ExcelToTally
         private MappedRows MapSheetRows(DataTable table)
         {
             List<int> excelRows = Enumerable.Range(0, table.Rows.Count).Select(FirstExcelRow).ToList();
-            return JN69v1h94Jo.MapRows(table, XTw9vFHLZcJ, excelRows);
+            return importManager.MapRows(table, fieldMappings, excelRows);
         }
 
         /// <summary>The Excel line a read row came from. A converted sheet's
@@ -146,24 +146,24 @@ namespace ExcelToTally
         {
             // A converted sheet has no source line, so it reports 0. An unconverted one adds the
             // position to FirstDataRow, so position 3 with FirstDataRow 5 gives line 8.
-            return tdQ9vUBWsyc.IsConverted ? 0 : cJV9vGXciha.FirstDataRow + position;
+            return sheetConversion.IsConverted ? 0 : excelLayout.FirstDataRow + position;
         }
         private DialogResult ShowRowProblems(List<RowProblem> problems, int billsToLeaveOut)
         {
-            using (var dialog = new frmRowProblems(problems, pTR9vCWWA8A.FilePath, !tdQ9vUBWsyc.IsConverted, billsToLeaveOut))
+            using (var dialog = new frmRowProblems(problems, currentSource.FilePath, !sheetConversion.IsConverted, billsToLeaveOut))
                 return dialog.ShowDialog(this);
         }
 
         private bool ReopenSourceFile()
         {
-            ExcelSource source = pTR9vCWWA8A.ReadAgain();
+            ExcelSource source = currentSource.ReadAgain();
             if (source == null)
             {
-                DialogService.ShowInfo("We could not open \"" + pTR9vCWWA8A.FileName + "\" again. Check that the file is still there, then try once more.");
+                DialogService.ShowInfo("We could not open \"" + currentSource.FileName + "\" again. Check that the file is still there, then try once more.");
                 return false;
             }
 
-            pTR9vCWWA8A = source;
+            currentSource = source;
             return true;
         }
 
@@ -171,22 +171,22 @@ namespace ExcelToTally
         {
             // No conversion: read the rows exactly as the step before sent
             // them - in their order, with the columns the sheet really has.
-            if (!tdQ9vUBWsyc.IsConverted)
-                return ExcelFileManager.GetExcelData(pTR9vCWWA8A.ReadPath, sheetName,
-                    cJV9vGXciha.FirstDataRow, cJV9vGXciha.LastDataRow, cJV9vGXciha.Header);
+            if (!sheetConversion.IsConverted)
+                return ExcelFileManager.GetExcelData(currentSource.ReadPath, sheetName,
+                    excelLayout.FirstDataRow, excelLayout.LastDataRow, excelLayout.Header);
 
             // A converted sheet is read whole, converted, given the layout's
             // header names and then cut down to the layout's rows.
             SheetConversion converted = RateWiseConverter.Convert(
-                ExcelFileManager.GetExcelData(pTR9vCWWA8A.ReadPath, sheetName, 1, -1, null),
-                UBy9vXDmWkN);
+                ExcelFileManager.GetExcelData(currentSource.ReadPath, sheetName, 1, -1, null),
+                unclearColumnChoice);
             // Returns null when the conversion fails, and the caller reports this as no readable
             // rows.
             if (!converted.IsConverted)
                 return null;
 
-            HeaderFinder.ApplyNames(converted.Sheet, cJV9vGXciha.Header);
-            return ExcelFileManager.TakeRows(converted.Sheet, cJV9vGXciha.FirstDataRow, cJV9vGXciha.RowCount);
+            HeaderFinder.ApplyNames(converted.Sheet, excelLayout.Header);
+            return ExcelFileManager.TakeRows(converted.Sheet, excelLayout.FirstDataRow, excelLayout.RowCount);
         }
 
         private bool ConfirmLinesNotMatchingBills(ProcessingResult result, VoucherLedgers ledgers, out List<BillGap> pending)
@@ -203,7 +203,7 @@ namespace ExcelToTally
 
                 // Posts only the gaps the user picked. The rest stay pending and are passed on to
                 // the review as bills that do not match.
-                BillGapPoster.Post(result.ProcessedData, dialog.GapsToPost, ledgers.Exempt, VoucherProfile.For(JN69v1h94Jo.AccountType));
+                BillGapPoster.Post(result.ProcessedData, dialog.GapsToPost, ledgers.Exempt, VoucherProfile.For(importManager.AccountType));
                 pending = result.BillGaps.Except(dialog.GapsToPost).ToList();
             }
             return true;
@@ -214,12 +214,12 @@ namespace ExcelToTally
             using (var dialog = new frmImportReview(new ImportReviewRequest
             {
                 Table = posted,
-                Profile = VoucherProfile.For(JN69v1h94Jo.AccountType),
+                Profile = VoucherProfile.For(importManager.AccountType),
                 ReverseChargeBills = result.ReverseChargeBills,
                 ClearedGstinRows = result.ClearedGstinRows,
                 RenamedParties = result.RenamedParties,
                 NotMatchingBills = pending,
-                Matcher = dEU9vj64Sbv,
+                Matcher = ledgerMatcher,
                 ExemptLedger = exemptLedger
             }))
             {
@@ -227,7 +227,7 @@ namespace ExcelToTally
             }
         }
 
-        private void btnClose_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -235,9 +235,9 @@ namespace ExcelToTally
         protected override void Dispose(bool disposing)
         {
             // Frees the component container the designer owns, before the base form is disposed.
-            if (disposing && (CXv9vcvoZjE != null))
+            if (disposing && (components != null))
             {
-                CXv9vcvoZjE.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

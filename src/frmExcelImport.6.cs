@@ -204,7 +204,7 @@ namespace ExcelToTally
             this.txtFindField.Name = "txtFindField";
             this.txtFindField.Size = new System.Drawing.Size(300, 30);
             this.txtFindField.TabIndex = 4;
-            this.txtFindField.TextChanged += new System.EventHandler(this.txtFindField_TextChanged);
+            this.txtFindField.TextChanged += new System.EventHandler(this.DetailFilter_Changed);
             //
             // chkShowMappedOnly
             //
@@ -1194,5 +1194,89 @@ namespace ExcelToTally
             this.ResumeLayout(false);
             this.PerformLayout();
         }
+
+        private Label lblTitle;
+        private Label lblSubtitle;
+        private Panel panelStep;
+        private Panel panelColumns;
+        private Label lblColumnsTitle;
+        private Label lblColumnsHint;
+        private TextBox txtFindField;
+        private CheckBox chkShowMappedOnly;
+        private CheckBox chkShowUnmappedOnly;
+        private Grid dgvMapping;
+        private DataGridViewTextBoxColumn FieldName;
+        private DataGridViewTextBoxColumn ExcelName;
+        private DataGridViewTextBoxColumn Sample;
+        private DataGridViewTextBoxColumn DefaultData;
+        private LinkLabel lnkMoreDetails;
+        private Label lblJournalLines;
+        private Label lblJournalLinesHint;
+        private Grid dgvJournalLines;
+        private DataGridViewCheckBoxColumn colLineUse;
+        private DataGridViewTextBoxColumn colLineColumn;
+        private DataGridViewComboBoxColumn colLineSide;
+        private DataGridViewTextBoxColumn colLineLedger;
+        private DataGridViewComboBoxColumn colLineLedgerColumn;
+        private DataGridViewTextBoxColumn colLineSample;
+        private Label lblStateCaption;
+        private ComboBox cmbState;
+        private Label lblSavedSetup;
+        private SearchableComboBox cmbMapping;
+        private Button btnSaveAsNew;
+        private LinkLabel lnkManageSetups;
+        private LinkLabel lnkSetupStatus;
+        private Button btnSaveMapping;
+        private Button btnRenameSetup;
+        private Button btnClearMapping;
+        private Button btnDeleteSetup;
+        private Panel panelFile;
+        private Label lblFileTitle;
+        private Label lblFileHint;
+        private PrimaryButton btnChooseFile;
+        private Label lblFileName;
+        private Label lblDropHint;
+        private Label lblOpenWorkbooks;
+        private FlowLayoutPanel flowOpenWorkbooks;
+        private RoundedPanel pnlDropZone;
+        private Button btnImportGroup1;
+        private Button btnImportGroup2;
+        private Button btnImportGroup3;
+        private Button btnImportGroup4;
+        private Button btnImportChoice1;
+        private Button btnImportChoice2;
+        private Button btnImportChoice3;
+        private Button btnImportChoice4;
+        private Label lblPostingTitle;
+        private LinkLabel lnkPostingHelp;
+        private CheckBox chkBaseLedgerByRate;
+        private CheckBox chkTaxLedgerByRate;
+        private CheckBox chkRoundOff;
+        private RoundedPanel panelDataCard;
+        private StatusStrip statusStrip;
+        private ToolStripStatusLabel statusFile;
+        private ToolStripStatusLabel statusMessage;
+        private Label lblCompany;
+        private ComboBox cmbCompanyState;
+        private Label lblSheetCaption;
+        private ComboBox cmbSheet;
+        private Label lblHeaderRow;
+        private TextBox txtHeaderRow;
+        private Label lblHeaderRowTo;
+        private TextBox txtHeaderRowTo;
+        private Label lblStartRow;
+        private TextBox txtStartRow;
+        private Label lblEndRow;
+        private TextBox txtEndRow;
+        private Label lblDetectedType;
+        private ComboBox cmbTemplate;
+        private Label lblPreviewCaption;
+        private Grid dgvPreview;
+        private Label lblColumnsPreviewCaption;
+        private Grid dgvColumnsPreview;
+        private Button btnChangeLedgers;
+        private Button btnCancel;
+        private Button btnBack;
+        private PrimaryButton btnPrimary;
     }
 }

@@ -7,23 +7,28 @@ namespace ExcelToTally
 
     public partial class frmExcelImport : BaseForm
     {
-        private ExcelSource GetDroppedFileSource()
+        // True while the files open in Excel are being looked for
+        private bool searchingOpen;
+        // Searches run only while this is 1
+        private int openFilesLock = 1;
+
+        private ExcelSource OpenInitialFile()
         {
             return ExcelSource.FromFile(this.InitialFilePath);
         }
 
         private bool IsMandatoryAutoMap(FieldMapping field)
         {
-            // Only mandatory fields that can be auto-mapped and pass IsOurSideColumn count.
-            return field.CanAutoMap && field.IsMandatory && IsOurSideColumn(field);
+            // Only mandatory fields that can be auto-mapped and are shown on our side of the grid count.
+            return field.CanAutoMap && field.IsMandatory && field.IsVisible;
         }
 
-        private class ImportOption
+        private class TypeChoice
         {
             public AccountType AccountType { get; private set; }
             private readonly string caption;
 
-            public ImportOption(AccountType accountType, string caption)
+            public TypeChoice(AccountType accountType, string caption)
             {
                 this.AccountType = accountType;
 
@@ -54,8 +59,8 @@ namespace ExcelToTally
             // it is.
             if (this.IsDisposed || instances == null) { return; }
 
-            this.openFiles = instances;
-            this.refreshFilesRotation();
+            this.openWorkbooks = instances;
+            this.UpdateOpenWorkbooks();
         }
 
         /// <summary>
@@ -74,16 +79,25 @@ namespace ExcelToTally
             }
         }
 
+        /// <summary>
+        /// Coming back to the window looks again for the files open in Excel, so a workbook opened
+        /// meanwhile can be picked.
+        /// </summary>
+        private void frmExcelImport_Activated(object sender, EventArgs e)
+        {
+            populateOpenFiles();
+        }
+
         private void quarantine()
         {
             // Queued with BeginInvoke, so EndEdit runs after the current event has finished rather
             // than inside it.
-            this.BeginInvoke(new Action(() => this.ksp9ZPuW5Qu.EndEdit()));
+            this.BeginInvoke(new Action(() => this.dgvMapping.EndEdit()));
         }
 
         private bool HasCustomizedFrozenMaster(KeyValuePair<string, string> pair)
         {
-            return this.ueF9vrA74T0.ContainsKey(pair.Key);
+            return this.savedConfigurations.ContainsKey(pair.Key);
         }
     }
 }

@@ -13,19 +13,19 @@ namespace ExcelToTally
     // importing; after that, the Excel settings screens take over.
     public partial class frmExcelImport : BaseForm
     {
-        private static readonly Color AccentColor;
-        private static readonly Color AccentLightColor;
-        private static readonly Color AccentBorderColor;
-        private static readonly Color AccentTextColor;
-        private static readonly Color DarkTextColor;
-        private static readonly Color ErrorTextColor;
-        private static readonly Color PanelBackColor;
-        private static readonly Color BorderColor;
-        private static readonly Color HeaderColor;
-        private static readonly Color RowBackColor;
-        private static readonly Color SelectedRowColor;
-        private static readonly Color MutedTextColor;
-        private static readonly Color SuccessColor;
+        private static readonly Color AccentColor = Color.FromArgb(33, 150, 243);
+        private static readonly Color AccentLightColor = Color.FromArgb(248, 251, 255);
+        private static readonly Color AccentBorderColor = Color.FromArgb(144, 202, 249);
+        private static readonly Color AccentTextColor = Color.FromArgb(21, 101, 192);
+        private static readonly Color DarkTextColor = Color.FromArgb(52, 58, 64);
+        private static readonly Color ErrorTextColor = Color.FromArgb(220, 53, 69);
+        private static readonly Color PanelBackColor = Color.FromArgb(248, 249, 250);
+        private static readonly Color BorderColor = Color.FromArgb(221, 221, 221);
+        private static readonly Color HeaderColor = Color.FromArgb(233, 236, 239);
+        private static readonly Color RowBackColor = Color.FromArgb(255, 244, 206);
+        private static readonly Color SelectedRowColor = Color.FromArgb(227, 242, 253);
+        private static readonly Color MutedTextColor = Color.FromArgb(108, 117, 125);
+        private static readonly Color SuccessColor = Color.FromArgb(40, 167, 69);
 
         // Italic captions for the field grid
         private Font italicCellFont;
@@ -82,96 +82,13 @@ namespace ExcelToTally
 
         private DataTable sheetTable;
         private ExcelLayout excelLayout = new ExcelLayout();
-        private List<string> headerOptions = new List<string>() { string.Empty };
+        private List<string> excelColumnNames = new List<string>() { string.Empty };
         private SheetConversion sheetConversion = SheetConversion.Unchanged(null);
         private UnclearColumnChoice unclearColumnChoice;
         private bool countsAsSmartImport;
         private string initialFilePath;
 
         private IContainer components;
-        private Label lblTitle;
-        private Label lblDescription;
-        private Panel pnlHeader;
-        private Panel pnlSource;
-        private Label lblStepTitle;
-        private Label lblStepHint;
-        private PrimaryButton btnBrowse;
-        private Label lblCurrentFile;
-        private RoundedPanel pnlFileCard;
-        private StatusStrip statusStrip;
-        private ToolStripStatusLabel lblStatusFile;
-        private ToolStripStatusLabel lblStatusMessage;
-        private Label lblTypeHeading;
-        private Label lblTypeHint;
-        private FlowLayoutPanel flpTypeGroups;
-        private RoundedPanel pnlTypeCard;
-        private Button btnGroup1;
-        private Button btnGroup2;
-        private Button btnGroup3;
-        private Button btnGroup4;
-        private Button btnChoice1;
-        private Button btnChoice2;
-        private Button btnChoice3;
-        private Button btnChoice4;
-        private Label lblPostingChoices;
-        private LinkLabel lnkPostingHelp;
-        private CheckBox chkSeparatePerRate;
-        private CheckBox chkSecondPostingChoice;
-        private CheckBox chkThirdPostingChoice;
-        private Label lblCompanyState;
-        private ComboBox cmbCompanyState;
-        private Label lblSheet;
-        private ComboBox cmbSheet;
-        private Label lblOption1;
-        private TextBox txtOption1;
-        private Label lblOption2;
-        private TextBox txtOption2;
-        private Label lblOption3;
-        private TextBox txtOption3;
-        private Label lblOption4;
-        private TextBox txtOption4;
-        private Label lblImportType;
-        private ComboBox cmbImportType;
-        private Label lblPreview;
-        private Grid gridPreview;
-        private Label lblHeaders;
-        private Grid gridHeaders;
-        private Button btnReload;
-        private Panel pnlMapping;
-        private Label lblMappingTitle;
-        private Label lblMappingHint;
-        private TextBox txtSearchFields;
-        private CheckBox chkShowRequiredOnly;
-        private CheckBox chkShowUnmappedOnly;
-        private Grid gridFields;
-        private DataGridViewTextBoxColumn colField;
-        private DataGridViewTextBoxColumn colColumn;
-        private DataGridViewTextBoxColumn colSample;
-        private DataGridViewTextBoxColumn colNote;
-        private LinkLabel lnkFieldsHelp;
-        private Label lblLedgersTitle;
-        private Label lblLedgersHint;
-        private Grid gridLedgers;
-        private DataGridViewCheckBoxColumn colLedgerUse;
-        private DataGridViewTextBoxColumn colLedgerName;
-        private DataGridViewComboBoxColumn colLedgerGroup;
-        private DataGridViewTextBoxColumn colLedgerRate;
-        private DataGridViewComboBoxColumn colLedgerMatch;
-        private DataGridViewTextBoxColumn colLedgerStatus;
-        private Label lblDefaultState;
-        private ComboBox cmbDefaultState;
-        private Label lblLedgerPicker;
-        private SearchableComboBox cmbLedgerPicker;
-        private Button btnCreateLedger;
-        private LinkLabel lnkSelectAll;
-        private LinkLabel lnkSelectNone;
-        private Button btnSaveMapping;
-        private Button btnLoadMapping;
-        private Button btnClearMapping;
-        private Button btnHelp;
-        private Button btnCancel;
-        private Button btnBack;
-        private PrimaryButton btnNext;
 
         public bool CountsAsSmartImport
         {
@@ -214,11 +131,10 @@ namespace ExcelToTally
                 FitToScreen();
                 FillImportTypeCombo();
                 SetUpSheetControls();
-                SetUpLedgerGrid();
-                FillStateCombos();
+                FillCompanyStates();
+                FillSupplyStates();
                 WireFieldGrid();
                 SetUpTypeGroupButtons();
-                ApplyFonts(pnlSource);
                 // Set before ShowStage, because ArrangeLayout returns early until this is true.
                 // Everything it lays out has been set up by the calls above.
                 layoutReady = true;
@@ -269,27 +185,27 @@ namespace ExcelToTally
 
         private void ShowPostingChoices()
         {
-            // The flag makes PostingChoice_CheckedChanged ignore the CheckedChanged events raised
+            // The flag makes postingOption_CheckedChanged ignore the CheckedChanged events raised
             // below, so setting the boxes from code never writes back into the fields or rebuilds
             // the ledger grid.
             updatingPostingChoices = true;
-            chkSeparatePerRate.Checked = separatePerRate;
-            chkSecondPostingChoice.Checked = secondPostingChoice;
+            chkBaseLedgerByRate.Checked = separatePerRate;
+            chkTaxLedgerByRate.Checked = secondPostingChoice;
             // This field is stored inverted, so a checked box means false here. A newly reset
             // import therefore shows this box checked.
-            chkThirdPostingChoice.Checked = !thirdPostingChoiceOff;
+            chkRoundOff.Checked = !thirdPostingChoiceOff;
             updatingPostingChoices = false;
         }
 
-        private void PostingChoice_CheckedChanged(object sender, EventArgs e)
+        private void postingOption_CheckedChanged(object sender, EventArgs e)
         {
             if (updatingPostingChoices) return;
-            separatePerRate = chkSeparatePerRate.Checked;
-            secondPostingChoice = chkSecondPostingChoice.Checked;
+            separatePerRate = chkBaseLedgerByRate.Checked;
+            secondPostingChoice = chkTaxLedgerByRate.Checked;
             // The third box is inverted on the way back, matching ShowPostingChoices.
-            thirdPostingChoiceOff = !chkThirdPostingChoice.Checked;
-            ApplyPostingChoices();
-            RefreshLedgerGrid();
+            thirdPostingChoiceOff = !chkRoundOff.Checked;
+            mQueueSetupSave();
+            mRefreshLedgers();
         }
 
         private void lnkPostingHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -307,20 +223,20 @@ namespace ExcelToTally
             // The handler is detached while the list is rebuilt and the current type is selected,
             // so filling the combo never counts as the user switching type and never rebuilds the
             // manager.
-            cmbImportType.SelectedIndexChanged -= cmbImportType_SelectedIndexChanged;
-            cmbImportType.Items.Clear();
+            cmbTemplate.SelectedIndexChanged -= cmbTemplate_SelectedIndexChanged;
+            cmbTemplate.Items.Clear();
             foreach (ImportManagerBase manager in ImportManagerFactory.All())
-                cmbImportType.Items.Add(new TypeChoice(manager.AccountType, manager.Title));
+                cmbTemplate.Items.Add(new TypeChoice(manager.AccountType, manager.Title));
             SelectImportType(importManager.AccountType);
             // Reattached only after the selection is set, so every later change of the combo goes
-            // through cmbImportType_SelectedIndexChanged.
-            cmbImportType.SelectedIndexChanged += cmbImportType_SelectedIndexChanged;
+            // through cmbTemplate_SelectedIndexChanged.
+            cmbTemplate.SelectedIndexChanged += cmbTemplate_SelectedIndexChanged;
             ShowImportTypeTexts();
         }
 
         private void SelectImportType(AccountType accountType)
         {
-            cmbImportType.SelectedItem = cmbImportType.Items
+            cmbTemplate.SelectedItem = cmbTemplate.Items
                 .Cast<TypeChoice>()
                 .FirstOrDefault(choice => choice.AccountType == accountType);
         }
@@ -339,19 +255,19 @@ namespace ExcelToTally
                 : "Import from Excel";
             VoucherProfile profile = VoucherProfile.For(importManager.AccountType);
             if (profile != null)
-                chkSeparatePerRate.Text = "Separate " + profile.BaseLedgerLabel.ToLower() + " for each GST rate";
-            lblDefaultState.Visible = importManager.NeedsDefaultState;
-            cmbDefaultState.Visible = importManager.NeedsDefaultState;
-            lblCompanyState.Visible = importManager.NeedsCompanyState;
+                chkBaseLedgerByRate.Text = "Separate " + profile.BaseLedgerLabel.ToLower() + " for each GST rate";
+            lblStateCaption.Visible = importManager.NeedsDefaultState;
+            cmbState.Visible = importManager.NeedsDefaultState;
+            lblCompany.Visible = importManager.NeedsCompanyState;
             cmbCompanyState.Visible = importManager.NeedsCompanyState;
             ArrangeLayout();
         }
 
-        private void cmbImportType_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbTemplate_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
-                TypeChoice chosen = cmbImportType.SelectedItem as TypeChoice;
+                TypeChoice chosen = cmbTemplate.SelectedItem as TypeChoice;
                 // A cleared selection, or a selection set back to the type in use, does nothing.
                 // This also keeps SelectImportType from resetting the mappings of the current
                 // import.
@@ -364,11 +280,12 @@ namespace ExcelToTally
                 ShowTypeButtons();
                 ShowImportTypeTexts();
                 // Its state controls only exist for the manager that needs them
-                FillStateCombos();
+                FillCompanyStates();
+                FillSupplyStates();
                 // An open file is read again under the new type so its columns are matched against
                 // the new type's fields.
                 if (HasSource())
-                    ReloadSheet();
+                    LoadSheet(false);
                 switchingType = false;
             }
             catch (Exception ex)
@@ -387,12 +304,12 @@ namespace ExcelToTally
         /// </summary>
         private Button[] TypeGroupButtons => new Button[]
         {
-            btnGroup1, btnGroup2, btnGroup3, btnGroup4
+            btnImportGroup1, btnImportGroup2, btnImportGroup3, btnImportGroup4
         };
 
         private Button[] TypeChoiceButtons => new Button[]
         {
-            btnChoice1, btnChoice2, btnChoice3, btnChoice4
+            btnImportChoice1, btnImportChoice2, btnImportChoice3, btnImportChoice4
         };
 
         private void SetUpTypeGroupButtons()
@@ -408,7 +325,7 @@ namespace ExcelToTally
             ShowTypeButtons();
         }
 
-        private void TypeGroupButton_Click(object sender, EventArgs e)
+        private void btnImportGroup_Click(object sender, EventArgs e)
         {
             try
             {
@@ -426,7 +343,7 @@ namespace ExcelToTally
             catch (Exception ex) { ErrorHandler.HandleError(ex, "", ErrorType.None); }
         }
 
-        private void TypeChoiceButton_Click(object sender, EventArgs e)
+        private void btnImportChoice_Click(object sender, EventArgs e)
         {
             try { ChooseImportType(((ImportTypeChoice)((Button)sender).Tag).AccountType); }
             catch (Exception ex) { ErrorHandler.HandleError(ex, "", ErrorType.None); }
@@ -441,10 +358,10 @@ namespace ExcelToTally
                 ShowTypeButtons();
                 ShowImportTypeTexts();
                 if (HasSource())
-                    ReloadSheet();
+                    LoadSheet(false);
                 return;
             }
-            // Setting the combo's selection raises cmbImportType_SelectedIndexChanged, which
+            // Setting the combo's selection raises cmbTemplate_SelectedIndexChanged, which
             // switches the manager, refreshes the buttons and texts and reloads any open sheet. A
             // type that matches no item leaves the combo with no selection.
             SelectImportType(accountType);
@@ -453,7 +370,7 @@ namespace ExcelToTally
         private void ShowTypeButtons()
         {
             foreach (Button button in TypeGroupButtons)
-                SetButtonSelected(button, button.Tag == (object)selectedTypeGroup);
+                mStyleChoiceButton(button, button.Tag == (object)selectedTypeGroup);
 
             List<ImportTypeChoice> choices = selectedTypeGroup == null
                 ? new List<ImportTypeChoice>()
@@ -466,7 +383,7 @@ namespace ExcelToTally
                 ImportTypeChoice choice = i < choices.Count ? choices[i] : null;
                 choiceButtons[i].Tag = choice;
                 choiceButtons[i].Text = choice == null ? string.Empty : choice.Label;
-                SetButtonSelected(choiceButtons[i],
+                mStyleChoiceButton(choiceButtons[i],
                     choice != null && userChoseImportType && choice.AccountType == importManager.AccountType);
             }
             ArrangeLayout();
@@ -486,52 +403,55 @@ namespace ExcelToTally
 
         private void WireFieldGrid()
         {
-            gridFields.CellValueChanged += new DataGridViewCellEventHandler(gridFields_CellValueChanged);
-            gridFields.EditingControlShowing += gridFields_EditingControlShowing;
-            gridFields.CellPainting += new DataGridViewCellPaintingEventHandler(gridFields_CellPainting);
-            gridFields.CurrentCellDirtyStateChanged += new EventHandler(gridFields_CurrentCellDirtyStateChanged);
-            gridFields.CellMouseDown += gridFields_CellMouseDown;
-            gridFields.CellClick += gridFields_CellClick;
+            dgvMapping.CellValueChanged += new DataGridViewCellEventHandler(gridMapping_CellValueChanged);
+            dgvMapping.EditingControlShowing += gridMapping_EditingControlShowing;
+            dgvMapping.CellPainting += new DataGridViewCellPaintingEventHandler(gridMapping_CellPainting);
+            dgvMapping.CurrentCellDirtyStateChanged += new EventHandler(gridMapping_CurrentCellDirtyStateChanged);
+            dgvMapping.CellMouseDown += gridMapping_CellMouseDown;
+            dgvMapping.CellClick += gridMapping_CellMouseUp;
             // The room the dropdown marker needs  -  just the arrow, no dots.
-            colColumn.DefaultCellStyle.Padding = new Padding(0, 0, 51, 0);
+            ExcelName.DefaultCellStyle.Padding = new Padding(0, 0, 51, 0);
             // Built from the grid's font, so the italic captions match its size and family.
-            italicCellFont = new Font(gridFields.DefaultCellStyle.Font, FontStyle.Italic);
-            TextBoxPlaceholder.Set(txtSearchFields, "Search information we need…");
+            italicCellFont = new Font(dgvMapping.DefaultCellStyle.Font, FontStyle.Italic);
+            TextBoxPlaceholder.Set(txtFindField, "Search information we need…");
         }
 
         private void ShowStage(int stage)
         {
             currentStage = stage;
             // Stage 1 and stage 2 share the source panel; only stage 3 swaps to the mapping panel.
-            pnlSource.Visible = stage != 3;
-            pnlMapping.Visible = stage == 3;
-            if (pnlSource.Visible) pnlSource.BringToFront();
-            if (pnlMapping.Visible) pnlMapping.BringToFront();
+            panelFile.Visible = stage != 3;
+            panelColumns.Visible = stage == 3;
+            if (panelFile.Visible) panelFile.BringToFront();
+            if (panelColumns.Visible) panelColumns.BringToFront();
             btnBack.Visible = stage != 1;
-            btnNext.Text = stage == 3 ? "Proceed to review" : "Next";
-            lblStepTitle.Text = stage == 1
+            btnPrimary.Text = stage == 3 ? "Proceed to review" : "Next";
+            lblFileTitle.Text = stage == 1
                 ? "What are you importing?"
                 : "Check your data";
-            lblStepHint.Text = stage == 1
+            lblFileHint.Text = stage == 1
                 ? ""
                 : "We read your file. Fix anything that looks wrong, then press Next.";
             // The mapping grids are built on every entry into stage 3, so returning to it shows
             // the current column links again.
             if (stage == 3)
             {
-                PrepareFieldGrid();
-                PrepareLedgerGrid();
-                PrepareMappingFooter();
+                FetchCompanyGroupsForMapping();
+                ShowMappingRows();
+                ShowJournalBuilder();
+                ShowExcelSample();
+                LoadSetups(selectedSetupName);
+                RefreshMappingProgress();
             }
             else if (HasSource())
-                ShowSourcePreview();
+                ShowPreview();
             ArrangeLayout();
         }
 
         private void SetStatus(string message, Color colour)
         {
-            lblStatusMessage.Text = message;
-            lblStatusMessage.ForeColor = colour;
+            statusMessage.Text = message;
+            statusMessage.ForeColor = colour;
         }
 
         private void ShowFileStatus()
@@ -539,7 +459,7 @@ namespace ExcelToTally
             string sheet = cmbSheet.SelectedItem == null
                 ? string.Empty
                 : "  ·  Sheet " + cmbSheet.SelectedItem;
-            lblStatusFile.Text = currentSource == null
+            statusFile.Text = currentSource == null
                 ? string.Empty
                 : currentSource.FileName + sheet;
         }
@@ -579,34 +499,34 @@ namespace ExcelToTally
             // the first screen, and only when the screen was opened for a type
             bool chooserInUse = currentStage != 1 && HasSource()
                 && !StartedWithoutType;
-            lblImportType.Visible = chooserInUse;
-            cmbImportType.Visible = chooserInUse;
+            lblDetectedType.Visible = chooserInUse;
+            cmbTemplate.Visible = chooserInUse;
             if (chooserInUse)
             {
                 // Pinned to the far right
-                cmbImportType.Width = 240;
-                cmbImportType.Location = new Point(right - cmbImportType.Width,
-                    lblTitle.Top + (lblTitle.Height - cmbImportType.Height) / 2);
-                lblImportType.Location = new Point(cmbImportType.Left - 8 - lblImportType.Width,
-                    cmbImportType.Top + (cmbImportType.Height - lblImportType.Height) / 2);
-                right = lblImportType.Left - 24;
+                cmbTemplate.Width = 240;
+                cmbTemplate.Location = new Point(right - cmbTemplate.Width,
+                    lblTitle.Top + (lblTitle.Height - cmbTemplate.Height) / 2);
+                lblDetectedType.Location = new Point(cmbTemplate.Left - 8 - lblDetectedType.Width,
+                    cmbTemplate.Top + (cmbTemplate.Height - lblDetectedType.Height) / 2);
+                right = lblDetectedType.Left - 24;
             }
-            FitDescription(lblTitle, lblDescription, right);
+            FitDescription(lblTitle, lblSubtitle, right);
         }
 
         private void ArrangeFooter()
         {
             // The state controls sit between Cancel and whichever of Back or Next is visible, with
             // 24 pixels of space on each side.
-            Control primary = btnBack.Visible ? btnBack : btnNext;
+            Control primary = btnBack.Visible ? btnBack : btnPrimary;
             int groupStart = btnCancel.Right + 24;
             // Clamped at zero, so a narrow window gives an empty slot instead of a negative width.
             int slotWidth = Math.Max(0, primary.Left - 24 - groupStart);
             int labelWidth = Math.Min(
-                System.Windows.Forms.TextRenderer.MeasureText(lblCompanyState.Text, lblCompanyState.Font).Width + 8,
+                System.Windows.Forms.TextRenderer.MeasureText(lblCompany.Text, lblCompany.Font).Width + 8,
                 Math.Max(0, slotWidth - cmbCompanyState.Width));
-            lblCompanyState.SetBounds(groupStart, btnCancel.Top, labelWidth, btnCancel.Height);
-            cmbCompanyState.Location = new Point(lblCompanyState.Right, btnCancel.Top + (btnCancel.Height - cmbCompanyState.Height) / 2);
+            lblCompany.SetBounds(groupStart, btnCancel.Top, labelWidth, btnCancel.Height);
+            cmbCompanyState.Location = new Point(lblCompany.Right, btnCancel.Top + (btnCancel.Height - cmbCompanyState.Height) / 2);
         }
 
         /// <summary>
@@ -649,7 +569,7 @@ namespace ExcelToTally
         // -------------------------------------------------------------------
         // Step 1 : Pick a file, then pick its sheet
         // -------------------------------------------------------------------
-        private void btnBrowse_Click(object sender, EventArgs e)
+        private void btnChooseFile_Click(object sender, EventArgs e)
         {
             string file = PickExcelFile();
             // A cancelled dialog returns null, and the current file is kept.
@@ -700,7 +620,7 @@ namespace ExcelToTally
                 // The new source is accepted only after its sheets were read, and the sheet list
                 // is filled after it becomes current.
                 AcceptSource(source);
-                OnSheetsRead(sheets);
+                FillSheetList(sheets);
 
                 SWLStageAfterLoad();
                 return;
@@ -729,7 +649,36 @@ namespace ExcelToTally
             // The copy made for the previous file is deleted once a new one replaces it.
             if (currentSource != null) currentSource.DeleteCopy();
             currentSource = source;
-            lblCurrentFile.Text = "Current file: " + source.FileName + "   —   press Next to keep using it";
+            lblFileName.Text = "Current file: " + source.FileName + "   —   press Next to keep using it";
+        }
+
+        /// <summary>
+        /// True once a file is read and its sheet holds a table.
+        /// </summary>
+        private bool HasSource()
+        {
+            return currentSource != null && sheetTable != null;
+        }
+
+        /// <summary>
+        /// Files can be dropped anywhere on the file step, not only on its empty background.
+        /// </summary>
+        private void SetUpSheetControls()
+        {
+            EnableDropOnChildren(panelFile);
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// Brings the Excel window that holds a workbook to the front; 0 means no window is known.
+        /// </summary>
+        private static void ActivateExcelWindow(long hwnd)
+        {
+            if (hwnd == 0) return;
+            try { SetForegroundWindow(new IntPtr(hwnd)); }
+            catch (Exception ex) { Logger.LogException(ex, "Could not bring Excel to the front", LogLevel.Warning); }
         }
 
         private void LoadOpenWorkbook(OpenWorkbook workbook)
