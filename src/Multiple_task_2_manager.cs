@@ -37,8 +37,9 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// Whether the party details (PARTY NAME, GSTIN, STATE, PLACE OF SUPPLY, GST REGN TYPE and
-        /// the ADDRESS columns) are read into the voucher, where the sheet has them. On by default.
+        /// Whether the party details are read into the voucher: the party is "Ledger 1", and GSTIN,
+        /// GST REGN TYPE, STATE, COUNTRY, PLACE OF SUPPLY and the ADDRESS columns are read where
+        /// the sheet has them. On by default.
         /// </summary>
         protected void IsReceiveData(bool value)
         {
@@ -176,8 +177,8 @@ namespace ExcelToTally
         {
             string[,] fields =
             {
-                { "PARTY NAME", "PARTYLEDGERNAME" },
-                { "PARTY NAME", "PARTYNAME" },
+                { "Ledger 1", "PARTYLEDGERNAME" },
+                { "Ledger 1", "PARTYNAME" },
                 { "GSTIN", "PARTYGSTIN" },
                 { "GST REGN TYPE", "GSTREGISTRATIONTYPE" },
                 { "STATE", "STATENAME" },
