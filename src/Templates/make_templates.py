@@ -277,7 +277,8 @@ template(['Purchase_as_invoice.xlsm', 'Credit_note_as_invoice.xlsm'], 'MULTIPLE 
          AS_INVOICE + ['SUPPLIER NAME'], labels={0: 'Ledgers'})
 
 # Invoices with stock items: one item a row; twelve extra ledger/amount pairs from column U (index
-# 20), read by position; the voucher type of the item lines is model B2 ("Voucher Select1").
+# 20), read by position. Model B2 ("Voucher Select1") is left blank: "Purchase" or "CREDIT NOTE" there
+# turns every side of these vouchers round.
 WITH_INVENTORY = (['AUTO DATE', 'DATE', 'Voucher Select', 'VOUCHER NO.', 'REF NO', 'SL NO', 'NARRATION',
                    'PARTY NAME', 'TOTAL', 'LEDGER NAME', 'ITEM NAME', 'QTY', 'ITEM UNIT', 'RATE', 'DISC %', 'VALUE',
                    'GODOWN', 'BATCH LOT NO', 'COST CENTRE', 'COST CATEGORY'] + slots(1, 12, ['LEDGER', 'AMOUNT'])
@@ -293,13 +294,12 @@ EWAY_BILL = ['EWAY BILL NO', 'EWAY DATE', 'DOCUMENT TYPE', 'SUB TYPE', 'CONSIGNO
              'CONSIGNEE ADDRESS 2', 'CONSIGNEE PLACE', 'CONSIGNEE PIN CODE', 'CONSIGNEE ACTUAL STATE', 'MODE',
              'TRANSPORTER NAME', 'TRANSPORTER ID', 'TRANSPORTER DATE', 'DOC LADING RR AIRWAY NO', 'VEHICLE NUMBER',
              'VEHICLE TYPE', 'DISTANCE IN KM']
-for names, party, extra, kind in [(['Purchase_with_inventory.xlsm', 'Credit_note_with_inventory.xlsm'], 'SUPPLIER NAME', [], 'Purchase'),
-                                  (['Purchase_with_inventory_ex.xlsm'], 'SUPPLIER NAME', EWAY_BILL, 'Purchase'),
-                                  (['Sales_with_inventory.xlsm', 'Debit_note_with_inventory.xlsm'], 'BUYER NAME', [], 'Sales'),
-                                  (['Sales_with_inventory_ex.xlsm'], 'BUYER NAME', EWAY_BILL, 'Sales')]:
+for names, party, extra in [(['Purchase_with_inventory.xlsm', 'Credit_note_with_inventory.xlsm'], 'SUPPLIER NAME', []),
+                            (['Purchase_with_inventory_ex.xlsm'], 'SUPPLIER NAME', EWAY_BILL),
+                            (['Sales_with_inventory.xlsm', 'Debit_note_with_inventory.xlsm'], 'BUYER NAME', []),
+                            (['Sales_with_inventory_ex.xlsm'], 'BUYER NAME', EWAY_BILL)]:
     note = 'CREDIT NOTE NO' if party == 'SUPPLIER NAME' else 'DEBIT NOTE NO'
-    template(names, 'HOME', 3, WITH_INVENTORY + [party, note] + extra,
-             labels={1: 'Item Voucher Type'}, defaults={1: kind})
+    template(names, 'HOME', 3, WITH_INVENTORY + [party, note] + extra)
 
 # Orders: seven tax name/amount pairs from column R (index 17), read by position.
 ORDER = (['SL NO', 'AUTO DATE', 'Voucher Select', 'VOUCHER NO.', 'REF NO', 'NARRATION', 'PARTY NAME', 'TOTAL',
