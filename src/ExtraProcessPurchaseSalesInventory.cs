@@ -20,7 +20,7 @@ namespace ExcelToTally
             var table = dataView.ToTable("Selected", false, new string[] {
                 "Party Name","Alias","Group","Is Inventory  Affected","Maintain Bill by Bill Balance",
                 "Cost Centre1","Opening Balance ","Address1", "Address2", "Address3", "State","PIN",
-                "Country", "PAN", "REG TYPE", "GSTIN NO", "VAT NO", "CONTACT PERSON", "MOBILE", "EMAIL"
+                "Country", "PAN", "REG TYPE", "GSTIN NO", "VAT NO", "CONTACT PERSON", "MOBILE", "EMAIL", "MAILING NAME", "ECOMMERCE"
             });
             // Renamed to the column names the ledger conversion reads.
             table.Columns["Party Name"].ColumnName = "Ledger Name";
@@ -28,7 +28,7 @@ namespace ExcelToTally
             Process(table, AccountType.Ledger, sourceFilePath);
 
             var table1 = dataView.ToTable("Selected", false, new string[] {
-                "SYMBOL","FORMAL NAME","UNIQUE QUANTITY CODE(UQC)","DECIMAL PLACES"
+                "SYMBOL","FORMAL NAME","UNIQUE QUANTITY CODE(UQC)","DECIMAL PLACES","DATE"
             });
             // Units and groups are pushed before items, whose UNITS and Under columns refer to
             // them.
@@ -40,7 +40,7 @@ namespace ExcelToTally
             Process(table2, AccountType.Stock_group, sourceFilePath);
 
             var table3 = dataView.ToTable("Selected", false, new string[] {
-                "Name", "Alias", "Under", "UNITS", "GST Applicable", "Type of Supply", "Calculation Type",
+                "Name", "Alias", "Under", "CATEGORY", "UNITS", "GST Applicable", "Type of Supply", "Calculation Type",
                 "GST Taxability", "Integrated Tax", "CESS", "PART NO", "ALTERNATE UNITS", "GODOWN", "QUANTITY",
                 "VALUE", "RATE", "APPLICABLE FROM", "HSN/SAC", "HSNDESC", "HSN TAXABILITY", "DESCRIPTION",
                 "EQUAL TO", "WHERE", "REPORTING UQC", "APPLICABLE FROM1", "APPLICABLE FROM2", "RATE1", "RATE2",

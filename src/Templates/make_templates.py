@@ -324,8 +324,8 @@ template('Stock_journal.xlsm', 'MULTIPLE VOUCHER ENTRY', 3, [
 INVENTORY_MASTERS = [
     'Party Name', 'Alias', 'Group', 'Is Inventory  Affected', 'Maintain Bill by Bill Balance', 'Cost Centre1',
     'Opening Balance ', 'Address1', 'Address2', 'Address3', 'State', 'PIN', 'Country', 'PAN', 'REG TYPE', 'GSTIN NO',
-    'VAT NO', 'CONTACT PERSON', 'MOBILE', 'EMAIL', 'SYMBOL', 'FORMAL NAME', 'UNIQUE QUANTITY CODE(UQC)',
-    'DECIMAL PLACES', 'Group Name', 'Under Group', 'Quantities Added', 'Name', 'Under', 'UNITS', 'GST Applicable',
+    'VAT NO', 'CONTACT PERSON', 'MOBILE', 'EMAIL', 'MAILING NAME', 'ECOMMERCE', 'SYMBOL', 'FORMAL NAME', 'UNIQUE QUANTITY CODE(UQC)',
+    'DECIMAL PLACES', 'Group Name', 'Under Group', 'Quantities Added', 'Name', 'Under', 'CATEGORY', 'UNITS', 'GST Applicable',
     'Type of Supply', 'Calculation Type', 'GST Taxability', 'Integrated Tax', 'CESS', 'PART NO', 'ALTERNATE UNITS',
     'GODOWN', 'QUANTITY', 'VALUE', 'RATE', 'APPLICABLE FROM', 'HSN/SAC', 'HSNDESC', 'HSN TAXABILITY', 'DESCRIPTION',
     'EQUAL TO', 'WHERE', 'REPORTING UQC', 'APPLICABLE FROM1', 'APPLICABLE FROM2', 'RATE1', 'RATE2', 'COSTING',
