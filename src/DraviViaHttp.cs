@@ -25,7 +25,11 @@ namespace ExcelToTally
             }
         }
 
-        public static async Task<T> PostAsync<T>(string route, object body, string accessToken)
+        /// <summary>
+        /// Without a token (sign-in, refresh and device sign-in) the request goes out with no
+        /// Authorization header.
+        /// </summary>
+        public static async Task<T> PostAsync<T>(string route, object body, string accessToken = null)
         {
             using (HttpRequestMessage request = CreateRequest(HttpMethod.Post, route, accessToken))
             {

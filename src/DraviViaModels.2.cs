@@ -73,6 +73,15 @@ namespace ExcelToTally
         {
             get { return DraviViaDocumentStatus.IsStillProcessing(Status); }
         }
+
+        /// <summary>
+        /// A statement the server finished with a warning ("CompletedWithWarning", which
+        /// DisplayStatus shows as "Completed") may have missing entries; the import screen says so.
+        /// </summary>
+        public bool DisplayHasMissingEntries
+        {
+            get { return string.Equals("CompletedWithWarning", Status, StringComparison.OrdinalIgnoreCase); }
+        }
     }
 
     public static class DraviViaFileSize

@@ -27,5 +27,11 @@ namespace ExcelToTally
         public bool RequiresPassword { get; set; }
 
         public List<DraviViaExcelSheet> Sheets { get; set; }
+
+        /// <summary>
+        /// The local file that was uploaded; set by the dashboard, not sent by the server, so a
+        /// password retry can send the same file again.
+        /// </summary>
+        public string SourcePath { get; set; }
     }
 }

@@ -13,6 +13,32 @@ namespace ExcelToTally
     // then import the finished files into Tally.
     public partial class frmSXDashboardv2 : BaseForm
     {
+        private static readonly Color failedStatusColor = Color.FromArgb(220, 53, 69);
+        private static readonly Color processingStatusColor = Color.FromArgb(217, 119, 6);
+        private static readonly Color pendingStatusColor = Color.FromArgb(134, 142, 150);
+        private static readonly Color readyStatusColor = Color.FromArgb(40, 167, 69);
+        private static readonly Color usageLowForeColor = Color.FromArgb(176, 42, 55);
+        private static readonly Color usageLowBackColor = Color.FromArgb(253, 236, 238);
+        private static readonly Color creditPillForeColor = Color.FromArgb(29, 78, 216);
+        private static readonly Color creditPillBackColor = Color.FromArgb(232, 240, 254);
+        private static readonly Color excelPillForeColor = Color.FromArgb(21, 128, 61);
+        private static readonly Color excelPillBackColor = Color.FromArgb(232, 245, 236);
+        private static readonly Color buyCreditsBackColor = Color.FromArgb(37, 99, 235);
+        private static readonly Color buyCreditsForeColor = Color.White;
+        private static readonly Color buyCreditsHoverColor = Color.FromArgb(29, 78, 216);
+        private static readonly Color buyCreditsPressedColor = Color.FromArgb(30, 64, 175);
+        private static readonly Color buyCreditsLowBackColor = Color.FromArgb(220, 53, 69);
+        private static readonly Color buyCreditsLowForeColor = Color.White;
+        private static readonly Color buyCreditsLowHoverColor = Color.FromArgb(200, 35, 51);
+        private static readonly Color buyCreditsLowPressedColor = Color.FromArgb(176, 42, 55);
+        private static readonly Color tallyConnectedStatusColor = Color.FromArgb(40, 167, 69);
+        private static readonly Color tallyMutedStatusColor = Color.FromArgb(134, 142, 150);
+
+        private bool operationInProgress;
+        private string uploadingFileName;
+        private bool isReloadingCompanies;
+        private bool tallyConnected;
+
         /// <summary>
         /// Returns true whenever the result asked for a password, even if the user cancelled the
         /// prompt, so the caller treats the result as handled and goes no further with it.
@@ -30,7 +56,7 @@ namespace ExcelToTally
 
             // Retries the same source file with the password; a wrong password comes back through
             // the same path and prompts again.
-            await UploadBankStatementAsync(uploadResult.SourcePath, password);
+            await UploadBankStatementAsync(uploadResult.SourcePath, DraviViaImportHelper.IsExcelFile(uploadResult.SourcePath), password);
             return true;
         }
 
@@ -42,7 +68,7 @@ namespace ExcelToTally
             using (var passwordDialog = new frmInputDialog(
                 "Password Required",
                 "This PDF is password protected. Enter the password to continue.",
-                inputIsPassword: true))
+                maskInput: true))
             {
                 return passwordDialog.ShowDialog(this) == DialogResult.OK
                     ? passwordDialog.InputText
@@ -75,11 +101,98 @@ namespace ExcelToTally
             }
         }
 
+        /// <summary>
+        /// Uploads a statement, settles what the upload asks for (a password, a sheet, page
+        /// credits), starts its conversion and leaves the conversion to the polling timer. A
+        /// password given on a retry goes to the conversion, as the upload only finds that the
+        /// file needs one. Failures are shown under the drop zone.
+        /// </summary>
+        private async Task UploadBankStatementAsync(string filePath, bool isExcelFile, string password = null)
+        {
+            var fileName = System.IO.Path.GetFileName(filePath);
+            SelectSourceForPath(filePath);
+            BeginUploadExperience(filePath, fileName);
+            try
+            {
+                var uploadResult = await DraviViaApiClient.UploadAsync(filePath);
+                if (uploadResult == null || !uploadResult.Success)
+                {
+                    ShowUploadError(uploadResult?.ErrorMessage ?? "Dravivia request failed. Please try again.", uploadResult?.ErrorCode);
+                    return;
+                }
+
+                uploadResult.SourcePath = filePath;
+                if (password == null && uploadResult.RequiresPassword)
+                {
+                    ClearImportStatus();
+                    await TryHandleBankDocumentResultAsync(uploadResult);
+                    return;
+                }
+
+                if (!TryChooseSheet(uploadResult, out var selectedSheetIndex)
+                    || (!isExcelFile && !await ConfirmConversionCreditsAsync(uploadResult)))
+                {
+                    ClearImportStatus();
+                    return;
+                }
+
+                await DraviViaApiClient.StartConversionAsync(uploadResult.DocumentId, password, selectedSheetIndex);
+                ShowImportStatus(fileName, "Converting your statement…");
+                currentConversionId = uploadResult.DocumentId;
+                conversionPollTimer.Start();
+            }
+            catch (DraviViaSessionExpiredException)
+            {
+                ClearImportStatus();
+                await HandleExpiredSessionAsync();
+            }
+            catch (DraviViaApiException apiException)
+            {
+                Logger.LogException(apiException, "Unable to upload the statement to Dravivia (SX dashboard v2)", LogLevel.Warning);
+                ShowUploadError(apiException.Message, apiException.ErrorCode);
+            }
+            catch (Exception exception)
+            {
+                Logger.LogException(exception, "Unable to upload the statement to Dravivia (SX dashboard v2)", LogLevel.Error);
+                ShowCanRetry("Unable to reach Dravivia. Please check your internet connection and try again.", isError: true);
+            }
+            finally
+            {
+                CompleteUploadExperience();
+            }
+        }
+
+        /// <summary>
+        /// A used-up Excel allowance offers the purchase page; any other error is shown with the
+        /// retry button.
+        /// </summary>
+        private void ShowUploadError(string message, string errorCode)
+        {
+            if (IsExcelAllowanceExhausted(errorCode))
+            {
+                ClearImportStatus();
+                ExplainConversionBudgetAndOfferPurchase(BuildExcelCapacityMessage(), "Out of Excel file conversions");
+                return;
+            }
+
+            ShowCanRetry(message, isError: true);
+        }
+
+        /// <summary>
+        /// Moves the upload bar on while the file is sent; it stops short of full, as the upload's
+        /// length is not known.
+        /// </summary>
+        private void progressPulse_Tick(object sender, EventArgs e)
+        {
+            if (progressBarImport.Value < 90)
+                ShowProcessingProgress(progressBarImport.Value + 5);
+        }
+
         private void BeginUploadExperience(string fileName, string displayName)
         {
             this.uploadingFileName = fileName;
-            ShowStatus(displayName, "Reading your statement…");
-            SetUploadProgress(0);
+            ShowImportStatus(displayName, "Reading your statement…");
+            ShowProcessingProgress(0);
             progressPulse.Start();
             RefreshViewState();
         }
@@ -142,27 +255,45 @@ namespace ExcelToTally
             RefreshAfterImport();
         }
 
-        /// <summary>
-        /// Any failure clears the list state, logs and reports the error; the finally block
-        /// refreshes the controls on both paths.
-        /// </summary>
-        private async Task LoadDocumentsAsync(int page)
+        private void ShowImportSucceeded()
         {
+            ShowCanRetry("The statement was sent to Tally.", isError: false);
+        }
+
+        /// <summary>
+        /// An import changes the pending work, the import history and the statement's status on
+        /// the server, so all three are read again.
+        /// </summary>
+        private void RefreshAfterImport()
+        {
+            UpdatePendingWorkCount();
+            UpdateRecentImportCount();
+            RefreshDashboardAsync();
+        }
+
+        /// <summary>
+        /// Loads the selected statement in its original order and opens it in the custom import
+        /// dialog. A failed load has already been reported when the table comes back null.
+        /// </summary>
+        private async Task OpenCustomStatementImportAsync()
+        {
+            var document = GetSelectedDocument();
+            if (document == null)
+                return;
+
             try
             {
-                RefreshViewState();
-                var result = await DraviViaDocumentService.GetDocumentsAsync(page);
-                RenderDocumentList(result, page);
+                var statementTable = await LoadStatementForSuspenseClearAsync(document);
+                if (statementTable == null)
+                    return;
+
+                ClearImportStatus();
+                await ImportDraviViaStatementToTallyAsync(document, statementTable, BankRowRange.All);
             }
             catch (Exception exception)
             {
-                ResetDocumentListState();
-                Logger.LogException(exception, "Error loading Dravivia documents (SX dashboard v2)");
+                ClearImportStatus();
                 ErrorHandler.HandleError(exception, "", ErrorType.None);
-            }
-            finally
-            {
-                RefreshViewState();
             }
         }
 
@@ -178,27 +309,27 @@ namespace ExcelToTally
 
             // A null item list becomes an empty list so the row rendering and id lookups never see
             // null.
-            this.statementDocuments = result.Items ?? new List<DraviViaDocument>();
+            this._documents = result.Items ?? new List<DraviViaDocument>();
             // A page number of zero or less from the server falls back to the page that was asked
             // for, so the pager never shows page 0.
-            this.currentStatementPage = result.Page > 0 ? result.Page : requestedPage;
+            this._currentPage = result.Page > 0 ? result.Page : requestedPage;
             // At least one page is always shown, so an empty result reads "Page 1 of 1" rather
             // than "of 0".
-            this.totalStatementPages = Math.Max(result.TotalPages, 1);
+            this._totalPages = Math.Max(result.TotalPages, 1);
 
             RenderDocumentRows();
-            lblPageInfo.Text = $"Page {this.currentStatementPage} of {this.totalStatementPages} · {result.TotalCount} documents";
+            lblPageInfo.Text = $"Page {this._currentPage} of {this._totalPages} · {result.TotalCount} documents";
         }
 
         private void RenderDocumentRows()
         {
             // Rows are rebuilt from statementDocuments each time; GetSelectedDocument matches rows
             // back to documents by the id in the first column.
-            dgvDocuments.Rows.Clear();
+            dgvStatements.Rows.Clear();
 
-            foreach (var document in this.statementDocuments)
+            foreach (var document in this._documents)
             {
-                var rowIndex = dgvDocuments.Rows.Add(
+                var rowIndex = dgvStatements.Rows.Add(
                     document.Id,
                     document.DisplayFileName,
                     document.FileTypeLabel,
@@ -208,7 +339,7 @@ namespace ExcelToTally
                     document.PageCount);
 
                 // Colours only the status cell, by the order of checks in GetStatusColor.
-                dgvDocuments.Rows[rowIndex].Cells[colStatus.Index].Style.ForeColor = GetStatusColor(document);
+                dgvStatements.Rows[rowIndex].Cells[colStatus.Index].Style.ForeColor = GetStatusColor(document);
             }
 
             ApplyDocumentListVisibility();
@@ -217,19 +348,19 @@ namespace ExcelToTally
 
         private void ApplyDocumentListVisibility()
         {
-            var hasDocuments = dgvDocuments.Rows.Count > 0;
-            dgvDocuments.Visible = hasDocuments;
-            lblEmpty.Visible = !hasDocuments;
+            var hasDocuments = dgvStatements.Rows.Count > 0;
+            dgvStatements.Visible = hasDocuments;
+            lblNoStatements.Visible = !hasDocuments;
             // The empty label text depends on the session, so a signed-out user is told to sign in
             // rather than to upload.
-            lblEmpty.Text = DraviViaSession.Current.IsAuthenticated
+            lblNoStatements.Text = DraviViaSession.Current.IsAuthenticated
                 ? "Upload a bank statement on the left to get started."
                 : "Sign in to Dravivia to see your statements.";
         }
 
         private void SelectFirstDocumentIfAny()
         {
-            if (dgvDocuments.Rows.Count == 0)
+            if (dgvStatements.Rows.Count == 0)
             {
                 RefreshViewState();
                 return;
@@ -237,8 +368,8 @@ namespace ExcelToTally
 
             // Setting CurrentCell as well as Selected makes CurrentRow point at the first row,
             // which GetSelectedDocument reads to enable the import buttons.
-            dgvDocuments.Rows[0].Selected = true;
-            dgvDocuments.CurrentCell = dgvDocuments.Rows[0].Cells[colFileName.Index];
+            dgvStatements.Rows[0].Selected = true;
+            dgvStatements.CurrentCell = dgvStatements.Rows[0].Cells[colFileName.Index];
             RefreshViewState();
         }
 
@@ -268,8 +399,8 @@ namespace ExcelToTally
                 return;
             }
 
-            lblUser.Text = "Signed in as " + user.Email;
-            btnSignIn.Text = "Sign out";
+            lblAccount.Text = "Signed in as " + user.Email;
+            btnSignOut.Text = "Sign out";
             ShowUploadUserVisual(user);
             ShowHeaderPageCredits();
             ShowHeaderExcelCapability();
@@ -482,14 +613,6 @@ namespace ExcelToTally
             return false;
         }
 
-        private async Task SignInAsync()
-        {
-            if (DraviViaSession.Current.IsAuthenticated)
-                await ExplainSignOutAsync();
-            else
-                OpenSignIn();
-        }
-
         private void OnBuyCreditsClick(object sender, EventArgs e)
         {
             ProcessManager.StartProcess("https://app.statement-portal.example/app/purchase");
@@ -503,13 +626,13 @@ namespace ExcelToTally
         // Clears the signed-in user details from the header and usage pills.
         private void ClearSessionHeader()
         {
-            this.statementDocuments = new List<DraviViaDocument>();
-            this.currentStatementPage = 1;
-            this.totalStatementPages = 1;
-            dgvDocuments.Rows.Clear();
-            lblUser.Text = "Sign in to see your converted statements";
+            this._documents = new List<DraviViaDocument>();
+            this._currentPage = 1;
+            this._totalPages = 1;
+            dgvStatements.Rows.Clear();
+            lblAccount.Text = "Sign in to see your converted statements";
             lblPageInfo.Text = string.Empty;
-            btnSignIn.Text = "Sign in";
+            btnSignOut.Text = "Sign in";
             HideUploadIdPill();
             ApplyDocumentListVisibility();
             RefreshViewState();
@@ -527,14 +650,14 @@ namespace ExcelToTally
 
             // Uploading is still allowed while signed out, because noStatementAccess is false
             // without a session. SignInIfRequired is the check that asks the user to sign in.
-            btnUploadPdf.Enabled = !uploadRunning && !noStatementAccess;
-            cardUpload.Enabled = btnUploadPdf.Enabled;
-            btnRefresh.Enabled = !uploadRunning && hasSession;
-            dgvDocuments.Enabled = canUseStatements;
+            btnBrowse.Enabled = !uploadRunning && !noStatementAccess;
+            cardUpload.Enabled = btnBrowse.Enabled;
+            btnRefreshStatements.Enabled = !uploadRunning && hasSession;
+            dgvStatements.Enabled = canUseStatements;
             // The page buttons stay within 1 to totalStatementPages; for example, on page 3 of 3
             // only Previous is enabled.
-            btnPreviousPage.Enabled = canUseStatements && this.currentStatementPage > 1;
-            btnNextPage.Enabled = canUseStatements && this.currentStatementPage < this.totalStatementPages;
+            btnPrevPage.Enabled = canUseStatements && this._currentPage > 1;
+            btnNextPage.Enabled = canUseStatements && this._currentPage < this._totalPages;
 
             // Import needs a selected document that is ready to import, and no upload may be
             // running.
@@ -545,7 +668,7 @@ namespace ExcelToTally
             btnImportSelected.Enabled = canImportStatement;
             btnCustomImport.Enabled = canImportStatement;
 
-            this.lblUploadHint.Text = GetUploadHintText();
+            this.lblPickOrDrop.Text = GetUploadHintText();
         }
 
         private string GetUploadHintText()
@@ -577,17 +700,17 @@ namespace ExcelToTally
         private DraviViaDocument GetSelectedDocument()
         {
             // An index below zero is the new-row placeholder, which has no document.
-            if (dgvDocuments.CurrentRow == null || dgvDocuments.CurrentRow.Index < 0)
+            if (dgvStatements.CurrentRow == null || dgvStatements.CurrentRow.Index < 0)
                 return null;
 
             // The document is found by its id, not by row index, so the lookup still works if the
             // grid order differs from the list. A row whose id is not in the list gives null.
-            return FindDocumentById(dgvDocuments.CurrentRow.Cells[colDocumentId.Index].Value?.ToString());
+            return FindDocumentById(dgvStatements.CurrentRow.Cells[colDocumentId.Index].Value?.ToString());
         }
 
         private DraviViaDocument FindDocumentById(string documentId)
         {
-            return this.statementDocuments.FirstOrDefault(document => document.Id == documentId);
+            return this._documents.FirstOrDefault(document => document.Id == documentId);
         }
 
         private void OnSelectionChanged(object sender, EventArgs e)
@@ -597,7 +720,7 @@ namespace ExcelToTally
 
         private void SelectRow(string documentId)
         {
-            foreach (DataGridViewRow row in dgvDocuments.Rows)
+            foreach (DataGridViewRow row in dgvStatements.Rows)
             {
                 // Ids are compared as strings. If no row matches, nothing is selected and the view
                 // is not refreshed.
@@ -605,7 +728,7 @@ namespace ExcelToTally
                     continue;
 
                 row.Selected = true;
-                dgvDocuments.CurrentCell = row.Cells[colFileName.Index];
+                dgvStatements.CurrentCell = row.Cells[colFileName.Index];
                 RefreshViewState();
                 return;
             }
@@ -624,7 +747,7 @@ namespace ExcelToTally
         // Imports the selected statement.
         private async void OnImportSorted(object sender, EventArgs e)
         {
-            await ImportSelectedStatementAsync();
+            await ShowDocumentAsync(GetSelectedDocument());
         }
 
         // Opens the custom mapping dialog for one converted statement.
@@ -647,9 +770,9 @@ namespace ExcelToTally
             try
             {
                 SetBusyState(true);
-                ShowStatus(document.DisplayFileName, "Saving your sorted Excel file…");
+                ShowImportStatus(document.DisplayFileName, "Saving your sorted Excel file…");
                 DraviViaBankWorkbookWriter.Write(dataTable, meta, savePath);
-                SetStatus("Saved to " + savePath, isError: false);
+                ShowCanRetry("Saved to " + savePath, isError: false);
             }
             catch (Exception exception)
             {
@@ -662,12 +785,12 @@ namespace ExcelToTally
                         exception,
                         "Excel file could not be saved because it is open in another program (SX dashboard v2)",
                         LogLevel.Warning);
-                    AnnounceExcelSaveInUse();
+                    ClearImportStatus();
                     FileAccessHelper.ShowSaveFileInUseMessage(savePath);
                     return;
                 }
 
-                SetStatus("Something went wrong while saving the Excel file.", isError: true);
+                ShowCanRetry("Something went wrong while saving the Excel file.", isError: true);
                 ErrorHandler.HandleError(exception, "", ErrorType.None);
             }
             finally
@@ -709,7 +832,7 @@ namespace ExcelToTally
                         return;
                     }
 
-                    await ImportMappedEntriesToTallyAsync(dialog.GetMappedDataSet(), dialog.VisibleColumnName, rowRange);
+                    await SendStatementToTallyAsync(dialog.GetMappedDataSet().Tables[0], document, rowRange);
                 }
             }
             catch (Exception exception)
@@ -733,7 +856,7 @@ namespace ExcelToTally
 
             // Loading runs on a worker thread so the form stays responsive while Tally is queried;
             // the list is applied on the UI thread afterwards.
-            Task.Run(() => LoadCompaniesInBackground());
+            Task.Run(() => ReloadCompanies());
         }
 
         // Reads the Tally companies and hands them to the dropdown on the UI thread.
@@ -921,7 +1044,7 @@ namespace ExcelToTally
         private void OnRefreshClick(object sender, EventArgs e)
         {
             // The refresh is started without being awaited, so the click handler returns at once.
-            _ = RefreshCurrentSessionAsync();
+            RefreshPreview();
         }
 
         // Opens the Dravivia website.

@@ -23,7 +23,7 @@ namespace ExcelToTally
 
                 // Marshalled through SafeInvoke, so the button is shown from the thread that owns
                 // the form.
-                ControlExtensions.SafeInvoke(this, ShowUpdateAvailableButton);
+                ControlExtensions.SafeInvoke(this, ApplyUpdateNotice);
             }
             catch (Exception ex)
             {
@@ -33,8 +33,8 @@ namespace ExcelToTally
 
         private void SetReloadBusy()
         {
-            btnDashboardReload.Enabled = false;
-            btnDashboardReload.Text = "…";
+            btnRefreshStatements.Enabled = false;
+            btnRefreshStatements.Text = "…";
         }
 
         private void RestoreReloadButton()
@@ -44,8 +44,8 @@ namespace ExcelToTally
 
         private void SetReloadIdle()
         {
-            btnDashboardReload.Enabled = true;
-            btnDashboardReload.Text = "Reload";
+            btnRefreshStatements.Enabled = true;
+            btnRefreshStatements.Text = "Reload";
         }
 
         private void UpdateReloadButtonLayout()
@@ -54,12 +54,21 @@ namespace ExcelToTally
         }
 
         /// <summary>
+        /// The reload button sits in the statements card's layout, which places it again after its
+        /// text changes width.
+        /// </summary>
+        private void RepositionDashboardReloadButton()
+        {
+            btnRefreshStatements.Parent?.PerformLayout();
+        }
+
+        /// <summary>
         /// Returns true when the upload should go ahead. A null duplicate result counts as not a
         /// duplicate.
         /// </summary>
         private async Task<bool> ConfirmUploadAsync(string filePath)
         {
-            DraviViaDuplicateUpload duplicate = await CheckDuplicateUploadAsync(filePath);
+            DraviViaDuplicateUpload duplicate = await GetEarlierUploadAsync(filePath);
 
             if (duplicate == null || !duplicate.IsDuplicate)
             {
@@ -77,7 +86,7 @@ namespace ExcelToTally
             // Contacting support and opening the earlier result both stop this upload.
             if (choice == DuplicateUploadChoice.ContactSupport)
             {
-                ContactSupportAboutDuplicate(duplicate);
+                OpenSupportChat(duplicate);
                 return false;
             }
 
@@ -97,12 +106,12 @@ namespace ExcelToTally
         /// </summary>
         private async Task<bool> EnsureTallyReachableAsync()
         {
-            if (await IsTallyReachableAsync())
+            if (await LoadCompaniesForUploadAsync())
             {
                 return true;
             }
 
-            if (!ConfirmOpenConnectionWizard())
+            if (!ConfirmOpenTallyWizard())
             {
                 return false;
             }
@@ -112,7 +121,7 @@ namespace ExcelToTally
                 return false;
             }
 
-            if (await IsTallyReachableAsync())
+            if (await LoadCompaniesForUploadAsync())
             {
                 return true;
             }
@@ -128,9 +137,9 @@ namespace ExcelToTally
         /// </summary>
         private async Task DownloadExcelAsync(DraviViaDocument document, bool detectMissingEntries)
         {
-            string savePath = PromptExcelSavePath(document);
+            string savePath = PromptSaveLocation(document);
 
-            // A cancelled save dialog ends here, before SetBusy, so the outer finally never runs
+            // A cancelled save dialog ends here, before SetBusyState, so the outer finally never runs
             // for it.
             if (string.IsNullOrEmpty(savePath))
             {
@@ -145,8 +154,8 @@ namespace ExcelToTally
             {
                 try
                 {
-                    SetBusy(true);
-                    ShowProgress(document.DisplayFileName, "Downloading your Excel file…");
+                    SetBusyState(true);
+                    ShowImportStatus(document.DisplayFileName, "Downloading your Excel file…");
 
                     DraviViaDownload download = await DraviViaApiClient.DownloadExcelAsync(document.Id, detectMissingEntries);
 
@@ -154,12 +163,12 @@ namespace ExcelToTally
                     // with nothing.
                     if (download == null || download.Content == null || download.Content.Length == 0)
                     {
-                        ShowStatusMessage("Dravivia returned an empty file for this document.", true);
+                        ShowCanRetry("Dravivia returned an empty file for this document.", true);
                         return;
                     }
 
                     File.WriteAllBytes(savePath, download.Content);
-                    ShowStatusMessage("Saved to " + savePath, false);
+                    ShowCanRetry("Saved to " + savePath, false);
                 }
                 catch (DraviViaSessionExpiredException)
                 {
@@ -168,7 +177,7 @@ namespace ExcelToTally
                 catch (DraviViaApiException ex)
                 {
                     Logger.LogException(ex, "Unable to download the Dravivia document (SX dashboard v2)", LogLevel.Warning);
-                    ShowStatusMessage(ex.Message, true);
+                    ShowCanRetry(ex.Message, true);
                 }
                 catch (Exception ex)
                 {
@@ -179,24 +188,24 @@ namespace ExcelToTally
                         Logger.LogException(ex, "Excel file could not be saved because it is open in another program (SX dashboard v2)", LogLevel.Warning);
                         // Hidden here because this path returns before the session-expired branch,
                         // and the save message should not sit behind the progress view.
-                        HideProgress();
+                        ClearImportStatus();
                         FileAccessHelper.ShowSaveFileInUseMessage(savePath);
                         return;
                     }
 
-                    ShowStatusMessage("Something went wrong while saving the Excel file.", true);
+                    ShowCanRetry("Something went wrong while saving the Excel file.", true);
                     ErrorHandler.HandleError(ex, "", ErrorType.None);
                 }
 
                 if (sessionExpired)
                 {
-                    HideProgress();
-                    await HandleSessionExpiredAsync();
+                    ClearImportStatus();
+                    await HandleExpiredSessionAsync();
                 }
             }
             finally
             {
-                SetBusy(false);
+                SetBusyState(false);
             }
         }
 
@@ -206,26 +215,24 @@ namespace ExcelToTally
             {
                 if (statementTable == null || statementTable.Rows.Count == 0)
                 {
-                    ShowStatusMessage("This statement has no rows to send to Tally.", true);
+                    ShowCanRetry("This statement has no rows to send to Tally.", true);
                     return;
                 }
 
                 // Hidden before any wizard or message dialog can appear over it.
-                HideProgress();
+                ClearImportStatus();
 
                 if (!await EnsureTallyReachableAsync())
                 {
                     return;
                 }
 
-                // Loads the table only after Tally is confirmed reachable, then moves to the
-                // import step.
-                LoadStatementTable(statementTable, DraviViaImportHelper.BuildStatementFilePath(document), rowRange);
-                await NavigateToStepAsync(importStep);
+                // Sends the table only after Tally is confirmed reachable.
+                ImportBankStatementToTally(statementTable, DraviViaImportHelper.BuildStatementFilePath(document), rowRange);
             }
             catch (Exception ex)
             {
-                ShowStatusMessage("Something went wrong while preparing the statement for Tally.", true);
+                ShowCanRetry("Something went wrong while preparing the statement for Tally.", true);
                 ErrorHandler.HandleError(ex, "", ErrorType.None);
             }
         }

@@ -11,16 +11,18 @@ namespace ExcelToTally
 {
     public partial class frmSXDashboardv2 : BaseForm
     {
+        private bool _isLoadingDocuments;
+
         private async void LoadDashboard()
         {
             try
             {
                 // The dashboard is drawn before the sign-in check, so an unauthenticated user sees
                 // it behind the sign-in prompt rather than a blank form.
-                this.hLhcDXMaaQ(this.gStcxPDHP0());
+                this.ApplyLoadedDashboard(this.LoadSXDashboardData());
                 if (!DraviViaSession.Current.IsAuthenticated)
                 {
-                    await this.VMmbAFiLMw();
+                    await this.EnsureLoginAsync();
                 }
             }
             catch (Exception ex)
@@ -58,15 +60,15 @@ namespace ExcelToTally
                 // nothing.
                 if (action == DraviViaDocumentAction.DownloadExcel)
                 {
-                    await this.Ymlb9sxDko(document, detectMissingEntries);
+                    await this.DownloadExcelAsync(document, detectMissingEntries);
                 }
                 else if (action == DraviViaDocumentAction.DownloadSortedExcel)
                 {
-                    this.FlEbl6Hcjp(document, statementTable, ledgerTable);
+                    this.SaveSavedBankImportToExcel(document, statementTable, ledgerTable);
                 }
                 else if (action == DraviViaDocumentAction.ExportToTally)
                 {
-                    await this.MjCb7tUgZG(document, statementTable, rowRange);
+                    await this.ImportDraviViaStatementToTallyAsync(document, statementTable, rowRange);
                 }
             }
         }
@@ -85,7 +87,7 @@ namespace ExcelToTally
             // For example, a file needing 5 pages with 2 credits left reads "This file needs 5
             // page credit(s) but only 2 are left."
             string message = string.Format("This file needs {0} page credit(s) but only {1} are left.", check.RequiredPages, check.CreditBalance);
-            return this.KqqOOgYp2j(message, "Not enough credits");
+            return this.ExplainConversionBudgetAndOfferPurchase(message, "Not enough credits");
         }
 
         private async Task<bool> LoadCompaniesForUploadAsync()
@@ -93,15 +95,15 @@ namespace ExcelToTally
             bool result;
             // Companies are loaded on a worker thread so the form stays responsive; the await
             // resumes on the UI thread before the controls are touched.
-            List<Company> companies = await Task.Run<List<Company>>(() => ExcelToTallyFormHelperMain4.LoadCompaniesOnly());
+            List<Company> companies = await Task.Run<List<Company>>(() => LoadTallyCompaniesSafely());
             if (companies.Count == 0)
             {
-                this.XDVbdQWE71(false);
+                this.UpdateTallyConnectionStatus(false);
                 result = false;
             }
             else
             {
-                this.JaubkKfK1Y(companies);
+                this.ApplyCompanyList(companies);
                 result = true;
             }
             return result;
@@ -111,18 +113,19 @@ namespace ExcelToTally
         {
             try
             {
+                _isLoadingDocuments = true;
                 try
                 {
                     // Documents are requested 15 per page; page is passed through unchanged for
                     // the page display.
                     DraviViaDocumentPage documentPage = await DraviViaApiClient.GetDocumentsAsync(page, 15);
-                    this.vGnOJ81088(documentPage, page);
+                    this.RenderDocumentList(documentPage, page);
                 }
                 catch (DraviViaSessionExpiredException)
                 {
                     // An expired session sends the user back to sign in instead of showing an
                     // error.
-                    await this.vv7b8JBXHy();
+                    await this.HandleExpiredSessionAsync();
                 }
                 catch (DraviViaApiException apiException)
                 {
@@ -140,47 +143,78 @@ namespace ExcelToTally
             {
                 // Runs on success and on every failure path, so the loading state never stays
                 // stuck.
-                this.CaROeKPtah();
+                _isLoadingDocuments = false;
+                this.RefreshViewState();
             }
+        }
+
+        /// <summary>
+        /// Drops made while a page of statements loads are refused.
+        /// </summary>
+        private bool IsDocumentListLoading()
+        {
+            return _isLoadingDocuments;
+        }
+
+        /// <summary>
+        /// Shows the Dravivia sign-in when no session is active. After a sign-in the header and
+        /// the first page of statements are loaded; a closed sign-in leaves the signed-out view.
+        /// </summary>
+        private async Task EnsureLoginAsync()
+        {
+            if (DraviViaSession.Current.IsAuthenticated)
+            {
+                return;
+            }
+
+            using (frmSXLogin login = new frmSXLogin())
+            {
+                if (login.ShowDialog(this) != DialogResult.OK)
+                {
+                    this.ClearSessionHeader();
+                    return;
+                }
+            }
+            await this.LoadDocumentsAsync(1);
         }
 
         private async Task HandleExpiredSessionAsync()
         {
             DraviViaSession.Current.Logout();
-            this.zXaOBbZ4SM();
+            this.ClearSessionHeader();
             DialogService.ShowInfo("Your Dravivia session has expired. Please sign in again.");
-            await this.VMmbAFiLMw();
+            await this.EnsureLoginAsync();
         }
 
         private async Task<DataTable> LoadStatementForSuspenseClearAsync(DraviViaDocument document)
         {
             try
             {
-                this.iFVb0Bb5nZ(true);
-                this.cStcZY9N40(document.DisplayFileName, "Preparing your statement…");
+                this.SetBusyState(true);
+                this.ShowImportStatus(document.DisplayFileName, "Preparing your statement…");
                 DraviViaCleanedTables cleanedTables = await DraviViaApiClient.GetTablesAsync(document.Id, false);
                 // Rows keep their original statement order, and a null table set is passed on as
                 // null to the sorter.
-                IEnumerable<DraviViaBankRow> rows = DraviViaBankRowSorter.Sort(cleanedTables?.Tables, BankDateSortOrder.Original);
+                List<DraviViaBankRow> rows = DraviViaBankRowSorter.Sort(cleanedTables?.Tables, BankDateSortOrder.Original);
                 return DraviViaBankTableBuilder.Build(rows);
             }
             catch (DraviViaSessionExpiredException)
             {
-                this.EyNcvw7PY2();
-                await this.vv7b8JBXHy();
+                this.ClearImportStatus();
+                await this.HandleExpiredSessionAsync();
                 // Null tells the caller that nothing should be done with the statement.
                 return null;
             }
             catch (DraviViaApiException apiException)
             {
                 Logger.LogException(apiException, "Unable to load the statement for suspense clear (SX dashboard v2)", LogLevel.Warning);
-                this.cVxcPbBJrU(apiException.Message, true);
+                this.ShowCanRetry(apiException.Message, true);
                 return null;
             }
             finally
             {
                 // The busy state is cleared even when an exception not caught here propagates.
-                this.iFVb0Bb5nZ(false);
+                this.SetBusyState(false);
             }
         }
 
@@ -190,8 +224,8 @@ namespace ExcelToTally
             FileInfo fileInfo = new FileInfo(filePath);
             try
             {
-                this.iFVb0Bb5nZ(true);
-                this.cStcZY9N40(fileInfo.Name, "Checking whether you already uploaded this file…");
+                this.SetBusyState(true);
+                this.ShowImportStatus(fileInfo.Name, "Checking whether you already uploaded this file…");
                 // An earlier upload is matched by file name and byte length only.
                 earlierUpload = await DraviViaApiClient.GetEarlierUploadOfSameFileAsync(fileInfo.Name, fileInfo.Length);
             }
@@ -204,7 +238,7 @@ namespace ExcelToTally
             }
             finally
             {
-                this.iFVb0Bb5nZ(false);
+                this.SetBusyState(false);
             }
             return earlierUpload;
         }
@@ -215,45 +249,45 @@ namespace ExcelToTally
             string fileName = Path.GetFileName(filePath);
             try
             {
-                this.iFVb0Bb5nZ(true);
-                this.cStcZY9N40(fileName, "Checking your file…");
+                this.SetBusyState(true);
+                this.ShowImportStatus(fileName, "Checking your file…");
                 isConvertedSheet = DraviViaImportHelper.IsConvertedBankSheet(filePath);
             }
             finally
             {
-                this.iFVb0Bb5nZ(false);
+                this.SetBusyState(false);
             }
             // A sheet that is already converted skips the upload and credit steps and is imported
             // locally over all rows.
             if (isConvertedSheet)
             {
-                this.EyNcvw7PY2();
-                if (await this.FVMbLe54Lo())
+                this.ClearImportStatus();
+                if (await this.EnsureTallyReachableAsync())
                 {
-                    this.NI4O4fwtZe(filePath, BankRowRange.All);
+                    this.ImportBankFileToTally(filePath, BankRowRange.All);
                 }
             }
             else
             {
                 // Each gate below clears the progress display before returning, so a cancelled
                 // step leaves no stale status.
-                if (!this.qEPOsZWNmb())
+                if (!this.SignInIfRequired())
                 {
-                    this.EyNcvw7PY2();
+                    this.ClearImportStatus();
                     return;
                 }
                 bool isExcelFile = DraviViaImportHelper.IsExcelFile(filePath);
-                if (!this.tGiOX2AZkY(isExcelFile))
+                if (!this.EnsureStatementConversionAllowed(isExcelFile))
                 {
-                    this.EyNcvw7PY2();
+                    this.ClearImportStatus();
                     return;
                 }
-                if (!(await this.URqcgXNgiW(filePath)))
+                if (!(await this.ConfirmUploadAsync(filePath)))
                 {
-                    this.EyNcvw7PY2();
+                    this.ClearImportStatus();
                     return;
                 }
-                await this.TVbO1SprNL(filePath, isExcelFile);
+                await this.UploadBankStatementAsync(filePath, isExcelFile);
             }
         }
 
@@ -261,27 +295,27 @@ namespace ExcelToTally
         {
             try
             {
-                this.iFVb0Bb5nZ(true);
-                this.cStcZY9N40(earlierUpload.FileName, "Opening your earlier result…");
+                this.SetBusyState(true);
+                this.ShowImportStatus(earlierUpload.FileName, "Opening your earlier result…");
                 DraviViaDocument document = await DraviViaApiClient.GetDocumentAsync(earlierUpload.EarlierDocumentId);
                 // Progress is cleared before the preview opens, because the preview is a modal
                 // dialog that blocks until closed.
-                this.EyNcvw7PY2();
-                await this.hNAb62XOYR(document);
+                this.ClearImportStatus();
+                await this.ShowDocumentAsync(document);
             }
             catch (DraviViaSessionExpiredException)
             {
-                this.EyNcvw7PY2();
-                await this.vv7b8JBXHy();
+                this.ClearImportStatus();
+                await this.HandleExpiredSessionAsync();
             }
             catch (DraviViaApiException apiException)
             {
                 Logger.LogException(apiException, "Unable to open the earlier Dravivia result", LogLevel.Warning);
-                this.cVxcPbBJrU(apiException.Message, true);
+                this.ShowCanRetry(apiException.Message, true);
             }
             finally
             {
-                this.iFVb0Bb5nZ(false);
+                this.SetBusyState(false);
             }
         }
     }

@@ -6,23 +6,29 @@ namespace ExcelToTally
 {
     public partial class frmSXDashboardv2 : BaseForm
     {
+        /// <summary>
+        /// The document whose conversion conversionPollTimer is watching; null when none is.
+        /// </summary>
+        private string currentConversionId;
+        private bool isAutoFetching;
+
         #region Drag & Drop
 
         private async void DropZone_DragDrop(object sender, DragEventArgs e)
         {
-            DropZone.BackColor = DropZoneBackColor;
-            var filePath = GetSingleDroppedFile(e);
+            cardDropZone.BackColor = ColourBgDropzoneIdle;
+            var filePath = GetDraggedSupportedFilePath(e);
             if (string.IsNullOrEmpty(filePath))
                 return;
-            await LoadFileFromPathAsync(filePath);
+            await ProcessSelectedFileAsync(filePath);
         }
 
-        private async void OpenFileDialogAsync()
+        private async void OpenFileDialogAsync(object sender, EventArgs e)
         {
-            var filePath = BrowseExcelFile();
+            var filePath = BrowseForStatementFile();
             if (string.IsNullOrEmpty(filePath))
                 return;
-            await LoadFileFromPathAsync(filePath);
+            await ProcessSelectedFileAsync(filePath);
         }
 
         private async Task OpenWorkbookAsync(OpenWorkbook workbook)
@@ -32,15 +38,35 @@ namespace ExcelToTally
             // half-loaded state remains.
             if (source == null)
             {
-                ResetDashboardState();
+                ClearImportStatus();
                 DialogService.ShowInfo("We could not read this file. If it is open in Excel, finish editing there (press Enter or close any open box) and try again.");
                 return;
             }
 
-            ApplySource(source);
+            ReplaceExcelCopy(source);
             // The file is loaded from source.ReadPath, which may differ from the workbook's own
             // location.
-            await LoadFileFromPathAsync(source.ReadPath);
+            await ProcessSelectedFileAsync(source.ReadPath);
+        }
+
+        /// <summary>
+        /// Copies a workbook that is open in Excel off the UI thread, as Excel can take a while to
+        /// save the copy. Null when no copy could be made.
+        /// </summary>
+        private Task<ExcelSource> PrepareExcelSourceAsync(OpenWorkbook workbook)
+        {
+            return Task.Run(() =>
+            {
+                try
+                {
+                    return ExcelSource.FromWorkbook(workbook.FullName, null, App.ReadBuffer, null);
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException(ex, "Unable to copy the open workbook (SX dashboard v2)", LogLevel.Warning);
+                    return null;
+                }
+            });
         }
 
         #endregion
@@ -51,7 +77,7 @@ namespace ExcelToTally
         /// Back button command. When signed in, confirms and signs this computer out of
         /// Dravivia, then navigates back; otherwise shows the login.
         /// </summary>
-        private async void btnBack_Click()
+        private async void btnBack_Click(object sender, EventArgs e)
         {
             try
             {
@@ -70,11 +96,11 @@ namespace ExcelToTally
                 // Polling stops and the dashboard is cleared before sign-out so no poll runs
                 // against a session being ended.
                 StopConversionPolling();
-                ResetDashboardState();
+                ClearImportStatus();
 
                 await DraviViaSession.Current.SignOutFromThisComputerAsync();
 
-                NavigateBack();
+                ClearSessionHeader();
             }
             catch (Exception ex)
             {
@@ -88,31 +114,31 @@ namespace ExcelToTally
 
         private async void RefreshPreview()
         {
-            await LoadPreviewAsync();
+            await DraviViaSession.Current.RefreshBalancesAsync();
             // The preview is reloaded first, then the current page is drawn again.
-            await RenderPreviewPageAsync(previewPage);
+            await LoadDocumentsAsync(_currentPage);
         }
 
-        private async void PreviewPreviousPageAsync()
+        private async void PreviewPreviousPageAsync(object sender, EventArgs e)
         {
-            // Page numbers are 1-based; paging stops at page 1 and at previewPageCount.
-            if (previewPage <= 1)
+            // Page numbers are 1-based; paging stops at page 1 and at _totalPages.
+            if (_currentPage <= 1)
                 return;
-            await RenderPreviewPageAsync(previewPage - 1);
+            await LoadDocumentsAsync(_currentPage - 1);
         }
 
-        private async void PreviewNextPageAsync()
+        private async void PreviewNextPageAsync(object sender, EventArgs e)
         {
-            if (previewPage >= previewPageCount)
+            if (_currentPage >= _totalPages)
                 return;
-            await RenderPreviewPageAsync(previewPage + 1);
+            await LoadDocumentsAsync(_currentPage + 1);
         }
 
         #endregion
 
         #region Conversion Status
 
-        private async void AutoFetchConversionStatusAsync()
+        private async void AutoFetchConversionStatusAsync(object sender, EventArgs e)
         {
             // Guard against concurrent polls: at most one poll runs at a time.
             // The flag resets on every exit path.
@@ -130,8 +156,8 @@ namespace ExcelToTally
                 // asks again.
                 if (status.IsStillProcessing)
                 {
-                    ApplyConversionStatusMessage(status.Progress);
-                    lblConversionStatus.Text = $"Reading your statement… {status.Progress}%";
+                    ShowProcessingProgress(status.Progress);
+                    lblDetail.Text = $"Reading your statement… {status.Progress}%";
                     return;
                 }
 
@@ -141,31 +167,31 @@ namespace ExcelToTally
                 StopConversionPolling();
                 // The preview is loaded and shown on page 1 whether the conversion succeeded or
                 // failed, so the user sees the result either way.
-                await LoadPreviewAsync();
-                await RenderPreviewPageAsync(1);
+                await DraviViaSession.Current.RefreshBalancesAsync();
+                await LoadDocumentsAsync(1);
                 if (!status.IsReadyToImport)
                 {
-                    UpdateConversionStatus($"Conversion failed. {status.ErrorMessage ?? status.Status}", isWarning: true);
+                    ShowCanRetry($"Conversion failed. {status.ErrorMessage ?? status.Status}", isError: true);
                     return;
                 }
 
-                UpdateConversionStatus("Conversion finished — opening your data.", isWarning: false);
+                ShowCanRetry("Conversion finished — opening your data.", isError: false);
                 // Selecting the conversion before importing keeps the list selection in step with
                 // the data being imported.
-                SelectConversion(conversionId);
-                await ImportConversionAsync(FindConversion(conversionId));
+                SelectRow(conversionId);
+                await ShowDocumentAsync(FindDocumentById(conversionId));
             }
             catch (DraviViaSessionExpiredException)
             {
                 StopConversionPolling();
-                ResetDashboardState();
-                await HandleSessionExpiredAsync();
+                ClearImportStatus();
+                await HandleExpiredSessionAsync();
             }
             catch (Exception ex)
             {
                 Logger.LogException(ex, "Unable to read the Dravivia conversion status (SX dashboard v2)", LogLevel.Warning);
                 StopConversionPolling();
-                UpdateConversionStatus("Unable to read the conversion status. Use Refresh to check again.", isWarning: true);
+                ShowCanRetry("Unable to read the conversion status. Use Refresh to check again.", isError: true);
             }
             finally
             {
@@ -173,11 +199,17 @@ namespace ExcelToTally
             }
         }
 
+        private void StopConversionPolling()
+        {
+            conversionPollTimer.Stop();
+            currentConversionId = null;
+        }
+
         private async void ExportSelectedConversion()
         {
             try
             {
-                await ExportFinalExcelAsync(GetSelectedConversion());
+                await DownloadExcelAsync(GetSelectedDocument(), false);
             }
             catch (Exception ex)
             {
@@ -189,7 +221,7 @@ namespace ExcelToTally
         {
             try
             {
-                await ImportConversionAsync(GetSelectedConversion());
+                await ShowDocumentAsync(GetSelectedDocument());
             }
             catch (Exception ex)
             {

@@ -18,32 +18,36 @@ namespace ExcelToTally
         /// </summary>
         protected override bool CloseOnEscape => false;
 
-        private static readonly Color ColourBrand;
-        private static readonly Color ColourBrandHover;
-        private static readonly Color ColourTextPrimary;
-        private static readonly Color ColourTextSecondary;
-        private static readonly Color ColourError;
-        private static readonly Color ColourSuccess;
-        private static readonly Color ColourTextMuted;
-        private static readonly Color ColourAccent;
-        private static readonly Color ColourBgDropzoneIdle;
-        private static readonly Color ColourBgDropzoneHover;
-        private static readonly Color ColourBorderDropzone;
-        private static readonly Color ColourBgPage;
-        private static readonly Color ColourBgCard;
-        private static readonly Color ColourBgSidebar;
-        private static readonly Color ColourBgHover;
-        private static readonly Color ColourBgActive;
-        private static readonly Color ColourBorder;
-        private static readonly Color ColourTextDisabled;
-        private static readonly Color ColourWarning;
-        private static readonly Color ColourRowHover;
-        private static readonly Color ColourRowSelected;
-        private static readonly Color ColourHeaderBg;
-        private static readonly Color ColourHeaderText;
-        private static readonly Color ColourLink;
+        private static readonly Color ColourBrand = Color.FromArgb(37, 99, 235);
+        private static readonly Color ColourBrandHover = Color.FromArgb(29, 78, 216);
+        private static readonly Color ColourTextPrimary = Color.FromArgb(33, 37, 41);
+        private static readonly Color ColourTextSecondary = Color.FromArgb(108, 117, 125);
+        private static readonly Color ColourError = Color.FromArgb(220, 53, 69);
+        private static readonly Color ColourSuccess = Color.FromArgb(40, 167, 69);
+        private static readonly Color ColourTextMuted = Color.FromArgb(134, 142, 150);
+        private static readonly Color ColourAccent = Color.FromArgb(13, 110, 253);
+        private static readonly Color ColourBgDropzoneIdle = Color.FromArgb(248, 250, 252);
+        private static readonly Color ColourBgDropzoneHover = Color.FromArgb(232, 240, 254);
+        private static readonly Color ColourBorderDropzone = Color.FromArgb(173, 181, 189);
+        private static readonly Color ColourBgPage = Color.FromArgb(243, 244, 246);
+        private static readonly Color ColourBgCard = Color.FromArgb(255, 255, 255);
+        private static readonly Color ColourBgSidebar = Color.FromArgb(248, 249, 250);
+        private static readonly Color ColourBgHover = Color.FromArgb(241, 245, 249);
+        private static readonly Color ColourBgActive = Color.FromArgb(226, 232, 240);
+        private static readonly Color ColourBorder = Color.FromArgb(222, 226, 230);
+        private static readonly Color ColourTextDisabled = Color.FromArgb(173, 181, 189);
+        private static readonly Color ColourWarning = Color.FromArgb(217, 119, 6);
+        private static readonly Color ColourRowHover = Color.FromArgb(241, 245, 249);
+        private static readonly Color ColourRowSelected = Color.FromArgb(219, 234, 254);
+        private static readonly Color ColourHeaderBg = Color.FromArgb(248, 249, 250);
+        private static readonly Color ColourHeaderText = Color.FromArgb(73, 80, 87);
+        private static readonly Color ColourLink = Color.FromArgb(37, 99, 235);
 
-        private static readonly string[] SupportedBrowseExtensions;
+        /// <summary>
+        /// Lowercase, with the leading dot, as GetDraggedSupportedFilePath compares them; the same
+        /// types the browse dialog offers.
+        /// </summary>
+        private static readonly string[] SupportedBrowseExtensions = { ".pdf", ".xlsx", ".xls", ".xlsm" };
 
         private bool _hasRefreshedDashboard;
         private bool _pdfSessionAvailable;
@@ -170,14 +174,15 @@ namespace ExcelToTally
                 lblVersion.Text = "v " + Application.ProductVersion;
                 _updateStatusHideTimer.Interval = 3000;
                 Task.Run(() => Dravivia_Match.CheckForUpdateAsync());
-                SetImportControlsEnabled(false);
+                RefreshViewState();
                 ClearImportStatus();
-                ShowNoSource();
+                UpdateOpenStatementList();
+                ShowSavedCompany();
+                PopulateCompaniesAsync();
                 // Set before the first load so that every later activation refreshes counts and
                 // the document list. Activated returns early while this flag is false.
                 _hasRefreshedDashboard = true;
                 LoadDashboard();
-                RestoreCoachDismissals();
                 LoadOpenStatementFilesAsync();
             }
             catch (Exception ex)
@@ -202,7 +207,7 @@ namespace ExcelToTally
 
         private void CheckForUpdateSilentAsync()
         {
-            Task.Run(() => CheckForUpdate());
+            Task.Run(() => CheckForUpdatesFromDashboard());
         }
 
         private void ApplyUpdateNotice()
@@ -233,6 +238,20 @@ namespace ExcelToTally
             UpdatePendingWorkCount();
             UpdateRecentImportCount();
             RefreshDashboardAsync();
+        }
+
+        /// <summary>
+        /// Reloads the balances and the current page of statements. Signed out there is nothing to
+        /// load, and a load would open the sign-in again each time the window is activated.
+        /// </summary>
+        private void RefreshDashboardAsync()
+        {
+            if (!DraviViaSession.Current.IsAuthenticated)
+            {
+                return;
+            }
+
+            RefreshPreview();
         }
 
         private SXDashboardData LoadSXDashboardData()
@@ -270,7 +289,7 @@ namespace ExcelToTally
 
             btnPending.Text = CountLabel("Pending Work", data.PendingWorkCount);
             btnRecent.Text = CountLabel("Recent Imports", data.RecentImportCount);
-            ApplyStatementList(data.Documents, 1);
+            RenderDocumentList(data.Documents, 1);
         }
 
         private void UpdatePendingWorkCount()
@@ -462,7 +481,7 @@ namespace ExcelToTally
         {
             // Drops are refused while an import runs or the list is loading, so a second upload
             // cannot start over the first.
-            if (IsImportInProgress() || IsDocumentListLoading())
+            if (IsUploadInProgress() || IsDocumentListLoading())
             {
                 return false;
             }
@@ -528,6 +547,28 @@ namespace ExcelToTally
             UpdateJsonUploadCardPosition();
         }
 
+        /// <summary>
+        /// Looks for the PDFs and workbooks open on this computer off the UI thread, as Excel can
+        /// be slow to answer, then offers them under the drop zone. A failed look-up offers none.
+        /// </summary>
+        private async void LoadOpenStatementFilesAsync()
+        {
+            try
+            {
+                _openStatementFiles = await Task.Run(() => OpenStatementFiles.FindAll());
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex, "Unable to list the open statement files (SX dashboard v2)", LogLevel.Warning);
+                _openStatementFiles = null;
+            }
+
+            if (!IsDisposed)
+            {
+                UpdateOpenStatementList();
+            }
+        }
+
         private void AddPdfOpenFileChoices()
         {
             if (_openStatementFiles == null)
@@ -560,7 +601,7 @@ namespace ExcelToTally
                 var selectedWorkbook = workbook;
                 flpOpenFiles.Controls.Add(CreateOpenFileLink(
                     selectedWorkbook.ToString(),
-                    () => WorkBookSelectedAsync(selectedWorkbook)));
+                    () => OpenWorkbookAsync(selectedWorkbook)));
             }
         }
 
@@ -586,7 +627,7 @@ namespace ExcelToTally
             // dropping onto a link would be refused.
             link.DragEnter += cardDropZone_DragEnter;
             link.DragLeave += cardDropZone_DragLeave;
-            link.DragDrop += cardDropZone_DragDrop;
+            link.DragDrop += DropZone_DragDrop;
             return link;
         }
 
@@ -608,7 +649,7 @@ namespace ExcelToTally
 
         private Task FileSelectedAsync(string filePath)
         {
-            return UploadDocumentPath(filePath);
+            return ProcessSelectedFileAsync(filePath);
         }
 
         private void ReplaceExcelCopy(ExcelSource source)

@@ -8,11 +8,25 @@ namespace ExcelToTally
     /// imports, and the converted statements on the server. Reads only — nothing
     /// converts or spends anything. Reports progress so the progress page can tick.
     /// </summary>
-    public class SXDashboardLoader
+    public class SXDashboardRepository
     {
         private readonly Action<int, string> _progress;
 
-        public SXDashboardLoader(Action<int, string> reportProgress) { _progress = reportProgress; }
+        public SXDashboardRepository(Action<int, string> reportProgress) { _progress = reportProgress; }
+
+        /// <summary>
+        /// Loads the dashboard for the dashboard's progress window: each step's text goes to
+        /// <paramref name="reportStatus"/>, and its percentage goes to <paramref name="reportProgress"/>
+        /// as progress out of 100, before the text so the step's own text stays shown.
+        /// </summary>
+        public static SXDashboardData LoadDashboard(Action<string> reportStatus, Action<int, int> reportProgress)
+        {
+            return new SXDashboardRepository((percent, message) =>
+            {
+                reportProgress(percent, 100);
+                reportStatus(message);
+            }).Load();
+        }
 
         public SXDashboardData Load()
         {
