@@ -54,8 +54,7 @@ namespace ExcelToTally
             if (string.IsNullOrWhiteSpace(password))
                 return true;
 
-            // Retries the same source file with the password; a wrong password comes back through
-            // the same path and prompts again.
+            // Sends the same source file again, with the password for its conversion.
             await UploadBankStatementAsync(uploadResult.SourcePath, DraviViaImportHelper.IsExcelFile(uploadResult.SourcePath), password);
             return true;
         }
@@ -651,7 +650,7 @@ namespace ExcelToTally
             // Uploading is still allowed while signed out, because noStatementAccess is false
             // without a session. SignInIfRequired is the check that asks the user to sign in.
             btnBrowse.Enabled = !uploadRunning && !noStatementAccess;
-            cardUpload.Enabled = btnBrowse.Enabled;
+            cardDropZone.Enabled = !uploadRunning && !noStatementAccess;
             btnRefreshStatements.Enabled = !uploadRunning && hasSession;
             dgvStatements.Enabled = canUseStatements;
             // The page buttons stay within 1 to totalStatementPages; for example, on page 3 of 3

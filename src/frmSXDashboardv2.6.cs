@@ -75,13 +75,13 @@ namespace ExcelToTally
 
         /// <summary>
         /// Back button command. When signed in, confirms and signs this computer out of
-        /// Dravivia, then navigates back; otherwise shows the login.
+        /// Dravivia, then shows the signed-out view; otherwise shows the login.
         /// </summary>
         private async void btnBack_Click(object sender, EventArgs e)
         {
             try
             {
-                // When not signed in, the Back button only shows the login and does not navigate.
+                // When not signed in, the button only shows the login.
                 if (!DraviViaSession.Current.IsAuthenticated)
                 {
                     await EnsureLoginAsync();
