@@ -59,7 +59,7 @@ namespace ExcelToTally
             {
                 try
                 {
-                    return ExcelSource.FromWorkbook(workbook.FullName, null, App.ReadBuffer, null);
+                    return ExcelSource.FromWorkbook(workbook.FileName, workbook.SheetName, App.ReadBuffer, null);
                 }
                 catch (Exception ex)
                 {
