@@ -762,6 +762,7 @@ namespace ExcelToTally
             this.btnRefreshStatements.Text = "Reload";
             this.btnRefreshStatements.UseVisualStyleBackColor = false;
             this.btnRefreshStatements.Click += new System.EventHandler(this.OnRefreshClick);
+            this.btnRefreshStatements.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.btnRefreshStatements.Margin = new System.Windows.Forms.Padding(0);
             // 
             // lblStatementsSubtitle
@@ -879,6 +880,7 @@ namespace ExcelToTally
             this.flpPager.Controls.Add(this.lblPageInfo);
             this.flpPager.Controls.Add(this.btnNextPage);
             this.flpPager.Margin = new System.Windows.Forms.Padding(0, 8, 0, 0);
+            this.flpPager.WrapContents = false;
             this.flpPager.Name = "flpPager";
             // 
             // btnPrevPage
@@ -928,7 +930,9 @@ namespace ExcelToTally
             this.flpImportButtons.Controls.Add(this.btnCustomImport);
             this.flpImportButtons.Controls.Add(this.btnImportSelected);
             this.flpImportButtons.Margin = new System.Windows.Forms.Padding(0, 8, 0, 0);
+            this.flpImportButtons.WrapContents = false;
             this.flpImportButtons.Name = "flpImportButtons";
+            this.flpImportButtons.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             // 
             // btnCustomImport
             // 
