@@ -136,7 +136,7 @@ namespace ExcelToTally
             this.flpButtons.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.flpButtons.Controls.Add(this.btnCancel);
             this.flpButtons.Controls.Add(this.btnImport);
-            this.flpButtons.Dock = System.Windows.Forms.DockStyle.Right;
+            this.flpButtons.Anchor = System.Windows.Forms.AnchorStyles.Right;
             this.flpButtons.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
             this.flpButtons.Margin = new System.Windows.Forms.Padding(0, 12, 0, 0);
             this.flpButtons.Name = "flpButtons";
