@@ -217,18 +217,6 @@ namespace ExcelToTally
             }
         }
 
-        private async void ImportSelectedConversion()
-        {
-            try
-            {
-                await ShowDocumentAsync(GetSelectedDocument());
-            }
-            catch (Exception ex)
-            {
-                ErrorHandler.HandleError(ex, "", ErrorType.None);
-            }
-        }
-
         #endregion
     }
 }
