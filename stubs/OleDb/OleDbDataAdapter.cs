@@ -82,6 +82,8 @@ namespace System.Data.OleDb
             {
                 dataTable.Rows.Add(Enumerable.Range(firstColumn, dataTable.Columns.Count).Select(column => cell(row, column) ?? DBNull.Value).ToArray());
             }
+            // As the real adapter does (AcceptChangesDuringFill), filled rows are left unchanged.
+            dataTable.AcceptChanges();
             return dataTable.Rows.Count;
         }
 
