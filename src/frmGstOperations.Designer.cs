@@ -106,6 +106,7 @@ namespace ExcelToTally
             this.btnAddToQuickActions.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.btnAddToQuickActions.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnAddToQuickActions.UseVisualStyleBackColor = false;
+            this.btnAddToQuickActions.Click += new System.EventHandler(this.btnAddToQuickActions_Click);
             // 
             // groupBoxGstTypes
             // 
@@ -254,6 +255,7 @@ namespace ExcelToTally
             this.btnNeedHelp.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.btnNeedHelp.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnNeedHelp.UseVisualStyleBackColor = false;
+            this.btnNeedHelp.Click += new System.EventHandler(this.btnNeedHelp_Click);
             // 
             // frmGstOperations
             // 

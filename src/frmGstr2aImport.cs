@@ -117,7 +117,7 @@ namespace ExcelToTally
             btnSubmit.Text = "Submit";
             btnSubmit.Click += btnSubmit_Click;
 
-            AutoScaleDimensions = new SizeF(8F, 20F);
+            AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.FromArgb(240, 248, 255);
             ClientSize = new Size(460, 146);

@@ -99,6 +99,9 @@ namespace ExcelToTally
                     
                 if (category == "Total Unmatched")
                     filter = "Remarks = 'Not found in GSTR2B' OR Remarks = 'Not found in DayBook'";
+                // The mismatch remarks carry which side differs, so the category matches their start.
+                if (category == "Mismatch")
+                    filter = "Remarks LIKE 'Mismatch*'";
                 var view = new DataView(recoTable) { RowFilter = filter };
                 return view;
             }

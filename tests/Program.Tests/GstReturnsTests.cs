@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ClosedXML.Excel;
+using ExcelManager;
+using ExcelToTally.BLManager;
+using Xunit;
+
+namespace ExcelToTally.Tests
+{
+    /// <summary>
+    /// GSTR-2A/2B purchase sheet, GSTR-2B reconciliation and the Amazon B2C report, through the
+    /// managers the GST screens call. Dates are typed as the portal gives them (dd/mm/yyyy), read
+    /// in the Indian culture the program's users have.
+    /// </summary>
+    public class GstReturnsTests : IDisposable
+    {
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "GstReturnsTests-" + Guid.NewGuid().ToString("N"));
+
+        public GstReturnsTests()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-IN");
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            CultureInfo.CurrentCulture = culture;
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>A portal B2B sheet: title rows, the header in row 5, sub-headers in row 6.</summary>
+        private string PortalWorkbook(string name, params object[][] invoices)
+        {
+            string path = Path.Combine(folder, name);
+            using (var workbook = new XLWorkbook())
+            {
+                IXLWorksheet sheet = workbook.Worksheets.Add("B2B");
+                sheet.Cell(1, 1).Value = "Goods and Services Tax - " + name;
+                object[][] rows =
+                {
+                    new object[] { "GSTIN of supplier", "Trade/Legal name", "Invoice Details", null, null, null, "Rate (%)", "Taxable Value (₹)", "Tax Amount" },
+                    new object[] { null, null, "Invoice number", "Invoice type", "Invoice Date", "Invoice Value(₹)", null, null, "Integrated Tax(₹)", "Central Tax(₹)", "State/UT Tax(₹)", "Cess(₹)" },
+                };
+                object[][] all = rows.Concat(invoices).ToArray();
+                for (int r = 0; r < all.Length; r++)
+                    for (int c = 0; c < all[r].Length; c++)
+                        sheet.Cell(5 + r, c + 1).Value = XLCellValue.FromObject(all[r][c]);
+                workbook.SaveAs(path);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void Gstr2bRowsAreMatchedTo2aMovedIntoTheMonthAndMarkedWhenMissing()
+        {
+            object[] acme = { "27AAPFU0939F1ZV", "Acme Supplies", "INV-101", "Regular", "05/03/2024", 11800, 18, 10000, 0, 900, 900, 0 };
+            object[] coastal = { "24AAACC1206D1ZM", "Coastal Goods", "CG-7", "Regular", "28/02/2024", 2360, 18, 2000, 360, 0, 0, 0 };
+            object[] bright = { "29AAGCB7383J1Z4", "Bright Traders", "BT/22", "Regular", "12/03/2024", 5600, 12, 5000, 600, 0, 0, 0 };
+            object[] delta = { "33AABCT3518Q1Z3", "Delta Industries", "D-55", "Regular", "20/03/2024", 1050, 5, 1000, 50, 0, 0, 0 };
+            string twoA = PortalWorkbook("GSTR2A.xlsx", acme, coastal, bright);
+            string twoB = PortalWorkbook("GSTR2B.xlsx", acme, coastal, bright, delta);
+
+            DataTable purchase = GstrFacadeManager.BuildGstr2a2bTable(new[] { twoA }, new[] { twoB });
+
+            string Day(int month, int day) => new DateTime(2024, month, day).ToString("dd/MM/yyyy");
+            Assert.Equal(
+                new[]
+                {
+                    $"INV-101 {Day(3, 5)} {Day(3, 5)} 10000 18 ",
+                    // February is outside the March period most invoices are in: billed on the 1st.
+                    $"CG-7 {Day(2, 28)} {Day(3, 1)} 2000 18 DATE ADJUSTED",
+                    $"BT/22 {Day(3, 12)} {Day(3, 12)} 5000 12 ",
+                    $"D-55 {Day(3, 20)} {Day(3, 20)} 1000  NOT FOUND",
+                },
+                purchase.Rows.Cast<DataRow>().Select(r => string.Join(" ", new[] { "Invoice No", "Invoice Date", "Bill Date", "Taxable Value", "GST Rate", "Remark" }.Select(c => r[c]))));
+
+            // Export to Tally leaves out the invoice that is only in 2B.
+            Gstr2a2bTallyImportSheet sheet = Gstr2a2bTallyImportSheet.Create(purchase);
+            Assert.Equal(new[] { 3, 1 }, new[] { sheet.ExportableRowCount, sheet.SkippedRowCount });
+            DataTable written = ExcelReader.Read(new ExcelReadInfo { FilePath = sheet.FilePath, SheetName = "Tally Import Sheet", HeaderRow = "A1:I" }).Tables[0];
+            Assert.Equal(new[] { "INV-101", "CG-7", "BT/22" }, written.Rows.Cast<DataRow>().Select(r => r["Invoice No"].ToString()));
+            Assert.Equal(11800d, written.Rows[0]["Invoice Value"]);
+        }
+
+        [Fact]
+        public void ReconciliationPairsRegisterAnd2bOnGstinAndInvoiceNumberAndComparesAmounts()
+        {
+            DataTable twoB = new DataTable();
+            foreach (string column in GstrCommon.GSTR2BColumns.Values)
+                twoB.Columns.Add(column);
+            DataTable register = new DataTable();
+            foreach (string column in new[] { "GSTIN/UIN", "Particulars", "Supplier Invoice No.", "Date", "Gross Total", "Purchase", "IGST", "CGST", "SGST", "Cess" })
+                register.Columns.Add(column);
+            // GST, Invoice, Value, CGST, SGST, IGST, Party, Date, Taxable, CESS
+            twoB.Rows.Add("27AAPFU0939F1ZV", "INV/0101", "11800", "900", "900", "0", "Acme Supplies", "05/03/2024", "10000", "0");
+            twoB.Rows.Add("24AAACC1206D1ZM", "CG-7", "2360", "0", "0", "360", "Coastal Goods", "28/02/2024", "2000", "0");
+            twoB.Rows.Add("33AABCT3518Q1Z3", "D-55", "1050", "0", "0", "50", "Delta Industries", "20/03/2024", "1000", "0");
+            register.Rows.Add("27aapfu0939f1zv", "Acme Supplies", "inv 0101", "05/03/2024", "11,800.00", "10000", "0", "900", "900", "0");
+            register.Rows.Add("24AAACC1206D1ZM", "Coastal Goods", "CG-7", "01/03/2024", "2400", "2000", "400", "0", "0", "0");
+            register.Rows.Add("27AABCE2207R1ZH", "Echo Enterprises", "E-9", "18/03/2024", "2360", "2000", "0", "180", "180", "0");
+            var map = new Dictionary<string, string>
+            {
+                { "GST", "GSTIN/UIN" }, { "Party", "Particulars" }, { "Invoice", "Supplier Invoice No." }, { "Date", "Date" }, { "Value", "Gross Total" },
+                { "Taxable", "Purchase" }, { "IGST", "IGST" }, { "CGST", "CGST" }, { "SGST", "SGST" }, { "CESS", "Cess" }
+            };
+
+            DataTable reco = new Gstr2b_reconcile_manager().Reconcile(twoB, register, map);
+
+            Assert.Equal(
+                new[]
+                {
+                    "1 Tally Sheet inv 0101 Match", "1 GSTR 2B Sheet INV/0101 Match",
+                    "2 Tally Sheet CG-7 Mismatch - Values don't match with GSTR2B", "2 GSTR 2B Sheet CG-7 Mismatch - Values don't match with DayBook",
+                    "3 Tally Sheet E-9 Not found in GSTR2B",
+                    "4 GSTR 2B Sheet D-55 Not found in DayBook",
+                },
+                reco.Rows.Cast<DataRow>().Where(r => !r.IsNull("Remarks")).Select(r => $"{r["Match No"]} {r["Sheet"]} {r["Invoice Number"]} {r["Remarks"]}"));
+
+            DataTable summary = new Gstr2b_summary_manager().Generate(reco);
+            Assert.Equal(
+                new[] { "Match 2", "Not found in GSTR2B 1", "Not found in DayBook 1", "Mismatch 1", "Total Unmatched 3" },
+                summary.Rows.Cast<DataRow>().Skip(1).Take(5).Select(r => r["Category"] + " " + r["Count"]));
+        }
+
+        [Fact]
+        public void AmazonShipmentsBecomeSalesAndRefundsCreditNotesWithPositiveAmounts()
+        {
+            string csv = Path.Combine(folder, "amazon.csv");
+            File.WriteAllLines(csv, new[]
+            {
+                "Invoice Number,Invoice Date,Transaction Type,Quantity,Item Description,Sku,Hsn/sac,Tax Exclusive Gross,Invoice Amount,Cgst Rate,Sgst Rate,Igst Rate,Cgst Tax,Sgst Tax,Igst Tax,Bill To City,Ship To State,Customer Bill To Gstid",
+                "AMZ-1,05-05-2024,Shipment,2,Bottle,BOTTLE-1L,7323,800,944,0.09,0.09,0,72,72,0,PUNE,MAHARASHTRA,",
+                "AMZ-2,09-05-2024,Shipment,1,Bedsheet,SHEET-DBL,6304,1000,1120,0,0,0.12,0,0,120,BENGALURU,KARNATAKA,29AAGCB7383J1Z4",
+                "AMZ-CN-1,15-05-2024,Refund,1,Bottle,BOTTLE-1L,7323,-400,-472,0.09,0.09,0,-36,-36,0,PUNE,MAHARASHTRA,",
+                "AMZ-9,16-05-2024,Cancel,1,Bottle,BOTTLE-1L,7323,400,472,0.09,0.09,0,36,36,0,PUNE,MAHARASHTRA,",
+            });
+            // The rows AmazonB2CManager.Process builds from the report before it posts them.
+            DataTable report = ExcelReader.ReadCsv(new ExcelReadInfo { FilePath = csv }).Tables[0];
+            DataTable Build(string builder) => (DataTable)typeof(AmazonB2CManager)
+                .GetMethod(builder, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { report });
+            string[] columns = { "VOUCHER NO#", "PARTY NAME", "ITEM NAME", "QTY", "VALUE", "TOTAL", "GST RATE", "PUR TYPE", "AMOUNT 1", "AMOUNT 3", "GST REGN TYPE", "PLACE OF SUPPLY" };
+            IEnumerable<string> Rows(DataTable table) => table.Rows.Cast<DataRow>().Select(r => string.Join("|", columns.Select(c => r[c])));
+
+            Assert.Equal(
+                new[]
+                {
+                    "AMZ-1|Amazon Party|BOTTLE-1L|2|800|944|18.00|Local|72|0|Unregistered|PUNE",
+                    "AMZ-2|Amazon Party|SHEET-DBL|1|1000|1120|12.00|Inter|0|120|Regular|BENGALURU",
+                },
+                Rows(Build("CreateSalesDataSetAmzb2c")));
+            Assert.Equal(
+                new[] { "AMZ-CN-1|Amazon Party|BOTTLE-1L|1|400|472|18.00|Local|36|0|Unregistered|MAHARASHTRA" },
+                Rows(Build("CreateCreditNoteDataSetAmzb2c")));
+        }
+    }
+}
