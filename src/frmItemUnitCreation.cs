@@ -128,6 +128,10 @@ namespace ExcelToTally
 
             foreach (DataGridViewRow row in dgvUnits.Rows)
             {
+                // The grid's blank row for adding a unit is not a unit.
+                if (row.IsNewRow)
+                    continue;
+
                 var unitName = Convert.ToString(row.Cells["colUnitName"].Value);
 
                 var uqc = Convert.ToString(row.Cells["colUQC"].Value);

@@ -308,6 +308,9 @@ namespace ExcelToTally
         /// </summary>
         private void CommitMismatchState()
         {
+            // Ends the grid's pending row edit, so the link typed last is in the table that
+            // MisMatchRecords filters (Mono's grid does not end it when the grid loses focus).
+            BindingContext[_dtMismatches].EndCurrentEdit();
             // Without an exact company match there is no record yet. One is created and added to
             // the cache so the links below have somewhere to live.
             if (_currentMismatchedData == null)
@@ -404,7 +407,7 @@ namespace ExcelToTally
         private void BtnCreateNotMatched_Click(object sender, EventArgs e)
         {
             CommitMismatchState();
-            JsonManager.Write(_mismatchData, FilePathManager.GetFilePath(FileType.LedgerMismatch, Environment.SpecialFolder.ApplicationData));
+            JsonManager.Write(_mismatchData, FilePathManager.GetLedgerMismatchFilePath());
             ConfirmBeforeClose = false;
             DialogResult = DialogResult.Yes;
             Close();

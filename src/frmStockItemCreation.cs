@@ -241,6 +241,9 @@ namespace ExcelToTally
         /// </summary>
         void SaveMismatchMappings()
         {
+            // Ends the grid's pending row edit, so the link typed last is in the table that
+            // MisMatchRecords filters (Mono's grid does not end it when the grid loses focus).
+            BindingContext[mismatchTable].EndCurrentEdit();
             if (companyMismatches == null)
             {
                 companyMismatches = new MismatchesByCompany();
