@@ -19,20 +19,32 @@ namespace ExcelToTally
         /// </summary>
         public static void StartUpdate()
         {
+            bool available;
             try
             {
-                if (!AppVersionManager.IsUpdateAvailable())
-                {
-                    DialogService.ShowInfo("No update could be found. Please make sure you are connected to the internet, or try again later.");
-                    return;
-                }
+                available = AppVersionManager.IsUpdateAvailable();
+            }
+            catch (Exception ex)
+            {
+                // The version check throws when a version could not be read, as when offline.
+                Logger.LogException(ex, "Update check failed", LogLevel.Warning);
+                available = false;
+            }
 
+            if (!available)
+            {
+                DialogService.ShowInfo("No update could be found. Please make sure you are connected to the internet, or try again later.");
+                return;
+            }
+
+            try
+            {
                 if (AppInfo.AvailableRelease == null || frmWhatsNew.ConfirmUpdate(null, AppInfo.AvailableRelease))
                     InstallUpdate();
             }
             catch (Exception ex)
             {
-                ErrorHandler.HandleError(ex, "Could not check for updates.");
+                ErrorHandler.HandleError(ex, "Could not install the update.");
             }
         }
 

@@ -172,7 +172,7 @@ namespace ExcelToTally
 
         private void mnuProductKey_Click(object sender, EventArgs e)
         {
-            ShowScreen(new frmProductKey());
+            ShowScreen(() => new frmProductKey());
             ApplyLicenceState();
         }
 
@@ -198,13 +198,14 @@ namespace ExcelToTally
         #region Import screens and quick links
 
         /// <summary>
-        /// Shows a screen modally; the quick links are reloaded after, since the hubs can add one.
+        /// Makes and shows a screen modally; the quick links are reloaded after, since the hubs
+        /// can add one.
         /// </summary>
-        private void ShowScreen(Form screen)
+        private void ShowScreen(Func<Form> create)
         {
             try
             {
-                using (screen)
+                using (var screen = create())
                 {
                     screen.ShowDialog(this);
                 }
@@ -216,17 +217,17 @@ namespace ExcelToTally
             }
         }
 
-        private void btnSalesPurchase_Click(object sender, EventArgs e) => ShowScreen(new frmSalesPurchase());
-        private void btnCreditDebitNote_Click(object sender, EventArgs e) => ShowScreen(new frmCreditDebitNote());
-        private void btnReceiptPayment_Click(object sender, EventArgs e) => ShowScreen(new frmReceiptPayment());
-        private void btnLedger_Click(object sender, EventArgs e) => ShowScreen(new frmLedger());
-        private void btnInventory_Click(object sender, EventArgs e) => ShowScreen(new frmInventory());
-        private void btnDataTools_Click(object sender, EventArgs e) => ShowScreen(new frmDataTools());
-        private void btnBankOperations_Click(object sender, EventArgs e) => ShowScreen(new frmBankOperations());
-        private void btnGstOperations_Click(object sender, EventArgs e) => ShowScreen(new frmGstOperations());
-        private void btnSmartEntries_Click(object sender, EventArgs e) => ShowScreen(new frmSmartEntries());
-        private void btnIntegration_Click(object sender, EventArgs e) => ShowScreen(new frmIntegration());
-        private void btnSmartImport_Click(object sender, EventArgs e) => ShowScreen(new frmExcelImport());
+        private void btnSalesPurchase_Click(object sender, EventArgs e) => ShowScreen(() => new frmSalesPurchase());
+        private void btnCreditDebitNote_Click(object sender, EventArgs e) => ShowScreen(() => new frmCreditDebitNote());
+        private void btnReceiptPayment_Click(object sender, EventArgs e) => ShowScreen(() => new frmReceiptPayment());
+        private void btnLedger_Click(object sender, EventArgs e) => ShowScreen(() => new frmLedger());
+        private void btnInventory_Click(object sender, EventArgs e) => ShowScreen(() => new frmInventory());
+        private void btnDataTools_Click(object sender, EventArgs e) => ShowScreen(() => new frmDataTools());
+        private void btnBankOperations_Click(object sender, EventArgs e) => ShowScreen(() => new frmBankOperations());
+        private void btnGstOperations_Click(object sender, EventArgs e) => ShowScreen(() => new frmGstOperations());
+        private void btnSmartEntries_Click(object sender, EventArgs e) => ShowScreen(() => new frmSmartEntries());
+        private void btnIntegration_Click(object sender, EventArgs e) => ShowScreen(() => new frmIntegration());
+        private void btnSmartImport_Click(object sender, EventArgs e) => ShowScreen(() => new frmExcelImport());
 
         /// <summary>
         /// One button per quick option slot: a set slot launches its option, an empty one asks
@@ -267,7 +268,7 @@ namespace ExcelToTally
 
         private void ConfigureQuickLink(int buttonNumber)
         {
-            ShowScreen(new frmOptionConfiguration(buttonNumber));
+            ShowScreen(() => new frmOptionConfiguration(buttonNumber));
         }
 
         private QuickOptionConfig QuickLinkOfMenu()
@@ -430,17 +431,17 @@ namespace ExcelToTally
 
         #region Tools and help
 
-        private void mnuImportHistory_Click(object sender, EventArgs e) => ShowScreen(new frmImportHistory());
-        private void mnuPendingBankWork_Click(object sender, EventArgs e) => ShowScreen(new frmPendingBankWork());
-        private void mnuSettings_Click(object sender, EventArgs e) => ShowScreen(new frmSettings());
+        private void mnuImportHistory_Click(object sender, EventArgs e) => ShowScreen(() => new frmImportHistory());
+        private void mnuPendingBankWork_Click(object sender, EventArgs e) => ShowScreen(() => new frmPendingBankWork());
+        private void mnuSettings_Click(object sender, EventArgs e) => ShowScreen(() => new frmSettings());
 
         private void mnuVideoTutorials_Click(object sender, EventArgs e)
         {
-            ShowScreen(new frmVideoTutorials(TutorialTopicMapper.GetDynamicTutorialTopic(GetType().Name)));
+            ShowScreen(() => new frmVideoTutorials(TutorialTopicMapper.GetDynamicTutorialTopic(GetType().Name)));
         }
 
-        private void mnuBankSuspenseTips_Click(object sender, EventArgs e) => ShowScreen(new frmSearchHelp(SearchHelpContent.BankSuspense));
-        private void mnuImportReviewTips_Click(object sender, EventArgs e) => ShowScreen(new frmSearchHelp(SearchHelpContent.ImportReview));
+        private void mnuBankSuspenseTips_Click(object sender, EventArgs e) => ShowScreen(() => new frmSearchHelp(SearchHelpContent.BankSuspense));
+        private void mnuImportReviewTips_Click(object sender, EventArgs e) => ShowScreen(() => new frmSearchHelp(SearchHelpContent.ImportReview));
 
         private void mnuWhatsNew_Click(object sender, EventArgs e)
         {

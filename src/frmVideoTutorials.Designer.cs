@@ -94,10 +94,9 @@ namespace ExcelToTally
             this.lnkRead.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkRead_LinkClicked);
 
             // lnkWebsite
-            this.lnkWebsite.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            this.lnkWebsite.AutoSize = true;
+            this.lnkWebsite.Dock = DockStyle.Bottom;
             this.lnkWebsite.Font = new Font("Segoe UI", 9F);
-            this.lnkWebsite.Location = new Point(16, 344);
+            this.lnkWebsite.Size = new Size(340, 24);
             this.lnkWebsite.Name = "lnkWebsite";
             this.lnkWebsite.TabIndex = 4;
             this.lnkWebsite.TabStop = true;
