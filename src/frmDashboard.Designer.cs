@@ -20,7 +20,6 @@ namespace ExcelToTally
         private ToolStripMenuItem mnuActivateKey;
         private ToolStripMenuItem mnuProductKey;
         private ToolStripMenuItem mnuAddPc;
-        private ToolStripMenuItem mnuRenew;
         private ToolStripMenuItem mnuHelp;
         private ToolStripMenuItem mnuVideoTutorials;
         private ToolStripMenuItem mnuSearchTips;
@@ -79,7 +78,6 @@ namespace ExcelToTally
             this.mnuActivateKey = new ToolStripMenuItem();
             this.mnuProductKey = new ToolStripMenuItem();
             this.mnuAddPc = new ToolStripMenuItem();
-            this.mnuRenew = new ToolStripMenuItem();
             this.mnuHelp = new ToolStripMenuItem();
             this.mnuVideoTutorials = new ToolStripMenuItem();
             this.mnuSearchTips = new ToolStripMenuItem();
@@ -162,7 +160,7 @@ namespace ExcelToTally
             this.mnuSettings.Click += new System.EventHandler(this.mnuSettings_Click);
 
             // mnuLicence
-            this.mnuLicence.DropDownItems.AddRange(new ToolStripItem[] { this.mnuLicenceDetails, this.mnuActivateKey, this.mnuProductKey, this.mnuAddPc, this.mnuRenew });
+            this.mnuLicence.DropDownItems.AddRange(new ToolStripItem[] { this.mnuLicenceDetails, this.mnuActivateKey, this.mnuProductKey, this.mnuAddPc });
             this.mnuLicence.Name = "mnuLicence";
             this.mnuLicence.Text = "&Licence";
 
@@ -185,11 +183,6 @@ namespace ExcelToTally
             this.mnuAddPc.Name = "mnuAddPc";
             this.mnuAddPc.Text = "Add This Computer";
             this.mnuAddPc.Click += new System.EventHandler(this.mnuAddPc_Click);
-
-            // mnuRenew
-            this.mnuRenew.Name = "mnuRenew";
-            this.mnuRenew.Text = "Renew / Upgrade";
-            this.mnuRenew.Click += new System.EventHandler(this.mnuRenew_Click);
 
             // mnuHelp
             this.mnuHelp.DropDownItems.AddRange(new ToolStripItem[] { this.mnuVideoTutorials, this.mnuSearchTips, this.mnuWhatsNew, this.mnuCheckUpdates });

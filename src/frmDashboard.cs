@@ -95,7 +95,6 @@ namespace ExcelToTally
             mnuImportHistory.Enabled = valid;
             mnuPendingBankWork.Enabled = valid;
             mnuAddPc.Enabled = LicenseOperationsHelper.IsAddPcAvailable();
-            mnuRenew.Enabled = AppInfo.LicenseInfo != null;
 
             lblLicence.ForeColor = valid ? MutedColor : ErrorColor;
             lblLicence.Text = valid ? LicenceSummary() : InvalidLicenceText();
@@ -181,18 +180,6 @@ namespace ExcelToTally
             LicenseOperationsHelper.LaunchAddPc();
         }
 
-        private void mnuRenew_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                FeaturePurchasePrompt.OpenUpgradePage();
-            }
-            catch (Exception ex)
-            {
-                ErrorHandler.HandleError(ex);
-            }
-        }
-
         #endregion
 
         #region Import screens and quick links
@@ -237,7 +224,8 @@ namespace ExcelToTally
         {
             flpQuickLinks.SuspendLayout();
             flpQuickLinks.Controls.Clear();
-            foreach (var option in QuickOptionManager.LoadQuickOptions().OrderBy(o => o.ButtonNumber))
+            // QuickOptionManager numbers its slots 1 to 12; a slot missing from the file is empty.
+            foreach (var option in Enumerable.Range(1, 12).Select(QuickOptionManager.GetQuickOption))
             {
                 var button = new Button
                 {
