@@ -132,10 +132,12 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
-        public void HistoryRecordsTheImportAndUndoDeletesWhatItCreated()
+        public void HistoryRecordsTheImportAndUndoDeletesOnlyWhatItCreated()
         {
+            // Office Rent is already in Tally: the masters read before the push keep it out of the undo.
             string path = Workbook(AccountType.Ledger,
                 new Dictionary<string, string> { ["Ledger Name"] = "Northwind Traders", ["Group"] = "Sundry Debtors" },
+                new Dictionary<string, string> { ["Ledger Name"] = "Office Rent", ["Group"] = "Indirect Expenses" },
                 new Dictionary<string, string> { ["Ledger Name"] = "Electricity Charges", ["Group"] = "Indirect Expenses" });
             DataTable table = Read(AccountType.Ledger, path);
             var run = new ImportRun
@@ -149,14 +151,17 @@ namespace ExcelToTally.Tests
 
             ImportLogEntry entry = ImportHistory.PushToTally(run, 600000);
 
-            Assert.Equal(2, entry.ImportedRecords);
-            Assert.True(ExportResult.ForExport(AccountType.Ledger, 2, run.TallyResponse, TimeSpan.Zero, 0, entry).AllowsUndo);
+            Assert.Equal(2, entry.TallyResponse.Created);
+            Assert.True(ExportResult.ForExport(AccountType.Ledger, 3, run.TallyResponse, TimeSpan.Zero, 0, entry).AllowsUndo);
             Assert.Contains(ImportHistory.GetAll(), e => e.LogId == entry.LogId);
             Assert.Contains(new PullTallyDataManager().GetLedgers(), l => l.Name == "Northwind Traders");
 
             Assert.Null(ImportUndo.FindBlockingReason(entry));
             Assert.Equal(2, ImportUndo.Run(entry).Response.Deleted);
-            Assert.DoesNotContain(new PullTallyDataManager().GetLedgers(), l => l.Name == "Northwind Traders" || l.Name == "Electricity Charges");
+            List<string> ledgers = new PullTallyDataManager().GetLedgers().Select(l => l.Name).ToList();
+            Assert.DoesNotContain("Northwind Traders", ledgers);
+            Assert.DoesNotContain("Electricity Charges", ledgers);
+            Assert.Contains("Office Rent", ledgers);
             Assert.True(ImportHistory.GetAll().Single(e => e.LogId == entry.LogId).IsUndone);
         }
     }
