@@ -377,6 +377,7 @@ namespace ExcelToTally
             // inserts a new line there.
             if (sender == txtNarration)
             {
+                e.SuppressKeyPress = true;
                 btnAdd.PerformClick();
                 return;
             }

@@ -387,6 +387,8 @@ namespace ExcelToTally
             _mainTable.Columns.Add("CONTACT PERSON");
             _mainTable.Columns.Add("MOBILE");
             _mainTable.Columns.Add("EMAIL");
+            _mainTable.Columns.Add("MAILING NAME");
+            _mainTable.Columns.Add("ECOMMERCE");
         }
     }
     public class Sales_with_inventory_integration_manager : Integration_manager_base
