@@ -116,7 +116,7 @@ namespace ExcelToTally
                         case AccountType.Stock_item:
                             manager = new Stock_item_integration_manager(integration.Mapping);
                             break;
-                        case AccountType.Sales_without_inventory:
+                        case AccountType.Sales_with_inventory:
                             manager = new Sales_with_inventory_integration_manager(integration.Mapping);
                             break;
                         case AccountType.Purchase_with_inventory:
@@ -495,6 +495,12 @@ namespace ExcelToTally
             // them.
             _mainTable.Columns.Add("DATE1");
             _mainTable.Columns.Add("PORT CODE");
+            _mainTable.Columns.Add("COST CENTRE CLASS");
+            _mainTable.Columns.Add("ACK NO");
+            _mainTable.Columns.Add("ACK DATE");
+            _mainTable.Columns.Add("IRN");
+            _mainTable.Columns.Add("BILL TO PLACE");
+            _mainTable.Columns.Add("SHIP TO PLACE");
         }
     }
 
@@ -598,6 +604,12 @@ namespace ExcelToTally
             _mainTable.Columns.Add("SHIPPING BILL NO");
             _mainTable.Columns.Add("DATE1");
             _mainTable.Columns.Add("PORT CODE");
+            _mainTable.Columns.Add("COST CENTRE CLASS");
+            _mainTable.Columns.Add("ACK NO");
+            _mainTable.Columns.Add("ACK DATE");
+            _mainTable.Columns.Add("IRN");
+            _mainTable.Columns.Add("BILL TO PLACE");
+            _mainTable.Columns.Add("SHIP TO PLACE");
         }
     }
 
@@ -654,6 +666,7 @@ namespace ExcelToTally
             _mainTable.Columns.Add("MAINTAIN BATCHES");
             _mainTable.Columns.Add("TRACK MF DATE");
             _mainTable.Columns.Add("EXPIRY DATES");
+            _mainTable.Columns.Add("CATEGORY");
         }
     }
 }
