@@ -736,6 +736,20 @@ namespace ExcelToTally
         {
             // The snapshot is taken when editing begins, so it holds the values before the edit.
             lastClearSnapshot = SuspenseClearSnapshot.Of(_table, mappings);
+            // The row is held in edit, so a row the edit clears does not leave the filtered view
+            // while the grid is still closing its editor.
+            (grid.Rows[e.RowIndex].DataBoundItem as DataRowView)?.BeginEdit();
+        }
+
+        private void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            // The edited values are written once the grid has moved on, since the grid fails when
+            // the row it is leaving drops out of the view under it.
+            DataRow row = (grid.Rows[e.RowIndex].DataBoundItem as DataRowView)?.Row;
+            if (row == null || !row.HasVersion(DataRowVersion.Proposed)) return;
+            object[] values = row.ItemArray;
+            row.CancelEdit();
+            BeginInvoke(new Action(() => { row.ItemArray = values; UpdateSummary(); }));
         }
 
         private void RecordHistory(SuspenseClearSnapshot before, string description)

@@ -137,6 +137,7 @@ namespace ExcelToTally
             this.grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.grid.TabIndex = 2;
             this.grid.CellBeginEdit += new DataGridViewCellCancelEventHandler(this.grid_CellBeginEdit);
+            this.grid.CellEndEdit += new DataGridViewCellEventHandler(this.grid_CellEndEdit);
             this.grid.CellValueChanged += new DataGridViewCellEventHandler(this.dgvMain_CellDoubleClick);
             this.grid.CellDoubleClick += new DataGridViewCellEventHandler(this.dgvMain_ReadOnlyCellEdit);
             this.grid.CellValidating += new DataGridViewCellValidatingEventHandler(this.OnDataGridViewCellValidating);
@@ -211,7 +212,7 @@ namespace ExcelToTally
             this.pnlHeader.Controls.Add(this.lnkGuide);
             this.pnlHeader.Controls.Add(this.pnlBankLedger);
             this.pnlHeader.Dock = DockStyle.Top;
-            this.pnlHeader.Height = 62;
+            this.pnlHeader.Size = new Size(1280, 62);
             this.pnlHeader.Name = "pnlHeader";
             this.lblCompany.AutoEllipsis = true;
             this.lblCompany.Font = BoldFont;

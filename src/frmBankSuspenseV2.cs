@@ -761,6 +761,9 @@ namespace ExcelToTally
 {
     try
     {
+        // A pending cell edit is committed first; the grid keeps its editor across the rebind
+        // and would write it into whichever row then sits in that place.
+        grid.EndEdit();
         RefreshFilterExpression();
         DataView view = _table.DefaultView;
         view.RowFilter = rowFilter;
