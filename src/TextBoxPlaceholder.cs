@@ -18,8 +18,11 @@ namespace ExcelToTally
         {
             if (textBox == null || string.IsNullOrEmpty(placeholder)) return;
             // Reading Handle forces the control's handle to be created if it does not exist yet. A
-            // wParam of 1 keeps the cue visible while the box has focus and stays empty.
-            SendMessage(textBox.Handle, 0x1501, (IntPtr)1, placeholder);
+            // wParam of 1 keeps the cue visible while the box has focus and stays empty. Where the
+            // system has no Win32 edit control (Mono), the box simply shows no cue.
+            try { SendMessage(textBox.Handle, 0x1501, (IntPtr)1, placeholder); }
+            catch (EntryPointNotFoundException) { }
+            catch (DllNotFoundException) { }
         }
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]

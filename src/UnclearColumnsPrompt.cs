@@ -44,7 +44,7 @@ namespace ExcelToTally
                 // Any result other than Yes, including closing the dialog, counts as LeaveOut, so
                 // nothing is imported as taxable value without an explicit choice.
                 return dialog.ShowDialog(owner) == DialogResult.Yes
-                    ? UnclearColumnChoice.UseAsTaxableValue
+                    ? UnclearColumnChoice.ReadAsTaxable
                     : UnclearColumnChoice.LeaveOut;
             }
         }

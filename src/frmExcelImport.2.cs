@@ -212,7 +212,7 @@ namespace ExcelToTally
 
             RestoreSavedMapping();
             LoadSetups(selectedSetupName);
-            ShowPostingChoices();
+            mRefreshLedgers();
             RefreshMappingProgress();
             ArrangeLayout();
         }

@@ -298,8 +298,8 @@ namespace ExcelToTally {
         /// arrow near the right edge of each combo cell.
         /// </summary>
         private void gridMapping_CellPainting(object sender, DataGridViewCellPaintingEventArgs e) {
-            // Rows below zero are header rows and have no cells to check.
-            bool hasComboBoxRichText = e.RowIndex >= 0 && dgvMapping.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell;
+            // Rows and columns below zero are headers and have no cells to check.
+            bool hasComboBoxRichText = e.RowIndex >= 0 && e.ColumnIndex >= 0 && dgvMapping.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell;
 
             if (e.RowIndex < 0 || (e.ColumnIndex != ExcelName.Index && !hasComboBoxRichText)) {
                 return;
