@@ -582,7 +582,7 @@ namespace ExcelToTally
 
         private void ShowExcelSample()
         {
-            bool show = HasData() && sheetTable != null;
+            bool show = HasData() && sheetTable != null && !IsJournal;
             if (show) dgvColumnsPreview.DataSource = ExcelFileManager.TakeRows(sheetTable, excelLayout.FirstDataRow, 5);
             lblColumnsPreviewCaption.Visible = show;
             dgvColumnsPreview.Visible = show;
@@ -637,6 +637,9 @@ namespace ExcelToTally
                 right = button.Left - 4;
             }
 
+            // The setup list gives up width rather than run over the state list on its left.
+            int stateRight = cmbState.Visible ? cmbState.Right + 24 : 26;
+            cmbMapping.Width = Math.Max(120, Math.Min(340, right - 8 - stateRight - lblSavedSetup.Width - 8));
             cmbMapping.Location = new Point(right - 8 - cmbMapping.Width, CenterInBar(barTop, cmbMapping));
             lblSavedSetup.Location = new Point(cmbMapping.Left - 8 - lblSavedSetup.Width, CenterInBar(barTop, lblSavedSetup));
 

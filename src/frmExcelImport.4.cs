@@ -1059,7 +1059,7 @@ namespace ExcelToTally
                 {
                     // When the ledgers were just loaded the person stays here to see the redrawn
                     // ledger list before moving on.
-                    if (!mCheckBasicSettings() || mEnsurePullMasterData() || !mCheckLedgerSlots())
+                    if (!mCheckBasicSettings() || !EnsureCompanyState() || mEnsurePullMasterData() || !mCheckLedgerSlots())
                     {
                         return;
                     }

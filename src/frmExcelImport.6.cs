@@ -240,6 +240,7 @@ namespace ExcelToTally
             this.ExcelName,
             this.Sample,
             this.DefaultData});
+            this.dgvMapping.AllowUserToAddRows = false;
             this.dgvMapping.Location = new System.Drawing.Point(26, 78);
             this.dgvMapping.Name = "dgvMapping";
             this.dgvMapping.RowHeadersWidth = 62;
@@ -326,6 +327,7 @@ namespace ExcelToTally
             this.colLineLedger,
             this.colLineLedgerColumn,
             this.colLineSample});
+            this.dgvJournalLines.AllowUserToAddRows = false;
             this.dgvJournalLines.Location = new System.Drawing.Point(26, 464);
             this.dgvJournalLines.Name = "dgvJournalLines";
             this.dgvJournalLines.RowHeadersWidth = 62;
@@ -1073,6 +1075,7 @@ namespace ExcelToTally
             //
             // dgvColumnsPreview
             //
+            this.dgvColumnsPreview.AllowUserToAddRows = false;
             this.dgvColumnsPreview.Location = new System.Drawing.Point(26, 426);
             this.dgvColumnsPreview.Name = "dgvColumnsPreview";
             this.dgvColumnsPreview.ReadOnly = true;
@@ -1083,6 +1086,7 @@ namespace ExcelToTally
             //
             // dgvPreview
             //
+            this.dgvPreview.AllowUserToAddRows = false;
             this.dgvPreview.Location = new System.Drawing.Point(26, 440);
             this.dgvPreview.Name = "dgvPreview";
             this.dgvPreview.ReadOnly = true;
