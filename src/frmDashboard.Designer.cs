@@ -13,6 +13,7 @@ namespace ExcelToTally
         private ToolStripMenuItem mnuRefreshCompanies;
         private ToolStripMenuItem mnuTools;
         private ToolStripMenuItem mnuImportHistory;
+        private ToolStripMenuItem mnuImportSetups;
         private ToolStripMenuItem mnuPendingBankWork;
         private ToolStripMenuItem mnuSettings;
         private ToolStripMenuItem mnuLicence;
@@ -71,6 +72,7 @@ namespace ExcelToTally
             this.mnuRefreshCompanies = new ToolStripMenuItem();
             this.mnuTools = new ToolStripMenuItem();
             this.mnuImportHistory = new ToolStripMenuItem();
+            this.mnuImportSetups = new ToolStripMenuItem();
             this.mnuPendingBankWork = new ToolStripMenuItem();
             this.mnuSettings = new ToolStripMenuItem();
             this.mnuLicence = new ToolStripMenuItem();
@@ -140,7 +142,7 @@ namespace ExcelToTally
             this.mnuRefreshCompanies.Click += new System.EventHandler(this.mnuRefreshCompanies_Click);
 
             // mnuTools
-            this.mnuTools.DropDownItems.AddRange(new ToolStripItem[] { this.mnuImportHistory, this.mnuPendingBankWork, this.mnuSettings });
+            this.mnuTools.DropDownItems.AddRange(new ToolStripItem[] { this.mnuImportHistory, this.mnuImportSetups, this.mnuPendingBankWork, this.mnuSettings });
             this.mnuTools.Name = "mnuTools";
             this.mnuTools.Text = "T&ools";
 
@@ -148,6 +150,11 @@ namespace ExcelToTally
             this.mnuImportHistory.Name = "mnuImportHistory";
             this.mnuImportHistory.Text = "Import History";
             this.mnuImportHistory.Click += new System.EventHandler(this.mnuImportHistory_Click);
+
+            // mnuImportSetups
+            this.mnuImportSetups.Name = "mnuImportSetups";
+            this.mnuImportSetups.Text = "Saved Import Setups";
+            this.mnuImportSetups.Click += new System.EventHandler(this.mnuImportSetups_Click);
 
             // mnuPendingBankWork
             this.mnuPendingBankWork.Name = "mnuPendingBankWork";

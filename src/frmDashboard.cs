@@ -420,6 +420,7 @@ namespace ExcelToTally
         #region Tools and help
 
         private void mnuImportHistory_Click(object sender, EventArgs e) => ShowScreen(() => new frmImportHistory());
+        private void mnuImportSetups_Click(object sender, EventArgs e) => ShowScreen(() => new frmMappingManager());
         private void mnuPendingBankWork_Click(object sender, EventArgs e) => ShowScreen(() => new frmPendingBankWork());
         private void mnuSettings_Click(object sender, EventArgs e) => ShowScreen(() => new frmSettings());
 
