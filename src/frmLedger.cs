@@ -371,6 +371,7 @@ namespace ExcelToTally
             this.groupBoxAlterOps = new System.Windows.Forms.GroupBox();
             this.btnLedgerMapping = new System.Windows.Forms.Button();
             this.btnAlterLedgers = new System.Windows.Forms.Button();
+            this.btnBankPdfToExcel = new System.Windows.Forms.Button();
             this.groupBoxLedgerOps = new System.Windows.Forms.GroupBox();
             this.btnLedger = new System.Windows.Forms.Button();
             this.btnLedgerDutiesTaxes = new System.Windows.Forms.Button();
@@ -472,6 +473,7 @@ namespace ExcelToTally
             this.groupBoxAlterOps.BackColor = System.Drawing.Color.White;
             this.groupBoxAlterOps.Controls.Add(this.btnLedgerMapping);
             this.groupBoxAlterOps.Controls.Add(this.btnAlterLedgers);
+            this.groupBoxAlterOps.Controls.Add(this.btnBankPdfToExcel);
             this.groupBoxAlterOps.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Bold);
             this.groupBoxAlterOps.ForeColor = System.Drawing.Color.FromArgb(52, 58, 64);
             this.groupBoxAlterOps.Location = new System.Drawing.Point(15, 3);
@@ -515,6 +517,23 @@ namespace ExcelToTally
             this.btnAlterLedgers.Text = "Alter Ledgers";
             this.btnAlterLedgers.UseVisualStyleBackColor = false;
             this.btnAlterLedgers.Click += new System.EventHandler(this.toolOption_Click);
+            // 
+            // btnBankPdfToExcel
+            // 
+            this.btnBankPdfToExcel.BackColor = System.Drawing.Color.FromArgb(248, 249, 250);
+            this.btnBankPdfToExcel.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnBankPdfToExcel.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(221, 221, 221);
+            this.btnBankPdfToExcel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnBankPdfToExcel.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnBankPdfToExcel.ForeColor = System.Drawing.Color.FromArgb(52, 58, 64);
+            this.btnBankPdfToExcel.Location = new System.Drawing.Point(15, 79);
+            this.btnBankPdfToExcel.Name = "btnBankPdfToExcel";
+            this.btnBankPdfToExcel.Padding = new System.Windows.Forms.Padding(8, 4, 8, 4);
+            this.btnBankPdfToExcel.Size = new System.Drawing.Size(172, 41);
+            this.btnBankPdfToExcel.TabIndex = 2;
+            this.btnBankPdfToExcel.Text = "Bank PDF to Excel";
+            this.btnBankPdfToExcel.UseVisualStyleBackColor = false;
+            this.btnBankPdfToExcel.Click += new System.EventHandler(this.toolOption_Click);
             // 
             // groupBoxLedgerOps
             // 
@@ -651,6 +670,7 @@ namespace ExcelToTally
         private System.Windows.Forms.Button btnLedgerPurchaseSales;
         private System.Windows.Forms.GroupBox groupBoxAlterOps;
         private System.Windows.Forms.Button btnAlterLedgers;
+        private System.Windows.Forms.Button btnBankPdfToExcel;
         private System.Windows.Forms.Label lblDescription;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Button btnAddToQuickActions;
