@@ -57,8 +57,9 @@ namespace ExcelToTally.Tests
                 using (hub)
                 {
                     hub.Show();
-                    // The option buttons; the mapping buttons open their keyword editors instead.
-                    List<Button> options = AllControls(hub).OfType<Button>().Where(b => b.Parent is GroupBox && !b.Name.Contains("Mapping")).ToList();
+                    // The option buttons; the mapping buttons open their keyword editors and the bank
+                    // PDF button its import screen instead.
+                    List<Button> options = AllControls(hub).OfType<Button>().Where(b => b.Parent is GroupBox && !b.Name.Contains("Mapping") && b.Name != "btnBankPdfToExcel").ToList();
                     Assert.NotEmpty(options);
                     foreach (Button option in options)
                     {
