@@ -38,7 +38,7 @@ namespace ExcelToTally
         {
             if (IsUserAdministrator())
                 return;
-            if (DialogService.ShowQuestion($"Administrator rights are needed to {action}.\n\nRestart Excel To Tally as administrator?") != DialogResult.Yes)
+            if (DialogService.ShowQuestion($"Administrator rights are needed to {action}.\n\nRestart the program as administrator?") != DialogResult.Yes)
                 return;
             try
             {

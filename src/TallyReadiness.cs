@@ -16,10 +16,10 @@ namespace ExcelToTally
         {
             var company = AppInfo.CurrentSelection?.Company;
             if (company == null || string.IsNullOrEmpty(company.Name))
-                return NotReady("No Tally company is selected. Open Excel To Tally, choose your company and try again.");
+                return NotReady("No Tally company is selected. Open the program, choose your company and try again.");
 
             if (string.IsNullOrEmpty(company.TallyServer) || string.IsNullOrEmpty(company.TallyPort))
-                return NotReady($"The Tally connection of \"{company.Name}\" is not set. Open Excel To Tally and choose the company again.");
+                return NotReady($"The Tally connection of \"{company.Name}\" is not set. Open the program and choose the company again.");
 
             var open = TallyConnectionManager.GetCompaniesFromConnection(company.TallyServer, company.TallyPort, true);
             if (open.Count == 0)
