@@ -75,9 +75,12 @@ namespace ExcelToTally
                 grid.Rows.Add(entry.Timestamp.ToString("dd-MMM-yyyy HH:mm"), entry.TemplateName, entry.Company,
                     entry.FileName, entry.ImportedRecords, entry.FailedRecords, entry.Outcome);
             }
-            lblSummary.Text = entries.Count == 0
+            ImportSummary summary = ImportSummary.From(entries);
+            lblSummary.Text = summary.LastImportAt == null
                 ? "No imports in the last " + ImportHistory.RetentionDays + " days."
-                : StringHelper.Pluralize(entries.Count, "import") + " in the last " + ImportHistory.RetentionDays + " days. Double-click one for its details.";
+                : StringHelper.Pluralize(summary.ImportCount, "import") + " in the last " + ImportHistory.RetentionDays + " days, "
+                  + StringHelper.Pluralize(summary.RecordsPushed, "record") + " in Tally, the last on " + summary.LastImportAt.Value.ToString("dd-MMM-yyyy HH:mm")
+                  + ". Double-click one for its details.";
             ShowButtonsForSelection();
         }
 
