@@ -176,12 +176,9 @@ namespace ExcelToTally
                     ECommerceSchema.SetEmptyLedgers(datarow, 4, 12);
                     datarow["SUPPLIER DATE"] = "";
 
-                    // Sales use the billing city as place of supply. Credit notes use the ship-to
-                    // state instead.
                     if (dt.Columns.Contains("Bill To City"))
                     {
                         datarow["ADDRESS 1"] = dr["Bill To City"].ToString();
-                        datarow["PLACE OF SUPPLY"] = dr["Bill To City"].ToString();
                     }
 
                     datarow["ADDRESS 2"] = "";
@@ -191,6 +188,8 @@ namespace ExcelToTally
                     {
                         var state = dr["Ship To State"].ToString();
                         datarow["STATE"] = state;
+                        // Place of supply is the ship-to state, as for credit notes.
+                        datarow["PLACE OF SUPPLY"] = state;
                         datarow["BILL TO PLACE"] = state;
                         datarow["SHIP TO PLACE"] = state;
                     }
@@ -364,8 +363,7 @@ namespace ExcelToTally
                     {
                         var state = dr["Ship To State"].ToString();
                         datarow["STATE"] = state;
-                        // Credit notes take place of supply from the ship-to state, unlike the
-                        // sales path, which uses the billing city.
+                        // Credit notes take place of supply from the ship-to state, as sales do.
                         datarow["PLACE OF SUPPLY"] = state;
                         datarow["BILL TO PLACE"] = state;
                         datarow["SHIP TO PLACE"] = state;

@@ -168,11 +168,11 @@ namespace ExcelToTally
                         result.AddError("Failed to save imported data to storage.");
                     }
                 }
-                else if (!overwriteDuplicates && result.DuplicateKeys.Count == 0)
+                else if (result.DuplicateKeys.Count == 0)
                 {
-                    // With nothing new to save, the import counts as successful only when
-                    // overwrite is off and no duplicates were seen, even if every row failed
-                    // validation.
+                    // With nothing new to save, the import counts as successful when no
+                    // duplicates were left unhandled (an overwrite pass leaves none), even if
+                    // every row failed validation.
                     result.Success = true;
                 }
             }

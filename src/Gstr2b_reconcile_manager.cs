@@ -30,9 +30,9 @@ namespace ExcelToTally
             // Both tables are keyed as upper-cased GSTIN, then "|", then the normalized invoice
             // number, so the two key formats must stay identical or nothing will match.
             Dictionary<string, List<DataRow>> tallyLookup = CreateLookupDictionary(tallyDataTable, dayBookColumns["GST"], dayBookColumns["Invoice"]);
-            // These keys were paired with daybook rows, so the second pass skips them and they
-            // never get a "Not found in DayBook" row.
-            HashSet<string> processedKeys = new HashSet<string>();
+            // Each GSTR-2B row is used once; the second pass lists the unused ones as "Not found
+            // in DayBook".
+            HashSet<DataRow> usedG2aRows = new HashSet<DataRow>();
             
             // Process records from daybook
             int matchNo = 1;
@@ -47,35 +47,38 @@ namespace ExcelToTally
                 {
                     // GST + Invoice key exists in GSTR2A
                     List<DataRow> g2aRows = g2aLookup[key];
-                    // The key counts as processed as soon as it exists on both sides, whether its
-                    // rows match or not.
-                    processedKeys.Add(key);
+                    // Exact matches are paired first, so a daybook row that does not match cannot
+                    // take the GSTR-2B row that a later daybook row matches.
+                    List<DataRow> unmatchedTallyRows = new List<DataRow>();
                     
                     // Check each row with matching key
                     foreach (var tallyRow in tallyRows)
                     {
-                        // A daybook row only needs one GSTR-2B row with equal invoice value, CGST
-                        // and SGST. IGST, taxable value and cess are not compared.
+                        // A daybook row needs one unused GSTR-2B row with equal invoice value, IGST,
+                        // CGST and SGST. Taxable value and cess are not compared.
                         bool matchFound = false;
                         
                         // Look for exact match of values
-                        foreach (var g2aRow in g2aRows)
+                        foreach (var g2aRow in g2aRows.Where(r => !usedG2aRows.Contains(r)))
                         {
                             // Compare amounts for exact match
                             decimal tallyValue = GetDecimalSafe(tallyRow, dayBookColumns["Value"]);
+                            decimal tallyIGST = GetDecimalSafe(tallyRow, dayBookColumns["IGST"]);
                             decimal tallyCGST = GetDecimalSafe(tallyRow, dayBookColumns["CGST"]);
                             decimal tallySGST = GetDecimalSafe(tallyRow, dayBookColumns["SGST"]);
                             
                             decimal g2aValue = GetDecimalSafe(g2aRow, GstrCommon.GSTR2BColumns["Value"]);
+                            decimal g2aIGST = GetDecimalSafe(g2aRow, GstrCommon.GSTR2BColumns["IGST"]);
                             decimal g2aCGST = GetDecimalSafe(g2aRow, GstrCommon.GSTR2BColumns["CGST"]);
                             decimal g2aSGST = GetDecimalSafe(g2aRow, GstrCommon.GSTR2BColumns["SGST"]);
                             
                             // The comparison is exact decimal equality. For example, 1180.00 and
                             // 1180.5 do not match, and neither does a value that failed to parse
                             // and fell back to 0.
-                            if (tallyValue == g2aValue && tallyCGST == g2aCGST && tallySGST == g2aSGST)
+                            if (tallyValue == g2aValue && tallyIGST == g2aIGST && tallyCGST == g2aCGST && tallySGST == g2aSGST)
                             {
                                 matchFound = true;
+                                usedG2aRows.Add(g2aRow);
                                 // Both rows are built before either is added. If one was skipped
                                 // because a field was blank, neither is added and matchNo is not
                                 // advanced.
@@ -90,45 +93,49 @@ namespace ExcelToTally
                                     AddSpaceRow(recoTable);
                                     matchNo++;
                                 }
-                                // Only the first GSTR-2B row that matches is used. The same
-                                // GSTR-2B row can still match a later daybook row with the same
-                                // key.
+                                // Only the first unused GSTR-2B row that matches is used.
                                 break;
                             }
                         }
                         
-                        // If no exact match was found, record mismatch
                         if (!matchFound)
+                            unmatchedTallyRows.Add(tallyRow);
+                    }
+                    
+                    // Record a mismatch for each daybook row with no exact match, against the
+                    // GSTR-2B rows of the key that are still unused
+                    foreach (var tallyRow in unmatchedTallyRows)
+                    {
+                        List<DataRow> unusedG2aRows = g2aRows.Where(r => !usedG2aRows.Contains(r)).ToList();
+                        // With no unused GSTR-2B row left under the key, the daybook row is not
+                        // found in GSTR-2B.
+                        DataRow tallyReconRow = AddReconciliationRow(recoTable, matchNo, tallyRow, tallyDataTable, dayBookColumns, unusedG2aRows.Count > 0 ? "Mismatch - Values don't match with GSTR2B" : "Not found in GSTR2B");
+                        // A skipped daybook row still lets its GSTR-2B rows be listed below
+                        // under the same match number.
+                        if (tallyReconRow != null)
                         {
-                            // Add the daybook record with mismatch remark
-                            DataRow tallyReconRow = AddReconciliationRow(recoTable, matchNo, tallyRow, tallyDataTable, dayBookColumns, "Mismatch - Values don't match with GSTR2B");
-                            // A skipped daybook row still lets its GSTR-2B rows be listed below
-                            // under the same match number.
-                            if (tallyReconRow != null)
-                            {
-                                recoTable.Rows.Add(tallyReconRow);
-                            }
-                            
-                            // Add corresponding GSTR2A records
-                            foreach (var g2aRow in g2aRows)
-                            {
-                                // Every GSTR-2B row under the key is listed again for each daybook
-                                // row that did not match, so with two such daybook rows each
-                                // GSTR-2B row appears twice.
-                                DataRow g2aReconRow = AddReconciliationRow(recoTable, matchNo, g2aRow, g2aDataTable, "Mismatch - Values don't match with DayBook");
-                                
-                                if (g2aReconRow != null)
-                                {
-                                    recoTable.Rows.Add(g2aReconRow);
-                                    // The spacer row follows each GSTR-2B row, so the first one
-                                    // sits between the daybook row and any further GSTR-2B rows.
-                                    AddSpaceRow(recoTable);
-                                }
-                            }
-                            
-                            // Always increment match number after processing a daybook record
-                            matchNo++;
+                            recoTable.Rows.Add(tallyReconRow);
+                            if (unusedG2aRows.Count == 0)
+                                AddSpaceRow(recoTable);
                         }
+                        
+                        // Add corresponding GSTR2A records
+                        foreach (var g2aRow in unusedG2aRows)
+                        {
+                            usedG2aRows.Add(g2aRow);
+                            DataRow g2aReconRow = AddReconciliationRow(recoTable, matchNo, g2aRow, g2aDataTable, "Mismatch - Values don't match with DayBook");
+                            
+                            if (g2aReconRow != null)
+                            {
+                                recoTable.Rows.Add(g2aReconRow);
+                                // The spacer row follows each GSTR-2B row, so the first one
+                                // sits between the daybook row and any further GSTR-2B rows.
+                                AddSpaceRow(recoTable);
+                            }
+                        }
+                        
+                        // Always increment match number after processing a daybook record
+                        matchNo++;
                     }
                 }
                 else
@@ -155,25 +162,19 @@ namespace ExcelToTally
             // Process records from GSTR2A that don't exist in daybook
             foreach (var kvp in g2aLookup)
             {
-                string key = kvp.Key;
-                // Keys that exist only in GSTR-2B are reported here, and their match numbers
-                // continue on from the daybook pass.
-                if (!processedKeys.Contains(key))
+                // GSTR-2B rows left unused by the daybook pass are reported here, and their match
+                // numbers continue on from the daybook pass.
+                foreach (var g2aRow in kvp.Value.Where(r => !usedG2aRows.Contains(r)))
                 {
-                    List<DataRow> g2aRows = kvp.Value;
+                    // Add the GST2A record with 'not found' remark
+                    DataRow kv = AddReconciliationRow(recoTable, matchNo, g2aRow, g2aDataTable, "Not found in DayBook");
                     
-                    foreach (var g2aRow in g2aRows)
+                    // Only add row if it was successfully created
+                    if (kv != null)
                     {
-                        // Add the GST2A record with 'not found' remark
-                        DataRow kv = AddReconciliationRow(recoTable, matchNo, g2aRow, g2aDataTable, "Not found in DayBook");
-                        
-                        // Only add row if it was successfully created
-                        if (kv != null)
-                        {
-                            recoTable.Rows.Add(kv);
-                            AddSpaceRow(recoTable);
-                            matchNo++;
-                        }
+                        recoTable.Rows.Add(kv);
+                        AddSpaceRow(recoTable);
+                        matchNo++;
                     }
                 }
             }

@@ -22,32 +22,32 @@ namespace ExcelToTally
             summaryTable.Columns.Add("Count", typeof(int));
             summaryTable.Columns.Add("Details", typeof(string));
 
-            // Total Records
-            AddSummaryRow(summaryTable, "All Records", recoTable.Rows.Count, "All Records");
+            // Total Records: blank spacer rows have a null Remarks and are not records
+            AddSummaryRow(summaryTable, "All Records", recoTable.AsEnumerable().Count(row => row.Field<string>("Remarks") != null), "All Records");
 
             // Match Count
             int matchedCount = recoTable.AsEnumerable()
                                           .Where(row => row.Field<string>("Remarks") == "Match")
                                           .Select(row => row.Field<int>("Match No"))
+                                          .Distinct()
                                           .Count();
 
-            // Every matched pair adds two rows with the "Match" remark, one from each sheet, so
-            // this count is twice the number of matched pairs.
+            // Every matched pair adds two rows with the "Match" remark, one from each sheet, under
+            // one match number, so this counts matched pairs.
             AddSummaryRow(summaryTable, "Match", matchedCount, "Records that match between Tally and GSTR2B");
 
             // Not Found Counts
             int notFoundInGSTR2B = recoTable.AsEnumerable()
                                   .Count(row => row.Field<string>("Remarks") == "Not found in GSTR2B");
 
-            // Blank spacer rows have a null Remarks and are never counted here, but they do count
-            // toward "All Records".
+            // Blank spacer rows have a null Remarks and are never counted here.
             AddSummaryRow(summaryTable, "Not found in GSTR2B", notFoundInGSTR2B, "Records present in Tally but missing in GSTR2B");
 
             int notFoundInDayBook = recoTable.AsEnumerable()
                                    .Count(row => row.Field<string>("Remarks") == "Not found in DayBook");
 
-            // Only GSTR-2B rows whose key never appears in the daybook get this remark, so a key
-            // shared by both sides is never counted here.
+            // GSTR-2B rows left unused by the daybook rows get this remark, including rows of a
+            // key shared by both sides.
             AddSummaryRow(summaryTable, "Not found in DayBook", notFoundInDayBook, "Records present in GSTR2B but missing in Tally");
 
             // Mismatch Count

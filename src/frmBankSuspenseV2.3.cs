@@ -643,8 +643,8 @@ namespace ExcelToTally
             try
             {
                 RefreshFilterExpression();
-                // With no filter string this returns 1, not the table's row count.
-                if (string.IsNullOrEmpty(rowFilter)) return 1;
+                // With no filter string every row of the table is in scope.
+                if (string.IsNullOrEmpty(rowFilter)) return _table.Rows.Count;
                 return _table.Select(rowFilter).Length;
             }
             catch (Exception ex)

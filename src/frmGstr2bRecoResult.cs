@@ -98,7 +98,7 @@ namespace ExcelToTally
                 if (category == "All Records") return recoTable.DefaultView;
                     
                 if (category == "Total Unmatched")
-                    filter = "Remarks = 'Not found in GSTR2B' OR Remarks = 'Not found in DayBook'";
+                    filter = "Remarks = 'Not found in GSTR2B' OR Remarks = 'Not found in DayBook' OR Remarks LIKE 'Mismatch*'";
                 // The mismatch remarks carry which side differs, so the category matches their start.
                 if (category == "Mismatch")
                     filter = "Remarks LIKE 'Mismatch*'";

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -57,6 +58,26 @@ namespace ExcelToTally.Tests
 
                 Assert.Equal("Office Rent", statement.Rows[0]["Ledger 1"]);
                 Assert.Equal(new[] { "NEFT " + narration }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["Narration"].Value));
+                form.ConfirmBeforeClose = false;
+            }
+        }
+
+        [Fact]
+        public void WithNoFilterTheBulkApplyCountIsTheTableRowCount()
+        {
+            DataTable statement = Statement(Enumerable.Range(1, 200).Select(i => new[] { "2024-04-08", i.ToString(), "UPI " + i }).ToArray());
+            var ledgers = new DataTable { Columns = { "Name" }, Rows = { { "Office Rent" } } };
+            using (var form = new frmBankSuspenseV2(new ExtraInfo { BankLedgerName = "HDFC Bank" }, AccountType.Bank_1))
+            {
+                form.LoadTable(statement, ledgers, new DataTable { Columns = { "Name" }, Rows = { { "Payment" } } });
+                form.Show();
+                for (int i = 0; i < 10; i++) Application.DoEvents();
+                // The Total card takes away the pending-rows filter; no search is typed.
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls.Find("pnlTotalCard", true).Single(), new object[] { EventArgs.Empty });
+
+                form.Controls.Find("cmbBulkLedger", true).Single().Text = "Office Rent";
+
+                Assert.Equal("Applies to all 200 visible rows", form.Controls.Find("lblApplyScope", true).Single().Text);
                 form.ConfirmBeforeClose = false;
             }
         }

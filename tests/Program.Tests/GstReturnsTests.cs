@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using ClosedXML.Excel;
 using ExcelManager;
 using ExcelToTally.BLManager;
@@ -88,8 +89,12 @@ namespace ExcelToTally.Tests
             Assert.Equal(11800d, written.Rows[0]["Invoice Value"]);
         }
 
-        [Fact]
-        public void ReconciliationPairsRegisterAnd2bOnGstinAndInvoiceNumberAndComparesAmounts()
+        /// <summary>
+        /// Reconciles a register against 2B. 2B rows: GST, Invoice, Value, CGST, SGST, IGST, Party,
+        /// Date, Taxable, CESS; register rows: GSTIN, Party, Invoice, Date, Gross, Purchase, IGST,
+        /// CGST, SGST, Cess.
+        /// </summary>
+        private static DataTable Reconcile(object[][] twoBRows, object[][] registerRows)
         {
             DataTable twoB = new DataTable();
             foreach (string column in GstrCommon.GSTR2BColumns.Values)
@@ -97,20 +102,37 @@ namespace ExcelToTally.Tests
             DataTable register = new DataTable();
             foreach (string column in new[] { "GSTIN/UIN", "Particulars", "Supplier Invoice No.", "Date", "Gross Total", "Purchase", "IGST", "CGST", "SGST", "Cess" })
                 register.Columns.Add(column);
-            // GST, Invoice, Value, CGST, SGST, IGST, Party, Date, Taxable, CESS
-            twoB.Rows.Add("27AAPFU0939F1ZV", "INV/0101", "11800", "900", "900", "0", "Acme Supplies", "05/03/2024", "10000", "0");
-            twoB.Rows.Add("24AAACC1206D1ZM", "CG-7", "2360", "0", "0", "360", "Coastal Goods", "28/02/2024", "2000", "0");
-            twoB.Rows.Add("33AABCT3518Q1Z3", "D-55", "1050", "0", "0", "50", "Delta Industries", "20/03/2024", "1000", "0");
-            register.Rows.Add("27aapfu0939f1zv", "Acme Supplies", "inv 0101", "05/03/2024", "11,800.00", "10000", "0", "900", "900", "0");
-            register.Rows.Add("24AAACC1206D1ZM", "Coastal Goods", "CG-7", "01/03/2024", "2400", "2000", "400", "0", "0", "0");
-            register.Rows.Add("27AABCE2207R1ZH", "Echo Enterprises", "E-9", "18/03/2024", "2360", "2000", "0", "180", "180", "0");
+            foreach (object[] row in twoBRows)
+                twoB.Rows.Add(row);
+            foreach (object[] row in registerRows)
+                register.Rows.Add(row);
             var map = new Dictionary<string, string>
             {
                 { "GST", "GSTIN/UIN" }, { "Party", "Particulars" }, { "Invoice", "Supplier Invoice No." }, { "Date", "Date" }, { "Value", "Gross Total" },
                 { "Taxable", "Purchase" }, { "IGST", "IGST" }, { "CGST", "CGST" }, { "SGST", "SGST" }, { "CESS", "Cess" }
             };
+            return new Gstr2b_reconcile_manager().Reconcile(twoB, register, map);
+        }
 
-            DataTable reco = new Gstr2b_reconcile_manager().Reconcile(twoB, register, map);
+        private static IEnumerable<string> RecoLines(DataTable reco) =>
+            reco.Rows.Cast<DataRow>().Where(r => !r.IsNull("Remarks")).Select(r => $"{r["Match No"]} {r["Sheet"]} {r["Invoice Number"]} {r["Remarks"]}");
+
+        [Fact]
+        public void ReconciliationPairsRegisterAnd2bOnGstinAndInvoiceNumberAndComparesAmounts()
+        {
+            DataTable reco = Reconcile(
+                new[]
+                {
+                    new object[] { "27AAPFU0939F1ZV", "INV/0101", "11800", "900", "900", "0", "Acme Supplies", "05/03/2024", "10000", "0" },
+                    new object[] { "24AAACC1206D1ZM", "CG-7", "2360", "0", "0", "360", "Coastal Goods", "28/02/2024", "2000", "0" },
+                    new object[] { "33AABCT3518Q1Z3", "D-55", "1050", "0", "0", "50", "Delta Industries", "20/03/2024", "1000", "0" },
+                },
+                new[]
+                {
+                    new object[] { "27aapfu0939f1zv", "Acme Supplies", "inv 0101", "05/03/2024", "11,800.00", "10000", "0", "900", "900", "0" },
+                    new object[] { "24AAACC1206D1ZM", "Coastal Goods", "CG-7", "01/03/2024", "2400", "2000", "400", "0", "0", "0" },
+                    new object[] { "27AABCE2207R1ZH", "Echo Enterprises", "E-9", "18/03/2024", "2360", "2000", "0", "180", "180", "0" },
+                });
 
             Assert.Equal(
                 new[]
@@ -120,12 +142,99 @@ namespace ExcelToTally.Tests
                     "3 Tally Sheet E-9 Not found in GSTR2B",
                     "4 GSTR 2B Sheet D-55 Not found in DayBook",
                 },
-                reco.Rows.Cast<DataRow>().Where(r => !r.IsNull("Remarks")).Select(r => $"{r["Match No"]} {r["Sheet"]} {r["Invoice Number"]} {r["Remarks"]}"));
+                RecoLines(reco));
 
+            // Records, not the blank rows between them; matched pairs, not their two rows.
             DataTable summary = new Gstr2b_summary_manager().Generate(reco);
             Assert.Equal(
-                new[] { "Match 2", "Not found in GSTR2B 1", "Not found in DayBook 1", "Mismatch 1", "Total Unmatched 3" },
-                summary.Rows.Cast<DataRow>().Skip(1).Take(5).Select(r => r["Category"] + " " + r["Count"]));
+                new[] { "All Records 6", "Match 1", "Not found in GSTR2B 1", "Not found in DayBook 1", "Mismatch 1", "Total Unmatched 3" },
+                summary.Rows.Cast<DataRow>().Take(6).Select(r => r["Category"] + " " + r["Count"]));
+        }
+
+        [Fact]
+        public void ReconciliationComparesIgst()
+        {
+            DataTable reco = Reconcile(
+                new[] { new object[] { "29AAGCB7383J1Z4", "BT/22", "11800", "0", "0", "1800", "Bright Traders", "12/03/2024", "10000", "0" } },
+                new[] { new object[] { "29AAGCB7383J1Z4", "Bright Traders", "BT/22", "12/03/2024", "11800", "10000", "2000", "0", "0", "0" } });
+
+            Assert.Equal(
+                new[] { "1 Tally Sheet BT/22 Mismatch - Values don't match with GSTR2B", "1 GSTR 2B Sheet BT/22 Mismatch - Values don't match with DayBook" },
+                RecoLines(reco));
+        }
+
+        [Fact]
+        public void EachGstr2bRowIsUsedOnce()
+        {
+            object[] twoBRow(string invoice) => new object[] { "27AAPFU0939F1ZV", invoice, "1180", "90", "90", "0", "Acme Supplies", "05/03/2024", "1000", "0" };
+            object[] booking(string invoice, string value) => new object[] { "27AAPFU0939F1ZV", "Acme Supplies", invoice, "05/03/2024", value, "1000", "0", "90", "90", "0" };
+
+            // A-1 is booked twice against one 2B row, A-2 listed twice in 2B against one booking,
+            // A-3 booked twice with other values against one 2B row.
+            DataTable reco = Reconcile(
+                new[] { twoBRow("A-1"), twoBRow("A-2"), twoBRow("A-2"), twoBRow("A-3") },
+                new[] { booking("A-1", "1180"), booking("A-1", "1180"), booking("A-2", "1180"), booking("A-3", "1200"), booking("A-3", "1300") });
+
+            Assert.Equal(
+                new[]
+                {
+                    "1 Tally Sheet A-1 Match", "1 GSTR 2B Sheet A-1 Match",
+                    "2 Tally Sheet A-1 Not found in GSTR2B",
+                    "3 Tally Sheet A-2 Match", "3 GSTR 2B Sheet A-2 Match",
+                    "4 Tally Sheet A-3 Mismatch - Values don't match with GSTR2B", "4 GSTR 2B Sheet A-3 Mismatch - Values don't match with DayBook",
+                    "5 Tally Sheet A-3 Not found in GSTR2B",
+                    "6 GSTR 2B Sheet A-2 Not found in DayBook",
+                },
+                RecoLines(reco));
+        }
+
+        [Fact]
+        public void TotalUnmatchedListsTheMismatchesItCounts()
+        {
+            DataTable reco = Reconcile(
+                new[] { new object[] { "24AAACC1206D1ZM", "CG-7", "2360", "0", "0", "360", "Coastal Goods", "28/02/2024", "2000", "0" } },
+                new[]
+                {
+                    new object[] { "24AAACC1206D1ZM", "Coastal Goods", "CG-7", "01/03/2024", "2400", "2000", "400", "0", "0", "0" },
+                    new object[] { "27AABCE2207R1ZH", "Echo Enterprises", "E-9", "18/03/2024", "2360", "2000", "0", "180", "180", "0" },
+                });
+            using (var form = new frmGstr2bRecoResult())
+            {
+                form.LoadTables(new Gstr2b_summary_manager().Generate(reco), reco);
+                form.Show();
+                var summary = (DataGridView)form.Controls.Find("dgvRecoSummary", true).Single();
+                var details = (DataGridView)form.Controls.Find("dgvRecoDetails", true).Single();
+
+                summary.CurrentCell = summary.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == "Total Unmatched").Cells[0];
+
+                Assert.Equal(
+                    new[] { "Mismatch - Values don't match with GSTR2B", "Mismatch - Values don't match with DayBook", "Not found in GSTR2B" },
+                    details.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Remark"].Value));
+            }
+        }
+
+        [Fact]
+        public void OverwritingChangedGstLoginsSucceeds()
+        {
+            string changed = "Client " + Guid.NewGuid().ToString("N"), added = "Client " + Guid.NewGuid().ToString("N");
+            string csv = Path.Combine(folder, "logins.csv");
+            File.WriteAllLines(csv, new[] { "Client Name,GST User ID,GST Password", changed + ",acme_gst,new-pass", added + ",bright_gst,pass-2" });
+            GstLoginDataManager.AddGstLogin(new GstLoginRecord { ClientName = changed, GSTUserId = "acme_gst", GSTPassword = "old-pass" });
+            GenericColumnMapping mapping = GstLoginImportProcessor.CreateGstLoginMapping(GenericImportHelper.ReadFileHeaders(csv));
+            try
+            {
+                // The first pass saves the new client and reports the changed one; the user answers Yes.
+                Assert.Equal(new[] { changed }, GstLoginImportProcessor.ProcessGstLoginImport(csv, mapping).DuplicateKeys);
+                GenericImportResult result = GstLoginImportProcessor.ProcessGstLoginImport(csv, mapping, true);
+
+                Assert.True(result.Success);
+                Assert.Equal(2, result.SuccessfulImports);
+                Assert.Equal("new-pass", GstLoginDataManager.GetGstLoginByClientName(changed).GSTPassword);
+            }
+            finally
+            {
+                GstLoginDataManager.SaveGstLogins(GstLoginDataManager.LoadGstLogins().Where(r => r.ClientName != changed && r.ClientName != added).ToList());
+            }
         }
 
         [Fact]
@@ -150,8 +259,8 @@ namespace ExcelToTally.Tests
             Assert.Equal(
                 new[]
                 {
-                    "AMZ-1|Amazon Party|BOTTLE-1L|2|800|944|18.00|Local|72|0|Unregistered|PUNE",
-                    "AMZ-2|Amazon Party|SHEET-DBL|1|1000|1120|12.00|Inter|0|120|Regular|BENGALURU",
+                    "AMZ-1|Amazon Party|BOTTLE-1L|2|800|944|18.00|Local|72|0|Unregistered|MAHARASHTRA",
+                    "AMZ-2|Amazon Party|SHEET-DBL|1|1000|1120|12.00|Inter|0|120|Regular|KARNATAKA",
                 },
                 Rows(Build("CreateSalesDataSetAmzb2c")));
             Assert.Equal(
