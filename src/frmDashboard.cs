@@ -214,7 +214,11 @@ namespace ExcelToTally
         private void btnGstOperations_Click(object sender, EventArgs e) => ShowScreen(() => new frmGstOperations());
         private void btnSmartEntries_Click(object sender, EventArgs e) => ShowScreen(() => new frmSmartEntries());
         private void btnIntegration_Click(object sender, EventArgs e) => ShowScreen(() => new frmIntegration());
-        private void btnSmartImport_Click(object sender, EventArgs e) => ShowScreen(() => new frmExcelImport());
+        private void btnSmartImport_Click(object sender, EventArgs e)
+        {
+            if (FeatureAccess.EnsureCanOpen(AccountType.SmartImport))
+                ShowScreen(() => new frmExcelImport { CountsAsSmartImport = true });
+        }
 
         /// <summary>
         /// One button per quick option slot: a set slot launches its option, an empty one asks
