@@ -391,8 +391,12 @@ namespace ExcelToTally
         {
             Control[] options = { lblPostingTitle, lnkPostingHelp, chkBaseLedgerByRate, chkTaxLedgerByRate, chkRoundOff };
             foreach (Control option in options) option.Visible = show;
-            btnChangeLedgers.Visible = show && ledgerTargets.Any();
-            if (!show) return top;
+            btnChangeLedgers.Visible = currentStage != 1 && ledgerTargets.Any();
+            if (!show)
+            {
+                btnChangeLedgers.Location = new Point(26, top);
+                return btnChangeLedgers.Visible ? btnChangeLedgers.Bottom + 16 : top;
+            }
 
             lblPostingTitle.Location = new Point(26, top);
             lnkPostingHelp.Location = new Point(lblPostingTitle.Right + 24, lblPostingTitle.Bottom - lnkPostingHelp.Height - 4);
