@@ -220,14 +220,14 @@ namespace ExcelToTally
         /// Remembers the names of the columns the saved setup uses, and takes them off the setup.
         /// Fixed text and Manual Input values are not columns and are kept.
         /// </summary>
-        /// <param name="pMissingFields">Fields the saved setup uses and this file does not have.</param>
+        /// <param name="pMissingFields">Columns the saved setup uses and this file does not have.</param>
         private void mForgetColumnsTheFileDoesNotHave(List<string> pMissingFields)
         {
-            // Field names are compared without case, so "Amount" and "amount" count as the same
-            // missing field.
+            // Column names are compared without case, so "Amount" and "amount" count as the same
+            // missing column.
             HashSet<string> lMissing = new HashSet<string>(pMissingFields, StringComparer.OrdinalIgnoreCase);
 
-            foreach (FieldMapping lField in fieldMappings.Where(delegate(FieldMapping pField) { return lMissing.Contains(pField.FieldName); }))
+            foreach (FieldMapping lField in fieldMappings.Where(delegate(FieldMapping pField) { return lMissing.Contains(pField.ExcelColumn); }))
             {
                 // Remembered so that saving writes the column back; a setup opened on a file
                 // lacking a column does not lose it for later files.
@@ -240,7 +240,7 @@ namespace ExcelToTally
         /// Says which columns the saved setup expected but this file does not have.
         /// </summary>
         /// <param name="pConfiguration">The chosen setup.</param>
-        /// <param name="pMissingFields">Fields the saved setup uses and this file does not have.</param>
+        /// <param name="pMissingFields">Columns the saved setup uses and this file does not have.</param>
         /// <param name="pIsAutomatic">True when the setup was chosen automatically.</param>
         private string mBuildSetupNote(ImportConfiguration pConfiguration, List<string> pMissingFields, bool pIsAutomatic)
         {
