@@ -13,9 +13,9 @@ namespace ExcelToTally
 
         public bool HasTax
         {
-            // Cess alone counts as tax, so a row with only CESS skips the rate and total
-            // fallbacks.
-            get { return Cgst != 0m || Sgst != 0m || Igst != 0m || Cess != 0m; }
+            // Only CGST, SGST and IGST decide; cess alone leaves the rate and total fallbacks to
+            // run, and they keep it.
+            get { return Cgst != 0m || Sgst != 0m || Igst != 0m; }
         }
 
         public decimal Total { get { return Cgst + Sgst + Igst + Cess; } }
@@ -27,7 +27,7 @@ namespace ExcelToTally
         public TaxAmounts Split(DataRow row, decimal taxable, bool isInterState)
         {
             TaxAmounts tax = FromColumns(row);
-            // Explicit CGST, SGST, IGST or CESS columns win over GST AMOUNT and GST RATE. The
+            // Explicit CGST, SGST or IGST columns win over GST AMOUNT and GST RATE. The
             // isInterState flag is then ignored.
             if (tax.HasTax)
             {
@@ -39,9 +39,10 @@ namespace ExcelToTally
             decimal amount = RowSteps.Number(row, "GST AMOUNT");
             // A stated total wins over working tax out from the rate. The rate is still carried so
             // the ledger can be picked.
-            if (amount != 0m)
-                return FromTotal(amount, isInterState, rate);
-            return rate <= 0m ? new TaxAmounts() : FromRate(taxable, rate, isInterState);
+            TaxAmounts split = amount != 0m ? FromTotal(amount, isInterState, rate)
+                : rate <= 0m ? new TaxAmounts() : FromRate(taxable, rate, isInterState);
+            split.Cess = tax.Cess;
+            return split;
         }
 
         private static TaxAmounts FromColumns(DataRow row)
