@@ -226,12 +226,12 @@ namespace ExcelToTally
             // The rate from the split chooses the base ledger when matching by rate is on.
             decimal computed = BaseAmount(row, 2, BaseLedgerFor(row, components.Rate, baseSide), taxableValue, baseLabel);
 
-            // Reverse-charge rows keep their base line but write no tax or other ledger lines, and
-            // their bill is listed once.
+            // Reverse-charge rows keep their base and other ledger lines but write no tax lines,
+            // and their bill is listed once.
             if (!rules.WritesTaxLines(row))
             {
                 MarkReverseCharge(row);
-                return computed;
+                return computed + ExtraLines(row);
             }
 
             // CGST and SGST each take half the rate when their ledger is searched; IGST takes the
