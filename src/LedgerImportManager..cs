@@ -430,9 +430,8 @@ namespace ExcelToTally
                 {
                     // Process GSTIN if present
                     string gstin = gstinMapping != null ? row[gstinMapping.FieldName]?.ToString()?.Trim() : null;
-                    // An invalid or empty GSTIN falls through to the unregistered branch, so it
-                    // overwrites any REG TYPE from the sheet.
-                    if (!string.IsNullOrEmpty(gstin) && StateManager.IsValidGSTIN(gstin))
+                    bool validGstin = !string.IsNullOrEmpty(gstin) && StateManager.IsValidGSTIN(gstin);
+                    if (validGstin)
                     {
                         var gstinDetails = this.ExtractGstinDetails(gstin);
 
@@ -445,20 +444,16 @@ namespace ExcelToTally
                         {
                             row[stateMapping.FieldName] = gstinDetails.StateName;
                         }
-
-                        if (regTypeMapping != null)
-                        {
-                            // A valid GSTIN always sets "Regular", replacing whatever registration
-                            // type the sheet held.
-                            row[regTypeMapping.FieldName] = "Regular";
-                        }
                     }
-                    else
+
+                    if (regTypeMapping != null)
                     {
-                        if (regTypeMapping != null)
-                        {
-                            row[regTypeMapping.FieldName] = TallyRegistrationTypes.Unregistered;
-                        }
+                        // The GSTIN fills REG TYPE only where the sheet left it blank; a given one
+                        // is put in Tally's spelling, as on the voucher path.
+                        string regType = row[regTypeMapping.FieldName]?.ToString();
+                        row[regTypeMapping.FieldName] = string.IsNullOrWhiteSpace(regType)
+                            ? TallyRegistrationTypes.For(validGstin)
+                            : TallyRegistrationTypes.Normalise(regType);
                     }
 
                     // Runs after GSTIN extraction, so the default state only fills rows still
