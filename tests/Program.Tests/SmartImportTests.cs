@@ -150,6 +150,48 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void SetupPickedForAFileWithoutOneOfItsColumnsLeavesThatDetailNeeded()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "si-setups-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            FilePathManager.SetExcelTallyMappingFolder(folder);
+            DataTable register = new DataTable();
+            foreach (string column in new[] { "GSTIN", "Invoice No", "Invoice Date", "Taxable Value", "GST Rate" }) register.Columns.Add(column);
+            register.Rows.Add("27AAPFU0939F1ZV", "A-1", "05/04/2024", "1000", "18");
+            string path = Path.Combine(folder, "no-supplier.xlsx");
+            XlsxTableWriter.Write(register, path, new[] { "Taxable Value", "GST Rate" });
+            try
+            {
+                List<FieldMapping> fields = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice);
+                ColumnMappingManager.AutoMapColumns(fields, RegisterColumns, new HashSet<string>());
+                ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
+                {
+                    ConfigurationName = "Register",
+                    AccountType = AccountType.Multiple_purchase_as_invoice,
+                    FieldMappings = fields
+                });
+
+                using (var form = new frmExcelImport(AccountType.Multiple_purchase_as_invoice) { InitialFilePath = path })
+                {
+                    form.Show();
+                    var setups = (SearchableComboBox)form.Controls.Find("cmbMapping", true).Single();
+                    for (int step = 0; step < 3 && !setups.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
+                    setups.SelectedItem = "Register";
+
+                    DataGridViewRow supplier = ((DataGridView)form.Controls.Find("dgvMapping", true).Single()).Rows.Cast<DataGridViewRow>()
+                        .Single(row => ((FieldMapping)row.Tag).FieldName == "PARTY NAME");
+                    Assert.True(string.IsNullOrEmpty(supplier.Cells["ExcelName"].Value as string));
+                    Assert.StartsWith("Still needed (*): Supplier name.", form.Controls.OfType<StatusStrip>().Single().Items["statusMessage"].Text);
+                }
+            }
+            finally
+            {
+                FilePathManager.SetExcelTallyMappingFolder(null);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void RowsWithProblemsAreReportedByExcelRowAndLeftOutByBill()
         {
             ImportManagerBase manager = ImportManagerFactory.GetManager(AccountType.Multiple_purchase_as_invoice);
@@ -171,6 +213,149 @@ namespace ExcelToTally.Tests
             Assert.Contains(problems, problem => problem.BillNumber == "C-1" && problem.Problem.Contains("typing mistake"));
             Assert.Equal(1, mapped.CountBillsWithout(problems));
             Assert.Equal(new[] { "A-1" }, mapped.WithoutBillsOf(problems).Rows.Cast<DataRow>().Select(row => row["SL NO"].ToString()));
+        }
+
+        [Fact]
+        public void CessAloneLeavesTheGstToBeWorkedOutFromTheRate()
+        {
+            DataTable sale = new DataTable();
+            foreach (string column in new[] { "TAXABLE VALUE", "GST RATE", "CESS" }) sale.Columns.Add(column);
+            sale.Rows.Add("100000", "28", "15000");
+
+            TaxAmounts tax = new TaxSplitter().Split(sale.Rows[0], 100000m, false);
+
+            Assert.Equal(new[] { 14000m, 14000m, 0m, 15000m }, new[] { tax.Cgst, tax.Sgst, tax.Igst, tax.Cess });
+        }
+
+        [Fact]
+        public void ReverseChargeBillKeepsItsOtherLedgerLinesAndBalances()
+        {
+            ImportManagerBase manager = ImportManagerFactory.GetManager(AccountType.Multiple_purchase_as_invoice);
+            List<FieldMapping> fields = manager.GetFieldMappings();
+            DataTable sheet = new DataTable();
+            foreach (string column in new[] { "Supplier Name", "GSTIN", "Invoice No", "Invoice Date", "Taxable Value", "GST Rate", "Reverse Charge", "Other ledger 1", "Other ledger 1 amount", "Invoice Value" })
+                sheet.Columns.Add(column);
+            sheet.Rows.Add("Acme Supplies", "27AAPFU0939F1ZV", "RC-1", "09/04/2024", "10000", "18", "Yes", "Loading Charges", "500", "10500");
+            ColumnMappingManager.AutoMapColumns(fields, new[] { string.Empty }.Concat(sheet.Columns.Cast<DataColumn>().Select(c => c.ColumnName)).ToList(), new HashSet<string>());
+            var ledgers = new VoucherLedgers();
+            ledgers.Set(VoucherLedgers.BaseLocalKey, "Purchase Local GST @ 18%");
+
+            ProcessingResult result = manager.ProcessAdditionalLogic(manager.MapRows(sheet, fields, new List<int> { 2 }).Table, fields,
+                new ImportContext { CompanyState = "Maharashtra", Ledgers = ledgers });
+
+            Assert.Single(result.ReverseChargeBills);
+            Assert.Empty(result.BillGaps);
+            DataRow bill = result.ProcessedData.Rows[0];
+            Assert.Equal(new[] { "10500", "500", string.Empty }, new[] { bill["TOTAL"], bill[VoucherFields.AmountAt(7)], bill[VoucherFields.AmountAt(3)] });
+        }
+
+        [Fact]
+        public void RegistrationTypeGivenInTheSheetIsKeptAndABlankOneComesFromTheGstin()
+        {
+            ImportManagerBase manager = ImportManagerFactory.GetManager(AccountType.Ledger);
+            List<FieldMapping> fields = manager.GetFieldMappings();
+            DataTable sheet = new DataTable();
+            foreach (string column in new[] { "Ledger Name", "Group", "GSTIN NO", "REG TYPE" }) sheet.Columns.Add(column);
+            sheet.Rows.Add("Comp Supplier", "Sundry Creditors", "27AAPFU0939F1ZV", "Composition");
+            sheet.Rows.Add("Walk-in Buyer", "Sundry Debtors", "", "consumer");
+            sheet.Rows.Add("Karnataka Mills", "Sundry Creditors", "29AAPFU0939F1ZR", "");
+            sheet.Rows.Add("Cash Buyer", "Sundry Debtors", "", "");
+            ColumnMappingManager.AutoMapColumns(fields, new List<string> { string.Empty, "Ledger Name", "Group", "GSTIN NO", "REG TYPE" }, new HashSet<string>());
+
+            DataTable sent = manager.ProcessAdditionalLogic(manager.MapRows(sheet, fields, new List<int> { 2, 3, 4, 5 }).Table, fields, new ImportContext()).ProcessedData;
+
+            Assert.Equal(new[] { "Composition", "Consumer", "Regular", "Unregistered" }, sent.Rows.Cast<DataRow>().Select(row => row["REG TYPE"].ToString()));
+        }
+
+        private const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+        /// <summary>A paid licence held in memory only: the program cannot write it to disk.</summary>
+        private class LicenceInMemory : NewLicenseInfo
+        {
+            public string NotWritten => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public void MainWindowSmartImportNeedsTheFeatureAndChargesOneImportForPaymentsPosted()
+        {
+            DataTable payments = new DataTable();
+            foreach (string column in new[] { "Date", "Paid To", "Amount", "Voucher No" }) payments.Columns.Add(column);
+            payments.Rows.Add("05/04/2024", "Office Rent", "15000", "P-1");
+            payments.Rows.Add("06/04/2024", "Acme Supplies", "2500", "P-2");
+            payments.Rows.Add("07/04/2024", "Office Rent", "1200", "P-3");
+            string path = Path.Combine(Path.GetTempPath(), "si-payments-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            XlsxTableWriter.Write(payments, path, new[] { "Amount" });
+
+            var told = new List<string>();
+            var dashboard = new frmDashboard();
+            var mode = typeof(ValidationManager).GetProperty(nameof(ValidationManager.ApplicationMode));
+            NewLicenseInfo before = AppInfo.LicenseInfo;
+            object modeBefore = mode.GetValue(null);
+            AppInfo.LicenseInfo = new LicenceInMemory { ClientID = "1001" };
+            mode.SetValue(null, LicenseType.PaidLicense);
+            using (var driver = new Timer { Interval = 300 })
+            {
+                // The home screen: Vouchers, Payments, the file dropped on it, the bank named, then
+                // each step as in the register test.
+                Stopwatch clock = Stopwatch.StartNew();
+                driver.Tick += (s, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    if (top is frmExcelImport screen)
+                    {
+                        Control ledgers = screen.Controls.Find("btnChangeLedgers", true).Single();
+                        if (clock.Elapsed.TotalSeconds > 90) screen.Dispose();
+                        else if (screen.Controls.Find("btnImportGroup3", true).Single().Visible)
+                        {
+                            ((Button)screen.Controls.Find("btnImportGroup3", true).Single()).PerformClick();
+                            ((Button)screen.Controls.Find("btnImportChoice1", true).Single()).PerformClick();
+                            screen.GetType().GetMethod("panelFile_DragDrop", Private).Invoke(screen, new object[] { screen,
+                                new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                        }
+                        else if (ledgers.Visible && ledgers.Text != "Change ledger names") Click(screen, "btnChangeLedgers");
+                        else Click(screen, "btnPrimary");
+                    }
+                    else if (top is frmLedgerNames)
+                    {
+                        top.Controls.Find("panelLedgers", true).Single().Controls[0].Controls.OfType<TextBox>().Single().Text = "HDFC Bank";
+                        Click(top, "btnSave");
+                    }
+                    else if (top is frmSaveSetup) Click(top, "btnSecondary");
+                    else if (top is frmExportSummary) Click(top, "btnSend");
+                    else if (top is frmExportResult) top.Close();
+                    else if (top?.GetType().Name == "MessageBoxForm")
+                    {
+                        told.Add((string)top.GetType().GetField("msgbox_text", Private).GetValue(top));
+                        top.Close();
+                    }
+                };
+                driver.Start();
+                try
+                {
+                    dashboard.GetType().GetMethod("btnSmartImport_Click", Private).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(new[] { "Smart Excel Import needs the Smart Excel Import feature, which your licence does not include." }, told);
+                    Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is frmExcelImport);
+
+                    AppInfo.LicenseInfo.Features.Add((int)AccountType.SmartImport);
+                    dashboard.GetType().GetMethod("btnSmartImport_Click", Private).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+                    // With no licence server the charge waits in the licence's queue.
+                    Assert.Equal(new[] { 1 }, AppInfo.LicenseInfo.PendingSmartImportUsages.Select(usage => usage.SheetCount));
+                    Assert.Contains(told, message => message.Contains("Smart Excel Import usage will be updated"));
+                }
+                finally
+                {
+                    mode.SetValue(null, modeBefore);
+                    AppInfo.LicenseInfo = before;
+                    dashboard.Dispose();
+                    File.Delete(path);
+                }
+            }
+
+            string xml = new PullTallyDataManager(30000).GetVouchers(new VoucherPullRequest(VoucherPullBy.VoucherType, "Payment",
+                new DateTime(2024, 4, 1), new DateTime(2024, 4, 10), VoucherPullMethod.Collection)).ResponseXml;
+            Assert.Equal(new[] { "P-1 Office Rent", "P-2 Acme Supplies", "P-3 Office Rent" },
+                XDocument.Parse(xml).Descendants("VOUCHER").Where(v => v.Descendants("LEDGERNAME").Any(l => l.Value == "HDFC Bank"))
+                    .Select(v => (string)v.Element("VOUCHERNUMBER") + " " + (string)v.Element("PARTYLEDGERNAME")).OrderBy(t => t, StringComparer.Ordinal));
         }
     }
 }
