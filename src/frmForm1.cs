@@ -491,6 +491,7 @@ namespace ExcelToTally
                 // list untouched for another try.
                 if (ledgerForm.ShowDialog() != DialogResult.Yes)
                     return;
+                MismatchTableUpdater.UpdateTable(ledgerForm.MisMatchRecords, entryTable);
             }
 
             // Only rows whose voucher type is exactly Payment or Receipt are sent. Payments are
