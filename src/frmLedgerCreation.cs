@@ -542,7 +542,7 @@ namespace ExcelToTally
         {
             get
             {
-                var rows = _dtMismatches.Select("TallyLedgerName is not null OR TallyLedgerName <> ' ' ");
+                var rows = _dtMismatches.Select("TallyLedgerName is not null AND TallyLedgerName <> '' ");
                 // CopyToDataTable throws when given no rows, so an empty table is returned
                 // instead.
                 return rows.Length > 0 ? rows.CopyToDataTable() : new DataTable();

@@ -26,7 +26,7 @@ namespace ExcelToTally
             get
             {
                 // Check if there are any resolved mappings
-                var resolvedMappings = mismatchTable.Select("TallyLedgerName is not null OR TallyLedgerName <> ' ' ");
+                var resolvedMappings = mismatchTable.Select("TallyLedgerName is not null AND TallyLedgerName <> '' ");
                 if (resolvedMappings.Length > 0)
                 {
                     return resolvedMappings.CopyToDataTable();
