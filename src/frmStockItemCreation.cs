@@ -513,10 +513,12 @@ namespace ExcelToTally
             {
                 if (cmbSuspenseCompany.SelectedItem.ToString() == "Disable Suspense Clear")
                 {
-                    // Restores pre-mapping snapshots by replacing the fields, but the grids stay
-                    // bound to the old tables and are not rebound here.
+                    // Restores pre-mapping snapshots by replacing the fields; the grids are rebound
+                    // because the fields now point to new tables.
                     mismatchTable = originalMismatches.Copy();
                     newItems = originalNewItems.Copy();
+                    dgvStockItems.DataSource = newItems;
+                    dgvMismatches.DataSource = mismatchTable;
                 }
                 else
                 {
