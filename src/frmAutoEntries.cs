@@ -677,7 +677,7 @@ namespace ExcelToTally
         /// </summary>
         private void EditLastAmount()
         {
-            int last = dgvEntries.Rows.Count - 1;
+            int last = dgvEntries.Rows.Count - (dgvEntries.AllowUserToAddRows ? 2 : 1);
             if (last < 0)
                 return;
 
