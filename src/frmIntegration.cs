@@ -333,11 +333,12 @@ namespace ExcelToTally
                 DataRow newRow = _mainTable.NewRow();
                 foreach (MappingEntity mapping in _mappings)
                 {
-                    // Both names are trimmed, but the DataRow indexers match by exact column name.
+                    // Both names are trimmed, and the target column is found by its trimmed name.
                     // A target missing from the column list or a source column missing from the
                     // sheet throws ArgumentException, which stops the whole import. If two
                     // mappings name the same target, the later one wins.
                     var excelToTally = mapping.ExcelToTallyColumnName.Trim();
+                    excelToTally = _mainTable.Columns.Cast<DataColumn>().FirstOrDefault(c => c.ColumnName.Trim() == excelToTally)?.ColumnName ?? excelToTally;
                     var customer = mapping.CustomerColumnName.Trim();
                     newRow[excelToTally] = row[customer];
                 }
@@ -371,8 +372,8 @@ namespace ExcelToTally
             _mainTable.Columns.Add("Is Inventory  Affected");
             _mainTable.Columns.Add("Maintain Bill By Bill Balance");
             _mainTable.Columns.Add("Cost centre");
-            // The trailing space is part of the name. Since mapping names are trimmed before
-            // lookup, a name typed with that trailing space no longer carries it.
+            // The trailing space is part of the name, as Ledger_manager reads it; a mapping
+            // reaches it by the trimmed name.
             _mainTable.Columns.Add("Opening Balance ");
             _mainTable.Columns.Add("Address1");
             _mainTable.Columns.Add("Address2");
