@@ -114,6 +114,75 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void ALedgerMatchedInDirectToTallyIsTheOneItsVoucherNames()
+        {
+            using (var form = new frmForm1())
+            using (var answer = new Timer { Interval = 200 })
+            {
+                form.Show();
+                Find<DateTimePicker>(form, "dtpDate").Value = new DateTime(2024, 6, 10);
+                Find<Control>(form, "cmbVoucher").Text = "Payment";
+                Find<Control>(form, "cmbDebit").Text = "Rent Office";
+                Find<Control>(form, "cmbCredit").Text = "HDFC Bank";
+                Find<TextBox>(form, "txtAmount").Text = "1500";
+                Find<TextBox>(form, "txtNarration").Text = "Matched rent";
+                Find<Button>(form, "btnAdd").PerformClick();
+
+                // The ledger screen: "Rent Office" matched to the Tally ledger, then Skip & Continue;
+                // the result window is closed.
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        if (dialog is frmLedgerCreation)
+                        {
+                            DataGridView matches = Find<DataGridView>(dialog, "dgvMismatches");
+                            matches.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ExcelLedger"].Value == "Rent Office").Cells["TallyLedger"].Value = "Office Rent";
+                            Find<Button>(dialog, "btnSkip").PerformClick();
+                        }
+                        else
+                            dialog.Close();
+                    }
+                };
+                answer.Start();
+                // What Export runs once the licence lets it.
+                Call(form, "ExportEntries");
+                form.ConfirmBeforeClose = false;
+                form.Close();
+            }
+
+            XElement voucher = VouchersInTally("Payment", new DateTime(2024, 6, 10), new DateTime(2024, 6, 10)).Single(v => (string)v.Element("NARRATION") == "Matched rent");
+            Assert.Equal(new[] { "Office Rent", "HDFC Bank" }, voucher.Descendants("LEDGERNAME").Select(l => l.Value));
+        }
+
+        [Fact]
+        public void ATallyNameRejectedInTheLedgerScreenLeavesTheSheetsName()
+        {
+            var entries = new DataTable();
+            foreach (string column in new[] { "AUTO DATE", "Voucher Select", "Debit", "Credit", "Amount", "Narration", "VOUCHER NO#", "REF NO" })
+                entries.Columns.Add(column);
+            entries.Rows.Add("12-Jun-2024", "Payment", "Godown Rent", "HDFC Bank", "900", "", "", "");
+            var validation = new LedgerValidationManager();
+            validation.Process(entries, AccountType.Payments, new Payment_manager());
+
+            using (var form = new frmLedgerCreation(validation.NewLedgers, validation.TallyLedgers, validation.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo()))
+            {
+                form.Show();
+                // A Tally name typed in another case is not a Tally ledger: the cell is blanked.
+                DataGridView matches = Find<DataGridView>(form, "dgvMismatches");
+                matches.CurrentCell = matches.Rows[0].Cells["TallyLedger"];
+                matches.BeginEdit(true);
+                matches.EditingControl.Text = "office rent";
+                matches.EndEdit();
+                Assert.Equal(string.Empty, matches.CurrentCell.Value);
+                Find<Button>(form, "btnSkip").PerformClick();
+
+                MismatchTableUpdater.UpdateTable(form.MisMatchRecords, entries);
+            }
+            Assert.Equal("Godown Rent", entries.Rows[0]["Debit"]);
+        }
+
+        [Fact]
         public void MonthlyAutoEntriesForAQuarterLandAsThreeVouchers()
         {
             // The request the Auto Entries screen reads from its boxes: every month on day 5.
@@ -218,30 +287,37 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
-        public void IntegrationTemplateMapsTheCustomersSheetToLedgersInTally()
+        public void TheShippedLedgerTemplateMapsTheCustomersSheetWithItsOpeningBalance()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             using (var book = new XLWorkbook())
             {
                 IXLWorksheet sheet = book.AddWorksheet("Sheet1");
-                string[][] cells = { new[] { "Name", "Under", "City" }, new[] { "Metro Stores", "Sundry Debtors", "Pune" } };
+                string[][] cells = { new[] { "Name", "Under", "Opening Balance", "Address" }, new[] { "Metro Stores", "Sundry Debtors", "5000", "Pune" } };
                 for (int r = 0; r < cells.Length; r++)
                     for (int c = 0; c < cells[r].Length; c++)
                         sheet.Cell(r + 1, c + 1).Value = cells[r][c];
                 book.SaveAs(path);
             }
-            var mapping = new List<MappingEntity>
-            {
-                new MappingEntity { CustomerColumnName = "Name", ExcelToTallyColumnName = "Ledger Name" },
-                new MappingEntity { CustomerColumnName = "Under", ExcelToTallyColumnName = "Group" },
-                new MappingEntity { CustomerColumnName = "City", ExcelToTallyColumnName = "Address1" }
-            };
+            // The shipped templates, put where README says the program reads them.
+            string templates = FilePathManager.GetFilePath(FileType.Integration);
+            Directory.CreateDirectory(Path.GetDirectoryName(templates));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "integration.json"), templates, true);
 
-            // Import's steps: the template's sheet read, reshaped by its manager, converted as a ledger import.
-            DataTable read = ExcelReader.Read(new ExcelReadInfo { FilePath = path, SheetName = "Sheet1", HeaderRow = "A1" + ":" + "Z" }, 1).Tables[0];
-            DataTable ledgers = new Ledger_integration_manager(mapping).Process(read);
-            string xml = ExcelFileHelper.GetManager(AccountType.Ledger).ConvertToXml(ledgers, new ExtraInfo());
-            ImportHistory.PushToTally(new ImportRun { AccountType = AccountType.Ledger, RecordCount = 1, StartedAt = DateTime.Now, RequestXml = xml }, 30000);
+            using (var form = new frmIntegration())
+            {
+                form.Show();
+                Find<ComboBox>(form, "cmbTemplates").SelectedItem = "Ledgers";
+                Find<TextBox>(form, "txtFileName").Text = path;
+                // Import's steps: the template's sheet read, reshaped by its manager, converted as a ledger import.
+                var integration = (Integration)Call(form, "GetMapping");
+                DataTable read = ExcelReader.Read((ExcelReadInfo)Call(form, "GetExcelInfo", integration), 1).Tables[0];
+                DataTable ledgers = new Ledger_integration_manager(integration.Mapping).Process(read);
+                string xml = ExcelFileHelper.GetManager(AccountType.Ledger).ConvertToXml(ledgers, new ExtraInfo());
+                Assert.Contains("<OPENINGBALANCE>5000</OPENINGBALANCE>", xml);
+                ImportHistory.PushToTally(new ImportRun { AccountType = AccountType.Ledger, RecordCount = 1, StartedAt = DateTime.Now, RequestXml = xml }, 30000);
+                form.Close();
+            }
 
             TallyItem ledger = new PullTallyDataManager(30000).GetLedgers().Single(l => l.Name == "Metro Stores");
             Assert.Equal("Sundry Debtors", ledger.Group);
