@@ -6,7 +6,7 @@ using System.Xml;
 namespace ExcelToTally {
     /// <summary>
     /// Builds the import XML for credit notes entered as invoices. ColumnCount comes from
-    /// AccountWithCount; no account type is kept, so signs are fixed.
+    /// AccountWithCount; the party is credited and the other ledgers debited.
     /// </summary>
     public class Credit_note_as_invoice_manager : AccountWithCount, IAccount {
         public Credit_note_as_invoice_manager() {
@@ -275,9 +275,8 @@ namespace ExcelToTally {
 
         ////Party name entry
         private static void WritePartyLedgerEntry(XmlWriter writer, DataRow row) {
-            // The party is always deemed positive with TOTAL prefixed by a minus, e.g. 500 is
-            // written as -500. A TOTAL already holding a minus would come out as "--500".
-            var amount = "-"+row["TOTAL"].ToString();
+            // The party is credited: not deemed positive, with TOTAL as entered.
+            var amount = row["TOTAL"].ToString();
 
             writer.WriteStartElement("LEDGERENTRIES.LIST");
 
@@ -286,7 +285,7 @@ namespace ExcelToTally {
             writer.WriteEndElement();
 
             writer.WriteStartElement("ISDEEMEDPOSITIVE");
-            writer.WriteString("YES");
+            writer.WriteString("NO");
             writer.WriteEndElement();
 
             writer.WriteStartElement("AMOUNT");
@@ -318,9 +317,8 @@ namespace ExcelToTally {
         // return type - NONE
         // parameters - Ledger name, Ledger amount
         private static void WriteAllLedgerEntryXML(XmlWriter writer, string lnodeName, string lAmount) {
-            // Every item ledger is written as not deemed positive with its amount exactly as
-            // entered, including RoundOff.
-            var deemedPositive = "NO";
+            // Every other ledger is debited: deemed positive, with its amount negated.
+            var deemedPositive = "YES";
 
             writer.WriteStartElement("LEDGERENTRIES.LIST");
 
@@ -333,7 +331,7 @@ namespace ExcelToTally {
             writer.WriteEndElement();
 
             writer.WriteStartElement("AMOUNT");
-            writer.WriteString(lAmount);
+            writer.WriteString(StringHelper.HanldeAmountWithSign(lAmount, "-"));
             writer.WriteEndElement();
 
             writer.WriteEndElement(); //Close ledger entries

@@ -458,14 +458,14 @@ namespace ExcelToTally
             {
                 writer.WriteStartElement("CATEGORYALLOCATIONS.LIST");
                 writer.WriteStartElement("CATEGORY");
-                writer.WriteString(childRow["COST CENTRE"].ToString());
+                writer.WriteString(childRow["COST CATEGORY"].ToString());
                 writer.WriteEndElement();
                 writer.WriteStartElement("ISDEEMEDPOSITIVE");
                 writer.WriteString(isDeemedPositive);
                 writer.WriteEndElement();
                 writer.WriteStartElement("COSTCENTREALLOCATIONS.LIST");
                 writer.WriteStartElement("NAME");
-                writer.WriteString(childRow["COST CATEGORY"].ToString());
+                writer.WriteString(childRow["COST CENTRE"].ToString());
                 writer.WriteEndElement();
                 writer.WriteStartElement("AMOUNT");
                 writer.WriteString(tAmount);

@@ -220,8 +220,6 @@ namespace ExcelToTally
             writer.WriteString(dr["REF NO"].ToString());
             writer.WriteEndElement(); // reference end tag
 
-            // Unlike the credit note voucher, the consignee pincode here comes from the currently
-            // selected company, not from the row.
             WriteConsigneeInfo(writer, dr);
 
             writer.WriteStartElement("ISINVOICE");
@@ -298,8 +296,8 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// Writes the consignee block; the pincode is the company's, while state, GSTIN and place
-        /// of supply come from the row.
+        /// Writes the consignee block; state, GSTIN, pincode and place of supply come from the
+        /// row.
         /// </summary>
         private static void WriteConsigneeInfo(XmlWriter writer, DataRow dr)
         {
@@ -312,7 +310,7 @@ namespace ExcelToTally
             writer.WriteEndElement(); // conssignee gstin end tag
 
             writer.WriteStartElement("CONSIGNEEPINCODE");
-            writer.WriteString(AppInfo.CurrentSelection.Company.PinCode);
+            writer.WriteString(dr["PINCODE"].ToString());
             writer.WriteEndElement(); // conssignee pincode end tag
 
             writer.WriteStartElement("PLACEOFSUPPLY");

@@ -153,7 +153,7 @@ namespace ExcelToTally
             writer.WriteEndElement();
 
             writer.WriteStartElement("CONSIGNEEPINCODE");
-            writer.WriteString(AppInfo.CurrentSelection.Company.PinCode);
+            writer.WriteString(dr["PINCODE"].ToString());
             writer.WriteEndElement();
 
             writer.WriteStartElement("STATENAME");
@@ -586,13 +586,13 @@ namespace ExcelToTally
 
 
             // Cost centre allocation is written only when the row names a cost centre. The
-            // CATEGORY tag takes the "COST CENTRE" column and NAME takes "COST CATEGORY".
+            // CATEGORY tag takes the "COST CATEGORY" column and NAME takes "COST CENTRE".
             if (!String.IsNullOrEmpty(drRow["COST CENTRE"].ToString()))
             {
                 writer.WriteStartElement("CATEGORYALLOCATIONS.LIST");
 
                 writer.WriteStartElement("CATEGORY");
-                writer.WriteString(drRow["COST CENTRE"].ToString());
+                writer.WriteString(drRow["COST CATEGORY"].ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("ISDEEMEDPOSITIVE");
@@ -601,7 +601,7 @@ namespace ExcelToTally
 
                 writer.WriteStartElement("COSTCENTREALLOCATIONS.LIST");
                 writer.WriteStartElement("NAME");
-                writer.WriteString(drRow["COST CATEGORY"].ToString());
+                writer.WriteString(drRow["COST CENTRE"].ToString());
                 writer.WriteEndElement();
                 writer.WriteStartElement("AMOUNT");
                 writer.WriteString(amount);

@@ -30,9 +30,9 @@ namespace ExcelToTally
     public static class ImportTransactionTotals
     {
         /// <summary>
-        /// The ledger entries Tally keeps inside each voucher.
+        /// The ledger and inventory entries Tally keeps inside each voucher.
         /// </summary>
-        private static readonly string[] LedgerEntryElements = { "ALLLEDGERENTRIES.LIST", "LEDGERENTRIES.LIST" };
+        private static readonly string[] LedgerEntryElements = { "ALLLEDGERENTRIES.LIST", "LEDGERENTRIES.LIST", "ALLINVENTORYENTRIES.LIST", "INVENTORYENTRIES.LIST" };
 
         /// <summary>
         /// Group the vouchers in a request by their voucher type, with their count and total,
@@ -111,14 +111,14 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// The total of a voucher: the negative amounts of its ledger entries, summed as
-        /// positive values.
+        /// The total of a voucher: the negative amounts of its ledger and inventory entries,
+        /// summed as positive values.
         /// </summary>
         private static decimal LedgerEntryAmount(XElement voucher)
         {
-            // Only direct children that are ledger entries count. Taking only the negative side of
-            // a voucher that balances counts each amount once; e.g. entries of -1000 and +1000
-            // give 1000, not 0.
+            // Only direct children that are ledger or inventory entries count. Taking only the
+            // negative side of a voucher that balances counts each amount once; e.g. entries of
+            // -1000 and +1000 give 1000, not 0.
             return voucher.Elements()
                 .Where(element => LedgerEntryElements.Contains(element.Name.LocalName))
                 .Select(entry => ParseAmount(entry.Element("AMOUNT")))

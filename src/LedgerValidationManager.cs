@@ -352,7 +352,7 @@ namespace ExcelToTally
                 }
 
                 // Runs after validation, so names added to the mismatch list keep their
-                // spreadsheet spelling even when MailingName later overwrites the cell.
+                // spreadsheet spelling even when the GSTIN match later rewrites the cell.
                 if (table.Columns.Contains("GSTIN") && AppInfo.AppSettings.IsGstDetectionEnabled)
                 {
                     foreach (DataRow row in table.Rows)
@@ -395,9 +395,9 @@ namespace ExcelToTally
                                 }
                                 // Set IsPartyAlreadyMatched to keep the party names that are
                                 // already in the sheet. This flag only affects PARTY NAME.
-                                if (table.Columns.Contains("PARTY NAME") && !string.IsNullOrEmpty(ledger.MailingName) && !IsPartyAlreadyMatched)
+                                if (table.Columns.Contains("PARTY NAME") && !IsPartyAlreadyMatched)
                                 {
-                                    row["PARTY NAME"] = ledger.MailingName;
+                                    row["PARTY NAME"] = ledger.Name;
                                 }
                             }
                         }

@@ -228,7 +228,7 @@ namespace ExcelToTally
 			w.WriteEndElement();
 
 			// Purchase consignee details come from the selected company. Sales consignee details
-			// use the row's place of supply, with the company's GSTIN and pincode.
+			// use the row's place of supply, GSTIN and pincode.
 			if (IsPurchaseAccount())
 			{
 				PurchaseConsignee(w);
@@ -353,11 +353,11 @@ namespace ExcelToTally
 			w.WriteEndElement();
 
 			w.WriteStartElement("CONSIGNEEGSTIN");
-			w.WriteString(AppInfo.CurrentSelection.Company.GSTNo);
+			w.WriteString(r["GSTIN"].ToString());
 			w.WriteEndElement();
 
 			w.WriteStartElement("CONSIGNEEPINCODE");
-			w.WriteString(AppInfo.CurrentSelection.Company.PinCode);
+			w.WriteString(r["PINCODE"].ToString());
 			w.WriteEndElement();
 
 			w.WriteStartElement("PLACEOFSUPPLY");

@@ -511,20 +511,20 @@ namespace ExcelToTally
             writer.WriteString(negSign + amount);
             writer.WriteEndElement();
 
-            // The cost centre block is written only when COST CENTRE is filled in. COST CENTRE
-            // goes into CATEGORY and COST CATEGORY goes into NAME.
+            // The cost centre block is written only when COST CENTRE is filled in. COST CATEGORY
+            // goes into CATEGORY and COST CENTRE goes into NAME.
             if (!string.IsNullOrEmpty(currentRow["COST CENTRE"].ToString()))
             {
                 writer.WriteStartElement("CATEGORYALLOCATIONS.LIST");
                 writer.WriteStartElement("CATEGORY");
-                writer.WriteString(currentRow["COST CENTRE"].ToString());
+                writer.WriteString(currentRow["COST CATEGORY"].ToString());
                 writer.WriteEndElement();
                 writer.WriteStartElement("ISDEEMEDPOSITIVE");
                 writer.WriteString(deemedPositive);
                 writer.WriteEndElement();
                 writer.WriteStartElement("COSTCENTREALLOCATIONS.LIST");
                 writer.WriteStartElement("NAME");
-                writer.WriteString(currentRow["COST CATEGORY"].ToString());
+                writer.WriteString(currentRow["COST CENTRE"].ToString());
                 writer.WriteEndElement();
                 writer.WriteStartElement("AMOUNT");
                 writer.WriteString(negSign + amount);

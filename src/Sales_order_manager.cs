@@ -472,13 +472,13 @@ namespace ExcelToTally
 
          
             // Cost allocation is written only when COST CENTRE has a value. That column fills
-            // CATEGORY, and COST CATEGORY fills the centre NAME.
+            // the centre NAME, and COST CATEGORY fills CATEGORY.
             if (!string.IsNullOrEmpty(row["COST CENTRE"].ToString()))
             {
                 writer.WriteStartElement("CATEGORYALLOCATIONS.LIST");
 
                 writer.WriteStartElement("CATEGORY");
-                writer.WriteString(row["COST CENTRE"].ToString());
+                writer.WriteString(row["COST CATEGORY"].ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("ISDEEMEDPOSITIVE");
@@ -487,7 +487,7 @@ namespace ExcelToTally
 
                 writer.WriteStartElement("COSTCENTREALLOCATIONS.LIST");
                 writer.WriteStartElement("NAME");
-                writer.WriteString(row["COST CATEGORY"].ToString());
+                writer.WriteString(row["COST CENTRE"].ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("AMOUNT");

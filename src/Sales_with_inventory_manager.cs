@@ -626,14 +626,13 @@ namespace ExcelToTally
             writer.WriteEndElement();
 
             // The category and cost-centre block is written only when COST CENTRE is filled in.
-            // CATEGORY takes the COST CENTRE cell and NAME takes the COST CATEGORY cell, exactly
-            // as written here.
+            // CATEGORY takes the COST CATEGORY cell and NAME takes the COST CENTRE cell.
             if (!string.IsNullOrEmpty(currentRow["COST CENTRE"].ToString()))
             {
                 writer.WriteStartElement("CATEGORYALLOCATIONS.LIST");
 
                 writer.WriteStartElement("CATEGORY");
-                writer.WriteString(currentRow["COST CENTRE"].ToString());
+                writer.WriteString(currentRow["COST CATEGORY"].ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("ISDEEMEDPOSITIVE");
@@ -643,7 +642,7 @@ namespace ExcelToTally
                 writer.WriteStartElement("COSTCENTREALLOCATIONS.LIST");
 
                 writer.WriteStartElement("NAME");
-                writer.WriteString(currentRow["COST CATEGORY"].ToString());
+                writer.WriteString(currentRow["COST CENTRE"].ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("AMOUNT");

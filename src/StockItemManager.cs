@@ -238,15 +238,14 @@ namespace ExcelToTally
 
             double igst = 0.00d;
 
-            if (row["INTEGRATED TAX"] != DBNull.Value)
+            if (!string.IsNullOrEmpty(row["INTEGRATED TAX"].ToString()))
             {
                 igst = Convert.ToDouble(row["INTEGRATED TAX"]);
             }
 
-            // Half of the integrated rate goes to each of CGST and SGST/UTGST, rounded to one
-            // decimal place. For example, 18 gives 9, and 5 gives 2.5. Math.Round uses banker's
-            // rounding at a midpoint, so 0.25 gives 0.2.
-            double gst = Math.Round(igst / 2, 1);
+            // Half of the integrated rate goes to each of CGST and SGST/UTGST. For example, 18
+            // gives 9, 5 gives 2.5 and 0.25 gives 0.125.
+            double gst = igst / 2;
 
             WriteGstRateDetail(
                 "CGST",

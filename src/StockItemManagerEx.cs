@@ -126,9 +126,8 @@ namespace ExcelToTally
             // If the rate is empty or not a number, TryParse leaves it at 0, and the item is then
             // marked Nil Rated.
             double.TryParse(CGST, out gstRate);
-            // CGST and SGST each get half of the rate, rounded to one decimal place. For example,
-            // 18 gives 9, and 5 gives 2.5.
-            double SGST = Math.Round(gstRate / 2, 1);
+            // CGST and SGST each get half of the rate. For example, 18 gives 9, and 5 gives 2.5.
+            double SGST = gstRate / 2;
             string taxabaility = (gstRate == 0) ? "Nil Rated" : "Taxable";
             writer.WriteStartElement("GSTDETAILS.LIST");
            

@@ -63,9 +63,9 @@ namespace ExcelToTally
                     // read.
                     xmlWriter.Close();
                 }
-                // Turns every "&amp;" in the output back into a bare "&", including any that
-                // ToTallyString produced and the writer escaped again.
-                var xmlData = stringWriter.ToString().Replace("&amp;", "&");
+                // Collapses the "&amp;amp;" that ToTallyString and the writer's own escaping
+                // produce back to a single escaped ampersand.
+                var xmlData = stringWriter.ToString().Replace("&amp;amp;", "&amp;");
                 return xmlData;
             }
         }
@@ -166,9 +166,9 @@ namespace ExcelToTally
                     IGSTTax = Convert.ToDouble(row["INTEGRATED TAX"]);
                 }
                 double CGST, SGST;
-                // CGST and SGST each take half the integrated rate, rounded to one decimal; 18
-                // gives 9 and 9, while 5 gives 2.5 and 2.5.
-                CGST = SGST = Math.Round(IGSTTax / 2, 1);
+                // CGST and SGST each take half the integrated rate; 18 gives 9 and 9, while 5
+                // gives 2.5 and 2.5.
+                CGST = SGST = IGSTTax / 2;
 
                 // write duty head
                 WriteDutyHead("CGST", "Based " + row["CALCULATION TYPE"].ToString(), CGST.ToString(), xmlWriter);
@@ -264,8 +264,8 @@ namespace ExcelToTally
 
             xmlWriter.WriteEndElement(); // name.list
 
-            // MRPDETAILS.LIST is written before LANGUAGENAME.LIST is closed, so it ends up nested
-            // inside it.
+            xmlWriter.WriteEndElement(); // languagename.list
+
             xmlWriter.WriteStartElement("MRPDETAILS.LIST");
 
             xmlWriter.WriteStartElement("FROMDATE");
@@ -285,8 +285,6 @@ namespace ExcelToTally
             xmlWriter.WriteEndElement(); // MRPRATEDETAILS.LIST
 
             xmlWriter.WriteEndElement(); // MRPDETAILS.LIST
-
-            xmlWriter.WriteEndElement(); // languagename.list
 
             xmlWriter.WriteStartElement("ISBATCHWISEON");
             xmlWriter.WriteString(row["MAINTAIN BATCHES"].ToString());

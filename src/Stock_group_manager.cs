@@ -68,9 +68,8 @@ namespace ExcelToTally
                     xmlWriter.Close();
                 }
                 // WriteAccount pre-escapes "&" as "&amp;", which the writer escapes again to
-                // "&amp;amp;"; this turns it back into "&amp;". Plain "&amp;" produced by the
-                // writer for other fields also becomes a bare "&".
-                var xmlData = stringWriter.ToString().Replace("&amp;", "&");
+                // "&amp;amp;"; this turns it back into "&amp;".
+                var xmlData = stringWriter.ToString().Replace("&amp;amp;", "&amp;");
                 return xmlData;
             }
         }

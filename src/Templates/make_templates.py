@@ -22,8 +22,8 @@ def col(n):
     return s
 
 
-def write_workbook(name, sheet, rows):
-    """rows: {row number: {0-based column: text}}; text cells only."""
+def write_workbook(name, sheets):
+    """sheets: [(sheet name, rows)], rows: {row number: {0-based column: text}}; text cells only."""
     strings, index = [], {}
 
     def sid(text):
@@ -32,15 +32,22 @@ def write_workbook(name, sheet, rows):
             strings.append(text)
         return index[text]
 
-    body = []
-    last = (0, 0)
-    for r in sorted(rows):
-        cells = ''.join('<c r="%s%d" t="s"><v>%d</v></c>' % (col(c), r, sid(v))
-                        for c, v in sorted(rows[r].items()) if v != '')
-        if cells:
-            body.append('<row r="%d">%s</row>' % (r, cells))
-            last = (r, max(last[1], max(c for c, v in rows[r].items() if v != '')))
-    dim = 'A1:%s%d' % (col(last[1]), max(last[0], 1))
+    def worksheet(rows):
+        body = []
+        last = (0, 0)
+        for r in sorted(rows):
+            cells = ''.join('<c r="%s%d" t="s"><v>%d</v></c>' % (col(c), r, sid(v))
+                            for c, v in sorted(rows[r].items()) if v != '')
+            if cells:
+                body.append('<row r="%d">%s</row>' % (r, cells))
+                last = (r, max(last[1], max(c for c, v in rows[r].items() if v != '')))
+        dim = 'A1:%s%d' % (col(last[1]), max(last[0], 1))
+        return ('<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
+                '<worksheet xmlns="http://schemas.openxmlformats.org/spreadsheetml/2006/main">'
+                '<dimension ref="%s"/><sheetData>%s</sheetData></worksheet>' % (dim, ''.join(body)))
+
+    sheet_parts = ['xl/worksheets/sheet%d.xml' % (i + 1) for i in range(len(sheets))]
+    sheet_xml = [worksheet(rows) for sheet, rows in sheets]
     macro = name.endswith('.xlsm')
     main = 'application/vnd.ms-excel.sheet.macroEnabled.main+xml' if macro else \
         'application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml'
@@ -51,10 +58,11 @@ def write_workbook(name, sheet, rows):
             '<Default Extension="rels" ContentType="application/vnd.openxmlformats-package.relationships+xml"/>'
             '<Default Extension="xml" ContentType="application/xml"/>'
             '<Override PartName="/xl/workbook.xml" ContentType="%s"/>'
-            '<Override PartName="/xl/worksheets/sheet1.xml" ContentType="application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml"/>'
+            '%s'
             '<Override PartName="/xl/sharedStrings.xml" ContentType="application/vnd.openxmlformats-officedocument.spreadsheetml.sharedStrings+xml"/>'
             '<Override PartName="/xl/styles.xml" ContentType="application/vnd.openxmlformats-officedocument.spreadsheetml.styles+xml"/>'
-            '</Types>' % main,
+            '</Types>' % (main, ''.join('<Override PartName="/%s" ContentType="application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml"/>' % p
+                                        for p in sheet_parts)),
         '_rels/.rels':
             '<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
             '<Relationships xmlns="http://schemas.openxmlformats.org/package/2006/relationships">'
@@ -64,18 +72,17 @@ def write_workbook(name, sheet, rows):
             '<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
             '<workbook xmlns="http://schemas.openxmlformats.org/spreadsheetml/2006/main" '
             'xmlns:r="http://schemas.openxmlformats.org/officeDocument/2006/relationships">'
-            '<sheets><sheet name="%s" sheetId="1" r:id="rId1"/></sheets></workbook>' % escape(sheet, {'"': '&quot;'}),
+            '<sheets>%s</sheets></workbook>' % ''.join('<sheet name="%s" sheetId="%d" r:id="rId%d"/>'
+                                                       % (escape(sheet, {'"': '&quot;'}), i + 1, i + 1 if i == 0 else i + 3)
+                                                       for i, (sheet, _) in enumerate(sheets)),
         'xl/_rels/workbook.xml.rels':
             '<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
             '<Relationships xmlns="http://schemas.openxmlformats.org/package/2006/relationships">'
             '<Relationship Id="rId1" Type="http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet" Target="worksheets/sheet1.xml"/>'
             '<Relationship Id="rId2" Type="http://schemas.openxmlformats.org/officeDocument/2006/relationships/sharedStrings" Target="sharedStrings.xml"/>'
             '<Relationship Id="rId3" Type="http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles" Target="styles.xml"/>'
-            '</Relationships>',
-        'xl/worksheets/sheet1.xml':
-            '<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
-            '<worksheet xmlns="http://schemas.openxmlformats.org/spreadsheetml/2006/main">'
-            '<dimension ref="%s"/><sheetData>%s</sheetData></worksheet>' % (dim, ''.join(body)),
+            '%s</Relationships>' % ''.join('<Relationship Id="rId%d" Type="http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet" Target="worksheets/sheet%d.xml"/>'
+                                           % (i + 3, i + 1) for i in range(1, len(sheets))),
         'xl/sharedStrings.xml':
             '<?xml version="1.0" encoding="UTF-8" standalone="yes"?>'
             '<sst xmlns="http://schemas.openxmlformats.org/spreadsheetml/2006/main" count="%d" uniqueCount="%d">%s</sst>'
@@ -90,9 +97,10 @@ def write_workbook(name, sheet, rows):
             '<cellXfs count="1"><xf xfId="0"/></cellXfs>'
             '</styleSheet>',
     }
+    parts.update(zip(sheet_parts, sheet_xml))
     with zipfile.ZipFile(os.path.join(HERE, name), 'w', zipfile.ZIP_DEFLATED) as z:
-        for part in ['[Content_Types].xml', '_rels/.rels', 'xl/workbook.xml', 'xl/_rels/workbook.xml.rels',
-                     'xl/worksheets/sheet1.xml', 'xl/sharedStrings.xml', 'xl/styles.xml']:
+        for part in ['[Content_Types].xml', '_rels/.rels', 'xl/workbook.xml', 'xl/_rels/workbook.xml.rels'] + sheet_parts \
+                + ['xl/sharedStrings.xml', 'xl/styles.xml']:
             info = zipfile.ZipInfo(part, (2024, 4, 1, 0, 0, 0))
             info.compress_type = zipfile.ZIP_DEFLATED
             z.writestr(info, parts[part])
@@ -183,6 +191,15 @@ for names, party_side, other_side in [(['Purchase_without_inventory.xlsm', 'Cred
              ['SL NO', 'AUTO DATE', 'DATE', 'Voucher Select', 'VOUCHER NO.', 'REF NO', 'Narration', 'GSTIN',
               'Ledger 1', 'Amount 1'] + slots(2, 30, ['Amount']) + PARTY[1:],
              labels={9: 'Dr/Cr'}, defaults=dict([(9, party_side)] + [(c, other_side) for c in range(10, 39)]))
+# Cost_centre_manager reads a second sheet of the ledger workbook, which GetFileName gives it. Ledger 1
+# takes the total of ledgers 2 to 30, whose names are typed in row 1 above their amounts, and every
+# ledger's side is in row 2 (ProcessLedgerPairs, model column 10 on); ledgers 2 to 16 may name a cost
+# category and centre.
+template('Ledger.xlsm', 'COSTCENTRE', 3,
+         ['SL NO', 'AUTO DATE', 'DATE', 'Voucher Select', 'VOUCHER NO.', 'REF NO', 'Narration', 'GSTIN',
+          'PLACE OF SUPPLY', 'Ledger 1', 'Amount 1'] + slots(2, 30, ['Amount'])
+         + slots(2, 16, ['Cost Category', 'Cost Centre']),
+         labels={10: 'Dr/Cr'}, defaults=dict([(10, 'Cr.')] + [(c, 'Dr.') for c in range(11, 40)]))
 # The first ledger takes the total of the others (SkipLedgerAmount1Column); ledgers may name a cost
 # category and centre. The voucher type (model A2) is put in "Voucher Select" where noted.
 VOUCHER_TYPE = {0: 'Voucher Type'}
@@ -336,6 +353,10 @@ template('Sales_inventory.xlsm', 'SALESWIN', 3, TWO_LEDGERS + INVENTORY_MASTERS,
          labels={1: 'Item Voucher Type'}, defaults={1: 'Sales'})
 
 if __name__ == '__main__':
+    # A name given more than once gets one sheet for each, in the order given.
+    workbooks = {}
     for name, sheet, rows in TEMPLATES:
-        write_workbook(name, sheet, rows)
-    print('%d workbooks written' % len(TEMPLATES))
+        workbooks.setdefault(name, []).append((sheet, rows))
+    for name, sheets in workbooks.items():
+        write_workbook(name, sheets)
+    print('%d workbooks written' % len(workbooks))

@@ -13,13 +13,14 @@ namespace ExcelToTally.Tests
     /// <summary>
     /// Each converter family as AccountFacade runs it: the shipped template read by ExcelReader,
     /// rows typed in as a user would, ExtraTableProcessManager, then the converter that
-    /// ExcelFileHelper.GetManager picks. The checks are on the XML Tally would receive.
+    /// ExcelFileHelper.GetManager picks. The checks are on the XML Tally would receive, or on what
+    /// the Tally stand-in holds after it.
     /// </summary>
-    public class ConverterTests
+    public class ConverterTests : IClassFixture<TallyStandInFixture>
     {
-        public ConverterTests()
+        public ConverterTests(TallyStandInFixture tally)
         {
-            AppInfo.CurrentSelection = new CurrentSelection { Company = new Company { Name = "Demo Traders" } };
+            tally.SelectCompany();
         }
 
         /// <summary>The template of the type, read as AccountFacade.Process reads it.</summary>
@@ -41,7 +42,7 @@ namespace ExcelToTally.Tests
         }
 
         /// <summary>The rest of AccountFacade's way to the XML sent to Tally.</summary>
-        private static XElement Convert(AccountType type, DataSet data, ExtraInfo info = null)
+        private static XElement Convert(AccountType type, DataSet data, ExtraInfo info = null, IAccount manager = null)
         {
             info = info ?? new ExtraInfo();
             // Rows read from a sheet come unchanged, as a data adapter's Fill leaves them.
@@ -51,7 +52,12 @@ namespace ExcelToTally.Tests
             {
                 info.IsSimilarVoucherNoSingleEntry = data.Tables[1].Rows[0][7].ToString() == "Yes";
             }
-            string xml = ExcelFileHelper.GetManager(type).ConvertToXml(table, info);
+            return Parse((manager ?? ExcelFileHelper.GetManager(type)).ConvertToXml(table, info));
+        }
+
+        /// <summary>The XML as Tally reads it, with the control characters the converters write.</summary>
+        private static XElement Parse(string xml)
+        {
             using (XmlReader reader = XmlReader.Create(new StringReader(xml), new XmlReaderSettings { CheckCharacters = false }))
             {
                 return XElement.Load(reader);
@@ -129,6 +135,22 @@ namespace ExcelToTally.Tests
             XElement centre = xml.Descendants("ALLLEDGERENTRIES.LIST").ElementAt(1).Descendants("COSTCENTREALLOCATIONS.LIST").Single();
             Assert.Equal("Sales Team", centre.Element("NAME").Value);
             Assert.Equal("-300", centre.Element("AMOUNT").Value);
+        }
+
+        [Fact]
+        public void CostCentreReadsItsSheetOfTheLedgerTemplateAndReachesTally()
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExcelFileHelper.GetFileName(AccountType.Cost_centre));
+            // Without its sheet, Template's read would wait on an error dialog.
+            Assert.NotNull(ExcelReader.ReadWithoutErrorDialog(ExcelFileHelper.GetReaderInfo(AccountType.Cost_centre, path)));
+            DataSet data = Template(AccountType.Cost_centre);
+            data.Tables[1].Columns[11].ColumnName = "Office Rent";
+            Add(data, "AUTO DATE", "2024-04-05", "Voucher Select", "Payment", "VOUCHER NO#", "C-1", "Ledger 1", "HDFC Bank", "Amount 2", "300");
+
+            XElement xml = Convert(AccountType.Cost_centre, data);
+
+            Assert.Equal(new[] { "HDFC Bank 300 NO", "Office Rent -300 YES" }, Entries(xml)[0]);
+            Assert.Equal(1, TallyResponseParser.Parse(TallyODBCManager.SendRequest(xml.ToString(), 600000, true)).Created);
         }
 
         [Fact]
@@ -219,6 +241,86 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void CreditNoteAsInvoiceCreditsThePartyAndDebitsTheOtherLedgers()
+        {
+            DataSet data = Template(AccountType.Credit_note_as_invoice);
+            data.Tables[1].Columns[10].ColumnName = "Sales Return";
+            data.Tables[1].Columns[11].ColumnName = "Output IGST";
+            Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Credit Note", "VOUCHER NO#", "C-1",
+                "PARTY NAME", "Acme Retail", "TOTAL", "1180", "Amount 2", "1000", "Amount 3", "180");
+
+            XElement xml = Convert(AccountType.Credit_note_as_invoice, data);
+
+            Assert.Equal(new[] { "Acme Retail 1180 NO", "Sales Return -1000 YES", "Output IGST -180 YES" }, Entries(xml, "LEDGERENTRIES.LIST").Single());
+        }
+
+        [Fact]
+        public void LedgerValidationKeepsTheLedgerAsPartyAndGivesTheMailingNameToTheBuyer()
+        {
+            DataSet ledger = Template(AccountType.Ledger);
+            Add(ledger, "Ledger Name", "ABC Traders (Pune)", "Group", "Sundry Debtors", "GSTIN NO", "27AAACA9999A1Z1", "MAILING NAME", "ABC Traders Pvt Ltd");
+            TallyODBCManager.SendRequest(Convert(AccountType.Ledger, ledger).ToString(), 600000, true);
+            DataSet data = Template(AccountType.Sales_with_inventory);
+            Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Sales", "PARTY NAME", "ABC Traders (Pune)",
+                "GSTIN", "27AAACA9999A1Z1", "BUYER NAME", "ABC Traders (Pune)", "LEDGER NAME", "Sales", "ITEM NAME", "Widget");
+            data.Tables[0].AcceptChanges();
+            DataTable table = new ExtraTableProcessManager().Process(AccountType.Sales_with_inventory, data, null);
+
+            new LedgerValidationManager().Process(table, AccountType.Sales_with_inventory, ExcelFileHelper.GetManager(AccountType.Sales_with_inventory));
+
+            Assert.Equal("ABC Traders (Pune)", table.Rows[0]["PARTY NAME"]);
+            Assert.Equal("ABC Traders Pvt Ltd", table.Rows[0]["BUYER NAME"]);
+        }
+
+        [Fact]
+        public void ItemVouchersTakeTheCategoryAndCentreFromTheirOwnCells()
+        {
+            foreach (AccountType type in new[] { AccountType.Sales_with_inventory, AccountType.Purchase_with_inventory, AccountType.Sales_order,
+                AccountType.Credit_note_with_inventory, AccountType.Debit_note_with_inventory })
+            {
+                DataSet data = Template(type);
+                Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Sales", "PARTY NAME", "Acme Ltd", "TOTAL", "1000",
+                    "ITEM NAME", "Widget", "QTY", "10", "RATE", "100", "VALUE", "1000", "COST CATEGORY", "Primary Cost Category", "COST CENTRE", "Sales Team");
+
+                XElement category = Convert(type, data).Descendants("CATEGORYALLOCATIONS.LIST").First();
+
+                Assert.Equal("Primary Cost Category", category.Element("CATEGORY").Value);
+                Assert.Equal("Sales Team", category.Descendants("NAME").Single().Value);
+            }
+        }
+
+        [Fact]
+        public void ConsigneeDetailsComeFromTheRow()
+        {
+            AppInfo.CurrentSelection.Company.GSTNo = "27AAAPA1234A1Z5";
+            AppInfo.CurrentSelection.Company.PinCode = "400001";
+            foreach (AccountType type in new[] { AccountType.Multiple_sales, AccountType.Debit_note_multiple_as_invoice, AccountType.Debit_note_with_inventory })
+            {
+                DataSet data = Template(type);
+                Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Sales", "PARTY NAME", "Acme Ltd", "TOTAL", "1000",
+                    "GSTIN", "27AABCA5678B1Z2", "PINCODE", "411001");
+
+                XElement voucher = Convert(type, data).Descendants("VOUCHER").Single();
+
+                Assert.Equal("27AABCA5678B1Z2", voucher.Element("CONSIGNEEGSTIN").Value);
+                Assert.Equal("411001", voucher.Element("CONSIGNEEPINCODE").Value);
+            }
+        }
+
+        [Fact]
+        public void ImportTotalsCountTheItemsOfAPurchase()
+        {
+            DataSet data = Template(AccountType.Purchase_with_inventory);
+            Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Purchase", "VOUCHER NO#", "P-1",
+                "PARTY NAME", "Acme Supplies", "TOTAL", "1180", "LEDGER NAME", "Purchase 18%", "ITEM NAME", "Widget",
+                "QTY", "10", "RATE", "100", "VALUE", "1000", "LEDGER 1", "Input IGST", "AMOUNT 1", "180");
+
+            XElement xml = Convert(AccountType.Purchase_with_inventory, data);
+
+            Assert.Equal(1180m, ImportTransactionTotals.FromRequestXml(xml.ToString()).Single().Amount);
+        }
+
+        [Fact]
         public void PurchaseWithInventoryExAddsTheEWayBill()
         {
             DataSet data = Template(AccountType.Purchase_with_inventory_ex);
@@ -270,6 +372,62 @@ namespace ExcelToTally.Tests
             XElement categoryXml = Convert(AccountType.Cost_centre_category, category).Descendants("COSTCATEGORY").Single();
             Assert.Equal("Projects", categoryXml.Attribute("NAME").Value);
             Assert.Equal("No", categoryXml.Element("ALLOCATENONREVENUE").Value);
+        }
+
+        [Fact]
+        public void AnAmpersandInAStockGroupOrItemStaysEscaped()
+        {
+            DataSet group = Template(AccountType.Stock_group);
+            Add(group, "Group Name", "Hex Bolts", "Under Group", "Nuts & Bolts");
+            Assert.Equal("Nuts & Bolts", Convert(AccountType.Stock_group, group).Descendants("PARENT").Single().Value);
+
+            DataSet item = Template(AccountType.Stock_item);
+            Add(item, "NAME", "Hex Bolt", "Under", "Nuts & Bolts", "UNITS", "Nos", "INTEGRATED TAX", "18", "GODOWN", "Nuts & Bolts Rack");
+            XElement itemXml = Convert(AccountType.Stock_item, item, null, new StockItemTrePointOManager());
+            Assert.Equal("Nuts & Bolts", itemXml.Descendants("PARENT").Single().Value);
+            Assert.Equal("Nuts & Bolts Rack", itemXml.Descendants("GODOWNNAME").First().Value);
+        }
+
+        [Fact]
+        public void StockItemMrpDetailsBelongToTheItem()
+        {
+            DataSet item = Template(AccountType.Stock_item);
+            Add(item, "NAME", "Widget", "UNITS", "Nos", "INTEGRATED TAX", "18", "MRP", "250");
+
+            XElement stockItem = Convert(AccountType.Stock_item, item, null, new StockItemTrePointOManager()).Descendants("STOCKITEM").Single();
+
+            Assert.Equal("250", stockItem.Element("MRPDETAILS.LIST").Descendants("MRPRATE").Single().Value);
+        }
+
+        [Fact]
+        public void HalfOfTheIntegratedRateIsWrittenAsItIs()
+        {
+            DataSet item = Template(AccountType.Stock_item);
+            Add(item, "NAME", "Gold Coin", "UNITS", "Nos", "INTEGRATED TAX", "0.25");
+            DataTable entered = new DataTable();
+            entered.Columns.Add("Name");
+            entered.Columns.Add("Group");
+            entered.Columns.Add("Rate");
+            entered.Rows.Add("Gold Coin", "Primary", "0.25");
+
+            foreach (XElement xml in new[] { Convert(AccountType.Stock_item, item), Convert(AccountType.Stock_item, item, null, new StockItemTrePointOManager()),
+                Parse(new StockItemManagerEx().ConvertToXml(entered, new ExtraInfo())) })
+            {
+                XElement cgst = xml.Descendants("RATEDETAILS.LIST").First(r => r.Element("GSTRATEDUTYHEAD").Value == "CGST");
+                Assert.Equal(" 0.125", cgst.Element("GSTRATE").Value);
+            }
+        }
+
+        [Fact]
+        public void StockItemsWithABlankRateHaveNone()
+        {
+            DataSet item = Template(AccountType.Stock_item);
+            Add(item, "NAME", "Widget", "UNITS", "Nos", "INTEGRATED TAX", "");
+
+            XElement xml = Convert(AccountType.Stock_item, item);
+
+            XElement igst = xml.Descendants("RATEDETAILS.LIST").First(r => r.Element("GSTRATEDUTYHEAD").Value == "IGST");
+            Assert.Equal(" 0", igst.Element("GSTRATE").Value);
         }
 
         [Fact]
