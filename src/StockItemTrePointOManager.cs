@@ -161,7 +161,7 @@ namespace ExcelToTally
                 xmlWriter.WriteEndElement(); // STATENAME
 
                 double IGSTTax = 0;
-                if (row["INTEGRATED TAX"] != DBNull.Value)
+                if (!string.IsNullOrEmpty(row["INTEGRATED TAX"].ToString()))
                 {
                     IGSTTax = Convert.ToDouble(row["INTEGRATED TAX"]);
                 }

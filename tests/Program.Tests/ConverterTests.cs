@@ -428,6 +428,7 @@ namespace ExcelToTally.Tests
 
             XElement igst = xml.Descendants("RATEDETAILS.LIST").First(r => r.Element("GSTRATEDUTYHEAD").Value == "IGST");
             Assert.Equal(" 0", igst.Element("GSTRATE").Value);
+            Assert.NotEmpty(Convert(AccountType.Stock_item, item, null, new StockItemTrePointOManager()).Descendants("STOCKITEM"));
         }
 
         [Fact]
