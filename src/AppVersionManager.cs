@@ -32,11 +32,12 @@ namespace ExcelToTally
         {
             ReadVersions();
             bool isUpdateAvailable = false;
+            if (string.IsNullOrWhiteSpace(AppInfo.LocalApplicationVersion) || string.IsNullOrWhiteSpace(AppInfo.ServerApplicationVersion))
+                return false;
             if (AppInfo.LocalApplicationVersion.Trim() != AppInfo.ServerApplicationVersion.Trim()
-                    || AppInfo.LocalExcelVersion.Trim() != AppInfo.ServerExcelVersion.Trim())
+                    || AppInfo.LocalExcelVersion?.Trim() != AppInfo.ServerExcelVersion?.Trim())
             {
-                // The Version constructor throws on empty or malformed text, e.g. when either read
-                // method returned early and the field was never set.
+                // The Version constructor throws on malformed text.
                 var localVersion = new Version(AppInfo.LocalApplicationVersion);
                 var serverVersion = new Version(AppInfo.ServerApplicationVersion);
                 if (serverVersion > localVersion)
@@ -60,6 +61,7 @@ namespace ExcelToTally
         /// </summary>
         public static void ReadCurrentVersion()
         {
+            AppInfo.LocalApplicationVersion = Application.ProductVersion;
             string localVersionFilePath = FilePathManager.GetFilePath(FileType.AppVersion, Environment.SpecialFolder.ApplicationData);
             if (!File.Exists(localVersionFilePath))
                 return;
@@ -74,7 +76,6 @@ namespace ExcelToTally
             if (localFileVersions.Length != 2)
                 return;
 
-            AppInfo.LocalApplicationVersion = Application.ProductVersion;
             AppInfo.LocalExcelVersion = localFileVersions[1];
         }
 

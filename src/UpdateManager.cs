@@ -26,7 +26,7 @@ namespace ExcelToTally
             }
             catch (Exception ex)
             {
-                // The version check throws when a version could not be read, as when offline.
+                // The version check throws when a version text is malformed.
                 Logger.LogException(ex, "Update check failed", LogLevel.Warning);
                 available = false;
             }
