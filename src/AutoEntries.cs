@@ -101,6 +101,8 @@ namespace ExcelToTally
             if (RoundingDigits < -3 || RoundingDigits > 2)
                 return "Digits must be between " + -3 + " and " + 2 + ".";
             if (RepeatEveryFewDays && EveryFewDays < 1) return "Enter how many days apart the entries should be.";
+            if (!RepeatEveryFewDays && Repeat == AutoEntryRepeat.Monthly && RepeatMonthDay < 1)
+                return "Choose a day of the month from 1 to 31.";
             if (AllowedWeekdays == null || AllowedWeekdays.Count == 0) return "Leave at least one day of the week ticked.";
             if (TargetTotal.HasValue && TargetTotal.Value <= 0) return "The fixed total must be more than zero.";
             return null;
