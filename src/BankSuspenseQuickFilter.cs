@@ -337,8 +337,8 @@ namespace ExcelToTally
         public static string ToggleSearchKeyword(string searchText, string keyword)
         {
             IReadOnlyList<string> allTerms = NormalizeSearchTerms(searchText);
-            // The text terms are flattened into individual words. After a toggle, several
-            // comma-separated text terms come back as one space-joined term.
+            // The text terms are flattened into individual words; a word keeps the comma that
+            // ended its term, so removing one word leaves the other terms as they were.
             var textWords = NormalizePartyKeywords(JoinSearchTerms(allTerms.Where(term => !IsAmountTerm(term)))).ToList();
 
             int existingIndex = textWords.FindIndex(word => MatchesKeyword(word, keyword));
@@ -349,7 +349,11 @@ namespace ExcelToTally
             else
             {
                 // Only the first matching word is removed. A duplicate later in the text stays.
-                textWords.Add(keyword.Trim());
+                // A new keyword goes in as its own term, so existing terms keep their meaning.
+                var appendedTerms = allTerms.Where(term => !IsAmountTerm(term)).ToList();
+                appendedTerms.Add(keyword.Trim());
+                appendedTerms.AddRange(allTerms.Where(IsAmountTerm));
+                return JoinSearchTerms(appendedTerms);
             }
 
             // TrimEnd removes a comma left on the last word so the rebuilt text does not end in an
