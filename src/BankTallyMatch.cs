@@ -305,9 +305,13 @@ namespace ExcelToTally
         {
             string value = row["Amount 1"].ToString();
             decimal amount;
+            // A value with a comma and no point, under a culture whose decimal separator is a
+            // comma, is a decimal comma and goes straight to the current culture.
+            bool decimalComma = value.Contains(",") && !value.Contains(".")
+                && CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == ",";
             // The invariant culture is tried first, so "1,234.50" reads as 1234.50 even when the
             // current culture uses a comma as the decimal separator.
-            if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out amount)
+            if (!decimalComma && decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out amount)
                 || decimal.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out amount))
                 return amount;
 
