@@ -24,7 +24,7 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// Always returns true, even when the write failed and only a warning was logged.
+        /// Returns false when the write failed; the failure is logged as a warning.
         /// </summary>
         public static bool Write(string stateName)
         {
@@ -37,6 +37,7 @@ namespace ExcelToTally
             catch (Exception ex)
             {
                 Logger.LogException(ex, "Failed to write company file", LogLevel.Warning);
+                return false;
             }
 
             return true;
