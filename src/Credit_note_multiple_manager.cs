@@ -91,7 +91,7 @@ namespace ExcelToTally
         {
             // Single quotes are doubled so names like O'Brien stay valid inside the
             // DataTable.Select filter literal.
-            DataRow[] rows = table.Select("[SL No]='" + slNo.Replace("'", "''") + "' and [Party Name]='" + partyName.Replace("'", "''") + "'");
+            DataRow[] rows = table.Select("[SL No]='" + slNo.Replace("'", "''") + "' and ISNULL([Party Name],'')='" + partyName.Replace("'", "''") + "'");
             // rows is never empty here because the key pair was taken from this same table.
             DataRow row = rows[0];
             string Vouchertype = row["Voucher Select"].ToString();
@@ -298,9 +298,9 @@ namespace ExcelToTally
             // are filled.
             if (!row.Table.Columns.Contains(drCr)) return;
             string isDeemedPositive = string.Empty;
-            // Here ISDEEMEDPOSITIVE depends only on position: "NO" for the party line, "YES" for
-            // every other ledger, whatever the Dr/Cr marker.
-            isDeemedPositive = columnPosition > 1 ? "YES" : "NO";
+            // Here ISDEEMEDPOSITIVE follows the Dr/Cr marker: "NO" for "Cr.", "YES" otherwise,
+            // matching the amount sign below.
+            isDeemedPositive = row[drCr].ToString() == "Cr." ? "NO" : "YES";
 
             // Only the exact text "Cr." keeps the amount positive; "Dr.", blanks or other
             // spellings all make it negative.

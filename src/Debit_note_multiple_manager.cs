@@ -288,8 +288,8 @@ namespace ExcelToTally
             string drCr = "Dr# Cr#" + drCrNo;
             if (!row.Table.Columns.Contains(drCr)) return;
             string isDeemedPositive = string.Empty;
-            // Unlike the credit note manager, the flag follows the marker: exactly "Dr." gives
-            // "YES", anything else including blank gives "NO".
+            // The flag follows the marker: exactly "Dr." gives "YES", anything else including
+            // blank gives "NO".
             isDeemedPositive = row[drCr].ToString() == "Dr." ? "YES" : "NO";
 
             if (isDeemedPositive == "YES")
