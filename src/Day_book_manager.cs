@@ -253,9 +253,9 @@ namespace ExcelToTally
             writer.WriteEndElement();
 
             writer.WriteStartElement("PARTYLEDGERNAME");
-            // The ledger always comes from "PARTY NAME", whichever column supplied the buyer name
-            // above.
-            writer.WriteString(firstRow["PARTY NAME"].ToString());
+            // The ledger comes from "PARTY NAME" when that column exists, otherwise from the column
+            // that supplied the buyer name above.
+            writer.WriteString(firstRow[table.Columns.Contains("PARTY NAME") ? "PARTY NAME" : partyName].ToString());
             writer.WriteEndElement();
 
 
