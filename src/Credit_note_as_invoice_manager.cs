@@ -81,7 +81,7 @@ namespace ExcelToTally {
 
         private void GenerateSingleDataTallyMessage(DataRow row, DataTable table, XmlWriter writer) {
             // Apostrophes are doubled to keep the Select filter valid for names such as O'Neil.
-            var rows = table.Select("[SL NO]='" + row["SL NO"].ToString().Replace("'", "''") + "' and [Party Name]='" + row["Party Name"].ToString().Replace("'", "''") + "'");
+            var rows = table.Select((row.IsNull("SL NO") ? "[SL NO] IS NULL" : "[SL NO]='" + row["SL NO"].ToString().Replace("'", "''") + "'") + " and ISNULL([Party Name], '')='" + row["Party Name"].ToString().Replace("'", "''") + "'");
 
             // Only the first row of the group supplies voucher-level fields; the remaining rows
             // add ledger lines.
