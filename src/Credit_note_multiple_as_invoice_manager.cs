@@ -102,7 +102,7 @@ namespace ExcelToTally
             // voucher. Single quotes are doubled because the filter is a string literal, so a name
             // like O'Brien still matches. The pair came from the distinct view of this same table,
             // so drArr holds at least one row.
-            DataRow[] drArr = originalTable.Select("[SL No]='" + slNo.Replace("'", "''") + "' and [Party Name]='" + partyName.Replace("'", "''") + "'");
+            DataRow[] drArr = originalTable.Select("[SL No]='" + slNo.Replace("'", "''") + "' and ISNULL([Party Name], '')='" + partyName.Replace("'", "''") + "'");
             // Header fields are read from the first matching row only; later rows of the same
             // voucher add only ledger lines.
             DataRow dr = drArr[0];

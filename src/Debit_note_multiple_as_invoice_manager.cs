@@ -100,7 +100,7 @@ namespace ExcelToTally
             // Quotes are doubled for the filter literal. All rows sharing this SL No and party
             // form one voucher, and the pair comes from the distinct view, so at least one row
             // matches.
-            DataRow[] drArr = originalTable.Select("[SL No]='" + slNo.Replace("'", "''") + "' and [Party Name]='" + partyName.Replace("'", "''") + "'");
+            DataRow[] drArr = originalTable.Select("[SL No]='" + slNo.Replace("'", "''") + "' and ISNULL([Party Name], '')='" + partyName.Replace("'", "''") + "'");
             // Header fields come from the first matching row only.
             DataRow dr = drArr[0];
 

@@ -149,7 +149,7 @@ namespace ExcelToTally
         {
             // Single quotes are doubled so names containing an apostrophe do not break the
             // DataTable filter expression.
-            var rows = table.Select("[SL No]='" + serialNumber.Replace("'", "''") + "' and [Party Name]='"+partyName.Replace("'", "''")+"'");
+            var rows = table.Select("[SL No]='" + serialNumber.Replace("'", "''") + "' and ISNULL([Party Name], '')='"+partyName.Replace("'", "''")+"'");
             // Header fields (type, dates, address, tax details) come only from the first matching
             // row; later rows in the group contribute ledger lines only.
             var dr = rows[0];

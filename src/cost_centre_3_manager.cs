@@ -64,7 +64,7 @@ namespace ExcelToTally
         {
             // Single quotes are doubled so that names containing an apostrophe still form a valid
             // DataTable filter expression. The filter column names do not depend on case.
-            DataRow[] rows = table.Select("[SL NO]='" + name.Replace("'", "''") + "' and [Party Name]='" + partyName.Replace("'", "''") + "'");
+            DataRow[] rows = table.Select("[SL NO]='" + name.Replace("'", "''") + "' and ISNULL([Party Name], '')='" + partyName.Replace("'", "''") + "'");
             // No matching rows means no TALLYMESSAGE is written for this group.
             if (rows.Length == 0) return;
             DataRow row = rows[0];
