@@ -84,7 +84,7 @@ namespace ExcelToTally
         {
             // Single quotes are doubled so names with apostrophes stay valid inside the Select
             // filter literal.
-            DataRow[] rows = table.Select("[SL No]='" + slNo.Replace("'", "''") + "' and [Party Name]='" + partyName.Replace("'", "''") + "'");
+            DataRow[] rows = table.Select("[SL No]='" + slNo.Replace("'", "''") + "' and ISNULL([Party Name], '')='" + partyName.Replace("'", "''") + "'");
             // rows is never empty because the key pair came from this same table.
             DataRow row = rows[0];
             string Vouchertype = row["Voucher Select"].ToString();
