@@ -485,13 +485,9 @@ namespace ExcelToTally
                             {
                                 // OLE DB lists tables in its own order, which may not match the
                                 // order of the sheet tabs in the workbook.
-                                string firstSheetName = schemaTable.Rows[0]["TABLE_NAME"].ToString();
-
-                                // Remove the $ suffix that OLEDB adds
-                                if (firstSheetName.EndsWith("$"))
-                                {
-                                    firstSheetName = firstSheetName.Substring(0, firstSheetName.Length - 1);
-                                }
+                                // Remove the $ suffix that OLEDB adds, and the quotes around a
+                                // name with spaces
+                                string firstSheetName = SheetFinder.CleanSheetName(schemaTable.Rows[0]["TABLE_NAME"].ToString());
 
                                 return firstSheetName;
                             }

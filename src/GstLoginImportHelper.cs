@@ -525,15 +525,10 @@ namespace ExcelToTally
                             // leftmost tab, and named ranges can appear here too.
                             if (schema != null && schema.Rows.Count > 0)
                             {
-                                // Get the first sheet name (usually ends with $)
-                                string firstSheetName = schema.Rows[0]["TABLE_NAME"].ToString();
-                                // Remove the trailing $ if it exists
-                                if (firstSheetName.EndsWith("$"))
-                                {
-                                    // OLE DB names worksheets with a trailing "$". It is removed
-                                    // because ExcelReader is given the bare sheet name.
-                                    firstSheetName = firstSheetName.Substring(0, firstSheetName.Length - 1);
-                                }
+                                // OLE DB names worksheets with a trailing "$", and quotes a name
+                                // with spaces; both are removed because ExcelReader is given the
+                                // bare sheet name.
+                                string firstSheetName = SheetFinder.CleanSheetName(schema.Rows[0]["TABLE_NAME"].ToString());
                                 return firstSheetName;
                             }
                         }

@@ -90,7 +90,7 @@ namespace ExcelManager
                         // ACE reports worksheets with a trailing dollar sign, which is stripped
                         // here. For example, "Sheet1$" becomes "Sheet1". The first row is taken in
                         // the order the schema table returns.
-                        return schema.Rows[0]["TABLE_NAME"].ToString().TrimEnd('$');
+                        return SheetFinder.CleanSheetName(schema.Rows[0]["TABLE_NAME"].ToString());
                     }
                 }
             }
