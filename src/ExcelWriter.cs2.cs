@@ -102,9 +102,10 @@ namespace ExcelToTally
                     var sheets = excelConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
                     foreach (DataRow row in sheets.Rows)
                     {
-                        // Sheet names come back with a '$' suffix; it is replaced and trimmed so
-                        // the names can be shown and later passed back to Write as SheetName.
-                        row["TABLE_NAME"] = row["TABLE_NAME"].ToString().Replace('$', ' ').Trim();
+                        // Sheet names come back with a '$' suffix, and in single quotes when they
+                        // contain spaces; both are removed so the names can be shown and later
+                        // passed back to Write as SheetName.
+                        row["TABLE_NAME"] = SheetFinder.CleanSheetName(row["TABLE_NAME"].ToString());
                     }
                     return sheets;
                 }
