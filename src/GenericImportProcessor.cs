@@ -390,7 +390,7 @@ namespace ExcelToTally
                     {
                         if (string.IsNullOrWhiteSpace(line)) continue;
 
-                        string[] values = line.Split(',').Select(value => value.Trim().Trim('"')).ToArray();
+                        string[] values = SplitCsvLine(line).Select(value => value.Trim()).ToArray();
                         DataRow row = dataTable.NewRow();
 
                         // Extra values beyond the header count are dropped; missing ones leave the
@@ -411,6 +411,45 @@ namespace ExcelToTally
                 Logger.LogException(ex, "Error reading CSV data", LogLevel.Warning);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Splits one CSV line on commas outside double quotes; "" inside quotes is a literal quote
+        /// </summary>
+        internal static string[] SplitCsvLine(string line)
+        {
+            var values = new List<string>();
+            var current = new System.Text.StringBuilder();
+            bool inQuotes = false;
+
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (c == '"')
+                {
+                    if (inQuotes && i + 1 < line.Length && line[i + 1] == '"')
+                    {
+                        current.Append('"');
+                        i++;
+                    }
+                    else
+                    {
+                        inQuotes = !inQuotes;
+                    }
+                }
+                else if (c == ',' && !inQuotes)
+                {
+                    values.Add(current.ToString());
+                    current.Clear();
+                }
+                else
+                {
+                    current.Append(c);
+                }
+            }
+
+            values.Add(current.ToString());
+            return values.ToArray();
         }
 
         private static DataTable ReadExcelData(string filePath)
@@ -500,9 +539,9 @@ namespace ExcelToTally
                     }
                 }
 
-                // Null is returned when no provider could open the file, and callers treat that as
-                // an empty workbook.
-                return null;
+                // When no provider could open the file, the common-sheet-name fallback below is
+                // used.
+                throw new InvalidOperationException("No OLE DB provider could open the workbook.");
             }
             catch (Exception ex)
             {

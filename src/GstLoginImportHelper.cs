@@ -498,7 +498,7 @@ namespace ExcelToTally
                 
                 // Providers are tried in order until one opens the file, because the installed ACE
                 // or Jet version varies by machine. A .csv or unknown extension leaves the list
-                // empty and returns null.
+                // empty, and the fallback below is used.
                 if (extension == ".xlsx")
                 {
                     connectionStrings.Add($"Provider=Microsoft.ACE.OLEDB.12.0;Data Source={filePath};Extended Properties='Excel 12.0 Xml;HDR=NO;IMEX=1'");
@@ -539,12 +539,10 @@ namespace ExcelToTally
                     }
                 }
                 
-                return null; // No sheets found
+                throw new InvalidOperationException("No OLE DB provider could open the workbook.");
             }
             catch (Exception ex)
             {
-                // This fallback runs only when something outside the per-connection try throws.
-                // Ordinary provider failures end at the null return above instead.
                 Logger.LogException(ex, "Error getting first Excel sheet name, trying fallback", LogLevel.Warning);
                 
                 // As a fallback, try the common sheet names
