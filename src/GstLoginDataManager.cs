@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -46,6 +47,17 @@ namespace ExcelToTally
             }
         }
 
+        /// <summary>
+        /// For a load that is written back: a file that exists but cannot be read throws, so its
+        /// logins are not overwritten with a list that lacks them.
+        /// </summary>
+        public static List<GstLoginRecord> LoadGstLoginsForWrite()
+        {
+            if (!File.Exists(DataFilePath) || new FileInfo(DataFilePath).Length == 0) return [];
+            return JsonManager.Read<List<GstLoginRecord>>(DataFilePath, useEncryption: true)
+                ?? throw new InvalidDataException("The GST login file could not be read.");
+        }
+
         public static bool SaveGstLogins(List<GstLoginRecord> gstLogins)
         {
             try
@@ -66,7 +78,7 @@ namespace ExcelToTally
         {
             try
             {
-                var gstLogins = LoadGstLogins();
+                var gstLogins = LoadGstLoginsForWrite();
                 gstLogins.Add(record);
                 // Each change reloads the whole file and writes the whole list back, so two edits
                 // made at the same time can overwrite each other.

@@ -295,7 +295,7 @@ namespace ExcelToTally
                 }
 
                 // Load existing data
-                var existingData = GstLoginDataManager.LoadGstLogins();
+                var existingData = GstLoginDataManager.LoadGstLoginsForWrite();
                 // Client names are compared case-insensitively. This set holds existing names plus
                 // names added during this run, so a repeated name inside the same file counts as a
                 // duplicate of the earlier row.

@@ -104,7 +104,7 @@ namespace ExcelToTally
             try
             {
                 // Load existing records
-                var existingRecords = GstLoginDataManager.LoadGstLogins();
+                var existingRecords = GstLoginDataManager.LoadGstLoginsForWrite();
 
                 // Add new records
                 existingRecords.AddRange(records);
