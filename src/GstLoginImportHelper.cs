@@ -193,8 +193,8 @@ namespace ExcelToTally
                         return dataTable;
                     }
 
-                    // This uses the same naive comma split as ReadCsvHeaders, so header and data
-                    // columns line up only when no field contains a comma.
+                    // The header uses the same naive comma split as ReadCsvHeaders, so column
+                    // indices match the headers offered for mapping.
                     var headers = headerLine.Split(',').Select(h => h.Trim().Trim('"')).ToArray();
                     
                     // Create columns
@@ -213,7 +213,7 @@ namespace ExcelToTally
                         // TotalRecords.
                         if (!string.IsNullOrWhiteSpace(line))
                         {
-                            var values = line.Split(',').Select(v => v.Trim().Trim('"')).ToArray();
+                            var values = GenericImportHelper.SplitCsvLine(line).Select(v => v.Trim()).ToArray();
                             var row = dataTable.NewRow();
                             
                             // Extra values past the header count are dropped, and missing trailing
