@@ -241,8 +241,6 @@ namespace ExcelToTally
         /// <returns>Column order</returns>
         public override List<string> GetColumnOrder()
         {
-            // "Cost center" here differs from the "Cost centre" field name in GetFieldMappings, so
-            // the two lists do not share that entry.
             return new List<string>
             {
                 "Ledger Name",
@@ -251,7 +249,7 @@ namespace ExcelToTally
                 "GSTIN NO",
                 "Is Inventory  Affected",
                 "Maintain Bill By Bill Balance",
-                "Cost center",
+                "Cost centre",
                 "Opening Balance ",
                 "PAN",
                 "State",
@@ -479,7 +477,7 @@ namespace ExcelToTally
                     // Normalize boolean fields
                     this.NormalizeBooleanField(row, mappings, "Is Inventory  Affected");
                     this.NormalizeBooleanField(row, mappings, "Maintain Bill By Bill Balance");
-                    this.NormalizeBooleanField(row, mappings, "Cost center");
+                    this.NormalizeBooleanField(row, mappings, "Cost centre");
                     this.NormalizeBooleanField(row, mappings, "ECOMMERCE");
                 }
 
@@ -534,7 +532,7 @@ namespace ExcelToTally
                 { "COUNTRY", "India" },
                 { "Is Inventory  Affected", "No" },
                 { "Maintain Bill By Bill Balance", "No" },
-                { "Cost center", "No" },
+                { "Cost centre", "No" },
                 { "REG TYPE", TallyRegistrationTypes.Unregistered },
                 { "ECOMMERCE", "No" }
             };
