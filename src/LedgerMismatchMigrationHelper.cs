@@ -34,6 +34,7 @@ namespace ExcelToTally
 
                 // Find and load legacy files from other locations
                 List<string> legacyPaths = GetAllLegacyPaths();
+                List<string> readableLegacyPaths = new List<string>();
                 // Set only when a legacy file gives at least one company record; a legacy file
                 // that exists but is empty or unreadable leaves it false.
                 bool dataFound = false;
@@ -45,6 +46,10 @@ namespace ExcelToTally
                         Logger.LogException(null, $"Found ledgerMismatch.json at legacy location: {legacyPath}", LogLevel.Info);
 
                         LedgerMismatchData? legacyData = LoadLegacyData(legacyPath);
+                        if (legacyData != null)
+                        {
+                            readableLegacyPaths.Add(legacyPath);
+                        }
                         
                         // A file that loads with zero companies counts as nothing found, so on its
                         // own it neither triggers a save nor merges anything.
@@ -65,8 +70,8 @@ namespace ExcelToTally
                     SaveMigratedData(mergedData, targetPath);
                     Logger.LogException(null, $"Successfully saved merged data to {targetPath}", LogLevel.Info);
 
-                    // Delete all legacy files after successful migration
-                    DeleteLegacyFiles(legacyPaths);
+                    // Delete the legacy files that were read after successful migration
+                    DeleteLegacyFiles(readableLegacyPaths);
                 }
                 else
                 {
@@ -135,8 +140,8 @@ namespace ExcelToTally
         /// <returns>LedgerMismatchData object from target or new empty object</returns>
         private static LedgerMismatchData LoadExistingTargetData(string targetPath)
         {
-            // A target that is missing, unreadable or deserializes to null all give an empty
-            // object, so the migration goes ahead and a later save overwrites the unreadable file.
+            // A missing target gives an empty object; an unreadable one stops the migration, so it
+            // is never overwritten.
             if (File.Exists(targetPath))
             {
                 try
@@ -148,14 +153,16 @@ namespace ExcelToTally
                         Logger.LogException(null, $"Loaded {data.Records?.Count ?? 0} existing company records from target", LogLevel.Info);
                         return data;
                     }
+                    throw new InvalidDataException($"Unreadable target file {targetPath}");
                 }
                 catch (Exception ex)
                 {
                     Logger.LogException(ex, $"Failed to load existing target data from {targetPath}", LogLevel.Warning);
+                    throw;
                 }
             }
 
-            // Return empty object if no existing data or failed to load
+            // Return empty object if no existing data
             return new LedgerMismatchData();
         }
 
