@@ -64,7 +64,7 @@ namespace ExcelToTally
         {
             // A name the user already chose for this slot id wins over any suggestion, so
             // rebuilding the list keeps earlier answers.
-            if (request.ChosenNames.TryGetValue(slot.Id, out var chosen))
+            if (request.ChosenNames != null && request.ChosenNames.TryGetValue(slot.Id, out var chosen))
                 slot.LedgerName = chosen;
             else if (slot.Rate.HasValue)
                 slot.LedgerName = LedgerMatcher.SuggestForRate(slot.Key, slot.Rate.Value, request.Profile);
