@@ -97,9 +97,10 @@ namespace ExcelToTally
 
                         foreach (DataRow row in table.Rows)
                         {
-                            // The row's own "Group" column is passed as the default group. When it
-                            // is anything but "Suspense A/c", the name-based guess is skipped.
-                            UpdateValidation(TallyLedgers, row, "Ledger Name", row["Group"].ToString());
+                            // The row's own "Group" column, or "Suspense A/c" when it is blank, is
+                            // passed as the default group. When it is anything but "Suspense A/c",
+                            // the name-based guess is skipped.
+                            UpdateValidation(TallyLedgers, row, "Ledger Name", string.IsNullOrEmpty(row["Group"].ToString()) ? "Suspense A/c" : row["Group"].ToString());
                         }
                         break;
 
@@ -241,7 +242,7 @@ namespace ExcelToTally
                                             // party goes to "Sundry Debtors" whatever the row
                                             // says.
                                             string partyGroup = !string.IsNullOrEmpty(group) ? group : "Suspense A/c";
-                                            if (string.IsNullOrEmpty(group) && row.Table.Columns.Contains("Group"))
+                                            if (string.IsNullOrEmpty(group) && row.Table.Columns.Contains("Group") && !string.IsNullOrEmpty(row["Group"].ToString()))
                                             {
                                                 partyGroup = row["Group"].ToString();
                                             }
