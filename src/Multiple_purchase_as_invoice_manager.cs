@@ -76,7 +76,7 @@ namespace ExcelToTally
         {
             // Single quotes are doubled for the filter syntax, so a party like "O'Neil" still
             // matches.
-            DataRow[] drs = dataTable.Select("[SL No]='" + sl.Replace("'", "''") + "' and [Party Name]='" + party.Replace("'", "''") + "'");
+            DataRow[] drs = dataTable.Select("[SL No]='" + sl.Replace("'", "''") + "' and " + (string.IsNullOrEmpty(party) ? "([Party Name] IS NULL OR [Party Name]='')" : "[Party Name]='" + party.Replace("'", "''") + "'"));
             // Header fields come from the first matching row only; differing values on later rows
             // of the same voucher are ignored.
             var dr = drs[0];
