@@ -97,7 +97,7 @@ namespace ExcelToTally
 			string op = "=";
 			// Single quotes are doubled because DataTable.Select filters use quoted string
 			// literals. A name like O'Neil would otherwise break the expression.
-			var rows = table.Select("[" + column + "]" + op + "'" + slNo.Replace("'", "''") + "'" + " and [Party Name]" + op + "'" + partyName.Replace("'", "''") + "'");
+			var rows = table.Select("[" + column + "]" + op + "'" + slNo.Replace("'", "''") + "'" + " and IsNull([Party Name], '')" + op + "'" + partyName.Replace("'", "''") + "'");
 			// Header fields (date, party, GST, address, reference) come only from the group's
 			// first row. Later rows contribute ledger lines only.
 			DataRow r = rows[0];
