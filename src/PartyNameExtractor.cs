@@ -181,9 +181,10 @@ namespace ExcelToTally
             if (words.Count == 0 || !words[0].Equals("POS", StringComparison.OrdinalIgnoreCase))
                 return null;
 
-            // Leading masked-card and reference tokens are skipped; tokens after the first
-            // non-matching word are kept even if code-like.
-            List<string> trailing = words.Skip(1).SkipWhile(IsMembershipCardPartialMask).ToList();
+            // Leading masked-card and reference tokens are skipped; stop words and words without
+            // letters (dates, numbers) or with reference numbers among the rest are then dropped.
+            List<string> trailing = words.Skip(1).SkipWhile(IsMembershipCardPartialMask)
+                .Where(word => !StopWords.Contains(word) && !ReferenceNumberRegex.IsMatch(word) && word.Any(char.IsLetter)).ToList();
             // With three or more words the last one is dropped, e.g. "SHOP NAME CITY" gives "SHOP
             // NAME". One or two words are kept whole.
             if (trailing.Count >= 3) trailing.RemoveAt(trailing.Count - 1);
