@@ -82,6 +82,7 @@ namespace ExcelToTally
             // A missing id means this is the first save; a new GUID starts a draft that later
             // saves then reuse.
             string draftId = string.IsNullOrEmpty(extraInfo?.DraftId) ? Guid.NewGuid().ToString("N") : extraInfo.DraftId;
+            if (extraInfo != null) extraInfo.DraftId = draftId;
 
             return new BankWorkDraft
             {
