@@ -134,10 +134,9 @@ namespace ExcelToTally
                         }
 
                         {
-                            // Unlike the place nodes, only tax units used for GST are counted
-                            // here, so the two index sequences can line up with different
-                            // companies.
-                            XmlNodeList gstRegNumberNodes = taxUnitXmlDoc.SelectNodes("//TAXUNIT[USEDFOR='GST']/GSTREGNUMBER");
+                            // Every tax unit is counted here so the index lines up with the
+                            // company list; only tax units used for GST supply a GST number.
+                            XmlNodeList gstRegNumberNodes = taxUnitXmlDoc.SelectNodes("ENVELOPE/BODY/DATA/COLLECTION/TAXUNIT");
                             Logger.LogException(string.Format("GetCompany: GSTREGNUMBER node count={0}", gstRegNumberNodes.Count));
                             i = 0;
                             foreach (XmlNode taxUnitXmlNode in gstRegNumberNodes)
@@ -148,7 +147,11 @@ namespace ExcelToTally
                                     i++;
                                     continue;
                                 }
-                                company[i].GSTNo = taxUnitXmlNode.InnerText;
+                                XmlNode gstRegNumberNode = taxUnitXmlNode.SelectSingleNode("GSTREGNUMBER[../USEDFOR='GST']");
+                                if (gstRegNumberNode != null)
+                                {
+                                    company[i].GSTNo = gstRegNumberNode.InnerText;
+                                }
                                 i++;
                             }
                         }
