@@ -87,8 +87,8 @@ namespace ExcelToTally
 
         private void AddRow(DataRow row1, DataTable table, XmlWriter writer)
         {
-            DataRow[] rows = table.Select("[SL NO]='" + row1["SL NO"].ToString().Replace("'", "''") + "' and " +
-                "[Party Name]='" + row1["Party Name"].ToString().Replace("'", "''")
+            DataRow[] rows = table.Select((row1.IsNull("SL NO") ? "[SL NO] IS NULL" : "[SL NO]='" + row1["SL NO"].ToString().Replace("'", "''") + "'") + " and " +
+                "ISNULL([Party Name], '')='" + row1["Party Name"].ToString().Replace("'", "''")
                 + "'");
 
             // Header values come from the first row of the group; the grouping row is replaced by
