@@ -79,8 +79,8 @@ namespace ExcelToTally
         {
             // Quotes are doubled for the filter. Unlike the purchase path, there is no check for a
             // blank SL NO, so a blank pair still produces a voucher.
-            DataRow[] rows = dt.Select("[SL NO]='" + currentRow["SL NO"].ToString().Replace("'","''") +
-                                       "' and [Party Name]='" +currentRow["Party Name"].ToString().Replace("'","''") + "'");
+            DataRow[] rows = dt.Select(ColumnFilter(currentRow, "SL NO") +
+                                       " and " + ColumnFilter(currentRow, "Party Name"));
             currentRow = rows[0];
             string vName = currentRow["Voucher Select"].ToString();
             string date;
@@ -287,6 +287,15 @@ namespace ExcelToTally
 
 
             writer.WriteEndElement(); //end of LEDGERENTRIES.LIST
+        }
+
+        private static string ColumnFilter(DataRow row, string columnName)
+        {
+            if (row.IsNull(columnName))
+            {
+                return "[" + columnName + "] IS NULL";
+            }
+            return "[" + columnName + "]='" + row[columnName].ToString().Replace("'", "''") + "'";
         }
 
         private static void WriteBasicBuyerFieldsAndPlaceOfSupply(XmlWriter writer, DataRow dr)
