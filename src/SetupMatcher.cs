@@ -69,11 +69,11 @@ namespace ExcelToTally
         {
             var changes = new List<string>();
 
-            foreach (var field in after.FieldMappings)
+            foreach (var field in after.FieldMappings ?? Enumerable.Empty<FieldMapping>())
             {
                 // Fields are paired by FieldName with exact case; a field only in one of the two
                 // Setups is not reported.
-                var previous = before.FieldMappings.FirstOrDefault(item => item.FieldName == field.FieldName);
+                var previous = (before.FieldMappings ?? Enumerable.Empty<FieldMapping>()).FirstOrDefault(item => item.FieldName == field.FieldName);
                 if (previous == null)
                 {
                     continue;
