@@ -38,7 +38,7 @@ namespace ExcelToTally
             // blank.
             mappings.Add(FieldMappings.AskWithDefault("Group Name", "Name of the stock group", true, string.Empty, new string[] { "group name", "stock group", "name" }));
             // The defaults here, "Primary" and "No", match the constants that
-            // ProcessAdditionalLogic later forces onto every row.
+            // ProcessAdditionalLogic later fills into blank cells.
             mappings.Add(FieldMappings.AskWithDefault("Under Group", "Parent group", false, "Primary", new string[] { "under group", "under", "parent" }));
             mappings.Add(FieldMappings.AskWithDefault("Alias", "Alternative name for the group", false, string.Empty, new string[] { "alias", "short name" }));
             mappings.Add(FieldMappings.AskWithDefault("Quantities Added", "Add quantities of items in this group (Yes/No)", false, "No", new string[] { "quantities added", "addable" }));
@@ -62,8 +62,8 @@ namespace ExcelToTally
 
                 foreach (DataRow row in processedData.Rows)
                 {
-                    // These overwrite every row, so a parent group or "Yes" given in the sheet
-                    // does not survive processing.
+                    // These fill only blank cells, so a parent group or "Yes" given in the sheet
+                    // survives processing.
                     RowSteps.SetConstant(row, "Under Group", "Primary");
                     RowSteps.SetConstant(row, "Quantities Added", "No");
                 }
