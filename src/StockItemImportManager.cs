@@ -205,8 +205,8 @@ namespace ExcelToTally
                 foreach (DataRow row in operational.Rows)
                 {
                     // Each call writes the same value as the mapping default, so a value read from
-                    // the sheet for these five columns is replaced on every row rather than only
-                    // filled in when blank, assuming SetConstant assigns unconditionally.
+                    // the sheet for these five columns is kept and the default is only filled in
+                    // when blank.
                     RowSteps.SetConstant(row, "Under", "Primary");
                     RowSteps.SetConstant(row, "GST APPLICABLE", "Applicable");
                     RowSteps.SetConstant(row, "TYPE OF SUPPLY", "Goods");
