@@ -72,8 +72,8 @@ namespace ExcelToTally
                             string unit = table.Columns.Contains("UNITS") ? item["UNITS"].ToString() : string.Empty;
                             string hsn = table.Columns.Contains("HSN/SAC") ? item["HSN/SAC"].ToString() : string.Empty;
                             string taxRate = table.Columns.Contains("INTEGRATED TAX") ? item["INTEGRATED TAX"].ToString() : string.Empty;
-                            // A missing NAME column throws and is caught below, but any items
-                            // already added in the loop are kept.
+                            // A missing NAME column throws and is logged and rethrown below; any
+                            // items already added in the loop are kept.
                             AddIfNotExists(stockItems, item["NAME"].ToString(), unit, hsn, taxRate);
                         }
                         break;
@@ -112,6 +112,7 @@ namespace ExcelToTally
             catch (Exception ex)
             {
                 Logger.LogException(ex, "Failed to validate stock items", LogLevel.Warning);
+                throw;
             }
 
             return (this._tallyItems.Count > 0) ? TallyValidationHelper.ConvertToStockItemTable(this._tallyItems) : null;
