@@ -81,7 +81,9 @@ namespace ExcelToTally
         {
             // Single quotes are doubled so an SL No containing "'" does not break the Select
             // filter expression.
-            var rows = table.Select("[SL No]='" + initRow["SL No"]?.ToString().Replace("'", "''") + "'");
+            var rows = initRow.IsNull("SL No")
+                ? table.Select("[SL No] IS NULL")
+                : table.Select("[SL No]='" + initRow["SL No"]?.ToString().Replace("'", "''") + "'");
             // rows always has at least one row because the SL No was taken from this same table.
             var row = rows[0];
             xmlWriter.WriteStartElement("TALLYMESSAGE");
