@@ -34,6 +34,7 @@ namespace ExcelToTally
                 List<string> legacyLocations = GetLegacyLocationsList();
                 
                 bool hasLegacyData = false;
+                List<string> migratedLocations = new List<string>();
                 
                 // Attempt to migrate from each legacy location
                 foreach (string legacyLocation in legacyLocations)
@@ -54,6 +55,7 @@ namespace ExcelToTally
                             // Merge legacy data with existing data
                             existingData = MergeDataIntoTarget(existingData, legacyData);
                             hasLegacyData = true;
+                            migratedLocations.Add(legacyLocation);
                         }
                     }
                 }
@@ -67,7 +69,7 @@ namespace ExcelToTally
                     Logger.LogException(null, "Successfully saved merged data to " + targetPath, LogLevel.Info);
 
                     // Clean up legacy files after successful migration
-                    CleanupLegacyFiles(legacyLocations);
+                    CleanupLegacyFiles(migratedLocations);
                 }
                 else
                 {
@@ -135,15 +137,17 @@ namespace ExcelToTally
                         Logger.LogException(null, string.Format("Loaded {0} existing company records from target", targetData.Records?.Count ?? 0), LogLevel.Info);
                         return targetData;
                     }
+                    throw new InvalidDataException("Unreadable target file " + targetPath);
                 }
                 catch (Exception ex)
                 {
                     Logger.LogException(ex, "Failed to load existing target data from " + targetPath, LogLevel.Warning);
-                    // Continue with new data object if there's a read issue
+                    // Rethrown so an unreadable target file is not replaced with empty data
+                    throw;
                 }
             }
             
-            // Also reached when the target file does not exist.
+            // Reached only when the target file does not exist.
             return new BankSupenseData();
         }
 
