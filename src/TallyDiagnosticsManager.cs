@@ -289,9 +289,9 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// Builds a fresh list from running processes only, ignoring the saved config. InstallPath
-        /// here is the directory of the executable, unlike the merge above, which stores the
-        /// executable path.
+        /// Builds a fresh list from running processes only, ignoring the saved config. The merge
+        /// above stores RunningTallyInfo.ExecutablePath, which holds the install folder, as
+        /// InstallPath; here its parent folder is stored.
         /// </summary>
         public static List<TallyInstallation> GetAllTallyInstallations()
         {
@@ -326,8 +326,8 @@ namespace ExcelToTally
 
         /// <summary>
         /// Groups every entry, not only the running ones, by Port. Two saved entries on the same
-        /// port count as a conflict as soon as any entry is running. A null Port can also form a
-        /// group.
+        /// port count as a conflict as soon as any entry is running. Entries with a null Port are
+        /// not reported as a conflict.
         /// </summary>
         public static Dictionary<string, List<TallyInstallation>> DetectPortConflicts(List<TallyInstallation> installations)
         {
@@ -337,7 +337,7 @@ namespace ExcelToTally
                 LogDebug("Checking for port conflicts...");
                 var result = installations
                     .GroupBy(i => i.Port)
-                    .Where(g => g.Count() > 1)
+                    .Where(g => g.Key != null && g.Count() > 1)
                     .ToDictionary(g => g.Key, g => g.ToList());
                 if (result.Count > 0)
                     LogDebug($"Found {result.Count} port conflicts");
