@@ -17,9 +17,9 @@ namespace ExcelToTally
                 var doc = new XmlDocument();
                 doc.LoadXml(responseXml);
 
-                // FirstChild is read as the root, so a declaration or comment before the root
-                // element would leave every count at zero.
-                var root = doc.FirstChild;
+                // The document element is read as the root, so a declaration or comment before
+                // the root element is passed over.
+                var root = doc.DocumentElement;
                 if (root == null || !root.HasChildNodes) return data;
 
                 // Only direct children of that node are read; counts nested deeper are not picked
