@@ -435,7 +435,11 @@ namespace ExcelToTally
             }
             lastLine[ledgerColumn] = ledgers.RoundOff;
             lastLine[amountColumn] = Math.Abs(difference).ToString();
-            lastLine[VoucherFields.Sign(slot)] = difference > decimal.Zero ? profile.LineSign : profile.PartySign;
+            string signColumn = VoucherFields.Sign(slot);
+            if (RowSteps.Has(lastLine, signColumn))
+            {
+                lastLine[signColumn] = difference > decimal.Zero ? profile.LineSign : profile.PartySign;
+            }
         }
 
         private bool WithinThreshold(decimal difference)
