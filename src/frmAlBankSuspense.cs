@@ -69,6 +69,10 @@ namespace ExcelToTally
             if (list != null)
             {
                 suspenseTable = AiBankSuspenseHelper.GetTable(list);
+                foreach (DataRow row in suspenseTable.Rows)
+                {
+                    row["Count"] = BankSuspenseTable.CountNarrationMatches(bankStatementTable, row["NarrationKeyword"]?.ToString());
+                }
             }
         }
 
@@ -200,9 +204,10 @@ namespace ExcelToTally
 
         private void btnApply_Click(object sender, EventArgs e)
         {
-            // Commits any cell still in edit mode so its value is in suspenseTable before the
-            // entities are built.
+            // Commits any cell still in edit mode, and any pending new row, so its value is in
+            // suspenseTable before the entities are built.
             dgvBankSuspense.EndEdit();
+            BindingContext[suspenseTable].EndCurrentEdit();
             List = AiBankSuspenseHelper.GetEntity(suspenseTable);
             // Cleared before Close so the unsaved-changes prompt does not appear for an applied
             // result.
