@@ -574,9 +574,13 @@ namespace ExcelToTally
                             string text3 = text2.Replace('>', ' ').Trim();
                             if (!string.IsNullOrEmpty(text3))
                             {
-                                // This assigns rather than appends, so conditions built from
-                                // earlier parts are replaced.
-                                _filter = "[AMOUNT 1] > " + text3;
+                                // This appends, so conditions built from earlier parts are
+                                // kept.
+                                if (!string.IsNullOrEmpty(_filter))
+                                {
+                                    _filter += " AND ";
+                                }
+                                _filter = _filter + "[AMOUNT 1] > " + text3;
                             }
                         }
                         else if (text2.Contains("<"))
