@@ -97,9 +97,9 @@ public class frmDataTools : BaseForm
                     // waiting for Open Template.
                     OpenSavedKeywords(AccountType.BankSuspenseClear);
                     return;
-                // This case changes only the highlight and opens the editor; _selectedTool keeps
-                // its earlier value.
+                // This case records Ledger as the tool, changes the highlight and opens the editor.
                 case "btnLedgerMapping":
+                    _selectedTool = AccountType.Ledger;
                     ActiveButton(btn);
                     OpenSavedKeywords(AccountType.Ledger);
                     return;
