@@ -523,8 +523,10 @@ namespace ExcelToTally
             int daysRemaining = AppInfo.LicenseInfo.BalanceDays <= 3 ? AppInfo.LicenseInfo.BalanceDays : 0;
             DialogService.ShowExportResult(ExportResult.ForExport(AccountType.Payments, paymentRows.Length + receiptRows.Length, tallyResponse, requestTimer.Elapsed, daysRemaining, recordedImport));
 
-            // The list is cleared once the result has been shown, whatever Tally reported.
-            entryTable.Clear();
+            // The sent entries are removed once the result has been shown, whatever Tally reported.
+            // Entries of any other voucher type stay in the list.
+            foreach (DataRow sentRow in paymentRows.Concat(receiptRows))
+                entryTable.Rows.Remove(sentRow);
             UpdateEntryCount();
         }
 
