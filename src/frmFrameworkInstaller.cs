@@ -460,6 +460,7 @@ namespace ExcelToTally
             // rather than installing again. Removing the handler first keeps a second success from
             // adding a second restart handler.
             btnInstall.Click -= btnInstall_Click;
+            btnInstall.Click -= BtnRestart_Click;
             btnInstall.Click += BtnRestart_Click;
             
             btnClose.Text = "Close";
