@@ -157,6 +157,12 @@ namespace ExcelToTally
             }
         }
 
+        private void dgvFieldMapping_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+        {
+            if (dgvFieldMapping.IsCurrentCellDirty && dgvFieldMapping.CurrentCell is DataGridViewComboBoxCell)
+                dgvFieldMapping.CommitEdit(DataGridViewDataErrorContexts.Commit);
+        }
+
         private void UpdateMapping()
         {
             try
@@ -562,6 +568,7 @@ namespace ExcelToTally
             this.dgvFieldMapping.Size = new Size(407, 298);
             this.dgvFieldMapping.TabIndex = 0;
             this.dgvFieldMapping.CellValueChanged += new DataGridViewCellEventHandler(this.dgvFieldMapping_CellValueChanged);
+            this.dgvFieldMapping.CurrentCellDirtyStateChanged += new EventHandler(this.dgvFieldMapping_CurrentCellDirtyStateChanged);
             // 
             // colMapTo
             // 
