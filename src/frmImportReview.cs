@@ -130,8 +130,9 @@ namespace ExcelToTally
             dgvData.DataSource = _data.DefaultView;
             foreach (DataGridViewColumn column in dgvData.Columns)
             {
-                // Columns with no value in any row are hidden, including designer columns.
-                column.Visible = HasAnyValue(column.DataPropertyName);
+                // Columns with no value in any row are hidden, including designer columns. Ledger 2
+                // always stays visible so it can be filled in.
+                column.Visible = column == colLedgerTwo || HasAnyValue(column.DataPropertyName);
             }
         }
 
@@ -172,7 +173,7 @@ namespace ExcelToTally
             cmbVoucherType.Text = fromExcel.Length > 0 ? fromExcel : _request.Profile.VoucherType;
             PaintVoucherTypeBox();
             // This holds the Excel value, not the box text. When Excel had no type, the next apply
-            // sees a change from empty, and every row is filled with the profile default.
+            // sees a change from empty, and every blank row is filled with the profile default.
             _lastAppliedVoucher = fromExcel;
         }
 
@@ -264,15 +265,15 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// A row counts as untouched when it is blank, when nothing had been applied before, or
-        /// when it still holds the last applied type. A row the user set to some other type is left
+        /// A row counts as untouched when it is blank or when it still holds the last applied
+        /// type. A row the user set to some other type is left
         /// as it is. Example: previous "Sales", new "GST Sales". Rows holding "Sales" or blank
         /// change, and a row holding "Export" stays.
         /// </summary>
         private static bool WasUntouched(DataRow row, string previous)
         {
             string current = RowSteps.Text(row, "Voucher Select");
-            return current.Length == 0 || previous.Length == 0 || current == previous;
+            return current.Length == 0 || current == previous;
         }
 
         /// <summary>
@@ -577,12 +578,13 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// Up to three distinct final names are listed, each with that row's rate added. Example:
+        /// Up to three distinct final names are listed, each with that row's rate added (the
+        /// exempt ledger as typed). Example:
         /// five names become "A, B, C …".
         /// </summary>
-        private static string PreviewList(string ledgerTwo, List<DataRow> rows)
+        private string PreviewList(string ledgerTwo, List<DataRow> rows)
         {
-            var names = rows.Select(row => RateLedgerName.For(ledgerTwo, row)).Distinct().ToList();
+            var names = rows.Select(row => IsExempt(ledgerTwo) ? ledgerTwo : RateLedgerName.For(ledgerTwo, row)).Distinct().ToList();
             string shown = string.Join(", ", names.Take(3));
             return names.Count <= 3 ? shown : shown + " …";
         }
@@ -637,10 +639,10 @@ namespace ExcelToTally
             }
 
             // Each row gets the typed ledger with that row's own rate added, so one replace can
-            // produce several names.
+            // produce several names. The exempt ledger is a whole name and is written as typed.
             foreach (DataRow row in ledgerRows)
             {
-                row[_ledgerTwoField] = RateLedgerName.For(ledgerTwo, row);
+                row[_ledgerTwoField] = IsExempt(ledgerTwo) ? ledgerTwo : RateLedgerName.For(ledgerTwo, row);
             }
 
             ApplyVoucherType(voucherRows, voucherType);
