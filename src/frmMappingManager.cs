@@ -199,13 +199,13 @@ namespace ExcelToTally
                     var row = new DataGridViewRow();
                     row.CreateCells(dgvMappings);
                     
-                    row.Cells["Select"].Value = false;
-                    row.Cells["MappingName"].Value = config.ConfigurationName;
-                    row.Cells["AccountTypeName"].Value = config.AccountType.ToString().Replace("_", " ");
+                    row.Cells[dgvMappings.Columns["Select"].Index].Value = false;
+                    row.Cells[dgvMappings.Columns["MappingName"].Index].Value = config.ConfigurationName;
+                    row.Cells[dgvMappings.Columns["AccountTypeName"].Index].Value = config.AccountType.ToString().Replace("_", " ");
                     // In these format strings '/' and ':' are culture-sensitive separators, so the
                     // text shown follows the current culture's date and time separators.
-                    row.Cells["CreatedDate"].Value = config.CreatedDate.ToString("dd/MM/yyyy");
-                    row.Cells["LastModified"].Value = config.LastModified.ToString("dd/MM/yyyy HH:mm");
+                    row.Cells[dgvMappings.Columns["CreatedDate"].Index].Value = config.CreatedDate.ToString("dd/MM/yyyy");
+                    row.Cells[dgvMappings.Columns["LastModified"].Index].Value = config.LastModified.ToString("dd/MM/yyyy HH:mm");
                     
                     // Store the configuration object in the row tag
                     row.Tag = config;
