@@ -760,9 +760,9 @@ namespace ExcelToTally
         {
             Cursor = busy ? Cursors.WaitCursor : Cursors.Default;
             SetTableSelectionEnabled(busy);
-            // The checkbox reloads the cleaned tables, so it is enabled only on the Cleaned tab
-            // and never while a load is running.
-            chkDetectMissing.Enabled = !busy && tabData.SelectedTab == tabCleaned;
+            // The checkbox reloads the cleaned tables, so it is never enabled while a load is
+            // running; it is shown only on the Cleaned tab.
+            chkDetectMissing.Enabled = !busy;
             btnSortByDate.Enabled = !busy && HasLoadedTables();
             // The range boxes are enabled only when some row has a positive serial number;
             // otherwise TryReadRowRange ignores them anyway.
