@@ -230,8 +230,8 @@ namespace ExcelToTally
             try
             {
                 AccountType currentAccountType = DetermineAccountType();
-                TutorialTopicMapper.GetDynamicTutorialTopic(this.GetType().Name, currentAccountType);
-                frmVideoTutorials videoTutorialsForm = new frmVideoTutorials("");
+                var tutorialTopic = TutorialTopicMapper.GetDynamicTutorialTopic(this.GetType().Name, currentAccountType);
+                frmVideoTutorials videoTutorialsForm = new frmVideoTutorials(tutorialTopic);
                 videoTutorialsForm.ShowDialog();
             }
             catch (Exception ex)
