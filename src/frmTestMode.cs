@@ -398,8 +398,15 @@ namespace ExcelToTally
 
         private void BtnConvertGstr_Click(object sender, EventArgs e)
         {            
-            GstrFacadeManager.Gstr2a2bImport(new string[] { this.txt2A.Text }, new string[] { this.txt2B.Text});
-            MessageBox.Show("Export To Tally Successful..!!");
+            try
+            {
+                GstrFacadeManager.Gstr2a2bImport(new string[] { this.txt2A.Text }, new string[] { this.txt2B.Text});
+                MessageBox.Show("Export To Tally Successful..!!");
+            }
+            catch (Exception ex)
+            {
+                ErrorHandler.HandleError(ex);
+            }
         }
 
         private void SstDigital_Click(object sender, EventArgs e)
