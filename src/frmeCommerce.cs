@@ -222,6 +222,7 @@ namespace ExcelToTally
             // cmbeCommerce
             // 
             this.cmbeCommerce.Font = new Font("Segoe UI", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.cmbeCommerce.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbeCommerce.FormattingEnabled = true;
             this.cmbeCommerce.Location = new Point(154, 18);
             this.cmbeCommerce.Margin = new Padding(2, 3, 2, 3);
