@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -46,6 +47,35 @@ namespace ExcelToTally.Tests
             // Another company's keywords go through the same rule set.
             Assert.Equal(1, BankSuspenseMappings.ApplyRecords(table, new[] { new BankSuspenseClearExRecord { SearchText = "Narration LIKE '%ATM%'", Ledger = "Cash", ColumnIndex = 1 } }));
             Assert.Equal("Cash", Ledger(table, 2));
+        }
+
+        [Fact]
+        public void MigratingLegacyKeywordsLeavesAnUnreadableSavedFileAlone()
+        {
+            string target = FilePathManager.GetSuspenseClearFilePath();
+            string legacyRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CISCO-Ex");
+            string legacy = Path.Combine(legacyRoot, "META-DATA", "ASSEMBLY", "suspenseClear.json");
+            byte[] Keep(string path) => File.Exists(path) ? File.ReadAllBytes(path) : null;
+            void Put(string path, byte[] bytes) { if (bytes == null) File.Delete(path); else File.WriteAllBytes(path, bytes); }
+            byte[] savedTarget = Keep(target), savedLegacy = Keep(legacy);
+            bool hadLegacyRoot = Directory.Exists(legacyRoot);
+            Directory.CreateDirectory(Path.GetDirectoryName(legacy));
+            try
+            {
+                const string cutShort = "{\"Records\":[{\"CompanyName\":\"Saved Co\",\"Records\":[";
+                File.WriteAllText(target, cutShort);
+                File.WriteAllText(legacy, "{\"Records\":[{\"CompanyName\":\"Legacy Co\"}]}");
+                SuspenseClearMigrationHelper.MigrateSuspenseClearData();
+                Assert.Equal(cutShort, File.ReadAllText(target));
+            }
+            finally
+            {
+                Put(target, savedTarget);
+                if (hadLegacyRoot)
+                    Put(legacy, savedLegacy);
+                else
+                    Directory.Delete(legacyRoot, true);
+            }
         }
 
         [Fact]

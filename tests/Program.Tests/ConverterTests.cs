@@ -255,6 +255,29 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void PurchaseAsInvoiceAndStockJournalConvertWithNumericSlNosAndATotalsRow()
+        {
+            DataSet data = Template(AccountType.Purchase_as_invoice);
+            // A sheet of numeric SL NOs is read as a number column.
+            data.Tables[0].Columns["SL NO"].DataType = typeof(double);
+            data.Tables[1].Columns[10].ColumnName = "Purchase 18%";
+            Add(data, "SL NO", "1", "AUTO DATE", "2024-04-05", "Voucher Select", "Purchase", "VOUCHER NO#", "P-3",
+                "PARTY NAME", "Acme Supplies", "TOTAL", "1000", "Amount 2", "1000");
+            Add(data, "TOTAL", "1000");
+
+            XElement xml = Convert(AccountType.Purchase_as_invoice, data);
+
+            Assert.Equal(new[] { "Acme Supplies 1000 NO", "Purchase 18% -1000 YES" }, Entries(xml, "LEDGERENTRIES.LIST")[0]);
+
+            DataSet journal = Template(AccountType.Stock_journal);
+            journal.Tables[0].Columns["SL No"].DataType = typeof(double);
+            Add(journal, "SL No", "1", "Date", "2024-04-05", "STOCK ITEM IN", "Widget", "QTY IN", "10", "RATE IN", "100", "AMOUNT IN", "1000");
+            Add(journal, "AMOUNT IN", "1000");
+            XElement consumed = Convert(AccountType.Stock_journal, journal).Descendants("VOUCHER").First();
+            Assert.Contains("Widget", consumed.Descendants("STOCKITEMNAME").Select(e => e.Value));
+        }
+
+        [Fact]
         public void LedgerValidationKeepsTheLedgerAsPartyAndGivesTheMailingNameToTheBuyer()
         {
             DataSet ledger = Template(AccountType.Ledger);

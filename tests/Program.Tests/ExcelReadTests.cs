@@ -87,6 +87,23 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void ABankStatementSheetNameWithASpaceIsFoundAndRead()
+        {
+            string path = Path.Combine(folder, "statement.xlsx");
+            using (var workbook = new XLWorkbook())
+            {
+                var sheet = workbook.AddWorksheet("Bank Statement");
+                sheet.Cell("A1").Value = "Date"; sheet.Cell("B1").Value = "Narration";
+                sheet.Cell("A2").Value = "05-04-2024"; sheet.Cell("B2").Value = "NEFT ACME";
+                workbook.SaveAs(path);
+            }
+
+            Assert.Equal("Bank Statement", ExcelReader.GetFirstSheetName(path));
+            DataSet read = ExcelReader.ReadWithoutErrorDialog(ExcelFileHelper.GetBankReaderInfo(AccountType.Dravivia_Bank, path));
+            Assert.Equal("NEFT ACME", read.Tables[0].Rows[0]["Narration"]);
+        }
+
+        [Fact]
         public void CsvReadsWithItsHeaderRow()
         {
             string path = Path.Combine(folder, "orders.csv");

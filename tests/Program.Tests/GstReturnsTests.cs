@@ -238,6 +238,46 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void AQuotedCommaInAnImportedGstPasswordIsKept()
+        {
+            string client = "Client " + Guid.NewGuid().ToString("N");
+            string csv = Path.Combine(folder, "logins.csv");
+            File.WriteAllLines(csv, new[] { "Client Name,GST User ID,GST Password", client + ",acme,\"pa,ss\"" });
+            // The reads the GST login screen's Map Columns & Import makes.
+            GenericColumnMapping mapping = GstLoginImportProcessor.CreateGstLoginMapping(GenericImportHelper.ReadFileHeaders(csv));
+            try
+            {
+                Assert.True(GstLoginImportProcessor.ProcessGstLoginImport(csv, mapping).Success);
+                Assert.Equal("pa,ss", GstLoginDataManager.GetGstLoginByClientName(client).GSTPassword);
+            }
+            finally
+            {
+                GstLoginDataManager.SaveGstLogins(GstLoginDataManager.LoadGstLogins().Where(r => r.ClientName != client).ToList());
+            }
+        }
+
+        [Fact]
+        public void AddingAGstLoginLeavesAnUnreadableLoginFileAlone()
+        {
+            string file = FilePathManager.GetFilePath(FileType.GstLoginData, Environment.SpecialFolder.ApplicationData);
+            byte[] saved = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            try
+            {
+                File.WriteAllText(file, "not a login list");
+                Assert.False(GstLoginDataManager.AddGstLogin(new GstLoginRecord { ClientName = "Client", GSTUserId = "acme", GSTPassword = "pass" }));
+                Assert.Equal("not a login list", File.ReadAllText(file));
+            }
+            finally
+            {
+                if (saved == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllBytes(file, saved);
+            }
+        }
+
+        [Fact]
         public void AmazonShipmentsBecomeSalesAndRefundsCreditNotesWithPositiveAmounts()
         {
             string csv = Path.Combine(folder, "amazon.csv");

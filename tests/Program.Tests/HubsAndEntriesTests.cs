@@ -156,6 +156,36 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void AContraEntryNotSentByExportStaysInTheList()
+        {
+            using (var form = new frmForm1())
+            using (var answer = new Timer { Interval = 200 })
+            {
+                form.Show();
+                Find<DateTimePicker>(form, "dtpDate").Value = new DateTime(2024, 6, 11);
+                foreach (string[] typed in new[] { new[] { "Payment", "Office Rent", "HDFC Bank" }, new[] { "Contra", "HDFC Bank", "Cash" } })
+                {
+                    Find<Control>(form, "cmbVoucher").Text = typed[0];
+                    Find<Control>(form, "cmbDebit").Text = typed[1];
+                    Find<Control>(form, "cmbCredit").Text = typed[2];
+                    Find<TextBox>(form, "txtAmount").Text = "400";
+                    Find<Button>(form, "btnAdd").PerformClick();
+                }
+
+                // The result window is closed.
+                answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                answer.Start();
+                Call(form, "ExportEntries");
+                answer.Stop();
+
+                var entries = (DataTable)typeof(frmForm1).GetField("entryTable", Private).GetValue(form);
+                Assert.Equal(new[] { "Contra" }, entries.Rows.Cast<DataRow>().Select(r => (string)r["Voucher Select"]));
+                form.ConfirmBeforeClose = false;
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ATallyNameRejectedInTheLedgerScreenLeavesTheSheetsName()
         {
             var entries = new DataTable();

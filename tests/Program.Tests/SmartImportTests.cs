@@ -150,6 +150,62 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void ASavedSetupIsListedInTheMappingManager()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "si-setups-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            FilePathManager.SetExcelTallyMappingFolder(folder);
+            try
+            {
+                ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
+                {
+                    ConfigurationName = "Register",
+                    AccountType = AccountType.Multiple_purchase_as_invoice,
+                    FieldMappings = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice)
+                });
+                using (var manager = new frmMappingManager())
+                {
+                    manager.Show();
+                    DataGridView grid = (DataGridView)manager.Controls.Find("dgvMappings", true).Single();
+                    Assert.Equal(new[] { "Register" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["MappingName"].Value));
+                }
+            }
+            finally
+            {
+                FilePathManager.SetExcelTallyMappingFolder(null);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ReplacingLedgerTwoWithTheExemptLedgerWritesItAsTyped()
+        {
+            DataTable posted = new DataTable();
+            foreach (string column in new[] { "SL NO", "PARTY NAME", "Voucher Select", "TAXABLE VALUE", "GST RATE", "Ledger 2", "Amount 2" }) posted.Columns.Add(column);
+            posted.Rows.Add("A-1", "Acme Supplies", "Purchase", "1000", "18", "Purchase Local GST @ 18%", "1000");
+            var request = new ImportReviewRequest
+            {
+                Table = posted, Profile = VoucherProfile.For(AccountType.Multiple_purchase_as_invoice), ReverseChargeBills = new List<BillReference>(),
+                RenamedParties = new List<RenamedParty>(), NotMatchingBills = new List<BillGap>(), Matcher = new LedgerMatcher(new List<TallyItem>()),
+                ExemptLedger = "Exempt Purchase GST"
+            };
+            using (var review = new frmImportReview(request))
+            using (var confirm = new Timer { Interval = 200 })
+            {
+                review.Show();
+                review.Controls.Find("cmbReplaceLedger", true).Single().Text = "Exempt Purchase GST";
+                // The confirmation is answered Apply.
+                confirm.Tick += (s, e) => Application.OpenForms.OfType<frmConfirmBulkApply>().ToList().ForEach(dialog => Click(dialog, "btnApply"));
+                confirm.Start();
+                ((Button)review.Controls.Find("btnReplace", true).Single()).PerformClick();
+                confirm.Stop();
+                review.ConfirmBeforeClose = false;
+                review.Close();
+            }
+            Assert.Equal("Exempt Purchase GST", posted.Rows[0]["Ledger 2"]);
+        }
+
+        [Fact]
         public void SetupPickedForAFileWithoutOneOfItsColumnsLeavesThatDetailNeeded()
         {
             string folder = Path.Combine(Path.GetTempPath(), "si-setups-" + Guid.NewGuid().ToString("N"));
