@@ -88,7 +88,7 @@ namespace ExcelToTally
         {
             var formattedDate = FormatDateForDisplay(dateString);
 
-            // ISSUE 16, Requirement 3: a proper UI dialog, not a plain MessageBox.
+            // A proper UI dialog, not a plain MessageBox.
             var title  = "Export failed — Voucher date is outside company financial year";
             var reason = "The voucher date " + formattedDate + " is not within the company's financial year in Tally.";
             var action = "Fix:\r\n" +
@@ -156,7 +156,7 @@ namespace ExcelToTally
 
         private static TallyResponseResult HandleRegularError(string errorText, Func<string> retryCallback)
         {
-            // ISSUE 16, Requirement 3: a proper UI dialog, not a plain MessageBox.
+            // A proper UI dialog, not a plain MessageBox.
             const string title  = "Tally Export Error";
             const string reason = "An error occurred while exporting to Tally:";
 

@@ -26,7 +26,7 @@ namespace ExcelToTally
                               .Where(element =>
                               {
                                   // Ledger masters from the master import
-                                  // wrapper carry no ACTION at all (ISSUE 13);
+                                  // wrapper carry no ACTION at all;
                                   // they were still created by the push, so
                                   // they must be in the undo set too. Only an
                                   // explicit Modify or Cancel is left alone,
@@ -152,7 +152,7 @@ namespace ExcelToTally
 
         /// <summary>
         /// True only when every Create target is a VOUCHER that can be looked up in
-        /// Tally by its REMOTEID (ISSUE 115 item 2). Masters can be matched by NAME
+        /// Tally by its REMOTEID. Masters can be matched by NAME
         /// and left for the user to delete by hand, but a voucher that would come
         /// back as DUPLICATE and be left standing is worse than one Tally would not
         /// delete at all, so it is checked up front.
@@ -171,7 +171,7 @@ namespace ExcelToTally
         }
 
         /// <summary>
-        /// True when the request asks Tally to ignore duplicates (ISSUE 116). A
+        /// True when the request asks Tally to ignore duplicates. A
         /// duplicate there is reported as IGNORED rather than ERRORS, so a delete
         /// that came back with IGNORED set is not proof that anything was cancelled.
         ///

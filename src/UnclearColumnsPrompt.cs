@@ -13,9 +13,9 @@ namespace ExcelToTally
         /// 
         /// A column lands here for one of two reasons:
         ///   - its heading mentions tax (e.g. "GST 18%", "IGST") even though it holds an
-        ///     amount, so it may really be the taxable value (ISSUE 9);
+        ///     amount, so it may really be the taxable value;
         ///   - its heading could not be matched to any of our field lists at all, so it
-        ///     may be some column we have never seen before (ISSUE 12).
+        ///     may be some column we have never seen before.
         /// </summary>
         public static UnclearColumnChoice Ask(IWin32Window owner, SheetConversion conversion)
         {
@@ -31,7 +31,7 @@ namespace ExcelToTally
                 return UnclearColumnChoice.LeaveOut;
             }
 
-            // ISSUE 16, Requirement 3: a proper UI dialog, not a system messagebox, with
+            // A proper UI dialog, not a system messagebox, with
             // full details of the header mismatch, the other ignored columns, and which
             // GST rate the taxable value would be imported at.
             using (var dialog = new frmMessageBox(
@@ -69,7 +69,7 @@ namespace ExcelToTally
             lines.AddRange(conversion.TaxableLookalikes
                 .Select(lookalike => DescribeLookalike(lookalike, conversion.IsLookalikeProvenByAmounts)));
 
-            // ISSUE 16, Requirement 2: also say what happens to the other ignored
+            // Also say what happens to the other ignored
             // columns, so the user is not left wondering whether they have the whole
             // picture.
             var others = conversion.UnclearColumns
@@ -83,7 +83,6 @@ namespace ExcelToTally
                 lines.Add("Either way, these columns will be left out: " + string.Join(", ", others));
             }
 
-            // ISSUE 16, Requirement 3.
             lines.Add(string.Empty);
             // The button texts repeat the dialog's choice labels, so they must change if the
             // labels passed to frmMessageBox change.
