@@ -202,10 +202,10 @@ namespace ExcelToTally
             AutoCompleteStringCollection autoCompleteStringCollection = new AutoCompleteStringCollection();
             for (int i = 0; i < _ledgers.Rows.Count; i++)
             {
-                string text = _ledgers.Rows[i][0].ToString();
-                if (!string.IsNullOrEmpty(text))
+                string ledgerName = _ledgers.Rows[i][0].ToString();
+                if (!string.IsNullOrEmpty(ledgerName))
                 {
-                    autoCompleteStringCollection.Add(text);
+                    autoCompleteStringCollection.Add(ledgerName);
                 }
             }
             txtBankName.AutoCompleteMode = AutoCompleteMode.Suggest;
@@ -401,25 +401,25 @@ namespace ExcelToTally
         /// </summary>
         private int CountSuspense()
         {
-            string text = string.Empty;
+            string condition = string.Empty;
             if (_table.Columns.Contains("Ledger 1"))
             {
-                text = string.Concat(text, "[Ledger 1] ='Suspense A/C' OR [Ledger 1] ='SUSPENSE A/C'");
+                condition = string.Concat(condition, "[Ledger 1] ='Suspense A/C' OR [Ledger 1] ='SUSPENSE A/C'");
             }
             if (_table.Columns.Contains("Ledger 2"))
             {
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(condition))
                 {
-                    text += " OR ";
+                    condition += " OR ";
                 }
-                text += " [Ledger 2] ='Suspense A/C' OR [Ledger 2] ='SUSPENSE A/C'";
+                condition += " [Ledger 2] ='Suspense A/C' OR [Ledger 2] ='SUSPENSE A/C'";
             }
-            if (!string.IsNullOrEmpty(text))
+            if (!string.IsNullOrEmpty(condition))
             {
                 // AcceptChanges marks every row as unchanged before the count. This is a side
                 // effect on the whole table.
                 _table.AcceptChanges();
-                return _table.Select(text).Length;
+                return _table.Select(condition).Length;
             }
             return 0;
         }
@@ -432,9 +432,9 @@ namespace ExcelToTally
         {
             if (_table != null && _table.Rows.Count > 0)
             {
-                int num = CountSuspense();
-                lblSuspensePending.Text = num.ToString();
-                lblSuspenseCleared.Text = (_totalSuspense - num).ToString();
+                int pending = CountSuspense();
+                lblSuspensePending.Text = pending.ToString();
+                lblSuspenseCleared.Text = (_totalSuspense - pending).ToString();
             }
         }
 
@@ -512,10 +512,10 @@ namespace ExcelToTally
                 AutoCompleteStringCollection autoCompleteStringCollection = new AutoCompleteStringCollection();
                 for (int i = 0; i < dataTable.Rows.Count; i++)
                 {
-                    string text = dataTable.Rows[i][0].ToString();
-                    if (!string.IsNullOrEmpty(text))
+                    string suggestion = dataTable.Rows[i][0].ToString();
+                    if (!string.IsNullOrEmpty(suggestion))
                     {
-                        autoCompleteStringCollection.Add(text);
+                        autoCompleteStringCollection.Add(suggestion);
                     }
                 }
                 textBox.AutoCompleteMode = AutoCompleteMode.Suggest;
@@ -560,19 +560,19 @@ namespace ExcelToTally
         private void BuildFilter()
         {
             _filter = string.Empty;
-            string text = txtSearch.Text;
-            if (text.Contains("<") || text.Contains(">") || text.Contains("="))
+            string searchText = txtSearch.Text;
+            if (searchText.Contains("<") || searchText.Contains(">") || searchText.Contains("="))
             {
-                string[] array = text.Split(new char[1] { ',' });
-                if (array.Length != 0)
+                string[] parts = searchText.Split(new char[1] { ',' });
+                if (parts.Length != 0)
                 {
-                    string[] array2 = array;
-                    foreach (string text2 in array2)
+                    string[] array2 = parts;
+                    foreach (string part in array2)
                     {
-                        if (text2.Contains(">"))
+                        if (part.Contains(">"))
                         {
-                            string text3 = text2.Replace('>', ' ').Trim();
-                            if (!string.IsNullOrEmpty(text3))
+                            string amount = part.Replace('>', ' ').Trim();
+                            if (!string.IsNullOrEmpty(amount))
                             {
                                 // This appends, so conditions built from earlier parts are
                                 // kept.
@@ -580,37 +580,37 @@ namespace ExcelToTally
                                 {
                                     _filter += " AND ";
                                 }
-                                _filter = _filter + "[AMOUNT 1] > " + text3;
+                                _filter = _filter + "[AMOUNT 1] > " + amount;
                             }
                         }
-                        else if (text2.Contains("<"))
+                        else if (part.Contains("<"))
                         {
-                            string text4 = text2.Replace('<', ' ').Trim();
-                            if (!string.IsNullOrEmpty(text4))
+                            string amount = part.Replace('<', ' ').Trim();
+                            if (!string.IsNullOrEmpty(amount))
                             {
                                 if (!string.IsNullOrEmpty(_filter))
                                 {
                                     _filter += " AND ";
                                 }
-                                _filter = _filter + "[AMOUNT 1] < " + text4;
+                                _filter = _filter + "[AMOUNT 1] < " + amount;
                             }
                         }
-                        else if (text2.Contains("="))
+                        else if (part.Contains("="))
                         {
-                            string text5 = text2.Replace('=', ' ').Trim();
-                            if (!string.IsNullOrEmpty(text5))
+                            string amount = part.Replace('=', ' ').Trim();
+                            if (!string.IsNullOrEmpty(amount))
                             {
                                 if (!string.IsNullOrEmpty(_filter))
                                 {
                                     _filter += " AND ";
                                 }
-                                _filter = _filter + "[AMOUNT 1] = " + text5;
+                                _filter = _filter + "[AMOUNT 1] = " + amount;
                             }
                         }
-                        if (!string.IsNullOrEmpty(text2))
+                        if (!string.IsNullOrEmpty(part))
                         {
-                            text = text.Replace(text2 + ",", " ");
-                            text = text.Replace(text2, " ");
+                            searchText = searchText.Replace(part + ",", " ");
+                            searchText = searchText.Replace(part, " ");
                         }
                     }
                 }
@@ -625,14 +625,14 @@ namespace ExcelToTally
                 // filter expression.
                 _filter = _filter + "[Voucher Select] = '" + cmbColumns.SelectedValue.ToString().Replace("'", "''") + "'";
             }
-            if (!string.IsNullOrEmpty(text.Trim()))
+            if (!string.IsNullOrEmpty(searchText.Trim()))
             {
                 if (!string.IsNullOrEmpty(_filter))
                 {
                     _filter += " AND ";
                 }
-                _filter = _filter + "( Narration LIKE '%" + text.Replace("'", "''") + "%'";
-                _filter = _filter + "OR [Ledger 1] LIKE '%" + text.Replace("'", "''") + "%' )";
+                _filter = _filter + "( Narration LIKE '%" + searchText.Replace("'", "''") + "%'";
+                _filter = _filter + "OR [Ledger 1] LIKE '%" + searchText.Replace("'", "''") + "%' )";
             }
             // Hide keeps only rows still in suspense. Show-only replaces the whole filter, so
             // search text and the voucher filter are ignored while it is on.
@@ -667,24 +667,24 @@ namespace ExcelToTally
                 // An empty filter means the edit stays on the single row and no rule is stored.
                 if (chkApplyToAll.Checked && !string.IsNullOrEmpty(_filter))
                 {
-                    DataRow[] array = _table.Select(_filter);
-                    if (array.Length != 0)
+                    DataRow[] matchingRows = _table.Select(_filter);
+                    if (matchingRows.Length != 0)
                     {
-                        object obj = dgvData.Rows[e.RowIndex].Cells[e.ColumnIndex].Value?.ToString();
-                        if (string.IsNullOrEmpty(Convert.ToString(obj).Trim()))
+                        object ledger = dgvData.Rows[e.RowIndex].Cells[e.ColumnIndex].Value?.ToString();
+                        if (string.IsNullOrEmpty(Convert.ToString(ledger).Trim()))
                         {
                             // A blank value reverts the rows to suspense, and it is never stored
                             // as a rule.
-                            obj = "Suspense A/C";
+                            ledger = "Suspense A/C";
                         }
-                        ApplyLedger(array, obj.ToString(), e.ColumnIndex);
+                        ApplyLedger(matchingRows, ledger.ToString(), e.ColumnIndex);
                         // Skips filters that are already stored, so repeating an edit adds no
                         // duplicate rule.
-                        if (!string.IsNullOrEmpty(_filter) && obj.ToString() != "Suspense A/C" && _companySuspense.Records.FirstOrDefault((BankSuspenseClearExRecord x) => x.SearchText == _filter) == null)
+                        if (!string.IsNullOrEmpty(_filter) && ledger.ToString() != "Suspense A/C" && _companySuspense.Records.FirstOrDefault((BankSuspenseClearExRecord x) => x.SearchText == _filter) == null)
                         {
                             BankSuspenseClearExRecord bankSuspenseClearExRecord = new BankSuspenseClearExRecord();
                             bankSuspenseClearExRecord.SearchText = _filter;
-                            bankSuspenseClearExRecord.Ledger = obj.ToString();
+                            bankSuspenseClearExRecord.Ledger = ledger.ToString();
                             bankSuspenseClearExRecord.ColumnIndex = e.ColumnIndex;
                             _companySuspense.Records.Add(bankSuspenseClearExRecord);
                         }
@@ -874,12 +874,12 @@ namespace ExcelToTally
             HashSet<string> hashSet = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (DataRow row in _table.Rows)
             {
-                string text = row["Detected Ledger Name"]?.ToString() ?? string.Empty;
-                if (!string.IsNullOrWhiteSpace(text) && hashSet.Add(text))
+                string ledgerName = row["Detected Ledger Name"]?.ToString() ?? string.Empty;
+                if (!string.IsNullOrWhiteSpace(ledgerName) && hashSet.Add(ledgerName))
                 {
                     list.Add(new BankSuspenseAiEntity
                     {
-                        NarrationKeyword = text,
+                        NarrationKeyword = ledgerName,
                         LedgerName = string.Empty,
                         VoucherSelect = string.Empty
                     });
@@ -897,11 +897,11 @@ namespace ExcelToTally
         {
             foreach (DataRow row in _table.Rows)
             {
-                string text = row["Narration"]?.ToString().ToLower() ?? string.Empty;
+                string narration = row["Narration"]?.ToString().ToLower() ?? string.Empty;
                 foreach (BankSuspenseAiEntity aIRecord in _companySuspense.AIRecords)
                 {
                     string narrationKeyword = aIRecord.NarrationKeyword ?? string.Empty;
-                    if (!string.IsNullOrEmpty(narrationKeyword) && text.ToLower().Trim().Contains(narrationKeyword.ToLower().Trim()))
+                    if (!string.IsNullOrEmpty(narrationKeyword) && narration.ToLower().Trim().Contains(narrationKeyword.ToLower().Trim()))
                     {
                         if (!string.IsNullOrEmpty(aIRecord.LedgerName))
                         {
