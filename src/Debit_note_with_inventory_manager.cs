@@ -71,8 +71,7 @@ namespace ExcelToTally
                     writer.Close();
                 }
 
-                string xml = stringWriter.ToString();
-                return xml;
+                return stringWriter.ToString();
             }
         }
 

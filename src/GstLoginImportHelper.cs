@@ -72,8 +72,7 @@ namespace ExcelToTally
                     // The header line is split on every comma, with no quote handling, so a quoted
                     // header containing a comma becomes two columns. Surrounding whitespace and
                     // double quotes are stripped from each piece.
-                    var headers = headerLine.Split(',').Select(h => h.Trim().Trim('"')).ToList();
-                    return headers;
+                    return headerLine.Split(',').Select(h => h.Trim().Trim('"')).ToList();
                 }
             }
             catch (Exception ex)

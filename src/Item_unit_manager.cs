@@ -57,8 +57,7 @@ namespace ExcelToTally
                     // before ToString is read.
                     writer.Close();
                 }
-                string xmlContent = stringWriter.ToString();
-                return xmlContent;
+                return stringWriter.ToString();
             }
         }
 

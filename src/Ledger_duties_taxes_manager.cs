@@ -59,8 +59,7 @@ namespace ExcelToTally
                     writer.Close();
                 }
 
-                string xmlContent = stringWriter.ToString();
-                return xmlContent;
+                return stringWriter.ToString();
             }
         }
 

@@ -65,8 +65,7 @@ namespace ExcelToTally
                 }
                 // Collapses the "&amp;amp;" that ToTallyString and the writer's own escaping
                 // produce back to a single escaped ampersand.
-                var xmlData = stringWriter.ToString().Replace("&amp;amp;", "&amp;");
-                return xmlData;
+                return stringWriter.ToString().Replace("&amp;amp;", "&amp;");
             }
         }
 

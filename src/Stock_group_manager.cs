@@ -69,8 +69,7 @@ namespace ExcelToTally
                 }
                 // WriteAccount pre-escapes "&" as "&amp;", which the writer escapes again to
                 // "&amp;amp;"; this turns it back into "&amp;".
-                var xmlData = stringWriter.ToString().Replace("&amp;amp;", "&amp;");
-                return xmlData;
+                return stringWriter.ToString().Replace("&amp;amp;", "&amp;");
             }
         }
 

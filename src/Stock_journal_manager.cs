@@ -68,8 +68,7 @@ namespace ExcelToTally
                     xmlWriter.Close();
                 }
                 // Unlike the master exporters, "&amp;" is left escaped here.
-                var xmlData = stringWriter.ToString();
-                return xmlData;
+                return stringWriter.ToString();
             }
         }
 

@@ -566,8 +566,7 @@ namespace ExcelToTally
                 string[] parts = searchText.Split(new char[1] { ',' });
                 if (parts.Length != 0)
                 {
-                    string[] array2 = parts;
-                    foreach (string part in array2)
+                    foreach (string part in parts)
                     {
                         if (part.Contains(">"))
                         {
@@ -730,8 +729,7 @@ namespace ExcelToTally
         /// </summary>
         private void ApplyLedger(DataRow[] foundRows, string Ledger, int ColumnIndex)
         {
-            DataRow[] array = foundRows;
-            foreach (DataRow dataRow in array)
+            foreach (DataRow dataRow in foundRows)
             {
                 switch (ColumnIndex)
                 {

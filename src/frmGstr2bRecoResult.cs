@@ -102,8 +102,7 @@ namespace ExcelToTally
                 // The mismatch remarks carry which side differs, so the category matches their start.
                 if (category == "Mismatch")
                     filter = "Remarks LIKE 'Mismatch*'";
-                var view = new DataView(recoTable) { RowFilter = filter };
-                return view;
+                return new DataView(recoTable) { RowFilter = filter };
             }
 
             return recoTable.DefaultView;
