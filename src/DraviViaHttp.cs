@@ -263,20 +263,20 @@ namespace ExcelToTally
                 return null;
             }
 
-            if (dictionary.TryGetValue("modelState", out var value) && value is Dictionary<string, object> dictionary2)
+            if (dictionary.TryGetValue("modelState", out var modelStateValue) && modelStateValue is Dictionary<string, object> modelState)
             {
-                foreach (object value2 in dictionary2.Values)
+                foreach (object messages in modelState.Values)
                 {
-                    if (value2 is object[] array && array.Length != 0)
+                    if (messages is object[] array && array.Length != 0)
                     {
                         return Convert.ToString(array[0]);
                     }
                 }
             }
 
-            if (dictionary.TryGetValue("message", out var value3))
+            if (dictionary.TryGetValue("message", out var message))
             {
-                return Convert.ToString(value3);
+                return Convert.ToString(message);
             }
 
             return null;

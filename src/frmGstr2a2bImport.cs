@@ -70,12 +70,12 @@ namespace ExcelToTally
         {
             // The lists are copied to arrays before Task.Run, so the background build never reads
             // the live lists.
-            var a2 = _gstr2AFiles.ToArray();
-            var b2 = _gstr2BFiles.ToArray();
+            var gstr2AFiles = _gstr2AFiles.ToArray();
+            var gstr2BFiles = _gstr2BFiles.ToArray();
             // The table is built off the UI thread, and the await resumes on the UI thread before
             // the dialogs below are shown.
             var dt = await Task.Run(() =>
-                GstrFacadeManager.BuildGstr2a2bTable(a2, b2));
+                GstrFacadeManager.BuildGstr2a2bTable(gstr2AFiles, gstr2BFiles));
 
             if (dt == null)
             {

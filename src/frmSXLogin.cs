@@ -148,17 +148,17 @@ namespace ExcelToTally
             // With a message, the button moves to 8 pixels below the status label; with none, it
             // moves back up to the label's top. The designer places both at 186 so the button
             // starts there.
-            int num = ((!this.HasStatus()) ? this.lblStatus.Top : (this.lblStatus.Bottom + 8));
+            int buttonTop = ((!this.HasStatus()) ? this.lblStatus.Top : (this.lblStatus.Bottom + 8));
             // The same delta moves the links and grows or shrinks both the card and the form, so
             // the layout stays consistent after repeated messages.
-            int num2 = num - this.btnLogin.Top;
-            if (num2 != 0)
+            int shift = buttonTop - this.btnLogin.Top;
+            if (shift != 0)
             {
-                this.btnLogin.Top = num;
-                this.lnkForgotPassword.Top += num2;
-                this.lnkCreateAccount.Top += num2;
-                this.panelCard.Height += num2;
-                base.Height += num2;
+                this.btnLogin.Top = buttonTop;
+                this.lnkForgotPassword.Top += shift;
+                this.lnkCreateAccount.Top += shift;
+                this.panelCard.Height += shift;
+                base.Height += shift;
             }
         }
 
