@@ -47,12 +47,12 @@ namespace ExcelToTally
 			DataRow dataRow = table.NewRow();
 			foreach (DraviViaCleanedColumn column in DraviViaBankColumns.All)
 			{
-				dataRow[column.Label] = (object)bankRow.ValueOf(column.Key);
+				dataRow[column.Label] = bankRow.ValueOf(column.Key);
 			}
 			// Null ledger names and voucher types become empty strings, so these cells are never
 			// DBNull.
-			dataRow[PartyNameColumn] = (object)(bankRow.Row.ExtractedLedgerName ?? string.Empty);
-			dataRow[VoucherTypeColumn] = (object)(bankRow.Row.VoucherType ?? string.Empty);
+			dataRow[PartyNameColumn] = bankRow.Row.ExtractedLedgerName ?? string.Empty;
+			dataRow[VoucherTypeColumn] = bankRow.Row.VoucherType ?? string.Empty;
 			return dataRow;
 		}
 	}

@@ -52,12 +52,12 @@ namespace ExcelToTally
 		private static void AppendGroup(DraviViaLedgerGroup group, DataTable table)
 		{
 			DataRow row = table.NewRow();
-			row[PartyNameColumn] = (object)(group.Name ?? string.Empty);
-			row[DebitCountColumn] = (object)group.DebitCount;
-			row[CreditCountColumn] = (object)group.CreditCount;
-			row[TotalDebitColumn] = (object)group.TotalDebitAmount;
-			row[TotalCreditColumn] = (object)group.TotalCreditAmount;
-			row[TotalTransactionsColumn] = (object)group.TotalTransactions;
+			row[PartyNameColumn] = group.Name ?? string.Empty;
+			row[DebitCountColumn] = group.DebitCount;
+			row[CreditCountColumn] = group.CreditCount;
+			row[TotalDebitColumn] = group.TotalDebitAmount;
+			row[TotalCreditColumn] = group.TotalCreditAmount;
+			row[TotalTransactionsColumn] = group.TotalTransactions;
 			table.Rows.Add(row);
 		}
 	}

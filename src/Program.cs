@@ -301,7 +301,7 @@ namespace ExcelToTally
             }
             catch (Exception ex)
             {
-                ExcelToTally.Logger.LogException(ex, (object)"Error adding to Quick Links", ExcelToTally.LogLevel.Debug);
+                ExcelToTally.Logger.LogException(ex, "Error adding to Quick Links", ExcelToTally.LogLevel.Debug);
             }
         }
     }
