@@ -8,7 +8,7 @@ namespace ExcelToTally
         {
             // This import expects 20 spreadsheet columns.
             ColumnCount = 20;
-            IsReceiveData(false);
+            SetReceiveData(false);
             this.AccountType = AccountType.Multiple_simple;
         }
     }

@@ -41,7 +41,7 @@ namespace ExcelToTally
         /// GST REGN TYPE, STATE, COUNTRY, PLACE OF SUPPLY and the ADDRESS columns are read where
         /// the sheet has them. On by default.
         /// </summary>
-        protected void IsReceiveData(bool value)
+        protected void SetReceiveData(bool value)
         {
             receiveData = value;
         }
