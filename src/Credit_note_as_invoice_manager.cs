@@ -81,7 +81,7 @@ namespace ExcelToTally {
 
         private void GenerateSingleDataTallyMessage(DataRow row, DataTable table, XmlWriter writer) {
             // Apostrophes are doubled to keep the Select filter valid for names such as O'Neil.
-            var rows = table.Select((row.IsNull("SL NO") ? "[SL NO] IS NULL" : "[SL NO]='" + row["SL NO"].ToString().Replace("'", "''") + "'") + " and ISNULL([Party Name], '')='" + row["Party Name"].ToString().Replace("'", "''") + "'");
+            var rows = table.Select(Sales_as_invoice_manager.ColumnFilter(row, "SL NO") + " and " + Sales_as_invoice_manager.ColumnFilter(row, "Party Name"));
 
             // Only the first row of the group supplies voucher-level fields; the remaining rows
             // add ledger lines.

@@ -95,7 +95,7 @@ namespace ExcelToTally {
         private void GenerateSingleDataTallyMessage(DataRow row, DataTable table, XmlWriter writer) {
             // Quotes are doubled so party names containing an apostrophe do not break the Select
             // filter expression.
-            var rows = table.Select((row.IsNull("SL NO") ? "[SL NO] IS NULL" : "[SL NO]='" + row["SL NO"].ToString().Replace("'", "''") + "'") + " and ISNULL([Party Name], '')='" + row["Party Name"].ToString().Replace("'", "''") + "'");
+            var rows = table.Select(Sales_as_invoice_manager.ColumnFilter(row, "SL NO") + " and " + Sales_as_invoice_manager.ColumnFilter(row, "Party Name"));
 
             // Header fields of the voucher come from the first matching row only; later rows of
             // the same group contribute just their ledger columns.

@@ -87,9 +87,8 @@ namespace ExcelToTally
 
         private void AddRow(DataRow row1, DataTable table, XmlWriter writer)
         {
-            DataRow[] rows = table.Select((row1.IsNull("SL NO") ? "[SL NO] IS NULL" : "[SL NO]='" + row1["SL NO"].ToString().Replace("'", "''") + "'") + " and " +
-                "ISNULL([Party Name], '')='" + row1["Party Name"].ToString().Replace("'", "''")
-                + "'");
+            DataRow[] rows = table.Select(Sales_as_invoice_manager.ColumnFilter(row1, "SL NO") + " and " +
+                Sales_as_invoice_manager.ColumnFilter(row1, "Party Name"));
 
             // Header values come from the first row of the group; the grouping row is replaced by
             // it.

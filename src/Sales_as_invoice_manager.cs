@@ -289,7 +289,7 @@ namespace ExcelToTally
             writer.WriteEndElement(); //end of LEDGERENTRIES.LIST
         }
 
-        private static string ColumnFilter(DataRow row, string columnName)
+        internal static string ColumnFilter(DataRow row, string columnName)
         {
             if (row.IsNull(columnName))
             {
