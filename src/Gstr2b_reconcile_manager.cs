@@ -398,13 +398,14 @@ namespace ExcelToTally
                 if (row.Table.Columns.Contains(resolvedName) && row[resolvedName] != DBNull.Value)
                 {
                     // Extract numeric value from potentially mixed string (e.g. "₹1,234.56" -> 1234.56)
-                    var match = Regex.Match(row[resolvedName].ToString(), @"[\d,.]+");
+                    var match = Regex.Match(row[resolvedName].ToString(), @"-?\.?\d[\d,.\s]*");
                     if (!match.Success)
                         return 0;
                         
-                    // Only the first run of digits, commas and dots is taken. For example,
-                    // "-1,234.50" gives 1234.50, so the sign is lost, and "12 345" gives 12.
-                    return Convert.ToDecimal(match.Value.Replace(",", ""));
+                    // Only the first run of digits, commas, dots and spaces is taken, with a minus
+                    // sign before it. For example, "-1,234.50" gives -1234.50 and "12 345" gives
+                    // 12345.
+                    return Convert.ToDecimal(Regex.Replace(match.Value, @"[,\s]", ""));
                 }
             }
             catch (Exception ex)

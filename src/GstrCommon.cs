@@ -118,9 +118,10 @@ namespace ExcelToTally
 
             // Find the correct header row by looking for a known column name.
             int headerRowIndex = 0;
+            bool headerInColumns = NormalizeColumnName(dataTable.Columns[0].ColumnName) == "GSTIN of supplier";
             // If no row holds the GSTIN header, headerRowIndex ends up equal to the row count,
             // every row is removed, and Rows[0] below throws.
-            if (NormalizeColumnName(dataTable.Columns[0].ColumnName) != "GSTIN of supplier")
+            if (!headerInColumns)
             {
                 foreach (DataRow row in dataTable.Rows)
                 {
@@ -138,8 +139,9 @@ namespace ExcelToTally
                 dataTable.Rows.RemoveAt(0);
             }
 
-            // Promote the first row to be the header.
-            for (int i = 0; i < dataTable.Columns.Count; i++)
+            // Promote the first row to be the header, unless the columns already carry it; a
+            // sub-header row under them is still promoted below.
+            for (int i = 0; !headerInColumns && i < dataTable.Columns.Count; i++)
             {
                 string headerText = NormalizeColumnName(dataTable.Rows[0][i].ToString());
                 if (!string.IsNullOrEmpty(headerText))
@@ -149,7 +151,8 @@ namespace ExcelToTally
                     dataTable.Columns[i].ColumnName = headerText;
                 }
             }
-            dataTable.Rows.RemoveAt(0);
+            if (!headerInColumns)
+                dataTable.Rows.RemoveAt(0);
 
             // If there's a new first row after promoting headers, check if it's a sub-header.
             if (dataTable.Rows.Count > 0 && IsLikelySubHeaderRow(dataTable.Rows[0]))

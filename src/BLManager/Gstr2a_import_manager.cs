@@ -12,7 +12,7 @@ namespace ExcelToTally.BLManager
         {
             var gstrSet = ExcelReader.ReadAnySheet(g2aInfo, 1);
 
-            if (gstrSet.Tables.Count == 0)
+            if (gstrSet.Tables.Count == 0 || gstrSet.Tables[0].Rows.Count == 0)
                 return false;
 
             var gstrTable = this.ExcelReadHandler(gstrSet.Tables[0]);
@@ -55,10 +55,11 @@ namespace ExcelToTally.BLManager
 
         /// <summary>
         /// Columns named F1, F2... get their name from the first data row, which is then removed.
-        /// This assumes at least one row; an empty table throws at Rows[0].
+        /// This assumes at least one row; Process returns before this for an empty table.
         /// </summary>
         private DataTable ExcelReadHandler(DataTable gstrTable)
         {
+            bool renamed = false;
             // Fix Empty Header
             foreach (DataColumn column in gstrTable.Columns)
             {
@@ -72,12 +73,14 @@ namespace ExcelToTally.BLManager
                     {
                         // Update the column header name with the value in the first row
                         column.ColumnName = newHeaderName;
+                        renamed = true;
                     }
                 }
             }
 
-            // Runs even when no column was renamed, so the first row is always discarded.
-            gstrTable.Rows.RemoveAt(0);
+            // The first row is discarded only when it gave a column its name.
+            if (renamed)
+                gstrTable.Rows.RemoveAt(0);
             return gstrTable;
 
         }

@@ -164,6 +164,66 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void ReconciliationKeepsTheSignOfACreditAndReadsAmountsWithSpaces()
+        {
+            DataTable reco = Reconcile(
+                new[]
+                {
+                    new object[] { "27AAPFU0939F1ZV", "CN-4", "-1180", "-90", "-90", "0", "Acme Supplies", "05/03/2024", "-1000", "0" },
+                    new object[] { "27AAPFU0939F1ZV", "INV-5", "11800", "900", "900", "0", "Acme Supplies", "06/03/2024", "10000", "0" },
+                },
+                new[]
+                {
+                    new object[] { "27AAPFU0939F1ZV", "Acme Supplies", "CN-4", "05/03/2024", "1180", "1000", "0", "90", "90", "0" },
+                    new object[] { "27AAPFU0939F1ZV", "Acme Supplies", "INV-5", "06/03/2024", "11 800", "10000", "0", "900", "900", "0" },
+                });
+
+            Assert.Equal(
+                new[]
+                {
+                    "1 Tally Sheet CN-4 Mismatch - Values don't match with GSTR2B", "1 GSTR 2B Sheet CN-4 Mismatch - Values don't match with DayBook",
+                    "2 Tally Sheet INV-5 Match", "2 GSTR 2B Sheet INV-5 Match",
+                },
+                RecoLines(reco));
+            Assert.Equal(-1180m, reco.Rows.Cast<DataRow>().First(r => (string)r["Sheet"] == "GSTR 2B Sheet")["Total Value"]);
+        }
+
+        [Fact]
+        public void Gstr2aSheetsWithTheirHeadersInPlaceKeepTheirFirstRow()
+        {
+            // The import renames F-named columns from the first row only; a sheet with headers
+            // keeps that row as an invoice.
+            DataTable twoA = new DataTable();
+            foreach (string column in new[] { "GSTIN of supplier", "Invoice number", "Rate (%)" })
+                twoA.Columns.Add(column);
+            twoA.Rows.Add("27AAPFU0939F1ZV", "INV-101", "18");
+            twoA.Rows.Add("29AAGCB7383J1Z4", "BT/22", "12");
+            var import = new Gstr2a_import_manager();
+            typeof(Gstr2a_import_manager).GetMethod("ExcelReadHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { twoA });
+            Assert.Equal(new[] { "INV-101", "BT/22" }, twoA.Rows.Cast<DataRow>().Select(r => r["Invoice number"]));
+
+            // A sheet with its headers and no invoice is refused.
+            string empty = Path.Combine(folder, "Empty2A.xlsx");
+            using (var workbook = new XLWorkbook())
+            {
+                IXLWorksheet sheet = workbook.Worksheets.Add("B2B");
+                sheet.Cell(1, 1).Value = "GSTIN of supplier";
+                sheet.Cell(1, 2).Value = "Invoice number";
+                workbook.SaveAs(empty);
+            }
+            Assert.False(import.Process(new ExcelReadInfo { FilePath = empty, SheetName = "B2B", HeaderRow = "A1:X" }));
+
+            // Columns that already carry the GSTIN header are not replaced by the first invoice.
+            DataTable twoB = new DataTable();
+            foreach (string column in new[] { "GSTIN of supplier", "Trade/Legal name", "Invoice number", "Invoice Value(₹)" })
+                twoB.Columns.Add(column);
+            twoB.Rows.Add("27AAPFU0939F1ZV", "Acme Supplies", "INV-101", "11800");
+            twoB.Rows.Add("29AAGCB7383J1Z4", "Bright Traders", "BT/22", "5600");
+            DataTable formatted = GstrCommon.Format(twoB);
+            Assert.Equal(new[] { "INV-101", "BT/22" }, formatted.Rows.Cast<DataRow>().Select(r => r["Invoice number"]));
+        }
+
+        [Fact]
         public void EachGstr2bRowIsUsedOnce()
         {
             object[] twoBRow(string invoice) => new object[] { "27AAPFU0939F1ZV", invoice, "1180", "90", "90", "0", "Acme Supplies", "05/03/2024", "1000", "0" };
