@@ -51,15 +51,17 @@ namespace ExcelToTally
         /// </summary>
         public static ImportLogEntry Record(ImportRun run)
         {
-            var entry = BuildEntry(run);
-
-            if (entry.Outcome == ImportOutcome.Failed)  // a failed import gets no entry
-                return entry;
-
-            // Read, insert, save and cleanup stay in one lock so two imports finishing together
-            // cannot overwrite each other's entry.
+            // Building the entry writes its undo file, so it runs under the lock as well: another
+            // import's cleanup would otherwise delete that file before this entry is saved.
             lock (Locker)
             {
+                var entry = BuildEntry(run);
+
+                if (entry.Outcome == ImportOutcome.Failed)  // a failed import gets no entry
+                    return entry;
+
+                // Read, insert, save and cleanup stay in one lock so two imports finishing
+                // together cannot overwrite each other's entry.
                 var entries = Read();
                 // Newest first, matching the order GetAll returns.
                 entries.Insert(0, entry);
@@ -67,9 +69,8 @@ namespace ExcelToTally
                 // Runs after Save so that undo files of entries Read just dropped for age are
                 // deleted along with them.
                 RemoveExpiredUndoXmlFiles(entries);
+                return entry;
             }
-
-            return entry;
         }
 
         public static List<ImportLogEntry> GetAll()
