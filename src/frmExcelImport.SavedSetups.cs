@@ -426,6 +426,7 @@ namespace ExcelToTally
             foreach (KeyValuePair<string, string> lRename in pRenamedSetups.Where(delegate(KeyValuePair<string, string> pPair) { return savedConfigurations.ContainsKey(pPair.Key); }).ToList())
             {
                 savedConfigurations[lRename.Value] = savedConfigurations[lRename.Key];
+                savedConfigurations[lRename.Value].ConfigurationName = lRename.Value;
                 savedConfigurations.Remove(lRename.Key);
             }
 

@@ -572,7 +572,8 @@ namespace ExcelToTally
 
             if (dgvJournalLines.Visible)
             {
-                FitGridToRows(dgvMapping, 26, gridTop, width, gridHeight);
+                // The journal lines below share that height: the mapping grid takes at most half.
+                FitGridToRows(dgvMapping, 26, gridTop, width, gridHeight / 2);
                 lnkMoreDetails.Location = new Point(26, dgvMapping.Bottom + 8);
                 LayoutJournalLines(lnkMoreDetails.Bottom + 16, width, barTop - 16);
             }

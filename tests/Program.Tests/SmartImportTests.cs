@@ -248,6 +248,93 @@ namespace ExcelToTally.Tests
         }
 
         [Fact]
+        public void UndoAfterRenamingTheOpenSetupPutsItBackUnderItsNewName()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "si-setups-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            FilePathManager.SetExcelTallyMappingFolder(folder);
+            DataTable register = new DataTable();
+            foreach (string column in RegisterColumns.Skip(1)) register.Columns.Add(column);
+            register.Rows.Add("Acme Supplies", "27AAPFU0939F1ZV", "A-1", "05/04/2024", "1000", "18", "ok");
+            string path = Path.Combine(folder, "register.xlsx");
+            XlsxTableWriter.Write(register, path, new[] { "Taxable Value", "GST Rate" });
+            try
+            {
+                List<FieldMapping> fields = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice);
+                ColumnMappingManager.AutoMapColumns(fields, RegisterColumns, new HashSet<string>());
+                ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
+                {
+                    ConfigurationName = "Register",
+                    AccountType = AccountType.Multiple_purchase_as_invoice,
+                    FieldMappings = fields
+                });
+
+                using (var form = new frmExcelImport(AccountType.Multiple_purchase_as_invoice) { InitialFilePath = path })
+                using (var namer = new Timer { Interval = 200 })
+                {
+                    form.Show();
+                    var setups = (SearchableComboBox)form.Controls.Find("cmbMapping", true).Single();
+                    for (int step = 0; step < 3 && !setups.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
+                    setups.SelectedItem = "Register";
+
+                    // Renamed on screen, the name dialog answered with the new name.
+                    namer.Tick += (s, e) => Application.OpenForms.OfType<frmSaveSetup>().ToList().ForEach(dialog =>
+                    {
+                        dialog.Controls.Find("txtName", true).Single().Text = "Supplier register";
+                        Click(dialog, "btnSave");
+                    });
+                    namer.Start();
+                    ((Button)form.Controls.Find("btnRenameSetup", true).Single()).PerformClick();
+                    namer.Stop();
+
+                    // A fixed narration replaces the Remarks column, and is saved to the setup.
+                    ((DataGridView)form.Controls.Find("dgvMapping", true).Single()).Rows.Cast<DataGridViewRow>()
+                        .Single(row => ((FieldMapping)row.Tag).FieldName == "Narration").Cells["DefaultData"].Value = "April purchases";
+                    Application.DoEvents();
+                    Assert.Equal("April purchases", ImportConfigurationManager.LoadConfiguration("Supplier register").FieldMappings.First(field => field.FieldName == "Narration").DefaultData);
+
+                    var note = (LinkLabel)form.Controls.Find("lnkSetupStatus", true).Single();
+                    Assert.EndsWith("Undo", note.Text);
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", Private).Invoke(note, new object[] { new LinkLabelLinkClickedEventArgs(note.Links[0]) });
+                }
+
+                Assert.Null(ImportConfigurationManager.LoadConfiguration("Register"));
+                Assert.Equal("Remarks", ColumnOf(ImportConfigurationManager.LoadConfiguration("Supplier register").FieldMappings, "Narration"));
+            }
+            finally
+            {
+                FilePathManager.SetExcelTallyMappingFolder(null);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void JournalLinesSitBetweenTheMappingGridAndTheSetupBarOnALowWindow()
+        {
+            DataTable journal = new DataTable();
+            foreach (string column in new[] { "Date", "Voucher No", "Reference", "Narration", "Voucher Type", "Rent", "Electricity", "Bank" }) journal.Columns.Add(column);
+            journal.Rows.Add("05/04/2024", "J-1", "R-1", "April rent", "Journal", "1000", "500", "1500");
+            string path = Path.Combine(Path.GetTempPath(), "si-journal-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            XlsxTableWriter.Write(journal, path, new[] { "Rent", "Electricity", "Bank" });
+
+            // As on a small screen, where the form's minimum size gives way: the five detail rows
+            // do not all fit above the journal lines.
+            using (var form = new frmExcelImport(AccountType.Journal)
+                { InitialFilePath = path, WindowState = FormWindowState.Normal, MinimumSize = System.Drawing.Size.Empty, Size = new System.Drawing.Size(960, 560) })
+            {
+                form.Show();
+                Control lines = form.Controls.Find("dgvJournalLines", true).Single();
+                for (int step = 0; step < 3 && !lines.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
+                File.Delete(path);
+
+                Assert.True(lines.Visible);
+                Assert.True(lines.Top >= form.Controls.Find("dgvMapping", true).Single().Bottom);
+                Assert.True(lines.Bottom <= form.Controls.Find("cmbMapping", true).Single().Top);
+                Assert.True(lines.Bottom <= form.Controls.Find("btnSaveMapping", true).Single().Top);
+            }
+        }
+
+        [Fact]
         public void RowsWithProblemsAreReportedByExcelRowAndLeftOutByBill()
         {
             ImportManagerBase manager = ImportManagerFactory.GetManager(AccountType.Multiple_purchase_as_invoice);
