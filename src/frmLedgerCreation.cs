@@ -311,6 +311,10 @@ namespace ExcelToTally
             // Ends the grid's pending row edit, so the link typed last is in the table that
             // MisMatchRecords filters (Mono's grid does not end it when the grid loses focus).
             BindingContext[_dtMismatches].EndCurrentEdit();
+            // A similar company's record applied through the list stays that company's; the links
+            // go to this company's own record.
+            if (_currentMismatchedData?.CompanyName != AppInfo.CurrentSelection.CompanyName)
+                _currentMismatchedData = _mismatchData.Records.FirstOrDefault(x => x.CompanyName == AppInfo.CurrentSelection.CompanyName);
             // Without an exact company match there is no record yet. One is created and added to
             // the cache so the links below have somewhere to live.
             if (_currentMismatchedData == null)
@@ -438,20 +442,22 @@ namespace ExcelToTally
                 if (!string.IsNullOrEmpty(tallyLedger))
                 {
                     // A Tally name that is not in the known ledger list is rejected by blanking
-                    // the cell, and the create list is left unchanged.
+                    // the cell; the row is then handled as one with no link below.
                     if (_lstTallyLedgerItem.FirstOrDefault(x => x.Name == tallyLedger) == null)
                     {
                         currLedger.Cells[e.ColumnIndex].Value = string.Empty;
-                        return;
+                        tallyLedger = string.Empty;
                     }
-
-                    // A valid link means the ledger already exists in Tally, so its row leaves the
-                    // create list.
-                    var dr = _dtDataRecords.Select("Name='" + EscapeFilterValue(excelLedger) + "'");
-                    if (dr.Length > 0)
-                        _dtDataRecords.Rows.Remove(dr[0]);
+                    else
+                    {
+                        // A valid link means the ledger already exists in Tally, so its row leaves
+                        // the create list.
+                        var dr = _dtDataRecords.Select("Name='" + EscapeFilterValue(excelLedger) + "'");
+                        if (dr.Length > 0)
+                            _dtDataRecords.Rows.Remove(dr[0]);
+                    }
                 }
-                else if (string.IsNullOrEmpty(tallyLedger) && !string.IsNullOrEmpty(excelLedger)
+                if (string.IsNullOrEmpty(tallyLedger) && !string.IsNullOrEmpty(excelLedger)
                          && _dtDataRecords.Select("Name='" + EscapeFilterValue(excelLedger) + "'").Length == 0)
                 {
                     var drItem = _dtAllExportedData.Select("Name='" + EscapeFilterValue(excelLedger) + "'");

@@ -244,13 +244,15 @@ namespace ExcelToTally
             // Ends the grid's pending row edit, so the link typed last is in the table that
             // MisMatchRecords filters (Mono's grid does not end it when the grid loses focus).
             BindingContext[mismatchTable].EndCurrentEdit();
+            // A similar company's record chosen through Apply stays that company's; the matches
+            // go to this company's own record.
+            if (companyMismatches?.CompanyName != AppInfo.CurrentSelection.CompanyName)
+                companyMismatches = mismatchData.Records.FirstOrDefault(x => x.CompanyName == AppInfo.CurrentSelection.CompanyName);
             if (companyMismatches == null)
             {
                 companyMismatches = new MismatchesByCompany();
                 mismatchData.Records.Add(companyMismatches);
             }
-            // The record is always relabelled with the current company, so a record chosen through
-            // Apply for a similar name is saved under this company's name.
             companyMismatches.CompanyName = AppInfo.CurrentSelection.CompanyName;
 
             foreach (DataRow record in mismatchTable.Rows)
@@ -427,7 +429,10 @@ namespace ExcelToTally
 
                     if (tallyItem == null)
                     {
+                        // The rejected name is blanked, and the row is handled as one with no
+                        // match below.
                         mismatchRow.Cells[e.ColumnIndex].Value = string.Empty;
+                        tallyName = string.Empty;
                     }
                     else
                     {
@@ -441,7 +446,7 @@ namespace ExcelToTally
                         }
                     }
                 }
-                else if (string.IsNullOrEmpty(tallyName) && !string.IsNullOrEmpty(excelName) &&
+                if (string.IsNullOrEmpty(tallyName) && !string.IsNullOrEmpty(excelName) &&
                     (newItems.Select("Name='" + EscapeFilterValue(excelName) + "'").Length == 0))
                 {
                     // Check a corresponding ledger from the Stock items in Excel

@@ -198,18 +198,92 @@ namespace ExcelToTally.Tests
             using (var form = new frmLedgerCreation(validation.NewLedgers, validation.TallyLedgers, validation.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo()))
             {
                 form.Show();
-                // A Tally name typed in another case is not a Tally ledger: the cell is blanked.
                 DataGridView matches = Find<DataGridView>(form, "dgvMismatches");
-                matches.CurrentCell = matches.Rows[0].Cells["TallyLedger"];
-                matches.BeginEdit(true);
-                matches.EditingControl.Text = "office rent";
-                matches.EndEdit();
+                DataGridView ledgers = Find<DataGridView>(form, "dgvLedgers");
+                void Link(string tallyName)
+                {
+                    matches.CurrentCell = matches.Rows[0].Cells["TallyLedger"];
+                    matches.BeginEdit(true);
+                    matches.EditingControl.Text = tallyName;
+                    matches.EndEdit();
+                }
+                // Linked to a Tally ledger, the sheet's ledger is not created.
+                Link("Office Rent");
+                Assert.Empty(((DataTable)ledgers.DataSource).Rows);
+                // A Tally name typed in another case is not a Tally ledger: the cell is blanked and
+                // the ledger is to be created again.
+                Link("office rent");
                 Assert.Equal(string.Empty, matches.CurrentCell.Value);
+                Assert.Equal(new[] { "Godown Rent" }, ((DataTable)ledgers.DataSource).Rows.Cast<DataRow>().Select(r => r["Name"]));
                 Find<Button>(form, "btnSkip").PerformClick();
 
                 MismatchTableUpdater.UpdateTable(form.MisMatchRecords, entries);
             }
             Assert.Equal("Godown Rent", entries.Rows[0]["Debit"]);
+        }
+
+        [Fact]
+        public void ASimilarCompanysLinksAppliedInTheLedgerAndStockItemScreensStayThatCompanys()
+        {
+            string[] paths = new[] { "GetLedgerMismatchFilePath", "GetStockItemMismatchFilePath" }
+                .Select(name => (string)typeof(FilePathManager).GetMethod(name, Private).Invoke(null, null)).ToArray();
+            byte[][] saved = paths.Select(path => File.Exists(path) ? File.ReadAllBytes(path) : null).ToArray();
+            void SaveLinks(string path, string excelName, string tallyName)
+            {
+                var similar = new MismatchesByCompany { CompanyName = "Demo Traders Pune" };
+                similar.Records.Add(new MismatchRecord { ExcelLedgerName = excelName, TallyLedgerName = tallyName });
+                var data = new LedgerMismatchData();
+                data.Records.Add(similar);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                JsonManager.Write(data, path);
+            }
+            IEnumerable<string> SavedLinks(string path) => JsonManager.Read<LedgerMismatchData>(path).Records
+                .SelectMany(company => company.Records.Select(link => $"{company.CompanyName}: {link.ExcelLedgerName} {link.TallyLedgerName}")).OrderBy(line => line, StringComparer.Ordinal);
+            try
+            {
+                SaveLinks(paths[0], "Godown Rent", "Office Rent");
+                var entries = new DataTable();
+                foreach (string column in new[] { "AUTO DATE", "Voucher Select", "Debit", "Credit", "Amount", "Narration", "VOUCHER NO#", "REF NO" })
+                    entries.Columns.Add(column);
+                entries.Rows.Add("12-Jun-2024", "Payment", "Godown Rent", "HDFC Bank", "900", "", "", "");
+                var ledgers = new LedgerValidationManager();
+                ledgers.Process(entries, AccountType.Payments, new Payment_manager());
+                using (var form = new frmLedgerCreation(ledgers.NewLedgers, ledgers.TallyLedgers, ledgers.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo()))
+                {
+                    form.Show();
+                    Find<ComboBox>(form, "cmbSuspenseCompany").SelectedItem = "Demo Traders Pune";
+                    Find<Button>(form, "btnApplyMapping").PerformClick();
+                    Find<Button>(form, "btnSkip").PerformClick();
+                }
+                Assert.Equal(new[] { "Demo Traders Pune: Godown Rent Office Rent", "Demo Traders: Godown Rent Office Rent" }, SavedLinks(paths[0]));
+
+                SaveLinks(paths[1], "Gadget", "Widget");
+                var sheet = new DataTable();
+                foreach (string column in new[] { "Item NAME", "Item Unit", "HSN", "GST Rate" })
+                    sheet.Columns.Add(column);
+                sheet.Rows.Add("Gadget", "Nos", "8471", "18");
+                var items = new StockItemValidationManager();
+                items.Process(sheet, AccountType.Credit_note_multiple, ExcelFileHelper.GetManager(AccountType.Credit_note_multiple));
+                using (var form = new frmStockItemCreation(items.NewStockItems, items.TallyStockItems, items.TallyMismatches, new DataTable(),
+                    AccountType.Credit_note_multiple, new ExtraInfo(), "01-04-2024"))
+                {
+                    form.Show();
+                    Find<ComboBox>(form, "cmbSuspenseCompany").SelectedItem = "Demo Traders Pune";
+                    Find<Button>(form, "btnApplyMapping").PerformClick();
+                    Find<Button>(form, "btnSkip").PerformClick();
+                }
+                Assert.Equal(new[] { "Demo Traders Pune: Gadget Widget", "Demo Traders: Gadget Widget" }, SavedLinks(paths[1]));
+            }
+            finally
+            {
+                for (int i = 0; i < paths.Length; i++)
+                {
+                    if (saved[i] == null)
+                        File.Delete(paths[i]);
+                    else
+                        File.WriteAllBytes(paths[i], saved[i]);
+                }
+            }
         }
 
         [Fact]
