@@ -219,9 +219,8 @@ namespace ExcelToTally
         /// </summary>
         private void OutwardInventory(DataRow row, XmlWriter xmlWriter)
         {
-            // It uses the same INVENTORYENTRIESIN.LIST element as the inward line; the
-            // ISDEEMEDPOSITIVE value and the sign of the amount are what set it apart.
-            xmlWriter.WriteStartElement("INVENTORYENTRIESIN.LIST");
+            // The consumed item goes in the outward list, INVENTORYENTRIESOUT.LIST.
+            xmlWriter.WriteStartElement("INVENTORYENTRIESOUT.LIST");
             xmlWriter.WriteStartElement("STOCKITEMNAME");
             xmlWriter.WriteString(row["STOCK ITEM OUT"].ToString());
             xmlWriter.WriteEndElement(); // STOCKITEMNAME

@@ -271,10 +271,13 @@ namespace ExcelToTally.Tests
 
             DataSet journal = Template(AccountType.Stock_journal);
             journal.Tables[0].Columns["SL No"].DataType = typeof(double);
-            Add(journal, "SL No", "1", "Date", "2024-04-05", "STOCK ITEM IN", "Widget", "QTY IN", "10", "RATE IN", "100", "AMOUNT IN", "1000");
+            Add(journal, "SL No", "1", "Date", "2024-04-05", "STOCK ITEM IN", "Widget", "QTY IN", "10", "RATE IN", "100", "AMOUNT IN", "1000",
+                "STOCK ITEM OUT", "Steel Sheet", "QTY OUT", "5", "RATE OUT", "200", "AMOUNT OUT", "1000");
             Add(journal, "AMOUNT IN", "1000");
             XElement consumed = Convert(AccountType.Stock_journal, journal).Descendants("VOUCHER").First();
-            Assert.Contains("Widget", consumed.Descendants("STOCKITEMNAME").Select(e => e.Value));
+            // The item made is listed in, the item consumed out.
+            Assert.Equal(new[] { "Widget" }, consumed.Elements("INVENTORYENTRIESIN.LIST").Select(e => (string)e.Element("STOCKITEMNAME")));
+            Assert.Equal(new[] { "Steel Sheet" }, consumed.Elements("INVENTORYENTRIESOUT.LIST").Select(e => (string)e.Element("STOCKITEMNAME")));
         }
 
         [Fact]
