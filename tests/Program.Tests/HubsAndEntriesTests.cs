@@ -185,17 +185,29 @@ namespace ExcelToTally.Tests
             }
         }
 
-        [Fact]
-        public void ATallyNameRejectedInTheLedgerScreenLeavesTheSheetsName()
+        /// <summary>A typed payment to "Godown Rent", a ledger Tally does not have.</summary>
+        private static DataTable GodownRentPayment()
         {
             var entries = new DataTable();
             foreach (string column in new[] { "AUTO DATE", "Voucher Select", "Debit", "Credit", "Amount", "Narration", "VOUCHER NO#", "REF NO" })
                 entries.Columns.Add(column);
             entries.Rows.Add("12-Jun-2024", "Payment", "Godown Rent", "HDFC Bank", "900", "", "", "");
+            return entries;
+        }
+
+        /// <summary>The ledger screen Export opens for the payments' ledgers Tally does not have.</summary>
+        private static frmLedgerCreation LedgerScreen(DataTable entries)
+        {
             var validation = new LedgerValidationManager();
             validation.Process(entries, AccountType.Payments, new Payment_manager());
+            return new frmLedgerCreation(validation.NewLedgers, validation.TallyLedgers, validation.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo());
+        }
 
-            using (var form = new frmLedgerCreation(validation.NewLedgers, validation.TallyLedgers, validation.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo()))
+        [Fact]
+        public void ATallyNameRejectedInTheLedgerScreenLeavesTheSheetsName()
+        {
+            DataTable entries = GodownRentPayment();
+            using (var form = LedgerScreen(entries))
             {
                 form.Show();
                 DataGridView matches = Find<DataGridView>(form, "dgvMismatches");
@@ -242,13 +254,7 @@ namespace ExcelToTally.Tests
             try
             {
                 SaveLinks(paths[0], "Godown Rent", "Office Rent");
-                var entries = new DataTable();
-                foreach (string column in new[] { "AUTO DATE", "Voucher Select", "Debit", "Credit", "Amount", "Narration", "VOUCHER NO#", "REF NO" })
-                    entries.Columns.Add(column);
-                entries.Rows.Add("12-Jun-2024", "Payment", "Godown Rent", "HDFC Bank", "900", "", "", "");
-                var ledgers = new LedgerValidationManager();
-                ledgers.Process(entries, AccountType.Payments, new Payment_manager());
-                using (var form = new frmLedgerCreation(ledgers.NewLedgers, ledgers.TallyLedgers, ledgers.TallyMismatches, new DataTable(), AccountType.Payments, new ExtraInfo()))
+                using (var form = LedgerScreen(GodownRentPayment()))
                 {
                     form.Show();
                     Find<ComboBox>(form, "cmbSuspenseCompany").SelectedItem = "Demo Traders Pune";

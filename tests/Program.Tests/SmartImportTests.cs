@@ -205,6 +205,28 @@ namespace ExcelToTally.Tests
             Assert.Equal("Exempt Purchase GST", posted.Rows[0]["Ledger 2"]);
         }
 
+        /// <summary>Saves the setup "Register", matched to the register's columns.</summary>
+        private static void SaveRegisterSetup()
+        {
+            List<FieldMapping> fields = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice);
+            ColumnMappingManager.AutoMapColumns(fields, RegisterColumns, new HashSet<string>());
+            ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
+            {
+                ConfigurationName = "Register",
+                AccountType = AccountType.Multiple_purchase_as_invoice,
+                FieldMappings = fields
+            });
+        }
+
+        /// <summary>Shows the screen, goes on to its column matching and picks the setup "Register".</summary>
+        private static void OpenRegisterSetup(frmExcelImport form)
+        {
+            form.Show();
+            var setups = (SearchableComboBox)form.Controls.Find("cmbMapping", true).Single();
+            for (int step = 0; step < 3 && !setups.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
+            setups.SelectedItem = "Register";
+        }
+
         [Fact]
         public void SetupPickedForAFileWithoutOneOfItsColumnsLeavesThatDetailNeeded()
         {
@@ -218,21 +240,10 @@ namespace ExcelToTally.Tests
             XlsxTableWriter.Write(register, path, new[] { "Taxable Value", "GST Rate" });
             try
             {
-                List<FieldMapping> fields = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice);
-                ColumnMappingManager.AutoMapColumns(fields, RegisterColumns, new HashSet<string>());
-                ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
-                {
-                    ConfigurationName = "Register",
-                    AccountType = AccountType.Multiple_purchase_as_invoice,
-                    FieldMappings = fields
-                });
-
+                SaveRegisterSetup();
                 using (var form = new frmExcelImport(AccountType.Multiple_purchase_as_invoice) { InitialFilePath = path })
                 {
-                    form.Show();
-                    var setups = (SearchableComboBox)form.Controls.Find("cmbMapping", true).Single();
-                    for (int step = 0; step < 3 && !setups.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
-                    setups.SelectedItem = "Register";
+                    OpenRegisterSetup(form);
 
                     DataGridViewRow supplier = ((DataGridView)form.Controls.Find("dgvMapping", true).Single()).Rows.Cast<DataGridViewRow>()
                         .Single(row => ((FieldMapping)row.Tag).FieldName == "PARTY NAME");
@@ -260,22 +271,11 @@ namespace ExcelToTally.Tests
             XlsxTableWriter.Write(register, path, new[] { "Taxable Value", "GST Rate" });
             try
             {
-                List<FieldMapping> fields = ColumnMappingManager.GetFieldMappings(AccountType.Multiple_purchase_as_invoice);
-                ColumnMappingManager.AutoMapColumns(fields, RegisterColumns, new HashSet<string>());
-                ImportConfigurationManager.SaveConfiguration(new ImportConfiguration
-                {
-                    ConfigurationName = "Register",
-                    AccountType = AccountType.Multiple_purchase_as_invoice,
-                    FieldMappings = fields
-                });
-
+                SaveRegisterSetup();
                 using (var form = new frmExcelImport(AccountType.Multiple_purchase_as_invoice) { InitialFilePath = path })
                 using (var namer = new Timer { Interval = 200 })
                 {
-                    form.Show();
-                    var setups = (SearchableComboBox)form.Controls.Find("cmbMapping", true).Single();
-                    for (int step = 0; step < 3 && !setups.Visible; step++) ((Button)form.Controls.Find("btnPrimary", true).Single()).PerformClick();
-                    setups.SelectedItem = "Register";
+                    OpenRegisterSetup(form);
 
                     // Renamed on screen, the name dialog answered with the new name.
                     namer.Tick += (s, e) => Application.OpenForms.OfType<frmSaveSetup>().ToList().ForEach(dialog =>
